@@ -1,0 +1,25 @@
+/*
+ * Fails on the first RepairMode.OnRepair event, whatever int it carries, then unsubscribes from
+ * that static event.
+ */
+using UnityEngine;
+using CS.GUI;
+
+namespace CS.DailyQuests
+{
+    public class NoRepairsQuest : InverseCompletionDailyQuest
+    {       
+        public override void StartQuest()
+        {            
+            RepairMode.OnRepair += CheckCompletion;
+            base.StartQuest();
+        }
+
+        void CheckCompletion(int a)
+        {
+            Completed = true;
+            RepairMode.OnRepair -= CheckCompletion;
+        }
+
+    }
+}

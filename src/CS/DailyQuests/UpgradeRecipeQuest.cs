@@ -1,0 +1,23 @@
+/*
+ * Completes on the first recipe upgrade. The handler unsubscribes before setting Completed, so
+ * later upgrades do nothing.
+ */
+using UnityEngine;
+
+namespace CS.DailyQuests
+{
+    public class UpgradeRecipeQuest : BaseDailyQuest
+    {
+        public override void StartQuest()
+        {
+            RecipesManager.Me.OnRecipeUpgrade += CompleteQuest;
+            base.StartQuest();
+        }
+
+        void CompleteQuest()
+        {
+            RecipesManager.Me.OnRecipeUpgrade -= CompleteQuest;
+            Completed = true;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Holds the fruit-slicing minigame settings, copied by name from the MinigameSettings member of
+ * CookingNinjaConfigurationNode.
+ */
+using UnityEngine;
+
+namespace Configuration
+{
+	[PropertyInitializeDefaultType(typeof(CookingNinjaConfigurationNode))]
+	public class CookingNinjaConfiguration
+	{
+		[PropertyInitialize]
+		public CookingNinjaConfigurationNode.CookingNinjaMinigameSettings MinigameSettings { get; private set; }
+	}
+}

@@ -1,0 +1,22 @@
+/*
+ * Raises the same one-time hint on a left or a right click and returns whether a listener handled
+ * it.
+ */
+using UnityEngine;
+using LanleTix;
+
+public class HintorialClickable : MonoBehaviour
+{
+    public HintorialType type;
+    public HintorialArgs args;
+
+    public bool OnLeftClick()
+    {
+        return Hintorial.Me.Raise(type, args);
+    }
+
+    public bool OnRightClick()
+    {
+        return Hintorial.Me.Raise(type, args);
+    }
+}

@@ -1,0 +1,8 @@
+/*
+ * An empty marker component; adding it to a GameObject is all it does.
+ */
+using UnityEngine;
+
+public class IgnoreOutline : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+/*
+ * Empty perk class, found and told apart only by its type.
+ */
+namespace Pizza
+{
+    public class InstantMachinesPizzaPerk : BasicPerk
+    {
+    }
+}

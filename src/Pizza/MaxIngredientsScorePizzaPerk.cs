@@ -1,0 +1,9 @@
+/*
+ * Empty perk type; when unlocked, ingredient scoring grants Gold for every ordered ingredient.
+ */
+namespace Pizza
+{
+    public class MaxIngredientsScorePizzaPerk : BasicPerk
+    {
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * An empty MonoBehaviour with no fields or behaviour.
+ */
+using UnityEngine;
+
+namespace Pizza {
+	public class DebugDoughAndSauceCreator : MonoBehaviour
+	{
+	}
+}
