@@ -11,7 +11,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using Game;
 
 namespace Configuration
 {

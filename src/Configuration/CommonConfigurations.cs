@@ -1,0 +1,34 @@
+/*
+ * The configurations shared by every game mode, reached as Game.Configurations.Common: kitchens,
+ * input, kitchen input, menu backgrounds, event dishes, daily quests and the slicing minigame.
+ */
+namespace Configuration
+{
+	public class CommonConfigurations : ConfigurationsSubsystemBase
+	{
+		[Configuration, CreateInstance]
+		public KitchensConfiguration Kitchens { get; private set; }
+
+		[Configuration, CreateInstance]
+		public InputManagerConfiguration InputManager { get; private set; }
+
+		[Configuration, CreateInstance]
+		public KitchenInputConfiguration KitchenInput { get; private set; }
+
+		[Configuration, CreateInstance]
+		public MenuBackgroundsConfiguration MenuBackgrounds { get; private set; }
+
+		[Configuration, CreateInstance]
+		public EventDishesConfiguration EventDishes { get; private set; }
+
+		[Configuration, CreateInstance]
+		public DailyQuestsConfiguration DailyQuests { get; private set; }
+
+		[Configuration, CreateInstance]
+		public CookingNinjaConfiguration CookingNinja { get; private set; }
+
+		public CommonConfigurations(ConfigurationNodesCollection configurationNodesCollection) : base(configurationNodesCollection)
+		{
+		}
+	}
+}

@@ -1,0 +1,24 @@
+/*
+ * The game's configuration subsystem, Game.Configurations. Its groups are subsystems of their own,
+ * built from the same nodes; Initialize initializes the groups first, then its own members, and
+ * reports initialized when all are.
+ */
+using System;
+
+namespace Configuration
+{
+	public class GameConfigurations : ConfigurationsSubsystemBase
+	{
+		public CommonConfigurations Common { get; }
+
+		public GameConfigurations(ConfigurationNodesCollection configurationNodesCollection) : base(configurationNodesCollection)
+		{
+			Common = new CommonConfigurations(configurationNodesCollection);
+		}
+
+		public override void Initialize(Action initialized)
+		{
+			Common.Initialize(() => base.Initialize(initialized));
+		}
+	}
+}

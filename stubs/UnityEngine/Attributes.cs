@@ -1,0 +1,39 @@
+/*
+ * Stand-in for the engine's serialization and inspector attributes and the serialization callback
+ * interface.
+ */
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute { }
+
+	public interface ISerializationCallbackReceiver
+	{
+		void OnBeforeSerialize();
+		void OnAfterDeserialize();
+	}
+
+	public class PropertyAttribute : Attribute { }
+
+	public sealed class HeaderAttribute : PropertyAttribute
+	{
+		public readonly string header;
+		public HeaderAttribute(string header) { this.header = header; }
+	}
+
+	public sealed class TooltipAttribute : PropertyAttribute
+	{
+		public readonly string tooltip;
+		public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class CreateAssetMenuAttribute : Attribute
+	{
+		public string menuName { get; set; }
+		public string fileName { get; set; }
+		public int order { get; set; }
+	}
+}

@@ -1,0 +1,21 @@
+using System.Linq;
+using Xunit;
+
+public class InputDictionariesTests
+{
+	[Fact]
+	public void SerializedDictionariesRebuildFromTheirListsKeepingTheFirstEntry()
+	{
+		TestGame.Start();
+		ActionMapDictionary actionMaps = Game.Configurations.Common.InputManager.ActionMapsAsset.ActionMaps;
+		Assert.Equal(8, actionMaps.Count);
+		Assert.Equal("UI", actionMaps["Accept"]);
+		Assert.Equal("Default", actionMaps["Left Click"]);
+
+		InputIcons icons = Game.Configurations.Common.InputManager.KeyboardAndMouseIcons.Single();
+		Assert.Equal(Rewired.ControllerType.Keyboard, icons.controlType);
+		Assert.Equal(3, icons.inputIcons.Count);
+		Assert.Equal("MouseLeft", icons.inputIcons["Mouse Left"].Normal.name);
+		Assert.Equal("MouseWheelPressed", icons.inputIcons["Mouse Wheel"].Pressed.name);
+	}
+}
