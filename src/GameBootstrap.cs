@@ -1,6 +1,7 @@
 /*
  * The object that the game's first scene holds. It creates the game's subsystems on a persistent
- * object, initializes them one after another, and logs when the game is initialized.
+ * object and the scene's persistent managers from their prefab, initializes the subsystems one
+ * after another, and logs when the game is initialized.
  */
 using System.Collections.Generic;
 using Configuration;
@@ -10,6 +11,7 @@ using UnityEngine;
 public class GameBootstrap : MonoBehaviour
 {
 	private const string ConfigurationNodesCollectionPath = "ConfigurationNodesCollection";
+	private const string PersistentManagersPath = "PersistentManagers";
 
 	private void Awake()
 	{
@@ -18,6 +20,7 @@ public class GameBootstrap : MonoBehaviour
 		Game.Coroutines = gameObject.AddComponent<Coroutines>();
 		Game.AssetBundles = new AssetBundlesManager();
 		Game.Configurations = new GameConfigurations(Resources.Load<ConfigurationNodesCollection>(ConfigurationNodesCollectionPath));
+		Instantiate(Resources.Load<GameObject>(PersistentManagersPath));
 
 		InitializeInOrder(new List<IInitializable> { Game.Configurations }, 0);
 	}

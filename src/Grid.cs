@@ -154,7 +154,7 @@ public class Grid : TemporalSingleton<Grid>
         for (int y = 0; y < gridSizeY; y++)
         {
             // Seeds the running sum for column 0 of each row before the rolling pass.
-            for (int x = -kernelExtends; x < kernelExtends; x++)
+            for (int x = -kernelExtends; x <= kernelExtends; x++)
             {
                 int sampleX = Mathf.Clamp(x, 0, kernelExtends);
                 penaltiesHorizontalPass[0, y] += gridArray[sampleX, y].Penalty;
@@ -178,7 +178,7 @@ public class Grid : TemporalSingleton<Grid>
         // up holding the total of a kernelSize x kernelSize box.
         for (int x = 0; x < gridSizeX; x++)
         {
-            for (int y = -kernelExtends; y < kernelExtends; y++)
+            for (int y = -kernelExtends; y <= kernelExtends; y++)
             {
                 int sampleY = Mathf.Clamp(y, 0, kernelExtends);
                 penaltiesVerticalPass[x, 0] += penaltiesHorizontalPass[x, sampleY];

@@ -140,3 +140,14 @@ public partial class Heap<T> where T : IHeapItem<T>
         itemB.Index = itemIndex;
     }
 }
+
+public partial class Heap<T>
+{
+    /// <summary>
+    /// False when the right child slot is past the last item.
+    /// </summary>
+    private bool IsRightChildWithHigherPriority(int childLeftIndex, int childRightIndex)
+    {
+        return childRightIndex < Count && items[childLeftIndex].CompareTo(items[childRightIndex]) < 0;
+    }
+}

@@ -4,7 +4,6 @@
  * first entry of that type. When nothing matches, Find returns the type's default value.
  */
 using System.Collections.Generic;
-using Cardboards;
 using UnityEngine;
 using LanleTix;
 

@@ -37,3 +37,13 @@ namespace UnityEngine
 		public int order { get; set; }
 	}
 }
+
+namespace UnityEngine
+{
+	[System.AttributeUsage(System.AttributeTargets.Method, AllowMultiple = true)]
+	public sealed class ContextMenuAttribute : System.Attribute
+	{
+		public readonly string menuItem;
+		public ContextMenuAttribute(string itemName) { menuItem = itemName; }
+	}
+}

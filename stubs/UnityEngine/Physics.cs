@@ -1,11 +1,119 @@
 /*
- * Stand-in for the engine's physics: the gravity setting. No simulation runs.
+ * Stand-in for the engine's physics queries: colliders are world-space boxes taken from their
+ * transforms, and ray casts are computed against them. No simulation runs.
  */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine
 {
+	public class Collider : Component
+	{
+		public bool enabled { get; set; } = true;
+		public bool isTrigger { get; set; }
+
+		public Bounds bounds
+		{
+			get
+			{
+				Vector3[] corners = WorldCorners().ToArray();
+				Bounds result = new Bounds(corners[0], Vector3.zero);
+				foreach (Vector3 corner in corners)
+					result.Encapsulate(corner);
+				return result;
+			}
+		}
+
+		internal virtual IEnumerable<Vector3> WorldCorners() { yield return transform.position; }
+
+		internal virtual bool Raycast(Vector3 origin, Vector3 direction, out float distance)
+		{
+			distance = 0f;
+			return false;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		[SerializeField] private Vector3 m_Center = Vector3.zero;
+		[SerializeField] private Vector3 m_Size = Vector3.one;
+
+		public Vector3 center { get => m_Center; set => m_Center = value; }
+		public Vector3 size { get => m_Size; set => m_Size = value; }
+
+		internal override IEnumerable<Vector3> WorldCorners()
+		{
+			Vector3 half = m_Size * 0.5f;
+			for (int i = 0; i < 8; i++)
+				yield return transform.TransformPoint(m_Center + new Vector3((i & 1) == 0 ? -half.x : half.x, (i & 2) == 0 ? -half.y : half.y, (i & 4) == 0 ? -half.z : half.z));
+		}
+
+		/// <summary>
+		/// Slab test in the box's local space; the distance is measured back in world space.
+		/// </summary>
+		internal override bool Raycast(Vector3 origin, Vector3 direction, out float distance)
+		{
+			distance = 0f;
+			Vector3 localOrigin = transform.InverseTransformPoint(origin);
+			Vector3 localDirection = transform.InverseTransformPoint(origin + direction) - localOrigin;
+			Vector3 min = m_Center - m_Size * 0.5f, max = m_Center + m_Size * 0.5f;
+			float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
+			for (int axis = 0; axis < 3; axis++)
+			{
+				if (Math.Abs(localDirection[axis]) < 1e-9f)
+				{
+					if (localOrigin[axis] < min[axis] || localOrigin[axis] > max[axis])
+						return false;
+					continue;
+				}
+				float t1 = (min[axis] - localOrigin[axis]) / localDirection[axis];
+				float t2 = (max[axis] - localOrigin[axis]) / localDirection[axis];
+				enter = Math.Max(enter, Math.Min(t1, t2));
+				exit = Math.Min(exit, Math.Max(t1, t2));
+			}
+			if (exit < Math.Max(enter, 0f))
+				return false;
+			distance = Math.Max(enter, 0f) * direction.magnitude;
+			return true;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider { get; internal set; }
+		public Vector3 point { get; internal set; }
+		public float distance { get; internal set; }
+		public Transform transform => collider?.transform;
+	}
+
 	public static class Physics
 	{
+		public const int DefaultRaycastLayers = ~(1 << 2);
+
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+		internal static IEnumerable<Collider> ActiveColliders(int layerMask)
+		{
+			return EngineLoop.SceneObjects.Where(go => go.activeInHierarchy && (layerMask & (1 << go.layer)) != 0)
+				.SelectMany(go => go.GetComponents<Collider>())
+				.Where(c => c.enabled);
+		}
+
+		/// <summary>
+		/// Every collider the ray meets within maxDistance, in no particular order.
+		/// </summary>
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			Vector3 unit = direction.normalized;
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Collider collider in ActiveColliders(layerMask))
+			{
+				if (collider.Raycast(origin, unit, out float distance) && distance <= maxDistance)
+					hits.Add(new RaycastHit { collider = collider, distance = distance, point = origin + unit * distance });
+			}
+			return hits.ToArray();
+		}
 
 		internal static void Simulate() { }
 	}

@@ -1,0 +1,10 @@
+/*
+ * An IconsBank entry for one product type.
+ */
+using System;
+
+[Serializable]
+public class ProductTypeIcon
+{
+    public DishProductType ProductType;
+}
