@@ -6,6 +6,6 @@ using System;
 [Serializable]
 public class ActionMapCategory
 {
-	public string ActionName;
-	public string CategoryName;
+    public string ActionName;
+    public string CategoryName;
 }

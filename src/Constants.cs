@@ -1,11 +1,14 @@
 /*
- * The game's fixed values: the field of view range and the default settings, read from the
- * DefaultSettings text resource, that fill in any setting the settings file and PlayerPrefs lack.
+ * The game's fixed values: the field of view range, the fame levels, and the default settings,
+ * read from the DefaultSettings text resource, that fill in any setting the settings file and
+ * PlayerPrefs lack.
  */
+using System.Collections.Generic;
 using CS.Settings;
+using LanleTix;
 using UnityEngine;
 
-public class Constants
+public class Constants : Singleton<Constants>
 {
     public const float fovDefaultValue = 60f;
     public const float MinFov = 50f;
@@ -25,5 +28,16 @@ public class Constants
 
             return defaultSettings;
         }
+    }
+
+    [SerializeField]
+    private List<FameLevelInfo> fameLevels = new List<FameLevelInfo>();
+
+    /// <summary>
+    /// Levels past the last one answer the last level.
+    /// </summary>
+    public FameLevelInfo GetFameLevelInfo(int level)
+    {
+        return fameLevels[Mathf.Clamp(level, 0, fameLevels.Count - 1)];
     }
 }

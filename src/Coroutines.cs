@@ -8,25 +8,25 @@ using UnityEngine;
 
 public class Coroutines : MonoBehaviour
 {
-	public Coroutine StartWaitForNextFrame(Action action)
-	{
-		return StartCoroutine(WaitForNextFrameRoutine(action));
-	}
+    public Coroutine StartWaitForNextFrame(Action action)
+    {
+        return StartCoroutine(WaitForNextFrameRoutine(action));
+    }
 
-	public Coroutine StartWaitForSeconds(Action action, float seconds)
-	{
-		return StartCoroutine(WaitForSecondsRoutine(action, seconds));
-	}
+    public Coroutine StartWaitForSeconds(Action action, float seconds)
+    {
+        return StartCoroutine(WaitForSecondsRoutine(action, seconds));
+    }
 
-	private IEnumerator WaitForNextFrameRoutine(Action action)
-	{
-		yield return null;
-		action?.Invoke();
-	}
+    private IEnumerator WaitForNextFrameRoutine(Action action)
+    {
+        yield return null;
+        action?.Invoke();
+    }
 
-	private IEnumerator WaitForSecondsRoutine(Action action, float seconds)
-	{
-		yield return new WaitForSeconds(seconds);
-		action?.Invoke();
-	}
+    private IEnumerator WaitForSecondsRoutine(Action action, float seconds)
+    {
+        yield return new WaitForSeconds(seconds);
+        action?.Invoke();
+    }
 }

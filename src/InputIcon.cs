@@ -6,6 +6,6 @@ using System;
 [Serializable]
 public class InputIcon
 {
-	public string keyName;
-	public InputSpritePack keyIcon;
+    public string keyName;
+    public InputSpritePack keyIcon;
 }

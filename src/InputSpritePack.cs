@@ -7,6 +7,6 @@ using UnityEngine;
 [Serializable]
 public class InputSpritePack
 {
-	public Sprite Normal;
-	public Sprite Pressed;
+    public Sprite Normal;
+    public Sprite Pressed;
 }

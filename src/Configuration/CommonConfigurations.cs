@@ -1,6 +1,7 @@
 /*
  * The configurations shared by every game mode, reached as Game.Configurations.Common: kitchens,
- * input, kitchen input, menu backgrounds, event dishes, daily quests and the slicing minigame.
+ * recipes, input, kitchen input, menu backgrounds, event dishes, daily quests and the slicing
+ * minigame.
  */
 namespace Configuration
 {
@@ -8,6 +9,9 @@ namespace Configuration
 	{
 		[Configuration, CreateInstance]
 		public KitchensConfiguration Kitchens { get; private set; }
+
+		[Configuration, CreateInstance]
+		public RecipesConfiguration Recipes { get; private set; }
 
 		[Configuration, CreateInstance]
 		public InputManagerConfiguration InputManager { get; private set; }

@@ -11,14 +11,20 @@ namespace Configuration
 	{
 		public CommonConfigurations Common { get; }
 
+		public PizzaConfigurations Pizza { get; }
+
+		[Configuration, CreateInstance]
+		public AssetBundlesConfiguration AssetBundles { get; private set; }
+
 		public GameConfigurations(ConfigurationNodesCollection configurationNodesCollection) : base(configurationNodesCollection)
 		{
 			Common = new CommonConfigurations(configurationNodesCollection);
+			Pizza = new PizzaConfigurations(configurationNodesCollection);
 		}
 
 		public override void Initialize(Action initialized)
 		{
-			Common.Initialize(() => base.Initialize(initialized));
+			Common.Initialize(() => Pizza.Initialize(() => base.Initialize(initialized)));
 		}
 	}
 }

@@ -31,7 +31,7 @@ namespace Configuration
 		/// tutorial save is requested but unset, the default save comes back. Returns null when no
 		/// entry has the mode.
 		/// </summary>
-		public TextAsset GetDefaultSave(GameState gameType, bool getTutorialSaveIfPossible)
+		public TextAsset GetDefaultSave(GameState gameType, bool getTutorialSaveIfPossible = false)
 		{
 			foreach (GameModeData data in GameModeDataCollection)
 			{

@@ -6,12 +6,12 @@ using System;
 
 namespace Initialization
 {
-	public interface IInitializable
-	{
-		bool Initialized { get; }
+    public interface IInitializable
+    {
+        bool Initialized { get; }
 
-		void Initialize(Action initialized);
+        void Initialize(Action initialized);
 
-		void Deinitialize();
-	}
+        void Deinitialize();
+    }
 }

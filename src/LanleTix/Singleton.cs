@@ -1,5 +1,6 @@
 /*
- * The game-long singleton base: a TemporalSingleton whose object survives scene loads.
+ * The game-long singleton base: a TemporalSingleton whose object survives scene loads;
+ * SingletonClose runs when the instance is destroyed.
  */
 namespace LanleTix
 {
@@ -9,6 +10,15 @@ namespace LanleTix
         {
             DontDestroyOnLoad(gameObject);
             base.Awake();
+        }
+
+        protected override void OnSingletonDestroy()
+        {
+            SingletonClose();
+        }
+
+        protected virtual void SingletonClose()
+        {
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * The scene-scoped singleton base: the live instance registers itself in Awake and runs Init, and
- * unregisters in OnDestroy after SingletonClose. Me returns the live instance; when there is none
+ * unregisters in OnDestroy after OnSingletonDestroy. Me returns the live instance; when there is none
  * and T can be created, it creates one on a new GameObject of the current scene.
  */
 using UnityEngine;
@@ -40,7 +40,7 @@ namespace LanleTix
         {
         }
 
-        protected virtual void SingletonClose()
+        protected virtual void OnSingletonDestroy()
         {
         }
 
@@ -48,7 +48,7 @@ namespace LanleTix
         {
             if (instance == this)
             {
-                SingletonClose();
+                OnSingletonDestroy();
                 instance = null;
             }
         }

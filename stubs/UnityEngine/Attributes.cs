@@ -47,3 +47,13 @@ namespace UnityEngine
 		public ContextMenuAttribute(string itemName) { menuItem = itemName; }
 	}
 }
+
+namespace UnityEngine
+{
+	[System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : System.Attribute
+	{
+		public readonly System.Type m_Type0;
+		public RequireComponent(System.Type requiredComponent) { m_Type0 = requiredComponent; }
+	}
+}

@@ -54,6 +54,8 @@ namespace UnityEngine
 		public static void Step(float dt)
 		{
 			Time.Advance(dt);
+			InputState.NextFrame();
+			SceneManagement.SceneManager.ProcessPendingLoads();
 			List<MonoBehaviour> behaviours = ActiveBehaviours();
 			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
 			{
@@ -99,8 +101,11 @@ namespace UnityEngine
 			coroutines.Clear();
 			pendingDestroys.Clear();
 			AssetStore.Clear();
+			SceneManagement.SceneManager.Reset();
 			Time.Reset();
 			Application.quitRequested = false;
+			InputState.Reset();
+			Physics.Reset();
 			PlayerPrefs.Unload();
 		}
 	}

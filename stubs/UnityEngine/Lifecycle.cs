@@ -27,11 +27,30 @@ namespace UnityEngine
 		internal static object Send(object target, string message)
 		{
 			MethodInfo method = Find(target.GetType(), message);
-			if (method == null)
-				return null;
+			return method == null ? null : Invoke(target, method, null);
+		}
+
+		/// <summary>
+		/// Sends a message that takes one argument, such as OnTriggerEnter(Collider).
+		/// </summary>
+		internal static void Send(object target, string message, object argument)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				MethodInfo method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { argument.GetType() }, null);
+				if (method != null)
+				{
+					Invoke(target, method, new[] { argument });
+					return;
+				}
+			}
+		}
+
+		private static object Invoke(object target, MethodInfo method, object[] arguments)
+		{
 			try
 			{
-				return method.Invoke(target, null);
+				return method.Invoke(target, arguments);
 			}
 			catch (TargetInvocationException e)
 			{

@@ -98,7 +98,7 @@ namespace UnityEngine
 	[Serializable]
 	public struct LayerMask
 	{
-		private static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		private static readonly string[] layerNames = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Player", "Ingredient", "IngredientAreaTrigger", "PredictCollision" };
 
 		public int value;
 

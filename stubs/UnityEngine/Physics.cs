@@ -1,6 +1,8 @@
 /*
- * Stand-in for the engine's physics queries: colliders are world-space boxes taken from their
- * transforms, and ray casts are computed against them. No simulation runs.
+ * Stand-in for the engine's physics: colliders are world-space boxes taken from their transforms,
+ * ray casts are computed against them, and each frame the loop sends trigger enter, stay and exit
+ * messages for triggers whose bounds start, keep or stop overlapping another collider, with a
+ * Rigidbody on one side. A Rigidbody keeps its fields; there is no gravity or collision response.
  */
 using System;
 using System.Collections.Generic;
@@ -12,6 +14,7 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
+		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
 		public Bounds bounds
 		{
@@ -79,6 +82,15 @@ namespace UnityEngine
 		}
 	}
 
+	public class Rigidbody : Component
+	{
+		public bool isKinematic { get; set; }
+		public bool useGravity { get; set; } = true;
+		public Vector3 velocity { get; set; }
+
+		public void AddForce(Vector3 force) => velocity += force;
+	}
+
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
@@ -115,6 +127,37 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
-		internal static void Simulate() { }
+		private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+		internal static void Simulate()
+		{
+			List<Collider> colliders = ActiveColliders(~0).ToList();
+			HashSet<(Collider, Collider)> current = new HashSet<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Count; i++)
+			{
+				for (int j = i + 1; j < colliders.Count; j++)
+				{
+					Collider a = colliders[i], b = colliders[j];
+					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && (a.attachedRigidbody != null || b.attachedRigidbody != null) && a.bounds.Intersects(b.bounds))
+						current.Add((a, b));
+				}
+			}
+			HashSet<(Collider, Collider)> previous = touching;
+			touching = current;
+			foreach ((Collider a, Collider b) in current)
+				SendTrigger(a, b, previous.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
+			foreach ((Collider a, Collider b) in previous.Where(pair => !current.Contains(pair) && pair.Item1 && pair.Item2 && pair.Item1.enabled && pair.Item2.enabled))
+				SendTrigger(a, b, "OnTriggerExit");
+		}
+
+		private static void SendTrigger(Collider a, Collider b, string message)
+		{
+			foreach (MonoBehaviour behaviour in a.GetComponents<MonoBehaviour>())
+				Lifecycle.Send(behaviour, message, b);
+			foreach (MonoBehaviour behaviour in b.GetComponents<MonoBehaviour>())
+				Lifecycle.Send(behaviour, message, a);
+		}
+
+		internal static void Reset() => touching.Clear();
 	}
 }

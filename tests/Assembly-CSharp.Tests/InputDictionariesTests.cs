@@ -8,7 +8,7 @@ public class InputDictionariesTests
 	{
 		TestGame.Start();
 		ActionMapDictionary actionMaps = Game.Configurations.Common.InputManager.ActionMapsAsset.ActionMaps;
-		Assert.Equal(8, actionMaps.Count);
+		Assert.Equal(100, actionMaps.Count);
 		Assert.Equal("UI", actionMaps["Accept"]);
 		Assert.Equal("Default", actionMaps["Left Click"]);
 

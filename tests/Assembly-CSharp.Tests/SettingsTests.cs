@@ -18,7 +18,6 @@ public class SettingsTests : IDisposable
 	public void Dispose()
 	{
 		INI.DeInitGlobal();
-		File.Delete(Path.Combine(Application.streamingAssetsPath, "settings.ini"));
 	}
 
 	[Fact]
@@ -70,7 +69,7 @@ public class SettingsTests : IDisposable
 	public void DeInitGlobalSavesAndTheNextAccessReadsTheFileAgain()
 	{
 		string path = Path.Combine(Application.streamingAssetsPath, "settings.ini");
-		Directory.CreateDirectory(Application.streamingAssetsPath);
+		INI.DeInitGlobal();
 		File.WriteAllText(path, "[general]\nhintTutorial=false\n");
 		Assert.False(INI.GlobalConfig.GetBool("general", "hintTutorial", true));
 		INI.GlobalConfig.SetInt("video", "targetFPS", 90);

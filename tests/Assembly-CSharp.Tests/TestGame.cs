@@ -1,6 +1,7 @@
 /*
  * Starts the game for a test as the host does: a fresh engine loop and persistent data folder, the
- * game's bootstrap object, and frames until the configurations are initialized.
+ * game's bootstrap object, and frames until the configurations are initialized and the main menu
+ * is open.
  */
 using System;
 using System.IO;
@@ -18,14 +19,20 @@ internal static class TestGame
 		Game.Coroutines = null;
 		Game.AssetBundles = null;
 		Game.Configurations = null;
+		Game.UIFacade = null;
 	}
 
 	public static void Start()
 	{
 		Reset();
 		new GameObject(nameof(GameBootstrap)).AddComponent<GameBootstrap>();
-		for (int frame = 0; frame < 100 && !Game.Configurations.Initialized; frame++)
+		RunUntil(() => Game.Configurations.Initialized && GameManager.Me.IsMenu && !Game.UIFacade.LoadingScreenShown);
+	}
+
+	public static void RunUntil(Func<bool> condition, int maxFrames = 600)
+	{
+		for (int frame = 0; frame < maxFrames && !condition(); frame++)
 			EngineLoop.Step(1f / 60f);
-		Assert.True(Game.Configurations.Initialized);
+		Assert.True(condition());
 	}
 }

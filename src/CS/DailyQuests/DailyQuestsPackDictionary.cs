@@ -5,8 +5,8 @@ using System;
 
 namespace CS.DailyQuests
 {
-	[Serializable]
-	public class DailyQuestsPackDictionary
-	{
-	}
+    [Serializable]
+    public class DailyQuestsPackDictionary
+    {
+    }
 }

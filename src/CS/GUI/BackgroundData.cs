@@ -5,8 +5,8 @@ using System;
 
 namespace CS.GUI
 {
-	[Serializable]
-	public class BackgroundData
-	{
-	}
+    [Serializable]
+    public class BackgroundData
+    {
+    }
 }

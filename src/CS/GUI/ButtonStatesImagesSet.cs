@@ -5,8 +5,8 @@ using System;
 
 namespace CS.GUI
 {
-	[Serializable]
-	public class ButtonStatesImagesSet
-	{
-	}
+    [Serializable]
+    public class ButtonStatesImagesSet
+    {
+    }
 }

@@ -1,0 +1,63 @@
+/*
+ * A perk of the skill system: unlocked once bought, from the experience level MinimalLvL on. A perk
+ * that is made not unlockable cannot be unlocked. Its save cell records whether it is unlocked.
+ */
+using System;
+using UnityEngine;
+
+public class BasicPerk : MonoBehaviour
+{
+    [SerializeField]
+    private int id;
+
+    [SerializeField]
+    private int minimalLvL;
+
+    private bool unlockable = true;
+
+    public int ID => id;
+    public int MinimalLvL => minimalLvL;
+    public bool IsUnlock { get; private set; }
+
+    public void Unlock()
+    {
+        if (unlockable)
+        {
+            IsUnlock = true;
+        }
+    }
+
+    public void ForceSetUnlock(bool unlock)
+    {
+        IsUnlock = unlock;
+    }
+
+    public void ChangeUnlockability(bool unlockable)
+    {
+        this.unlockable = unlockable;
+    }
+
+    public BasicPerkSaveCell GetSaveCell()
+    {
+        return new BasicPerkSaveCell { IsUnlock = IsUnlock };
+    }
+
+    [Serializable]
+    public class BasicPerkSaveCell
+    {
+        public int ID;
+        public bool IsUnlock;
+
+        public void OnSave()
+        {
+        }
+
+        public void AfterLoad()
+        {
+            if (SkillSystem.TryGetPerkStatic(ID, out BasicPerk perk))
+            {
+                perk.ForceSetUnlock(IsUnlock);
+            }
+        }
+    }
+}

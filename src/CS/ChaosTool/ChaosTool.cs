@@ -1,0 +1,12 @@
+/*
+ * The chaos tool; Active tells whether it is in use.
+ */
+using UnityEngine;
+
+namespace CS.ChaosTool
+{
+    public class ChaosTool : MonoBehaviour
+    {
+        public static bool Active;
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * The main menu's window.
+ */
+using UnityEngine;
+
+namespace CS.GUI
+{
+    public class MainMenuUI : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The choices a Christmas dinner game starts with.
+ */
+using System;
+
+[Serializable]
+public class ChristmasDinnerData
+{
+}

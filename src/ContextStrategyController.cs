@@ -1,0 +1,10 @@
+/*
+ * Chooses the context actions offered to the player; UseUnscaledTime says whether it runs on
+ * unscaled time, as the kitchen's time settings decide.
+ */
+using LanleTix;
+
+public class ContextStrategyController : Singleton<ContextStrategyController>
+{
+    public bool UseUnscaledTime { get; set; }
+}

@@ -1,0 +1,25 @@
+/*
+ * Runs a game day: PrepareDay readies the service's time for the next day and StartDay starts it.
+ */
+public class DayFlowManager
+{
+    public bool DayStarted { get; private set; }
+
+    public bool DuringNextDayCoroutine { get; protected set; }
+
+    public virtual void PrepareDay()
+    {
+        Game.CurrentGameService.Time.PrepareNextDay();
+    }
+
+    public virtual void StartDay()
+    {
+        OnDayStarted();
+        Game.CurrentGameService.Time.StartDay();
+    }
+
+    protected void OnDayStarted()
+    {
+        DayStarted = true;
+    }
+}

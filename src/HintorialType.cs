@@ -1,0 +1,7 @@
+/*
+ * The one-time hints that Hintorial can raise.
+ */
+public enum HintorialType
+{
+    Start
+}

@@ -1,0 +1,16 @@
+/*
+ * The data that one ISaveable writes into a save. BeforeSave runs as the save is written and
+ * AfterLoad when a loaded save is applied; a pack may also carry one binary payload under an ID.
+ */
+using System.Collections.Generic;
+
+public interface ISavePack
+{
+    void AfterLoad();
+
+    void BeforeSave();
+
+    bool BinaryData(out int id, out byte[] data);
+
+    void DeserializeBinary(Dictionary<int, byte[]> data);
+}

@@ -1,0 +1,7 @@
+/*
+ * The game's leaderboards: the data of the current session.
+ */
+public class LeaderboardsService
+{
+    public LeaderboardsSessionData SessionData { get; } = new LeaderboardsSessionData();
+}

@@ -1,0 +1,6 @@
+/*
+ * The perk that resets a dish's time.
+ */
+public class ResetDishTimePerk : BasicPerk
+{
+}

@@ -1,0 +1,9 @@
+/*
+ * A kitchen stand; LockedStand is the one the player is locked into, if any.
+ */
+using UnityEngine;
+
+public class Stand : MonoBehaviour
+{
+    public static Stand LockedStand;
+}

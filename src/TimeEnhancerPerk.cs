@@ -1,0 +1,6 @@
+/*
+ * The perk that gives recipes more time.
+ */
+public class TimeEnhancerPerk : BasicPerk
+{
+}

@@ -1,0 +1,156 @@
+/*
+ * Stand-in for the gaming-platform layer (BC.GamingPlatforms): stats and unlocked achievements are
+ * kept in memory, every DLC is answered as not owned, requested leaderboards are kept in memory with
+ * no scores (nothing posts any), and there is no native platform UI and no platform settings entry.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace BC.GamingPlatforms
+{
+	public class GamingPlatformManager : GamingPlatformServices
+	{
+		public static GPInAppPurchases InAppPurchases { get; } = new GPInAppPurchases();
+		public static GPLeaderboards Leaderboards { get; } = new GPLeaderboards();
+		public static GPSettings Settings { get; } = new GPSettings();
+
+		// In expressions this hides the static class of the same name from the base, which type
+		// names (a using alias) still reach; both use this one instance.
+		public static new GPStatsAchievements StatsAchievements { get; } = new GPStatsAchievements();
+	}
+
+	public class GamingPlatformServices
+	{
+		public static class StatsAchievements
+		{
+			public static void IncrementStatForAchievements(string statName, int value) => GamingPlatformManager.StatsAchievements.IncrementStatForAchievements(statName, value);
+			public static bool IsAchievementUnlocked(string achievementId, ref bool isUnlocked) => GamingPlatformManager.StatsAchievements.IsAchievementUnlocked(achievementId, ref isUnlocked);
+			public static void UnlockAchievement(string achievementId) => GamingPlatformManager.StatsAchievements.UnlockAchievement(achievementId);
+		}
+	}
+
+	public class GPStatsAchievements
+	{
+		private readonly Dictionary<string, int> stats = new Dictionary<string, int>();
+		private readonly HashSet<string> unlockedAchievements = new HashSet<string>();
+
+		public int GetStat(string statName)
+		{
+			return statName != null && stats.TryGetValue(statName, out int value) ? value : 0;
+		}
+
+		internal void SetStat(string statName, int value)
+		{
+			if (statName != null)
+			{
+				stats[statName] = value;
+			}
+		}
+
+		public void IncrementStatForAchievements(string statName, int value)
+		{
+			SetStat(statName, GetStat(statName) + value);
+		}
+
+		public bool IsAchievementUnlocked(string achievementId, ref bool isUnlocked)
+		{
+			if (achievementId == null)
+			{
+				return false;
+			}
+			isUnlocked = unlockedAchievements.Contains(achievementId);
+			return true;
+		}
+
+		public void UnlockAchievement(string achievementId)
+		{
+			if (!string.IsNullOrEmpty(achievementId))
+			{
+				unlockedAchievements.Add(achievementId);
+			}
+		}
+	}
+
+	public class GPInAppPurchases
+	{
+		public bool IsDlcPurchased(string dlcId, out bool isOwned)
+		{
+			isOwned = false;
+			return true;
+		}
+	}
+
+	public class GPLeaderboards
+	{
+		private readonly Dictionary<string, GPLeaderboard> leaderboards = new Dictionary<string, GPLeaderboard>();
+		private readonly List<GPLeaderboardRequest> requests = new List<GPLeaderboardRequest>();
+
+		public event Action<GPLeaderboard> LeaderboardRequested;
+
+		public bool SupportsNativeUi => false;
+
+		public IReadOnlyList<GPLeaderboardRequest> Requests => requests;
+
+		public void RequestLeaderboard(GPLeaderboardRequest request)
+		{
+			requests.Add(request);
+			string id = request.LeaderboardId ?? string.Empty;
+			if (!leaderboards.TryGetValue(id, out GPLeaderboard leaderboard))
+			{
+				leaderboard = new GPLeaderboard { LeaderboardId = id };
+				leaderboards.Add(id, leaderboard);
+			}
+			LeaderboardRequested?.Invoke(leaderboard);
+		}
+
+		public void ShowNativeLeaderboardUi(string leaderboardId)
+		{
+		}
+	}
+
+	public class GPLeaderboardRequest
+	{
+		public string LeaderboardId { get; set; }
+		public GPLeaderboardCollectionType LeaderboardRequestCollectionType { get; set; }
+		public GPLeaderboardTimeSpan LeaderboardRequestTimeSpan { get; set; }
+	}
+
+	public enum GPLeaderboardCollectionType
+	{
+		Default
+	}
+
+	public enum GPLeaderboardTimeSpan
+	{
+		AllTime
+	}
+
+	public class GPLeaderboard
+	{
+		public string LeaderboardId { get; set; }
+		public List<GPLeaderboardScore> Scores { get; } = new List<GPLeaderboardScore>();
+	}
+
+	public class GPLeaderboardScore
+	{
+		public long Score { get; set; }
+	}
+
+	public class GPSettings
+	{
+		public IEnumerable<GPSettingsEntry> GetEntries(GPSettingsType type)
+		{
+			return Array.Empty<GPSettingsEntry>();
+		}
+	}
+
+	public class GPSettingsEntry
+	{
+		public string gameKey;
+	}
+
+	public enum GPSettingsType
+	{
+		Achievements
+	}
+}
