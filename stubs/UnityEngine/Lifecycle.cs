@@ -37,7 +37,8 @@ namespace UnityEngine
 		{
 			for (Type t = target.GetType(); t != null; t = t.BaseType)
 			{
-				MethodInfo method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { argument.GetType() }, null);
+				MethodInfo method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(m => m.Name == message && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(argument));
 				if (method != null)
 				{
 					Invoke(target, method, new[] { argument });

@@ -1,10 +1,11 @@
 /*
- * Starts the game for a test as the host does: a fresh engine loop and persistent data folder, the
- * game's bootstrap object, and frames until the configurations are initialized and the main menu
- * is open.
+ * Starts the game for a test as the host does: a fresh engine loop, persistent data folder and
+ * settings file, the game's bootstrap object, and frames until the configurations are initialized
+ * and the main menu is open.
  */
 using System;
 using System.IO;
+using CS.Settings;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,8 @@ internal static class TestGame
 		Game.AssetBundles = null;
 		Game.Configurations = null;
 		Game.UIFacade = null;
+		INI.DeInitGlobal();
+		File.Copy(Path.Combine(Application.dataPath, "Resources", "DefaultSettings.ini"), Path.Combine(Application.streamingAssetsPath, "settings.ini"), true);
 	}
 
 	public static void Start()
