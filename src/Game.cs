@@ -9,6 +9,7 @@ public static class Game
     public static Coroutines Coroutines { get; set; }
     public static AssetBundlesManager AssetBundles { get; set; }
     public static GameConfigurations Configurations { get; set; }
+    public static InputManager Input { get; set; }
     public static GameServices Services { get; set; }
     public static KitchenServices KitchenServices { get; set; }
     public static SaveLoadManager SaveLoadManager { get; set; }

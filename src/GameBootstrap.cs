@@ -23,6 +23,7 @@ public class GameBootstrap : MonoBehaviour
         Game.Coroutines = gameObject.AddComponent<Coroutines>();
         Game.AssetBundles = new AssetBundlesManager();
         Game.Configurations = new GameConfigurations(Resources.Load<ConfigurationNodesCollection>(ConfigurationNodesCollectionPath));
+        Game.Input = new InputManager();
         Game.Services = new GameServices();
         Game.KitchenServices = new KitchenServices();
         Game.SaveLoadManager = new SaveLoadManager();
@@ -33,7 +34,7 @@ public class GameBootstrap : MonoBehaviour
         DontDestroyOnLoad(gui);
         Game.UIFacade = gui.GetComponent<UIFacade>();
 
-        InitializeInOrder(new List<IInitializable> { Game.Configurations }, 0);
+        InitializeInOrder(new List<IInitializable> { Game.Configurations, Game.Input }, 0);
     }
 
     private void InitializeInOrder(List<IInitializable> subsystems, int index)

@@ -8,10 +8,7 @@
  * into icon sprites for control hints, and PlayerPrefs keeps the first-launch flag, the joystick
  * flag and one layout id per controller type across restarts.
  */
-using Game.Configurations.Common;
 using Initialization;
-using Localization;
-using Ionic.Zlib;
 using System;
 using System.IO;
 using System.Collections;
@@ -20,11 +17,8 @@ using System.Xml.Linq;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using Rewired;
-using Rewired.Utils;
 using CS.GUI;
-using UnityEngine.UI;
 using static Configuration.InputManagerConfigurationNode;
 
 
@@ -91,7 +85,7 @@ public class InputManager : IInitializable
     public event Action<ControllerType> OnControllerChanged;
 
     //Reference to the Player which is assigned by Rewired.
-    public Player PlayerInput
+    public Rewired.Player PlayerInput
     {
         // Looked up on every access rather than cached, so every member below acts on Rewired
         // player id 0.
@@ -889,7 +883,7 @@ public class InputManager : IInitializable
             List<ActionElementMap> maps = new List<ActionElementMap>();
             List<Sprite> tutorialSprites = null;
             string targetName;
-            var controllerType = Game.Input.PlayerInput.controllers.GetLastActiveController().type;
+            var controllerType = Game.Input.PlayerInput.controllers.GetLastActiveController()?.type;
 
             if (!Game.Input.customIconActions.Any(i => i.Action == actionName))
             {

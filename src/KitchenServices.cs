@@ -6,11 +6,14 @@ public class KitchenServices
 {
     public StandsService Stands { get; private set; }
 
+    public KitchenInput KitchenInput { get; private set; }
+
     public bool KitchenShown { get; private set; }
 
     public void HandleKitchenSceneLoaded()
     {
         Stands = new StandsService();
+        KitchenInput = new KitchenInput();
     }
 
     public void HandleKitchenSceneShown()
@@ -22,5 +25,6 @@ public class KitchenServices
     {
         KitchenShown = false;
         Stands = null;
+        KitchenInput = null;
     }
 }

@@ -57,10 +57,15 @@ namespace UnityEngine
 			components.Add(component);
 		}
 
+		/// <summary>
+		/// Puts a Transform subclass (a RectTransform) in the place of the transform, keeping its
+		/// place in the hierarchy and its local values.
+		/// </summary>
 		internal void ReplaceTransform(Transform replacement)
 		{
 			components[components.IndexOf(transform)] = replacement;
 			replacement.attachedGameObject = this;
+			transform.TransferTo(replacement);
 			transform = replacement;
 		}
 

@@ -79,6 +79,21 @@ namespace UnityEngine
 			Lifecycle.ActiveChanged(gameObject, wasActive);
 		}
 
+		internal void TransferTo(Transform replacement)
+		{
+			replacement.m_LocalPosition = m_LocalPosition;
+			replacement.m_LocalRotation = m_LocalRotation;
+			replacement.m_LocalScale = m_LocalScale;
+			replacement.parentTransform = parentTransform;
+			if (parentTransform != null)
+				parentTransform.children[parentTransform.children.IndexOf(this)] = replacement;
+			parentTransform = null;
+			replacement.children.AddRange(children);
+			foreach (Transform child in children)
+				child.parentTransform = replacement;
+			children.Clear();
+		}
+
 		internal void DetachFromParent()
 		{
 			parentTransform?.children.Remove(this);

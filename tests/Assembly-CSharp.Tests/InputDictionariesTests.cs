@@ -15,7 +15,7 @@ public class InputDictionariesTests
 		InputIcons icons = Game.Configurations.Common.InputManager.KeyboardAndMouseIcons.Single();
 		Assert.Equal(Rewired.ControllerType.Keyboard, icons.controlType);
 		Assert.Equal(3, icons.inputIcons.Count);
-		Assert.Equal("MouseLeft", icons.inputIcons["Mouse Left"].Normal.name);
+		Assert.Equal("MouseLeft", icons.inputIcons["Left Mouse Button"].Normal.name);
 		Assert.Equal("MouseWheelPressed", icons.inputIcons["Mouse Wheel"].Pressed.name);
 	}
 }

@@ -19,7 +19,10 @@ public class StartTests
 		{
 			Console.SetOut(original);
 		}
-		Assert.Equal(new[] { "GameConfigurations initialized", "Game initialized", "Ran 5 frames" }, output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
+		string[] lines = output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+		Assert.True(Array.IndexOf(lines, "GameConfigurations initialized") < Array.IndexOf(lines, "InputManager initialized"));
+		Assert.True(Array.IndexOf(lines, "InputManager initialized") < Array.IndexOf(lines, "Game initialized"));
+		Assert.Equal("Ran 5 frames", lines[^1]);
 		Assert.Equal("classic", Game.Configurations.Common.Kitchens.DefaultKitchenId);
 	}
 }

@@ -21,6 +21,7 @@ internal static class TestGame
 		Game.AssetBundles = null;
 		Game.Configurations = null;
 		Game.UIFacade = null;
+		Rewired.JoystickState.Reset();
 		INI.DeInitGlobal();
 		File.Copy(Path.Combine(Application.dataPath, "Resources", "DefaultSettings.ini"), Path.Combine(Application.streamingAssetsPath, "settings.ini"), true);
 	}
@@ -28,6 +29,15 @@ internal static class TestGame
 	public static void Start()
 	{
 		Reset();
+		Boot();
+	}
+
+	/// <summary>
+	/// Starts the game again in the same persistent data folder, as a new session would.
+	/// </summary>
+	public static void Boot()
+	{
+		EngineLoop.Reset();
 		new GameObject(nameof(GameBootstrap)).AddComponent<GameBootstrap>();
 		RunUntil(() => Game.Configurations.Initialized && GameManager.Me.IsMenu && !Game.UIFacade.LoadingScreenShown);
 	}
