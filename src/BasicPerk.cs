@@ -1,6 +1,7 @@
 /*
  * A perk of the skill system: unlocked once bought, from the experience level MinimalLvL on. A perk
- * that is made not unlockable cannot be unlocked. Its save cell records whether it is unlocked.
+ * that is made not unlockable cannot be unlocked. In the pizza sandbox, EnabledInSandbox stands for
+ * its purchase. Its save cell records whether it is unlocked.
  */
 using System;
 using UnityEngine;
@@ -13,11 +14,15 @@ public class BasicPerk : MonoBehaviour
     [SerializeField]
     private int minimalLvL;
 
+    [SerializeField]
+    private bool enabledInSandbox;
+
     private bool unlockable = true;
 
     public int ID => id;
     public int MinimalLvL => minimalLvL;
     public bool IsUnlock { get; private set; }
+    public bool EnabledInSandbox => enabledInSandbox;
 
     public void Unlock()
     {
@@ -30,6 +35,15 @@ public class BasicPerk : MonoBehaviour
     public void ForceSetUnlock(bool unlock)
     {
         IsUnlock = unlock;
+    }
+
+    /// <summary>
+    /// Switches the perk off for good: it is locked and cannot be unlocked again.
+    /// </summary>
+    public void TryDisablePerk()
+    {
+        ChangeUnlockability(false);
+        IsUnlock = false;
     }
 
     public void ChangeUnlockability(bool unlockable)

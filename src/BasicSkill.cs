@@ -25,7 +25,8 @@ public class BasicSkill : MonoBehaviour
     public int MinimalLvL => minimalLvL;
     public float[] SkillPointsCost => skillPointsCost;
     public int UpgradeLevel { get; private set; }
-    public bool IsUnlock => UpgradeLevel > 0;
+    public bool IsDisabled { get; private set; }
+    public bool IsUnlock => !IsDisabled && UpgradeLevel > 0;
 
     public event Action<int> Upgraded;
 
@@ -48,6 +49,14 @@ public class BasicSkill : MonoBehaviour
     {
         UpgradeLevel = level;
         Upgraded?.Invoke(level);
+    }
+
+    /// <summary>
+    /// Switches the skill off: it no longer counts as unlocked, whatever its level.
+    /// </summary>
+    public void TryDisableSkill()
+    {
+        IsDisabled = true;
     }
 
     public void ClearUpgradeEvent()

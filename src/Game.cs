@@ -16,6 +16,7 @@ public static class Game
     public static SceneLoader SceneLoader { get; set; }
     public static UIFacade UIFacade { get; set; }
     public static LeaderboardsService Leaderboards { get; set; }
+    public static KitchenRoutines KitchenRoutines { get; set; }
 
     public static GameService CurrentGameService => Services.Current;
     public static ClassicGameService CurrentClassicGameService => Services.Current as ClassicGameService;

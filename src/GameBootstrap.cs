@@ -29,6 +29,7 @@ public class GameBootstrap : MonoBehaviour
         Game.SaveLoadManager = new SaveLoadManager();
         Game.SceneLoader = new SceneLoader();
         Game.Leaderboards = new LeaderboardsService();
+        Game.KitchenRoutines = new KitchenRoutines();
         Instantiate(Resources.Load<GameObject>(PersistentManagersPath));
         GameObject gui = Instantiate(Resources.Load<GameObject>(GUIPath));
         DontDestroyOnLoad(gui);

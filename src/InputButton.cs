@@ -38,7 +38,7 @@ public class InputButton
         getButtonUp = Game.Input.PlayerInput.GetButtonUp(ActionName);
     }
 
-    public bool GetButton(bool showLabel, string labelLocID = "")
+    public bool GetButton(bool showLabel = false, string labelLocID = "")
     {
         if (showLabel)
         {
@@ -48,7 +48,7 @@ public class InputButton
         return getButton;
     }
 
-    public bool GetButtonDown(bool showLabel, string labelLocID = "")
+    public bool GetButtonDown(bool showLabel = false, string labelLocID = "")
     {
         if (showLabel)
         {

@@ -4,6 +4,8 @@
  */
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using CS.GUI;
 using UnityEngine;
 
 public class UIFacade : MonoBehaviour
@@ -13,6 +15,8 @@ public class UIFacade : MonoBehaviour
 
     [SerializeField]
     private GameObject fadeBackground = null;
+
+    private readonly Dictionary<string, GameObject> windows = new Dictionary<string, GameObject>();
 
     public bool PauseMenuBlocked { get; private set; }
 
@@ -45,6 +49,21 @@ public class UIFacade : MonoBehaviour
         fadeBackground.SetActive(true);
     }
 
+    /// <summary>
+    /// Fades the background in or out over duration seconds of real time, then calls back.
+    /// </summary>
+    public void ToggleFade(bool fadeIn, float duration, Action onEnd)
+    {
+        StartCoroutine(Fade(fadeIn, duration, onEnd));
+    }
+
+    private IEnumerator Fade(bool fadeIn, float duration, Action onEnd)
+    {
+        yield return new WaitForSecondsRealtime(duration);
+        fadeBackground.SetActive(fadeIn);
+        onEnd?.Invoke();
+    }
+
     public void OpenTimeConstraintSelection()
     {
         OpenWindow("TimeConstraintSelection");
@@ -61,20 +80,40 @@ public class UIFacade : MonoBehaviour
 
     private IEnumerator CallbackWhenClosed(GameObject window, Action onClosed)
     {
-        yield return new WaitWhile(() => window != null);
+        yield return new WaitWhile(() => window != null && window.activeSelf);
         onClosed?.Invoke();
     }
 
+    /// <summary>
+    /// A window's view is created the first time it opens and shown again afterwards.
+    /// </summary>
     private GameObject OpenWindow(string windowName)
     {
-        GameObject view = Resources.Load<GameObject>("UI/Windows/" + windowName);
-
-        if (view == null)
+        if (!windows.TryGetValue(windowName, out GameObject window) || window == null)
         {
-            Debug.LogError($"No view for window {windowName}");
-            return null;
+            GameObject view = Resources.Load<GameObject>("UI/Windows/" + windowName);
+
+            if (view == null)
+            {
+                Debug.LogError($"No view for window {windowName}");
+                return null;
+            }
+
+            window = Instantiate(view, transform);
+            windows[windowName] = window;
         }
 
-        return Instantiate(view, transform);
+        GUIGenericWindow genericWindow = window.GetComponent<GUIGenericWindow>();
+
+        if (genericWindow != null)
+        {
+            genericWindow.OpenWindow();
+        }
+        else
+        {
+            window.SetActive(true);
+        }
+
+        return window;
     }
 }

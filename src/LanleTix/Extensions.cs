@@ -12,5 +12,10 @@ namespace LanleTix
         {
             return value == null || (value is UnityEngine.Object engineObject && engineObject == null);
         }
+
+        public static bool IsNotNull(this object value)
+        {
+            return !value.IsNull();
+        }
     }
 }

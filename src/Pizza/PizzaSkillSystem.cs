@@ -4,12 +4,10 @@
  * perk's EnabledInSandbox flag replaces its purchase state and also filters the offered list.
  * Lookups scan the list in order and return the first match.
  */
-using Game.Configurations.Pizza.Skills;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using static Game.Configurations.Pizza.Skills.Perks;
 
 namespace Pizza
 {

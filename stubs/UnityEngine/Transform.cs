@@ -45,6 +45,11 @@ namespace UnityEngine
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 
+		/// <summary>
+		/// Moves along the transform's own axes.
+		/// </summary>
+		public void Translate(Vector3 translation) => position += rotation * translation;
+
 		public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;

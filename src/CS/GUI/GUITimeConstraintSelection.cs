@@ -25,8 +25,8 @@ namespace CS.GUI
 
         private void Awake()
         {
-            acceptButton.onClick.AddListener(DeclineTimeConstraint);
-            declineButton.onClick.AddListener(AcceptTimeConstraint);
+            acceptButton.onClick.AddListener(AcceptTimeConstraint);
+            declineButton.onClick.AddListener(DeclineTimeConstraint);
         }
 
         /// <summary>
@@ -35,8 +35,8 @@ namespace CS.GUI
         /// </summary>
         protected override void OnDestroy()
         {
-            acceptButton.onClick.RemoveListener(DeclineTimeConstraint);
-            declineButton.onClick.RemoveListener(AcceptTimeConstraint);
+            acceptButton.onClick.RemoveListener(AcceptTimeConstraint);
+            declineButton.onClick.RemoveListener(DeclineTimeConstraint);
             
             base.OnDestroy();
         }

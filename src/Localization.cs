@@ -1,0 +1,16 @@
+/*
+ * The game's translations: a term's text in the current language, or the term itself when the
+ * language has no text for it. OnLanguageChange is raised with the new language.
+ */
+using System;
+using I2.Loc;
+
+public static class Localization
+{
+    public static event Action<string> OnLanguageChange;
+
+    public static string Get(string term)
+    {
+        return LocalizationManager.GetTranslation(term) ?? term;
+    }
+}

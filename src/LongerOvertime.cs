@@ -1,0 +1,6 @@
+/*
+ * The skill that lengthens the overtime of a recipe.
+ */
+public class LongerOvertime : BasicSkill
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * The skill that gives recipes more time.
+ */
+public class LongerRecipeTime : BasicSkill
+{
+}
