@@ -32,6 +32,13 @@ public class BasicPerk : MonoBehaviour
         }
     }
 
+    public event Action OnPerkUsed;
+
+    public virtual void Use()
+    {
+        OnPerkUsed?.Invoke();
+    }
+
     public void ForceSetUnlock(bool unlock)
     {
         IsUnlock = unlock;

@@ -1,9 +1,17 @@
 /*
- * The service of the classic kitchen modes: career, sandbox, cooking school and the event modes.
+ * The service of the classic kitchen modes: career, sandbox, cooking school and the event modes,
+ * with their daily quests.
  */
 public class ClassicGameService : GameService
 {
-    private readonly DayFlowManager dayFlow = new DayFlowManager();
+    private readonly DayFlowManager dayFlow;
+
+    public ClassicGameService()
+    {
+        dayFlow = new ClassicDayFlowManager(DailyQuests);
+    }
+
+    public DailyQuestsManager DailyQuests { get; } = new DailyQuestsManager();
 
     public StandardTimeManager StandardTime { get; } = new StandardTimeManager();
 

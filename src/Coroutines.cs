@@ -1,6 +1,6 @@
 /*
  * Runs coroutines for code that has no MonoBehaviour of its own, on a persistent object: a routine,
- * or an action after the next frame or after some seconds.
+ * or an action at the end of the frame, after the next frame or after some seconds.
  */
 using System;
 using System.Collections;
@@ -8,6 +8,20 @@ using UnityEngine;
 
 public class Coroutines : MonoBehaviour
 {
+    /// <summary>
+    /// Runs the action at the end of the current frame, on the game's coroutine runner.
+    /// </summary>
+    public static Coroutine StartWaitForEndOfFrame(Action action)
+    {
+        return Game.Coroutines.StartCoroutine(WaitForEndOfFrameRoutine(action));
+    }
+
+    private static IEnumerator WaitForEndOfFrameRoutine(Action action)
+    {
+        yield return new WaitForEndOfFrame();
+        action?.Invoke();
+    }
+
     public Coroutine StartWaitForNextFrame(Action action)
     {
         return StartCoroutine(WaitForNextFrameRoutine(action));

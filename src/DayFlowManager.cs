@@ -1,6 +1,6 @@
 /*
- * Runs a game day: PrepareDay readies the service's time for the next day and StartDay starts it.
- * A started day gives the perks used a number of times a day their uses back.
+ * Runs a game day: PrepareDay readies the service's time for the next day, StartDay starts it and
+ * EndDay stops it. A started day gives the perks used a number of times a day their uses back.
  */
 using System.Linq;
 using LanleTix;
@@ -20,6 +20,17 @@ public class DayFlowManager
     {
         OnDayStarted();
         Game.CurrentGameService.Time.StartDay();
+    }
+
+    public virtual void EndDay()
+    {
+        OnDayEnded();
+        Game.CurrentGameService.Time.timeRunning = false;
+    }
+
+    protected void OnDayEnded()
+    {
+        DayStarted = false;
     }
 
     protected void OnDayStarted()

@@ -17,11 +17,12 @@ public class MultiplePerDayPerk : BasicPerk
         ResetUsages();
     }
 
-    public void Use()
+    public override void Use()
     {
         if (CanBeUse)
         {
             UsageLeft--;
+            base.Use();
         }
     }
 

@@ -1,8 +1,11 @@
 /*
- * The player's cash, fame, fame level and experience level, kept across scene loads.
+ * The player's cash, fame, fame level and experience level, kept across scene loads, with the day
+ * number, the dishes served, and what was earned today: cash by type, fame and cooking points.
  */
 using System;
+using System.Collections.Generic;
 using LanleTix;
+using Recipes;
 
 public class PlayerStats : Singleton<PlayerStats>
 {
@@ -17,8 +20,14 @@ public class PlayerStats : Singleton<PlayerStats>
     public int expLevel;
 
     public float Cash { get; private set; }
+    public int DayNum { get; set; }
+    public List<RecipeScoreData> recipesHistory = new List<RecipeScoreData>();
+    public Dictionary<CashType, float> DailyCash { get; } = new Dictionary<CashType, float>();
+    public float DailyFame { get; private set; }
+    public float DailyCP { get; private set; }
 
     public event Action<int> FameLevelChanged;
+    public event Action<float> OnFameChange;
 
     public void ForceSetCash(float cash)
     {
@@ -28,16 +37,41 @@ public class PlayerStats : Singleton<PlayerStats>
     public void ChangeCash(float amount, CashType cashType)
     {
         Cash += amount;
+        DailyCash[cashType] = (DailyCash.TryGetValue(cashType, out float daily) ? daily : 0f) + amount;
     }
 
     /// <summary>
-    /// A new game starts at fame level 0 with no fame and no experience.
+    /// Listeners get the change, negative for a loss.
+    /// </summary>
+    public void ChangeFame(float delta)
+    {
+        fame += (int)delta;
+        DailyFame += delta;
+        OnFameChange?.Invoke(delta);
+    }
+
+    public void AddCookingPoints(float points)
+    {
+        DailyCP += points;
+    }
+
+    public void ResetDailyStats()
+    {
+        DailyCash.Clear();
+        DailyFame = 0f;
+        DailyCP = 0f;
+    }
+
+    /// <summary>
+    /// A new game starts at fame level 0 with no fame, no experience and no days played.
     /// </summary>
     public void OnNewGameStart()
     {
         fame = 0;
         fameLevel = 0;
         expLevel = 0;
+        DayNum = 0;
+        recipesHistory.Clear();
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 /*
- * A classic recipe: its ID and the content it belongs to.
+ * A classic recipe: its ID, the content it belongs to and the time it is meant to take, in
+ * seconds.
  */
 using System;
 
@@ -8,4 +9,5 @@ public class Recipe
 {
     public int ID;
     public string ContentID;
+    public float EstimatedTime;
 }

@@ -1,9 +1,14 @@
 /*
  * The classic kitchen's recipes: those unlocked, those offered today, those being cooked and those
- * pinned by the player. It works while active.
+ * pinned by the player. It works while active. A served dish goes into the player's history and is
+ * announced; so is a recipe upgrade.
  */
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using LanleTix;
+using Recipes;
+using UnityEngine;
 
 public class RecipesManager : TemporalSingleton<RecipesManager>
 {
@@ -12,6 +17,30 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
     public List<Recipe> forThisDayRecipes = new List<Recipe>();
     public List<Recipe> currentRecipes = new List<Recipe>();
     public List<Recipe> pinnedRecipeTemplates = new List<Recipe>();
+
+    public event Action<RecipeScoreData> OnRecipeEnd;
+    public event Action OnRecipeUpgrade;
+
+    public float ServeTime => Time.time;
+
+    /// <summary>
+    /// The configured time for the recipe, in seconds; 0 for an unknown recipe.
+    /// </summary>
+    public float GetRecipeEstimatedTime(int recipeID)
+    {
+        return Game.Configurations.Common.Recipes.AllRecipes.FirstOrDefault(recipe => recipe.ID == recipeID)?.EstimatedTime ?? 0f;
+    }
+
+    public void EndRecipe(RecipeScoreData scoreData)
+    {
+        PlayerStats.Me.recipesHistory.Add(scoreData);
+        OnRecipeEnd?.Invoke(scoreData);
+    }
+
+    public void UpgradeRecipe(Recipe recipe)
+    {
+        OnRecipeUpgrade?.Invoke();
+    }
 
     public void UnlockRecipe(Recipe recipe)
     {

@@ -4,7 +4,6 @@
 using UnityEngine;
 
 using UnityEngine.UI;
-using SyviRen;
 
 namespace CS.DailyQuests
 {

@@ -5,10 +5,6 @@
 using UnityEngine;
 
 using CS.Quests;
-using Game;
-using Game.Func;
-using SyviRen;
-using DG.Tweening;
 
 namespace CS.DailyQuests
 {

@@ -8,10 +8,8 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 
-using SyviRen;
 
 using CS.Quests;
 

@@ -7,7 +7,6 @@ using UnityEngine;
 using Recipes;
 using System.Linq;
 
-using SyviRen;
 
 namespace CS.DailyQuests
 {

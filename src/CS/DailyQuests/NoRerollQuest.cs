@@ -4,7 +4,6 @@
  * the same perk.
  */
 using Recipes;
-using Recipes.Scoring;
 using UnityEngine;
 
 namespace CS.DailyQuests

@@ -4,7 +4,6 @@
  * unsubscribes through a fresh lookup of the perk.
  */
 using Recipes;
-using Recipes.Scoring;
 using UnityEngine;
 
 namespace CS.DailyQuests

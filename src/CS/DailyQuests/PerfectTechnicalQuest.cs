@@ -6,7 +6,6 @@
 using System.Linq;
 
 using Recipes;
-using Recipes.Scoring;
 using UnityEngine;
 
 namespace CS.DailyQuests

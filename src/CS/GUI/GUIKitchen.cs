@@ -1,5 +1,6 @@
 /*
- * The kitchen's interface: the input hints panel, and whether the side menus are hidden.
+ * The kitchen's interface: the input hints panel, the window of a served dish, and whether the side
+ * menus are hidden.
  */
 using LanleTix;
 
@@ -8,6 +9,7 @@ namespace CS.GUI
     public class GUIKitchen : Singleton<GUIKitchen>
     {
         public GUITutorial tutorial;
+        public GUIFinalWindow finalWindow;
 
         public bool SideMenusShouldBeHidden { get; set; }
     }

@@ -1,0 +1,19 @@
+/*
+ * Repairing the kitchen's broken stands: a repaired stand works again, its cost is paid, and the
+ * repair is announced with the cost.
+ */
+using System;
+using UnityEngine;
+
+public class RepairMode : MonoBehaviour
+{
+    public static event Action<int> OnRepair;
+
+    public static void RepairStand(Stand stand, int cost)
+    {
+        Game.KitchenServices.Stands.BrokenStands.Remove(stand);
+        Game.KitchenServices.Stands.WorkingStands.Add(stand);
+        PlayerStats.Me.ChangeCash(-cost, PlayerStats.CashType.CREDIT);
+        OnRepair?.Invoke(cost);
+    }
+}

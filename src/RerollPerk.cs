@@ -1,0 +1,6 @@
+/*
+ * The perk that rerolls the offered orders.
+ */
+public class RerollPerk : BasicPerk
+{
+}
