@@ -1,9 +1,10 @@
 /*
- * The game's fixed values: the field of view range, the fame levels, and the default settings,
- * read from the DefaultSettings text resource, that fill in any setting the settings file and
- * PlayerPrefs lack.
+ * The game's fixed values: the field of view range, the fame levels, the fluid settings, the star
+ * and refund thresholds of a dish, and the default settings, read from the DefaultSettings text resource, that fill in any setting the
+ * settings file and PlayerPrefs lack.
  */
 using System.Collections.Generic;
+using System.Linq;
 using CS.Settings;
 using LanleTix;
 using UnityEngine;
@@ -32,6 +33,24 @@ public class Constants : Singleton<Constants>
 
     [SerializeField]
     private List<FameLevelInfo> fameLevels = new List<FameLevelInfo>();
+
+    public FluidInfos fluidInfos = new FluidInfos();
+
+    /// <summary>
+    /// A dish of at most this many half stars may be refunded.
+    /// </summary>
+    public float DishRefundLevel = 2f;
+
+    [SerializeField]
+    private List<float> starsThresholds = new List<float>();
+
+    /// <summary>
+    /// A dish earns one half star for each threshold its score reaches.
+    /// </summary>
+    public int GetStars(float score)
+    {
+        return starsThresholds.Count(threshold => score >= threshold);
+    }
 
     /// <summary>
     /// Levels past the last one answer the last level.

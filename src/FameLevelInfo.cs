@@ -1,5 +1,6 @@
 /*
- * One fame level: its number and the fame at which it begins.
+ * One fame level: its number, the fame at which it begins, and how long a dish may run over its
+ * time and how fast its timing score drops meanwhile.
  */
 using System;
 
@@ -8,4 +9,6 @@ public class FameLevelInfo
 {
     public int level;
     public int minFame;
+    public float recipeBackupTime;
+    public float realizationOverMultiplier;
 }

@@ -55,6 +55,32 @@ public class PlayerStats : Singleton<PlayerStats>
         DailyCP += points;
     }
 
+    public float GetRecipeProfit(Recipe recipe)
+    {
+        return recipe.price;
+    }
+
+    /// <summary>
+    /// Two percent of the dish's income for each half star.
+    /// </summary>
+    public float GetRecipeTip(RecipeScoreData scoreData)
+    {
+        return scoreData.dishIncome * scoreData.stars / 50f;
+    }
+
+    /// <summary>
+    /// The recipe's fame is earned in full at five stars; fewer than half the stars lose fame.
+    /// </summary>
+    public float GetFameDelta(Recipe recipe, int stars, bool atLeastOneIngredient)
+    {
+        return recipe.fame * (stars - 5) / 5f;
+    }
+
+    public float GetExpDelta(Recipe recipe, int stars)
+    {
+        return recipe.exp * stars / 10f;
+    }
+
     public void ResetDailyStats()
     {
         DailyCash.Clear();

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using LanleTix;
 using Recipes;
+using Recipes.Scoring;
 using UnityEngine;
 
 public class RecipesManager : TemporalSingleton<RecipesManager>
@@ -29,6 +30,18 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
     public float GetRecipeEstimatedTime(int recipeID)
     {
         return Game.Configurations.Common.Recipes.AllRecipes.FirstOrDefault(recipe => recipe.ID == recipeID)?.EstimatedTime ?? 0f;
+    }
+
+    /// <summary>
+    /// Scores the dish served in the container, pays its profit, changes the fame and records it.
+    /// </summary>
+    public RecipeScoreData ServeRecipe(Recipe recipe, Container container, bool failed = false)
+    {
+        RecipeScoreData scoreData = RecipeScoreCalculator.CalculateRecipeScore(recipe, container, failed);
+        PlayerStats.Me.ChangeCash(scoreData.profit, PlayerStats.CashType.CREDIT);
+        PlayerStats.Me.ChangeFame(scoreData.fameDelta);
+        EndRecipe(scoreData);
+        return scoreData;
     }
 
     public void EndRecipe(RecipeScoreData scoreData)

@@ -1,6 +1,6 @@
 /*
  * The configurations shared by every game mode, reached as Game.Configurations.Common: kitchens,
- * recipes, input, kitchen input, menu backgrounds, event dishes, daily quests and the slicing
+ * recipes, products, input, kitchen input, menu backgrounds, event dishes, daily quests and the slicing
  * minigame.
  */
 namespace Configuration
@@ -12,6 +12,9 @@ namespace Configuration
 
 		[Configuration, CreateInstance]
 		public RecipesConfiguration Recipes { get; private set; }
+
+		[Configuration, CreateInstance]
+		public ProductsConfiguration Products { get; private set; }
 
 		[Configuration, CreateInstance]
 		public InputManagerConfiguration InputManager { get; private set; }

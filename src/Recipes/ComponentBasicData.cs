@@ -1,6 +1,6 @@
 /*
- * A dish component's final taste, technical and temperature scores, each from 0 to 1, with the
- * weight each has in the component's score.
+ * A dish component's final taste, technical, temperature and thermal scores, each from 0 to 1,
+ * with the weight each has in the component's final score.
  */
 namespace Recipes
 {
@@ -12,5 +12,8 @@ namespace Recipes
         public float finalTechnicalScore;
         public float temperatureScoreWeight;
         public float finalTemperatureScore;
+        public float thermalScoreWeight;
+        public float finalThermalScore;
+        public float finalScore;
     }
 }

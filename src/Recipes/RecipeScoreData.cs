@@ -1,6 +1,7 @@
 /*
  * The score of one served dish: which recipe it was, the day and time it was served, how long it
- * took, its stars and the scores of its components.
+ * took, the scores of its timing, quality and components, its stars and mistakes, and what it
+ * earned: income, tip, profit, fame, experience, and whether a refund is due.
  */
 using System.Collections.Generic;
 
@@ -14,6 +15,21 @@ namespace Recipes
         public float time;
         public int stars;
         public List<ComponentDetailedScore> dishComponentsScores = new List<ComponentDetailedScore>();
+        public bool failed;
+        public bool unhealthlyObject;
+        public float realizationScore;
+        public float QualityScore;
+        public float finalScore;
+        public RecipeMistakesData mistakes = new RecipeMistakesData();
+        public bool refundConditionsFulfilled;
+        public bool refundNeeded;
+        public float dishIncome;
+        public float tip;
+        public float profit;
+        public int fameDelta;
+        public float expDelta;
+        public int containerCost;
+        public bool scoredByCritic;
 
         public RecipeScoreData(Recipe recipe)
         {

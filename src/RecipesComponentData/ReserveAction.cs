@@ -44,7 +44,7 @@ namespace RecipesComponentData
                 LocId = $"desc_Reserve",
                 Suffixes = new string[] { "." },
                 SuffixesColors = new TextColor[] { TextColor.Normal },
-                XValues = new string[] { $"product_{InputPrepWork[0]}" },
+                XValues = new string[] { $"product_{InputPrepWork[0].productID}" },
                 XValuesColors = new TextColor[] { TextColor.Orange },
                 AddNewLine = true
             };

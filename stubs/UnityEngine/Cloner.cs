@@ -96,7 +96,7 @@ namespace UnityEngine
 			Type type = value.GetType();
 			if (type.IsPrimitive || type.IsEnum)
 				return value;
-			object copy = Activator.CreateInstance(type, true);
+			object copy = JsonUtility.CreateInstance(type);
 			CopyFields(value, copy, map);
 			return copy;
 		}

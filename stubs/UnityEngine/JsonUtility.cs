@@ -4,7 +4,7 @@
  * "components": [{"$type", fields...}], "children": [...]}. A field refers to an object of the same
  * prefab as {"$ref": "Child/Path:TypeName"} and to another asset as {"$asset": "bundle/name"}.
  * Fields follow the engine's rules: public or [SerializeField], not static, readonly or
- * [NonSerialized].
+ * [NonSerialized]. A value written with "$type" is read into that subclass of the field's type.
  */
 using System;
 using System.Collections;
@@ -55,7 +55,18 @@ namespace UnityEngine
 				return IsSerializable(type.GetElementType());
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 				return IsSerializable(type.GetGenericArguments()[0]);
-			return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly;
+			return type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly;
+		}
+
+		/// <summary>
+		/// Like the engine, a class without a parameterless constructor is created without
+		/// running any constructor.
+		/// </summary>
+		internal static object CreateInstance(Type type)
+		{
+			return type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(type, true)
+				: System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 		}
 
 		internal static Type FindType(string name)
@@ -199,7 +210,9 @@ namespace UnityEngine
 						list.Add(ReadValue(item, type.GetGenericArguments()[0]));
 					return list;
 				}
-				object instance = Activator.CreateInstance(type, true);
+				if (data.ValueKind == JsonValueKind.Object && data.TryGetProperty("$type", out JsonElement concreteType))
+					type = FindType(concreteType.GetString());
+				object instance = CreateInstance(type);
 				Populate(instance, data);
 				return instance;
 			}

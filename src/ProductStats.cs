@@ -1,0 +1,16 @@
+/*
+ * A product's base stats as configured: its product and the quantity of one part.
+ */
+using System;
+
+[Serializable]
+public class ProductStats
+{
+    public int productID;
+    public float quantity;
+
+    public ProductPartStats CloneToPartStats(int id, ProductType type, float partQuantity)
+    {
+        return new ProductPartStats { productID = id, type = type, quantity = partQuantity };
+    }
+}

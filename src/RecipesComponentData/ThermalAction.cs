@@ -1,0 +1,28 @@
+/*
+ * A step that heats its products for heatingTime seconds, on both sides when bothSides is set: the
+ * results are its products processed in the step's thermal way.
+ */
+using System;
+using System.Linq;
+
+namespace RecipesComponentData
+{
+    [Serializable]
+    public class ThermalAction : Action
+    {
+        public float heatingTime;
+        public bool bothSides;
+
+        public virtual GoodnesType thermalType { get; set; }
+
+        public override void CountResult()
+        {
+            base.CountResult();
+
+            foreach (ProductPartStats product in ResultProducts)
+            {
+                product.thermalGoodness.Areas[thermalType] = 1f;
+            }
+        }
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * A skewer that products are put on.
+ */
+public class Skewer : Movable
+{
+}
