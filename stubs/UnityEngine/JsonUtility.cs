@@ -38,7 +38,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (field.IsInitOnly || field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField))) || !IsSerializable(field.FieldType))
+					if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute)) || !(field.IsPublic || field.IsDefined(typeof(SerializeField))) || !IsSerializable(field.FieldType))
 						continue;
 					fields.Add(field);
 				}
