@@ -1,9 +1,12 @@
 /*
- * The player's pointer input in the kitchen: mouse axes are scaled by the mouse sensitivity from
- * the settings; the input can be locked, the player's movement switched off, and the cursor locked
+ * The player's pointer input in the kitchen. Each input frame it casts a ray from the camera
+ * through the clickable layer, within the hover range: the clickable hit is hovered, and a left
+ * click calls its click handler, unless the input is locked. Mouse axes are scaled by the mouse
+ * sensitivity from the settings; the player's movement can be switched off, and the cursor locked
  * or shown.
  */
 using CS.Settings;
+using UnityEngine;
 
 public class KitchenInput
 {
@@ -13,10 +16,46 @@ public class KitchenInput
     public bool PlayerMovementEnabled { get; set; } = true;
     public bool CursorLocked { get; private set; } = true;
     public bool CursorVisible { get; private set; }
+    public Clickable Hovered { get; private set; }
+    public Vector3 hoveredHitPoint;
+
+    public KitchenInput()
+    {
+        InputManager.OnGetInput += ReadPointer;
+    }
+
+    public void Dispose()
+    {
+        InputManager.OnGetInput -= ReadPointer;
+    }
 
     public void SetCursor(bool locked, bool visible)
     {
         CursorLocked = locked;
         CursorVisible = visible;
+    }
+
+    private void ReadPointer()
+    {
+        Camera camera = Camera.main;
+        Clickable hovered = null;
+
+        if (camera != null && !IsLocked && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, Game.Configurations.Common.KitchenInput.MaxHoverRange, Game.Configurations.Common.KitchenInput.ClickableLayer))
+        {
+            hovered = hit.collider.GetComponentInParent<Clickable>();
+            hoveredHitPoint = hit.point;
+        }
+
+        if (hovered != Hovered)
+        {
+            Hovered?.OnHover(false, false);
+            Hovered = hovered;
+            Hovered?.OnHover(true, false);
+        }
+
+        if (Hovered != null && Game.Input.LeftClick.GetButtonDown(false))
+        {
+            Hovered.OnLeftClick();
+        }
     }
 }

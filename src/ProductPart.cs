@@ -1,5 +1,5 @@
 /*
- * A piece of a product in the kitchen, with its state.
+ * A piece of a product in the kitchen, known by its product ID, with its state.
  */
 using UnityEngine;
 
@@ -7,7 +7,31 @@ public class ProductPart : Movable
 {
     public ProductPartStats stats = new ProductPartStats();
 
-    public int ID => GetInstanceID();
+    public int ID => stats.productID;
 
     public float Quantity => stats.quantity;
+
+    /// <summary>
+    /// The piece's height when turned by the rotation, from its box collider; 0 without one.
+    /// </summary>
+    public float GetProductPartYbounds(Quaternion rotation)
+    {
+        BoxCollider box = GetComponent<BoxCollider>();
+
+        if (box == null)
+        {
+            return 0f;
+        }
+
+        Vector3 size = Vector3.Scale(box.size, transform.lossyScale) * 0.5f;
+        float height = 0f;
+
+        for (int i = 0; i < 8; i++)
+        {
+            Vector3 corner = new Vector3((i & 1) == 0 ? -size.x : size.x, (i & 2) == 0 ? -size.y : size.y, (i & 4) == 0 ? -size.z : size.z);
+            height = Mathf.Max(height, (rotation * corner).y);
+        }
+
+        return height * 2f;
+    }
 }

@@ -1,11 +1,58 @@
 /*
  * Which products the player can take in the kitchen: ResetProducts returns to none unlocked,
- * UnlockAllProducts makes every product available.
+ * UnlockAllProducts makes every product available. It creates products from the product prefab and
+ * the product's data, on a spawn point or in the player's hand.
  */
 using LanleTix;
+using UnityEngine;
 
 public class ProductsManager : TemporalSingleton<ProductsManager>
 {
+    private const string ProductPrefab = "Product";
+
+    public Product CreateProduct(int id, SpawnPoint where, bool pickToHand)
+    {
+        return CreateProduct(id, where, where.transform.position, Vector3.one, where.transform.rotation, pickToHand, false);
+    }
+
+    /// <summary>
+    /// With useTransformSetup the product keeps the given pose and scale instead of taking the
+    /// spawn point's. Null for an unknown product or when the spawn point cannot take it.
+    /// </summary>
+    public Product CreateProduct(int id, SpawnPoint where, Vector3 position, Vector3 scale, Quaternion rotation, bool pickToHand, bool useTransformSetup)
+    {
+        ProductGroup data = Game.Configurations.Common.Products.GetProductByID(id);
+
+        if (data == null)
+        {
+            return null;
+        }
+
+        Product product = Instantiate(Game.AssetBundles.LoadAsset<GameObject>("products", ProductPrefab)).GetComponent<Product>();
+        product.id = id;
+        product.name = $"Product {id}";
+        ProductPart part = product.GetComponent<ProductPart>();
+        part.stats = data.stats.CloneToPartStats(id, data.type, data.stats.quantity);
+        SpawnPoint target = pickToHand ? Player.Me.MainSpawnPoint : where;
+
+        if (!target.CanTake(part))
+        {
+            Destroy(product.gameObject);
+            return null;
+        }
+
+        target.RegisterMovable(part, false, false);
+
+        if (useTransformSetup)
+        {
+            product.transform.position = position;
+            product.transform.rotation = rotation;
+            product.transform.localScale = scale;
+        }
+
+        return product;
+    }
+
     public bool AllProductsUnlocked { get; protected set; }
 
     public virtual void ResetProducts()

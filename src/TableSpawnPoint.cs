@@ -560,7 +560,7 @@ public class TableSpawnPoint : SpawnPoint
 		}
 		if (!(Player.Me.ActiveMovable is Shelter.Rifle))
 		{
-			Game.Input.LeftClick.GetButtonDown(withTimeBuffer: true, "tut_put");
+			Game.Input.LeftClick.GetButtonDown(true, "tut_put");
 		}
 	}
 

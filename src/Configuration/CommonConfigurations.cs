@@ -1,6 +1,6 @@
 /*
  * The configurations shared by every game mode, reached as Game.Configurations.Common: kitchens,
- * recipes, products, input, kitchen input, menu backgrounds, event dishes, daily quests and the slicing
+ * recipes, products, prices, input, kitchen input, menu backgrounds, event dishes, daily quests and the slicing
  * minigame.
  */
 namespace Configuration
@@ -15,6 +15,9 @@ namespace Configuration
 
 		[Configuration, CreateInstance]
 		public ProductsConfiguration Products { get; private set; }
+
+		[Configuration, CreateInstance]
+		public PricesConfiguration Prices { get; private set; }
 
 		[Configuration, CreateInstance]
 		public InputManagerConfiguration InputManager { get; private set; }

@@ -81,9 +81,11 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent);
 
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, position, rotation, null);
+
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
 		{
-			T copy = (T)Cloner.Clone(original, null);
+			T copy = (T)Cloner.Clone(original, parent);
 			Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
 			if (t != null)
 			{

@@ -129,6 +129,25 @@ namespace UnityEngine
 
 		private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
+		/// <summary>
+		/// The nearest collider the ray meets within maxDistance.
+		/// </summary>
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		{
+			RaycastHit[] hits = RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
+			hitInfo = hits.OrderBy(hit => hit.distance).FirstOrDefault();
+			return hits.Length > 0;
+		}
+
+		/// <summary>
+		/// The colliders whose bounds overlap the box, ignoring its rotation.
+		/// </summary>
+		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = ~0)
+		{
+			Bounds box = new Bounds(center, halfExtents * 2f);
+			return ActiveColliders(layerMask).Where(collider => collider.bounds.Intersects(box)).ToArray();
+		}
+
 		internal static void Simulate()
 		{
 			List<Collider> colliders = ActiveColliders(~0).ToList();

@@ -50,6 +50,11 @@ namespace UnityEngine
 		/// </summary>
 		public void Translate(Vector3 translation) => position += rotation * translation;
 
+		/// <summary>
+		/// Turns about an axis of the transform's own space.
+		/// </summary>
+		public void Rotate(Vector3 axis, float angle) => m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
+
 		public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
 		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;

@@ -15,6 +15,7 @@ internal static class TestGame
 {
 	public static void Reset()
 	{
+		Game.KitchenServices?.HandleLeavingKitchenGame();
 		EngineLoop.Reset();
 		Environment.SetEnvironmentVariable("GAME_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid()));
 		Game.Coroutines = null;
@@ -37,6 +38,7 @@ internal static class TestGame
 	/// </summary>
 	public static void Boot()
 	{
+		Game.KitchenServices?.HandleLeavingKitchenGame();
 		EngineLoop.Reset();
 		new GameObject(nameof(GameBootstrap)).AddComponent<GameBootstrap>();
 		RunUntil(() => Game.Configurations.Initialized && GameManager.Me.IsMenu && !Game.UIFacade.LoadingScreenShown);

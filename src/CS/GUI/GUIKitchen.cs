@@ -1,6 +1,6 @@
 /*
- * The kitchen's interface: the input hints panel, the window of a served dish, and whether the side
- * menus are hidden.
+ * The kitchen's interface: the input hints panel, the window of a served dish, the hover window,
+ * and whether the side menus are hidden.
  */
 using LanleTix;
 
@@ -10,6 +10,7 @@ namespace CS.GUI
     {
         public GUITutorial tutorial;
         public GUIFinalWindow finalWindow;
+        public GUIHoverWindow hoverWindow;
 
         public bool SideMenusShouldBeHidden { get; set; }
     }

@@ -1,0 +1,96 @@
+/*
+ * Carries out the player's actions on movables: picking one into the hand, dropping the held one
+ * on a spawn point, moving one between spawn points, throwing and removing one. Before a drop it
+ * can predict whether the movable would collide with something at its destination. Picking is
+ * locked while a pick is under way.
+ */
+using System;
+using System.Linq;
+using LanleTix;
+using UnityEngine;
+
+public class ActionsManager : Singleton<ActionsManager>
+{
+    public bool PickIsLocked { get; set; }
+
+    public void Pick(IMovable movable)
+    {
+        PickIsLocked = true;
+
+        if (movable == null)
+        {
+            return;
+        }
+
+        Move(movable, Player.Me.MainSpawnPoint, null, null, -1f);
+        PickIsLocked = false;
+    }
+
+    public void Drop(SpawnPoint target, Action onDropped = null)
+    {
+        IMovable held = Player.Me.ActiveMovable;
+
+        if (held != null)
+        {
+            Move(held, target, null, onDropped, -1f);
+        }
+    }
+
+    /// <summary>
+    /// Moves the movable off its spawn point onto the target, when the target can take it; the
+    /// time is how long the move lasts, with -1 for at once.
+    /// </summary>
+    public void Move(IMovable movable, SpawnPoint target, Action onStarted, Action onEnded, float time)
+    {
+        if (!target.CanTake(movable))
+        {
+            return;
+        }
+
+        onStarted?.Invoke();
+        movable.OwnerSpawnPoint?.UnregisterMovable(movable);
+        target.RegisterMovable(movable, false, false);
+        onEnded?.Invoke();
+    }
+
+    /// <summary>
+    /// Takes the movable off its spawn point and sends it off in the direction with the force.
+    /// </summary>
+    public void Throw(IMovable movable, Vector3 direction, bool fromHand, float force, bool playSound)
+    {
+        movable.OwnerSpawnPoint?.UnregisterMovable(movable);
+        Rigidbody body = movable.PhysicsController?.MoveRigidbody;
+
+        if (body != null)
+        {
+            body.AddForce(direction.normalized * force);
+        }
+    }
+
+    public void Remove(IMovable movable)
+    {
+        movable.OwnerSpawnPoint?.UnregisterMovable(movable);
+        Destroy(movable.gameObject);
+    }
+
+    /// <summary>
+    /// Calls back with true when the movable, put down where the spawn point would put it, would
+    /// overlap a solid collider other than its own and the spawn point's.
+    /// </summary>
+    public void PredictCollision(IMovable movable, SpawnPoint target, Action<bool> result)
+    {
+        Collider movableCollider = movable?.gameObject.GetComponent<Collider>();
+
+        if (movableCollider == null)
+        {
+            result(false);
+            return;
+        }
+
+        Vector3 destination = target.transform.position + target.transform.TransformDirection(target.MoveOffset(movable));
+        Bounds bounds = movableCollider.bounds;
+        bool collides = Physics.OverlapBox(destination, bounds.extents * 0.99f, Quaternion.identity)
+            .Any(other => !other.isTrigger && !other.transform.IsChildOf(movable.gameObject.transform) && !other.transform.IsChildOf(target.transform));
+        result(collides);
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * A burnt piece of food.
+ */
+public class BurnPart : Movable
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * A product that comes in a can.
+ */
+public class CannedProduct : Product
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * A skewer for the grill.
+ */
+public class GrillSkewer : Movable
+{
+}

@@ -1,0 +1,7 @@
+/*
+ * Something the player can click.
+ */
+public interface IClickable
+{
+    void OnLeftClick();
+}

@@ -1,0 +1,7 @@
+/*
+ * Something with a price.
+ */
+public interface ICost
+{
+    float Cost { get; }
+}

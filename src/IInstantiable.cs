@@ -1,0 +1,7 @@
+/*
+ * Something that makes copies of itself.
+ */
+public interface IInstantiable<T>
+{
+    T GetInstance();
+}

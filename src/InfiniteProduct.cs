@@ -1,0 +1,6 @@
+/*
+ * A product the kitchen never runs out of.
+ */
+public class InfiniteProduct : Movable
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * A source that gives a product without end.
+ */
+public class InfiniteSpawnProduct : Movable
+{
+}

@@ -1,0 +1,29 @@
+/*
+ * A tool the player can pick up and move, known across the kitchen by its global ID.
+ */
+using UnityEngine;
+
+public class MovableTool : Tool, IMovable
+{
+    [SerializeField]
+    private bool canPutOnFloor = true;
+
+    [SerializeField]
+    private float customPutDownSoundDelay;
+
+    public int GlobalId;
+
+    public float CustomPutDownSoundDelay => customPutDownSoundDelay;
+    public SpawnPoint OwnerSpawnPoint { get; set; }
+    public MovablePhysics PhysicsController => GetComponent<MovablePhysics>();
+    public bool CanPutOnFloor => canPutOnFloor;
+
+    public void OnDrop(SpawnPoint where)
+    {
+    }
+
+    public Quaternion GetMoveEndRotation(SpawnPoint where)
+    {
+        return where.transform.rotation;
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * A dispenser of a loose pizza topping that never runs out.
+ */
+namespace Pizza
+{
+    public class InfiniteLooseProductDispenser : Movable
+    {
+    }
+}

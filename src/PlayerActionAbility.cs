@@ -1,0 +1,7 @@
+/*
+ * What the player may do in the kitchen; the cooking school grants these step by step.
+ */
+public enum PlayerActionAbility
+{
+    BuyContainers
+}

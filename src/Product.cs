@@ -1,0 +1,23 @@
+/*
+ * A product taken into the kitchen, known by its product ID. Its parts are announced to the
+ * listeners when it starts, once the code that created it has subscribed.
+ */
+using System;
+using UnityEngine;
+
+public class Product : Clickable
+{
+    public int id;
+
+    public event Action<ProductPart> ProductPartSpawned;
+
+    public override void Start()
+    {
+        base.Start();
+
+        foreach (ProductPart part in GetComponentsInChildren<ProductPart>())
+        {
+            ProductPartSpawned?.Invoke(part);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The shelter's rifle.
+ */
+namespace Shelter
+{
+    public class Rifle : MovableTool
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * The sponge for cleaning.
+ */
+public class Sponge : Movable
+{
+}

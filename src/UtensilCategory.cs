@@ -1,0 +1,11 @@
+/*
+ * The kinds of kitchen utensils.
+ */
+public enum UtensilCategory
+{
+    Other,
+    Pan,
+    Pot,
+    Knife,
+    Board
+}

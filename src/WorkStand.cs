@@ -1,0 +1,6 @@
+/*
+ * A kitchen stand where tools are worked with.
+ */
+public class WorkStand : Stand
+{
+}
