@@ -70,6 +70,13 @@ public class KitchenObjectsTests
 		Assert.False(Player.Me.ActiveContainer.SaveInGame);
 		Assert.Equal(0, stack.countOfPutoff);
 		Assert.Equal(2, bought.Count);
+
+		ActionsManager.Me.Remove(Player.Me.ActiveMovable);
+		Stack crate = Place<Stack>("TomatoCrate", new Vector3(1f, 0f, 1.5f));
+		JsonUtility.FromJsonOverwrite("{\"type\": \"Product\", \"idToCreate\": 906}", crate);
+		Click(crate.transform.position);
+		Assert.Equal(906, Player.Me.ActivePart.ID);
+		Assert.IsType<Product>(bought.Last());
 		Stack.OnBuy -= bought.Add;
 
 		stack.countOfPutoff = 4;
