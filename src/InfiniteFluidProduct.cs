@@ -12,5 +12,27 @@ public class InfiniteFluidProduct : Movable
     public bool IsCarton;
     public bool IsFlourBag;
 
+    /// <summary>
+    /// The fluid left in the vessel.
+    /// </summary>
+    public float Mass = 1f;
+
     public string CustomPutDownSound => customPutDownSound;
+
+    protected new virtual void Start()
+    {
+        base.Start();
+    }
+
+    public float GetMass()
+    {
+        return Mass;
+    }
+
+    /// <summary>
+    /// Called when the flow out of the vessel, and so the mass left, has changed.
+    /// </summary>
+    public virtual void ChangeTransmissionRate()
+    {
+    }
 }

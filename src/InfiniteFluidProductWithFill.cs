@@ -3,8 +3,6 @@
  * taken as full, and after each ChangeTransmissionRate the ratio r = current mass / starting mass
  * sets the fill's position and scale. When r reaches zero the fill is hidden.
  */
-using Game.Audio;
-using Game.Gameplay;
 using UnityEngine;
 
 public class InfiniteFluidProductWithFill : InfiniteFluidProduct

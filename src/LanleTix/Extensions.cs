@@ -17,5 +17,20 @@ namespace LanleTix
         {
             return !value.IsNull();
         }
+
+        /// <summary>
+        /// True when the transform is the given one or lies under it.
+        /// </summary>
+        public static bool HasParent(this UnityEngine.Transform transform, UnityEngine.Transform parent)
+        {
+            for (UnityEngine.Transform current = transform; current != null; current = current.parent)
+            {
+                if (current == parent)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
     }
 }

@@ -17,6 +17,11 @@ namespace UnityEngine
 
 	public class PropertyAttribute : Attribute { }
 
+	public sealed class ColorUsageAttribute : PropertyAttribute
+	{
+		public ColorUsageAttribute(bool showAlpha, bool hdr) { }
+	}
+
 	public sealed class HeaderAttribute : PropertyAttribute
 	{
 		public readonly string header;

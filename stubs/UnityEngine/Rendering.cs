@@ -8,7 +8,34 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Material() { }
-		public Material(Material source) { name = source?.name; }
+		public Material(Material source)
+		{
+			name = source?.name;
+			if (source != null)
+				colors = new System.Collections.Generic.Dictionary<string, Color>(source.colors);
+		}
+
+		private System.Collections.Generic.Dictionary<string, Color> colors = new System.Collections.Generic.Dictionary<string, Color>();
+
+		public void SetColor(string name, Color value) => colors[name] = value;
+		public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : Color.black;
+	}
+
+	public class Texture : Object { }
+
+	public class Light : Behaviour
+	{
+		public float intensity { get; set; } = 1f;
+	}
+
+	/// <summary>
+	/// The scene's ambient colours.
+	/// </summary>
+	public static class RenderSettings
+	{
+		public static Color ambientSkyColor { get; set; }
+		public static Color ambientEquatorColor { get; set; }
+		public static Color ambientGroundColor { get; set; }
 	}
 
 	public class Renderer : Component
