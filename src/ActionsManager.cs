@@ -11,7 +11,14 @@ using UnityEngine;
 
 public class ActionsManager : Singleton<ActionsManager>
 {
+    private IMovable currentMovable;
+
     public bool PickIsLocked { get; set; }
+
+    public bool IsCurrentMovable(IMovable movable)
+    {
+        return currentMovable != null && currentMovable == movable;
+    }
 
     public void Pick(IMovable movable)
     {
@@ -47,10 +54,22 @@ public class ActionsManager : Singleton<ActionsManager>
             return;
         }
 
+        currentMovable = movable;
+        SetMoving(movable, true);
         onStarted?.Invoke();
         movable.OwnerSpawnPoint?.UnregisterMovable(movable);
         target.RegisterMovable(movable, false, false);
+        SetMoving(movable, false);
+        currentMovable = null;
         onEnded?.Invoke();
+    }
+
+    private static void SetMoving(IMovable movable, bool moving)
+    {
+        if (movable is Movable kitchenMovable)
+        {
+            kitchenMovable.IsMoving = moving;
+        }
     }
 
     /// <summary>

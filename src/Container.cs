@@ -25,6 +25,38 @@ public class Container : Movable, IMovableSpawnPointRegisterHandler, ICost
     public float CustomPutDownSoundDelay => customPutDownSoundDelay;
     public bool SaveInGame { get; set; } = true;
 
+    [SerializeField]
+    private bool canContainMovables = true;
+
+    public bool CanContainMovables => canContainMovables;
+    public ContainsTrigger ContainsTrigger { get; set; }
+    public Transform TriggersParent { get; set; }
+    public HeatTrigger OwnHeatTrigger { get; set; }
+
+    /// <summary>
+    /// A contents trigger found the movable inside; the container takes only loose ones, as the
+    /// movables on its spawn points are held by them.
+    /// </summary>
+    public bool MovableAttached(Movable movable)
+    {
+        return movable.OwnerSpawnPoint == null;
+    }
+
+    /// <summary>
+    /// Lets a loose movable go out of the container; one on a spawn point stays.
+    /// </summary>
+    public bool MovableDetached(IMovable movable)
+    {
+        if (movable.OwnerSpawnPoint != null)
+        {
+            return false;
+        }
+        movable.PhysicsController?.containsTriggers.Remove(ContainsTrigger);
+        movable.gameObject.GetComponent<MovableBackup>()?.Detach();
+        movable.gameObject.transform.SetParent(null);
+        return true;
+    }
+
     /// <summary>
     /// The movables directly in this container.
     /// </summary>

@@ -7,4 +7,9 @@ using LanleTix;
 public class ContextStrategyController : Singleton<ContextStrategyController>
 {
     public bool UseUnscaledTime { get; set; }
+
+    /// <summary>
+    /// True while the player is in context mode.
+    /// </summary>
+    public bool IsCurrentContextMode { get; set; }
 }

@@ -13,6 +13,18 @@ public interface IMovable
 
     bool CanPutOnFloor { get; }
 
+    /// <summary>
+    /// Its collider's bounds, or an empty box at its position without one.
+    /// </summary>
+    Bounds Bounds
+    {
+        get
+        {
+            Collider collider = gameObject.GetComponent<Collider>();
+            return collider != null ? collider.bounds : new Bounds(gameObject.transform.position, Vector3.zero);
+        }
+    }
+
     void OnDrop(SpawnPoint where);
 
     Quaternion GetMoveEndRotation(SpawnPoint where);

@@ -13,6 +13,11 @@ public class Movable : Clickable, IMovable
     public MovablePhysics PhysicsController => GetComponent<MovablePhysics>();
     public bool CanPutOnFloor => canPutOnFloor;
 
+    /// <summary>
+    /// True while the actions manager moves it.
+    /// </summary>
+    public bool IsMoving { get; set; }
+
     public virtual void OnDrop(SpawnPoint where)
     {
     }

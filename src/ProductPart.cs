@@ -12,6 +12,13 @@ public class ProductPart : Movable
     public float Quantity => stats.quantity;
 
     /// <summary>
+    /// The skewer the piece is on, or null.
+    /// </summary>
+    public Skewer OwnerSkewer { get; set; }
+
+    public JointCorrections JointCorrection => GetComponent<JointCorrections>();
+
+    /// <summary>
     /// The piece's height when turned by the rotation, from its box collider; 0 without one.
     /// </summary>
     public float GetProductPartYbounds(Quaternion rotation)

@@ -60,8 +60,9 @@ namespace UnityEngine
 			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
 			{
 				behaviour.started = true;
-				if (behaviour.isActiveAndEnabled)
-					Lifecycle.Send(behaviour, "Start");
+				// A Start that returns an enumerator runs as a coroutine, as in the engine.
+				if (behaviour.isActiveAndEnabled && Lifecycle.Send(behaviour, "Start") is System.Collections.IEnumerator routine)
+					behaviour.StartCoroutine(routine);
 			}
 			SendToActive(behaviours, "FixedUpdate");
 			Physics.Simulate();

@@ -74,6 +74,12 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			Component component = (Component)Activator.CreateInstance(componentType, true);
+			// Like the engine's serializer, a new behaviour's serialized lists and arrays start empty.
+			foreach (System.Reflection.FieldInfo field in JsonUtility.SerializedFields(componentType))
+			{
+				if (field.GetValue(component) == null && (field.FieldType.IsArray || field.FieldType.IsGenericType))
+					field.SetValue(component, field.FieldType.IsArray ? Array.CreateInstance(field.FieldType.GetElementType(), 0) : Activator.CreateInstance(field.FieldType));
+			}
 			AttachComponent(component);
 			if (component is MonoBehaviour behaviour && activeInHierarchy)
 				Lifecycle.Activate(behaviour);

@@ -13,7 +13,9 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
+		[SerializeField] private bool m_IsTrigger;
+
+		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
 		public Bounds bounds
@@ -89,7 +91,31 @@ namespace UnityEngine
 		public Vector3 velocity { get; set; }
 
 		public void AddForce(Vector3 force) => velocity += force;
+
+		/// <summary>
+		/// A body sleeps while it does not move.
+		/// </summary>
+		public bool IsSleeping() => velocity == Vector3.zero;
 	}
+
+	public class SphereCollider : Collider
+	{
+		[SerializeField] private Vector3 m_Center = Vector3.zero;
+		[SerializeField] private float m_Radius = 0.5f;
+
+		public Vector3 center { get => m_Center; set => m_Center = value; }
+		public float radius { get => m_Radius; set => m_Radius = value; }
+
+		internal override IEnumerable<Vector3> WorldCorners()
+		{
+			Vector3 world = transform.TransformPoint(m_Center);
+			float scaled = m_Radius * Mathf.Max(Mathf.Abs(transform.lossyScale.x), Mathf.Abs(transform.lossyScale.y), Mathf.Abs(transform.lossyScale.z));
+			yield return world - Vector3.one * scaled;
+			yield return world + Vector3.one * scaled;
+		}
+	}
+
+	public class MeshCollider : Collider { }
 
 	public struct RaycastHit
 	{

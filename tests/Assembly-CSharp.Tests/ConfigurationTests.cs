@@ -63,7 +63,7 @@ public class ConfigurationTests
 		Assert.Equal(12f, common.CookingNinja.MinigameSettings.ObjectThrowForceMax);
 		Assert.Equal(2f, common.CookingNinja.MinigameSettings.DelayBetweenSpawnsOverScore.Evaluate(0f));
 		Assert.Equal(2.5f, common.KitchenInput.MaxHoverRange);
-		Assert.Equal(1, (int)common.KitchenInput.ClickableLayer);
+		Assert.Equal(513, (int)common.KitchenInput.ClickableLayer);
 		Assert.Equal("DefaultKeyboardMap", common.InputManager.DefaultKeyboardMaps.Single().name);
 		Assert.Contains("Escape", common.InputManager.DefaultKeyboardMaps.Single().text);
 		Assert.Equal("Mouse Wheel", common.InputManager.CustomIconActions.Single(a => a.Action == "Scroll").Icon);

@@ -1,0 +1,7 @@
+/*
+ * A box of things that can catch fire, through its burn part.
+ */
+public class BoxOfStuff : Movable
+{
+    public BurnPart Burnpart;
+}
