@@ -10,6 +10,14 @@ public class ProductsManager : TemporalSingleton<ProductsManager>
 {
     private const string ProductPrefab = "Product";
 
+    /// <summary>
+    /// The configured product, or null for an unknown ID.
+    /// </summary>
+    public ProductGroup GetProductGroup(int id)
+    {
+        return Game.Configurations.Common.Products.GetProductByID(id);
+    }
+
     public Product CreateProduct(int id, SpawnPoint where, bool pickToHand)
     {
         return CreateProduct(id, where, where.transform.position, Vector3.one, where.transform.rotation, pickToHand, false);

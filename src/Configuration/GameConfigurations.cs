@@ -13,6 +13,8 @@ namespace Configuration
 
 		public PizzaConfigurations Pizza { get; }
 
+		public BakingConfigurations Baking { get; }
+
 		[Configuration, CreateInstance]
 		public AssetBundlesConfiguration AssetBundles { get; private set; }
 
@@ -20,11 +22,12 @@ namespace Configuration
 		{
 			Common = new CommonConfigurations(configurationNodesCollection);
 			Pizza = new PizzaConfigurations(configurationNodesCollection);
+			Baking = new BakingConfigurations(configurationNodesCollection);
 		}
 
 		public override void Initialize(Action initialized)
 		{
-			Common.Initialize(() => Pizza.Initialize(() => base.Initialize(initialized)));
+			Common.Initialize(() => Pizza.Initialize(() => Baking.Initialize(() => base.Initialize(initialized))));
 		}
 	}
 }

@@ -1,46 +1,27 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class FixturesTests
 {
-	private static void Career()
-	{
-		TestGame.Start();
-		GameManager.Me.StartBaseCareer("classic");
-		TestGame.RunUntil(() => GameManager.DuringGame);
-	}
-
-	private static void Set(object target, string field, object value) =>
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-
-	private static T Place<T>(string name, Vector3 position, bool trigger = false) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.position = position;
-		go.AddComponent<BoxCollider>().isTrigger = trigger;
-		return go.AddComponent<T>();
-	}
-
 	[Fact]
 	public void MagnetsStickToSurfacesAndACellHoldsOneFridgeMagnet()
 	{
-		Career();
-		MagneticSurface fridge = Place<MagneticSurface>("Fridge", new Vector3(5f, 0f, 0f), true);
-		Magnet magnet = Place<Magnet>("Magnet", new Vector3(0f, 0f, 0f));
+		TestGame.Career();
+		MagneticSurface fridge = TestGame.Place<MagneticSurface>("Fridge", new Vector3(5f, 0f, 0f), true);
+		Magnet magnet = TestGame.Place<Magnet>("Magnet", new Vector3(0f, 0f, 0f));
 		magnet.gameObject.AddComponent<Rigidbody>();
 		magnet.transform.position = fridge.transform.position;
 		EngineLoop.Step(0.02f);
 		Assert.Same(fridge.transform, magnet.transform.parent);
 		Assert.True(magnet.GetComponent<Rigidbody>().isKinematic);
 
-		MagneticCell cell = Place<MagneticCell>("Cell", new Vector3(10f, 0f, 0f), true);
-		Magnet plain = Place<Magnet>("Plain", new Vector3(10f, 0f, 0f));
+		MagneticCell cell = TestGame.Place<MagneticCell>("Cell", new Vector3(10f, 0f, 0f), true);
+		Magnet plain = TestGame.Place<Magnet>("Plain", new Vector3(10f, 0f, 0f));
 		plain.gameObject.AddComponent<Rigidbody>();
 		EngineLoop.Step(0.02f);
 		Assert.Null(plain.transform.parent);
 		Assert.False(cell.IsBusy());
-		FridgeMagnet souvenir = Place<FridgeMagnet>("Souvenir", new Vector3(10f, 0f, 0f));
+		FridgeMagnet souvenir = TestGame.Place<FridgeMagnet>("Souvenir", new Vector3(10f, 0f, 0f));
 		souvenir.gameObject.AddComponent<Rigidbody>();
 		EngineLoop.Step(0.02f);
 		Assert.Same(cell.transform, souvenir.transform.parent);
@@ -57,7 +38,7 @@ public class FixturesTests
 	[Fact]
 	public void FluidFillFollowsTheMassLeftAndHidesWhenEmpty()
 	{
-		Career();
+		TestGame.Career();
 		GameObject carton = new GameObject("Milk");
 		carton.SetActive(false);
 		InfiniteFluidProductWithFill milk = carton.AddComponent<InfiniteFluidProductWithFill>();
@@ -65,10 +46,10 @@ public class FixturesTests
 		fill.transform.localScale = new Vector3(2f, 1f, 3f);
 		Transform full = new GameObject("Full").transform, empty = new GameObject("Empty").transform;
 		full.position = new Vector3(0f, 1f, 0f);
-		Set(milk, "Fill", fill);
-		Set(milk, "changePosition", true);
-		Set(milk, "fillFullPosition", full);
-		Set(milk, "fillEmptyPosition", empty);
+		TestGame.Set(milk, "Fill", fill);
+		TestGame.Set(milk, "changePosition", true);
+		TestGame.Set(milk, "fillFullPosition", full);
+		TestGame.Set(milk, "fillEmptyPosition", empty);
 		milk.Mass = 4f;
 		carton.SetActive(true);
 		EngineLoop.Step(0.02f);
@@ -86,8 +67,8 @@ public class FixturesTests
 	[Fact]
 	public void ALampFollowsItsSwitchAndAmbientLightBlendsTowardTheLastTrigger()
 	{
-		Career();
-		Switch button = Place<Switch>("Switch", new Vector3(0f, 0f, 3f));
+		TestGame.Career();
+		Switch button = TestGame.Place<Switch>("Switch", new Vector3(0f, 0f, 3f));
 		GameObject lampObject = new GameObject("Lamp");
 		lampObject.SetActive(false);
 		Lamp lamp = lampObject.AddComponent<Lamp>();
@@ -95,9 +76,9 @@ public class FixturesTests
 		bulb.intensity = 0f;
 		MeshRenderer shade = lampObject.AddComponent<MeshRenderer>();
 		shade.material = new Material();
-		Set(lamp, "lightToSwitch", bulb);
-		Set(lamp, "rendererWithEmissive", shade);
-		Set(lamp, "controller", button);
+		TestGame.Set(lamp, "lightToSwitch", bulb);
+		TestGame.Set(lamp, "rendererWithEmissive", shade);
+		TestGame.Set(lamp, "controller", button);
 		lampObject.SetActive(true);
 		GameObject bare = new GameObject("BareLamp");
 		bare.AddComponent<Lamp>();
@@ -117,14 +98,14 @@ public class FixturesTests
 		Player.Me.gameObject.AddComponent<BoxCollider>();
 		Player.Me.gameObject.AddComponent<Rigidbody>();
 		RenderSettings.ambientSkyColor = Color.black;
-		AmbientLightTrigger hall = Place<AmbientLightTrigger>("Hall", new Vector3(0f, 0f, 20f), true);
-		Set(hall, "skyColor", Color.white);
-		Set(hall, "changeSeconds", 1f);
-		Set(hall, "changeCurveOverNormalizedTime", new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f)));
-		AmbientLightTrigger cellar = Place<AmbientLightTrigger>("Cellar", new Vector3(0f, 0f, 40f), true);
-		Set(cellar, "skyColor", Color.blue);
-		Set(cellar, "changeSeconds", 0f);
-		Set(cellar, "changeCurveOverNormalizedTime", new AnimationCurve(new Keyframe(0f, 1f)));
+		AmbientLightTrigger hall = TestGame.Place<AmbientLightTrigger>("Hall", new Vector3(0f, 0f, 20f), true);
+		TestGame.Set(hall, "skyColor", Color.white);
+		TestGame.Set(hall, "changeSeconds", 1f);
+		TestGame.Set(hall, "changeCurveOverNormalizedTime", new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f)));
+		AmbientLightTrigger cellar = TestGame.Place<AmbientLightTrigger>("Cellar", new Vector3(0f, 0f, 40f), true);
+		TestGame.Set(cellar, "skyColor", Color.blue);
+		TestGame.Set(cellar, "changeSeconds", 0f);
+		TestGame.Set(cellar, "changeCurveOverNormalizedTime", new AnimationCurve(new Keyframe(0f, 1f)));
 		Player.Me.transform.position = hall.transform.position;
 		EngineLoop.RunFrames(26, 0.02f);
 		Assert.InRange(RenderSettings.ambientSkyColor.r, 0.4f, 0.6f);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using CS.GUI;
 using DarkTonic.MasterAudio;
 using LanleTix;
@@ -11,24 +10,6 @@ using Xunit;
 
 public class KitchenObjectsTests
 {
-	private static void Career()
-	{
-		TestGame.Start();
-		GameManager.Me.StartBaseCareer("classic");
-		TestGame.RunUntil(() => GameManager.DuringGame);
-	}
-
-	private static void Set(object target, string field, object value) =>
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-
-	private static T Place<T>(string name, Vector3 position, bool trigger = false) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.position = position;
-		go.AddComponent<BoxCollider>().isTrigger = trigger;
-		return go.AddComponent<T>();
-	}
-
 	private static void Click(Vector3 at)
 	{
 		FpsCamera.Me.transform.position = at + Vector3.up;
@@ -43,8 +24,8 @@ public class KitchenObjectsTests
 	[Fact]
 	public void StackGivesContainersTakesEmptyOnesBackAndCountsThem()
 	{
-		Career();
-		Stack stack = Place<Stack>("PlateStack", new Vector3(0f, 0f, 1.5f));
+		TestGame.Career();
+		Stack stack = TestGame.Place<Stack>("PlateStack", new Vector3(0f, 0f, 1.5f));
 		JsonUtility.FromJsonOverwrite("{\"type\": \"Container\", \"idToCreate\": 1}", stack);
 		List<Clickable> bought = new List<Clickable>();
 		Stack.OnBuy += bought.Add;
@@ -72,7 +53,7 @@ public class KitchenObjectsTests
 		Assert.Equal(2, bought.Count);
 
 		ActionsManager.Me.Remove(Player.Me.ActiveMovable);
-		Stack crate = Place<Stack>("TomatoCrate", new Vector3(1f, 0f, 1.5f));
+		Stack crate = TestGame.Place<Stack>("TomatoCrate", new Vector3(1f, 0f, 1.5f));
 		JsonUtility.FromJsonOverwrite("{\"type\": \"Product\", \"idToCreate\": 906}", crate);
 		Click(crate.transform.position);
 		Assert.Equal(906, Player.Me.ActivePart.ID);
@@ -89,8 +70,8 @@ public class KitchenObjectsTests
 	[Fact]
 	public void TablesTakeTheHeldItemWhereTheCursorPointsUnlessItWouldCollide()
 	{
-		Career();
-		TableSpawnPoint counter = Place<TableSpawnPoint>("Counter", new Vector3(0f, 0f, 1.5f));
+		TestGame.Career();
+		TableSpawnPoint counter = TestGame.Place<TableSpawnPoint>("Counter", new Vector3(0f, 0f, 1.5f));
 		counter.tableType = TableSpawnPoint.TableType.Cupboard;
 		BoxCollider counterTop = counter.GetComponent<BoxCollider>();
 		counterTop.size = new Vector3(2f, 1f, 1f);
@@ -112,7 +93,7 @@ public class KitchenObjectsTests
 		Assert.Equal(0.1f, tomato.transform.position.y, 3);
 		Assert.True(MasterAudio.IsSoundGroupPlaying("DefaultOnTable"));
 
-		TableSpawnPoint floor = Place<TableSpawnPoint>("Floor", new Vector3(0f, -1f, 4f));
+		TableSpawnPoint floor = TestGame.Place<TableSpawnPoint>("Floor", new Vector3(0f, -1f, 4f));
 		floor.tableType = TableSpawnPoint.TableType.Floor;
 		ActionsManager.Me.Pick(tomato);
 		JsonUtility.FromJsonOverwrite("{\"canPutOnFloor\": false}", tomato);
@@ -126,7 +107,7 @@ public class KitchenObjectsTests
 	[Fact]
 	public void TongsTakeOnlyLowPiecesAndCloseTheirJaws()
 	{
-		Career();
+		TestGame.Career();
 		GameObject tongs = new GameObject("Tongs");
 		tongs.SetActive(false);
 		Fork fork = tongs.AddComponent<Fork>();
@@ -149,7 +130,7 @@ public class KitchenObjectsTests
 	[Fact]
 	public void SpawnersCreateTheirObjectsOnceAndTemporaryPointsForwardOrExpire()
 	{
-		Career();
+		TestGame.Career();
 		int spawned = 0, partsSpawned = 0;
 		SpawnPointThatSpawnsProductPart spawner = SpawnPointThatSpawnsProductPart.RequestSpawn(906, new Vector3(1f, 0f, 0f), (Product product) => spawned++);
 		spawner.ProductSpawned += product => product.ProductPartSpawned += part => partsSpawned++;
@@ -200,7 +181,7 @@ public class KitchenObjectsTests
 	[Fact]
 	public void ToolsRegisterWithTheirPriceAndAreForgottenWhenTheKitchenIsLeft()
 	{
-		Career();
+		TestGame.Career();
 		GameObject knifeObject = new GameObject("Knife");
 		knifeObject.SetActive(false);
 		MovableTool knife = knifeObject.AddComponent<MovableTool>();
@@ -225,14 +206,14 @@ public class KitchenObjectsTests
 	[Fact]
 	public void OutlineFollowsItsDoorAndTheSpawnerThrowsConfiguredObjects()
 	{
-		Career();
+		TestGame.Career();
 		GameObject cupboard = new GameObject("Cupboard");
 		cupboard.SetActive(false);
 		Door door = cupboard.AddComponent<Door>();
 		GameObject outlineObject = new GameObject("Outline");
 		outlineObject.transform.SetParent(cupboard.transform);
 		SpawnPointCustomOutline outline = outlineObject.AddComponent<SpawnPointCustomOutline>();
-		Set(outline, "door", door);
+		TestGame.Set(outline, "door", door);
 		cupboard.SetActive(true);
 		Assert.False(outline.gameObject.activeSelf);
 		door.Open();
@@ -244,9 +225,9 @@ public class KitchenObjectsTests
 		magic.SetActive(false);
 		MagicalObjectsSpawner spawner = magic.AddComponent<MagicalObjectsSpawner>();
 		DummySpawnPoint template = new GameObject("Template").AddComponent<DummySpawnPoint>();
-		Set(spawner, "beginSpawnPointTemplate", template);
-		Set(spawner, "secondsIntervalBetweenSpawns", 0.5f);
-		Set(spawner, "throwForce", 3f);
+		TestGame.Set(spawner, "beginSpawnPointTemplate", template);
+		TestGame.Set(spawner, "secondsIntervalBetweenSpawns", 0.5f);
+		TestGame.Set(spawner, "throwForce", 3f);
 		magic.SetActive(true);
 		spawner.Initialize();
 		ObjectsIDCollection collection = new ObjectsIDCollection { productIDs = new List<int> { 906, 907 }, containerIDs = new List<int> { 1 } };

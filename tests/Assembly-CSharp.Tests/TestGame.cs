@@ -5,6 +5,7 @@
  */
 using System;
 using System.IO;
+using System.Reflection;
 using CS.Settings;
 using UnityEngine;
 using Xunit;
@@ -49,5 +50,37 @@ internal static class TestGame
 		for (int frame = 0; frame < maxFrames && !condition(); frame++)
 			EngineLoop.Step(1f / 60f);
 		Assert.True(condition());
+	}
+
+	/// <summary>
+	/// Starts a classic career and runs until its kitchen is in play.
+	/// </summary>
+	public static void Career()
+	{
+		Start();
+		GameManager.Me.StartBaseCareer("classic");
+		RunUntil(() => GameManager.DuringGame);
+	}
+
+	/// <summary>
+	/// Sets a field as a designer would in a prefab, declared on the type or one of its bases.
+	/// </summary>
+	public static void Set(object target, string field, object value)
+	{
+		Type type = target.GetType();
+		while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
+			type = type.BaseType;
+		type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	/// <summary>
+	/// A new object at the position with a unit box collider, trigger or solid, and the component.
+	/// </summary>
+	public static T Place<T>(string name, Vector3 position, bool trigger = false) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = position;
+		go.AddComponent<BoxCollider>().isTrigger = trigger;
+		return go.AddComponent<T>();
 	}
 }

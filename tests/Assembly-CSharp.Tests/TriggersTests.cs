@@ -1,34 +1,11 @@
 using System.Collections.Generic;
-using System.Reflection;
+using CS.GUI;
 using LanleTix;
 using UnityEngine;
 using Xunit;
 
 public class TriggersTests
 {
-	private static void Career()
-	{
-		TestGame.Start();
-		GameManager.Me.StartBaseCareer("classic");
-		TestGame.RunUntil(() => GameManager.DuringGame);
-	}
-
-	private static void Set(object target, string field, object value)
-	{
-		System.Type type = target.GetType();
-		while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
-			type = type.BaseType;
-		type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
-
-	private static T Zone<T>(string name, Vector3 position) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.position = position;
-		go.AddComponent<BoxCollider>().isTrigger = true;
-		return go.AddComponent<T>();
-	}
-
 	/// <summary>
 	/// A product made in the hand and let go, lying loose at the position.
 	/// </summary>
@@ -44,7 +21,7 @@ public class TriggersTests
 	[Fact]
 	public void AContainerTakesInLooseMovablesAndLetsThemGo()
 	{
-		Career();
+		TestGame.Career();
 		SpawnPoint shelf = new GameObject("Shelf").AddComponent<SpawnPoint>();
 		shelf.transform.position = new Vector3(3f, 0f, 0f);
 		Container bowl = Game.KitchenServices.ObjectsFactory.CreateContainer(1, shelf, false, true, false);
@@ -90,18 +67,18 @@ public class TriggersTests
 	[Fact]
 	public void HeatZonesHeatWhatEntersThemAndPansReportTheirStove()
 	{
-		Career();
+		TestGame.Career();
 		Switch knob = new GameObject("Knob").AddComponent<Switch>();
 		Heater burner = knob.gameObject.AddComponent<Heater>();
-		Set(burner, "controller", knob);
-		Set(burner, "heat", 180f);
-		HeatTrigger stove = Zone<HeatTrigger>("Stove", new Vector3(0f, 0f, 5f));
+		TestGame.Set(burner, "controller", knob);
+		TestGame.Set(burner, "heat", 180f);
+		HeatTrigger stove = TestGame.Place<HeatTrigger>("Stove", new Vector3(0f, 0f, 5f), true);
 		stove.customHeater = burner.gameObject;
-		HeatTrigger oven = Zone<HeatTrigger>("Oven", new Vector3(0f, 0f, 10f));
+		HeatTrigger oven = TestGame.Place<HeatTrigger>("Oven", new Vector3(0f, 0f, 10f), true);
 		oven.constHeat = 120f;
-		HeatTrigger sink = Zone<HeatTrigger>("Sink", new Vector3(0f, 0f, 15f));
+		HeatTrigger sink = TestGame.Place<HeatTrigger>("Sink", new Vector3(0f, 0f, 15f), true);
 		sink.cool = true;
-		HeatRetainingTrigger warmer = Zone<HeatRetainingTrigger>("Warmer", new Vector3(0f, 0f, 20f));
+		HeatRetainingTrigger warmer = TestGame.Place<HeatRetainingTrigger>("Warmer", new Vector3(0f, 0f, 20f), true);
 		EngineLoop.Step(0.02f);
 
 		ProductPart steak = Loose(906, oven.transform.position);
@@ -133,7 +110,7 @@ public class TriggersTests
 		shelf.UnregisterMovable(pan);
 		pan.gameObject.AddComponent<BoxCollider>().isTrigger = true;
 		ContainerHeatTrigger grill = pan.gameObject.AddComponent<ContainerHeatTrigger>();
-		Set(grill, "thermalGoodnesType", GoodnesType.ThermalGrilled);
+		TestGame.Set(grill, "thermalGoodnesType", GoodnesType.ThermalGrilled);
 		grill.constHeat = 20f;
 		Assert.Same(pan, grill.FindOwnerContainer());
 		Assert.Same(grill, pan.OwnHeatTrigger);
@@ -151,35 +128,53 @@ public class TriggersTests
 	}
 
 	[Fact]
-	public void ALooseHolderCountsPartsPerColliderAndKeepsOnesThatSlipBackIn()
+	public void ALooseHolderCountsPartsPerColliderKeepsOnesThatSlipBackInAndColoursItsEffects()
 	{
-		Career();
-		LooseObjectsHolder bowl = Zone<LooseObjectsHolder>("Flour bowl", new Vector3(0f, 0f, 5f));
-		bowl.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 1f);
+		TestGame.Career();
+		SpawnPoint shelf = new GameObject("Shelf").AddComponent<SpawnPoint>();
+		shelf.transform.position = new Vector3(0f, 0f, 5f);
+		Container bowl = Game.KitchenServices.ObjectsFactory.CreateContainer(1, shelf, false, true, false);
+		LooseObjectsHolder holder = TestGame.Place<LooseObjectsHolder>("Flour", bowl.transform.position, true);
+		holder.transform.SetParent(bowl.transform);
+		holder.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 1f);
+		holder.gameObject.SetActive(false);
+		LooseObjectsHolderVisuals visuals = holder.gameObject.AddComponent<LooseObjectsHolderVisuals>();
+		ParticleSystem puff = new GameObject("Puff").AddComponent<ParticleSystem>();
+		TestGame.Set(visuals, "looseObjectsHolder", holder);
+		TestGame.Set(visuals, "insertionParticlesTemplate", puff);
+		visuals.VFXParticleType = VFXType.LooseEjection;
+		holder.gameObject.SetActive(true);
 		List<ProductPartLooseComponent> added = new List<ProductPartLooseComponent>(), removed = new List<ProductPartLooseComponent>();
-		bowl.LooseProductAdded += added.Add;
-		bowl.LooseProductsRemoved += removed.Add;
-		ProductPartLooseComponent Pile(int id, float quantity, float x)
+		holder.LooseProductAdded += added.Add;
+		holder.LooseProductsRemoved += removed.Add;
+		ProductPartLooseComponent Pile(int id, float quantity, float x, bool powdery)
 		{
 			ProductPart part = Loose(id, new Vector3(x, 0f, 0f));
 			part.stats.quantity = quantity;
-			return part.gameObject.AddComponent<ProductPartLooseComponent>();
+			ProductPartLooseComponent loose = part.gameObject.AddComponent<ProductPartLooseComponent>();
+			TestGame.Set(loose, "isPowdery", powdery);
+			return loose;
 		}
-		ProductPartLooseComponent flour = Pile(906, 1f, 10f), moreFlour = Pile(906, 1.5f, 12f), sugar = Pile(907, 3f, 14f);
-		flour.transform.position = moreFlour.transform.position = sugar.transform.position = bowl.transform.position;
+		ProductPartLooseComponent flour = Pile(906, 1f, 10f, false), moreFlour = Pile(906, 1.5f, 12f, false), sugar = Pile(907, 3f, 14f, true);
+		flour.transform.position = moreFlour.transform.position = sugar.transform.position = holder.transform.position + new Vector3(0f, 0.05f, 0f);
 		EngineLoop.Step(0.02f);
 		Assert.Equal(3, added.Count);
-		Assert.Same(bowl, flour.LooseObjectsHolder);
-		Assert.Equal(2.5f, bowl.LooseProductsAmountRead[906]);
-		Assert.Equal(3f, bowl.LooseProductsAmountRead[907]);
-		Assert.Equal(907, bowl.MostQuantityProductID);
+		Assert.Same(holder, flour.LooseObjectsHolder);
+		Assert.Equal(2.5f, holder.LooseProductsAmountRead[906]);
+		Assert.Equal(3f, holder.LooseProductsAmountRead[907]);
+		Assert.Equal(907, holder.MostQuantityProductID);
+		Assert.Same(bowl, GUIKitchen.Me.pouring.Container);
+		Assert.Equal(907, GUIKitchen.Me.pouring.ProductID);
+		ParticleSystem insertion = Assert.Single(visuals.GetComponentsInChildren<ParticleSystem>());
+		Assert.Equal(new Color(0.95f, 0.9f, 0.8f, 1f), insertion.main.startColor.color);
+		Assert.True(insertion.isPlaying);
 
 		sugar.transform.position = new Vector3(20f, 0f, 0f);
 		EngineLoop.Step(0.02f);
-		sugar.transform.position = bowl.transform.position;
+		sugar.transform.position = holder.transform.position;
 		EngineLoop.RunFrames(10, 0.02f);
 		Assert.Empty(removed);
-		Assert.Equal(907, bowl.MostQuantityProductID);
+		Assert.Equal(907, holder.MostQuantityProductID);
 
 		sugar.transform.position = new Vector3(20f, 0f, 0f);
 		EngineLoop.RunFrames(3, 0.02f);
@@ -187,9 +182,15 @@ public class TriggersTests
 		EngineLoop.RunFrames(5, 0.02f);
 		Assert.Equal(new[] { sugar }, removed);
 		Assert.Null(sugar.LooseObjectsHolder);
-		Assert.Equal(906, bowl.MostQuantityProductID);
+		Assert.Equal(906, holder.MostQuantityProductID);
+		QualityVFXController ejection = Object.FindObjectOfType<QualityVFXController>();
+		Assert.Equal(sugar.transform.position, ejection.transform.position);
+		Assert.Equal(new Color(0.8f, 0.1f, 0.1f, 1f), ejection.GetComponent<ParticleSystem>().main.startColor.color);
+		Assert.Equal(new Color(0.8f, 0.1f, 0.1f, 1f), ejection.GetComponentInChildren<Brush>(true).Color);
+		EngineLoop.RunFrames(60, 0.02f);
+		Assert.Empty(visuals.GetComponentsInChildren<ParticleSystem>());
 
 		Object.DestroyImmediate(flour.gameObject);
-		Assert.Equal(1.5f, bowl.LooseProductsAmountRead[906]);
+		Assert.Equal(1.5f, holder.LooseProductsAmountRead[906]);
 	}
 }

@@ -1,6 +1,6 @@
 /*
  * The kitchen's interface: the input hints panel, the window of a served dish, the hover window,
- * and whether the side menus are hidden.
+ * the pouring report, and whether the side menus are hidden.
  */
 using LanleTix;
 
@@ -11,6 +11,7 @@ namespace CS.GUI
         public GUITutorial tutorial;
         public GUIFinalWindow finalWindow;
         public GUIHoverWindow hoverWindow;
+        public GUIPouring pouring;
 
         public bool SideMenusShouldBeHidden { get; set; }
     }

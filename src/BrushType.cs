@@ -1,0 +1,7 @@
+/*
+ * How a brush paints.
+ */
+public enum BrushType
+{
+    Draw
+}
