@@ -42,9 +42,12 @@ public class TriggersTests
 		ProductPart below = Loose(907, bowl.transform.position + new Vector3(0f, -0.01f, 0f));
 		ProductPart inArea = Loose(906, bowl.transform.position + new Vector3(0.05f, 0.05f, 0f));
 		inArea.gameObject.layer = LayerMask.NameToLayer("IngredientAreaTrigger");
+		ProductPart moving = Loose(907, bowl.transform.position + new Vector3(-0.05f, 0.05f, 0f));
+		moving.IsMoving = true;
 		EngineLoop.Step(0.02f);
 		Assert.Null(below.transform.parent);
 		Assert.Null(inArea.transform.parent);
+		Assert.Null(moving.transform.parent);
 
 		ProductPart late = Loose(907, new Vector3(-6f, 0f, 0f));
 		late.PhysicsController.CannotBeAtached = true;
