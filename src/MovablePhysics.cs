@@ -38,6 +38,7 @@ public class MovablePhysics : MonoBehaviour
     /// The heat zone it registered last, whose heat it takes.
     /// </summary>
     public HeatTrigger CurrentHeatTrigger => heatTriggers.LastOrDefault(trigger => trigger != null);
+
     public bool IsBroken { get; private set; }
     public Rigidbody MoveRigidbody => GetComponent<Rigidbody>();
     public Renderer CurrentRenderer => GetComponent<Renderer>();
