@@ -2,8 +2,6 @@
  * GameManager's pack: the kitchen ID, the content IDs and the game state. LoadGame reads it
  * directly, so applying it does nothing more.
  */
-using System.Collections.Generic;
-
 public class GameGeneralSaveData : ISavePack
 {
     public string kitchenId;
@@ -19,24 +17,5 @@ public class GameGeneralSaveData : ISavePack
         this.kitchenId = kitchenId;
         this.contentIDCollection = contentIDCollection;
         this.gameState = gameState;
-    }
-
-    public void AfterLoad()
-    {
-    }
-
-    public void BeforeSave()
-    {
-    }
-
-    public bool BinaryData(out int id, out byte[] data)
-    {
-        id = int.MinValue;
-        data = null;
-        return false;
-    }
-
-    public void DeserializeBinary(Dictionary<int, byte[]> data)
-    {
     }
 }

@@ -1,7 +1,6 @@
 /*
  * Sets a kitchen up as a sandbox. Its save pack carries no data.
  */
-using System.Collections.Generic;
 using LanleTix;
 
 public class SandboxManager : TemporalSingleton<SandboxManager>
@@ -20,23 +19,5 @@ public class SandboxManager : TemporalSingleton<SandboxManager>
 
     public class SandboxManagerSave : ISavePack
     {
-        public void AfterLoad()
-        {
-        }
-
-        public void BeforeSave()
-        {
-        }
-
-        public bool BinaryData(out int id, out byte[] data)
-        {
-            id = int.MinValue;
-            data = null;
-            return false;
-        }
-
-        public void DeserializeBinary(Dictionary<int, byte[]> data)
-        {
-        }
     }
 }

@@ -2,7 +2,6 @@
  * The stars of the food network mode: MaxStars is the session's target; the controller spawns the
  * standard star the player has selected. Its save pack holds the session's timer.
  */
-using System.Collections.Generic;
 using LanleTix;
 
 public class StarsController : TemporalSingleton<StarsController>
@@ -26,24 +25,5 @@ public class StarsController : TemporalSingleton<StarsController>
     {
         public float StartingTime;
         public float TimeLeft;
-
-        public void AfterLoad()
-        {
-        }
-
-        public void BeforeSave()
-        {
-        }
-
-        public bool BinaryData(out int id, out byte[] data)
-        {
-            id = int.MinValue;
-            data = null;
-            return false;
-        }
-
-        public void DeserializeBinary(Dictionary<int, byte[]> data)
-        {
-        }
     }
 }
