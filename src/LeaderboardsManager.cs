@@ -1,14 +1,47 @@
 /*
- * Runs a leaderboards session for one recipe.
+ * Runs a leaderboards session for one recipe: its clock runs from the start until the dish is
+ * served, and then the results window shows the dish's scores with points of its final score
+ * (1000 for a perfect dish) and the personal best from the platform's leaderboard.
  */
 using LanleTix;
+using Recipes;
+using UnityEngine;
 
 public class LeaderboardsManager : TemporalSingleton<LeaderboardsManager>
 {
+    public static string recipeLeaderboardPrefix = "recipe_";
+
+    public static float GameTime { get; private set; }
+
+    private bool running;
+
     public Recipe CurrentRecipe { get; private set; }
 
     public void Init(Recipe recipe)
     {
         CurrentRecipe = recipe;
+        GameTime = 0f;
+        running = true;
+        RecipesManager.Me.OnRecipeEnd += HandleRecipeEnd;
+    }
+
+    private void Update()
+    {
+        if (running)
+        {
+            GameTime += Time.deltaTime;
+        }
+    }
+
+    private void HandleRecipeEnd(RecipeScoreData scoreData)
+    {
+        running = false;
+        RecipesManager.Me.OnRecipeEnd -= HandleRecipeEnd;
+        Game.UIFacade.ShowLeaderboardsSummary(scoreData, CurrentRecipe, Mathf.RoundToInt(scoreData.finalScore * 1000f));
+    }
+
+    public void RestartGame()
+    {
+        GameManager.Me.StartLeaderboards(GameManager.Me.KitchenID, CurrentRecipe);
     }
 }

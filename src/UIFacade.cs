@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CS.GUI;
+using Recipes;
 using UnityEngine;
 
 public class UIFacade : MonoBehaviour
@@ -84,10 +85,25 @@ public class UIFacade : MonoBehaviour
         onClosed?.Invoke();
     }
 
+    public void OpenSlicingWindow()
+    {
+        OpenWindow("SlicingWindow");
+    }
+
+    public void ShowTimer(KitchenTimer timer)
+    {
+        GetWindow("Timer").GetComponent<GUITimer>().ShowForTimer(timer);
+    }
+
+    public void ShowLeaderboardsSummary(RecipeScoreData scoreData, Recipe recipe, int points, int personalBest = -1)
+    {
+        GetWindow("LeaderboardsSummary").GetComponent<GUILeaderboardsSummary>().OpenWindow(scoreData, recipe, points, personalBest);
+    }
+
     /// <summary>
-    /// A window's view is created the first time it opens and shown again afterwards.
+    /// A window's view is created the first time it is asked for and kept afterwards.
     /// </summary>
-    private GameObject OpenWindow(string windowName)
+    private GameObject GetWindow(string windowName)
     {
         if (!windows.TryGetValue(windowName, out GameObject window) || window == null)
         {
@@ -101,6 +117,18 @@ public class UIFacade : MonoBehaviour
 
             window = Instantiate(view, transform);
             windows[windowName] = window;
+        }
+
+        return window;
+    }
+
+    private GameObject OpenWindow(string windowName)
+    {
+        GameObject window = GetWindow(windowName);
+
+        if (window == null)
+        {
+            return null;
         }
 
         GUIGenericWindow genericWindow = window.GetComponent<GUIGenericWindow>();

@@ -62,3 +62,16 @@ namespace UnityEngine
 		public RequireComponent(System.Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 }
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute { }
+
+	public sealed class RangeAttribute : PropertyAttribute
+	{
+		public readonly float min;
+		public readonly float max;
+		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+	}
+}

@@ -1,10 +1,12 @@
 /*
  * Stand-in for the engine's UI: selectables and buttons with their navigation and click event, and
- * text. They hold their values and invoke their listeners; nothing is drawn. EventSystem.current is
- * the live event system, created when there is none, and keeps the selected object.
+ * text and images. They hold their values and invoke their listeners; nothing is drawn.
+ * EventSystem.current is the live event system, created when there is none; it keeps the selected
+ * object and submits it when the Return key goes down, as the engine's input module does.
  */
 using System.Linq;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
@@ -32,11 +34,29 @@ namespace UnityEngine.UI
 		public bool interactable { get; set; } = true;
 	}
 
-	public class Button : Selectable
+	public class Button : Selectable, ISubmitHandler
 	{
+		[System.Serializable]
 		public class ButtonClickedEvent : UnityEvent { }
 
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+		[SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+
+		public void OnSubmit(BaseEventData eventData)
+		{
+			if (isActiveAndEnabled && interactable)
+				onClick.Invoke();
+		}
+	}
+
+	public class Image : Behaviour
+	{
+		private float fill = 1f;
+
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+		public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
 	}
 
 	public class Text : Behaviour
@@ -66,5 +86,28 @@ namespace UnityEngine.EventSystems
 		{
 			currentSelectedGameObject = selected;
 		}
+
+		private void Update()
+		{
+			if (Input.GetKeyDown(KeyCode.Return) && currentSelectedGameObject != null && currentSelectedGameObject.activeInHierarchy)
+			{
+				foreach (ISubmitHandler handler in currentSelectedGameObject.GetComponents<ISubmitHandler>())
+					handler.OnSubmit(new BaseEventData(this));
+			}
+		}
+	}
+
+	public interface IEventSystemHandler { }
+
+	public interface ISubmitHandler : IEventSystemHandler
+	{
+		void OnSubmit(BaseEventData eventData);
+	}
+
+	public class BaseEventData
+	{
+		public BaseEventData(EventSystem eventSystem) { currentInputModule = eventSystem; }
+
+		public EventSystem currentInputModule { get; }
 	}
 }

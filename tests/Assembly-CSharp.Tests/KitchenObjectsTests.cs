@@ -10,7 +10,7 @@ using Xunit;
 
 public class KitchenObjectsTests
 {
-	private static void Click(Vector3 at)
+	internal static void Click(Vector3 at)
 	{
 		FpsCamera.Me.transform.position = at + Vector3.up;
 		FpsCamera.Me.transform.rotation = Quaternion.Euler(90f, 0f, 0f);

@@ -73,7 +73,7 @@ public class RecipesTests
 		Assert.Equal(1, pour.InputContainer.ID);
 	}
 
-	private static Container Plate(params (int productId, float quantity, bool fried)[] parts)
+	internal static Container Plate(params (int productId, float quantity, bool fried)[] parts)
 	{
 		Container plate = new GameObject("Plate").AddComponent<Container>();
 		JsonUtility.FromJsonOverwrite("{\"cost\": 5}", plate);

@@ -1,6 +1,6 @@
 /*
  * The kitchen's interface: the input hints panel, the window of a served dish, the hover window,
- * the pouring report, and whether the side menus are hidden.
+ * the pouring report, the question popup, and whether the side menus are hidden.
  */
 using LanleTix;
 
@@ -12,6 +12,7 @@ namespace CS.GUI
         public GUIFinalWindow finalWindow;
         public GUIHoverWindow hoverWindow;
         public GUIPouring pouring;
+        public GUIPopup defaultPopup;
 
         public bool SideMenusShouldBeHidden { get; set; }
     }

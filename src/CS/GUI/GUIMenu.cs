@@ -1,5 +1,5 @@
 /*
- * The game's menu interface and its main menu window.
+ * The game's menu interface, its main menu window and its game modes screen.
  */
 using LanleTix;
 using UnityEngine;
@@ -11,6 +11,11 @@ namespace CS.GUI
         [SerializeField]
         private MainMenuUI mainMenuUI = null;
 
+        [SerializeField]
+        private GameModesUI gameModesUI = null;
+
         public MainMenuUI MainMenuUI => mainMenuUI;
+
+        public GameModesUI GameModesUI => gameModesUI;
     }
 }

@@ -7,5 +7,9 @@ namespace CS.GUI
 {
     public class MainMenuUI : MonoBehaviour
     {
+        public void Hide()
+        {
+            gameObject.SetActive(false);
+        }
     }
 }

@@ -4,7 +4,7 @@
  * quantity is to the target, taste and temperature are met when the product is there, and thermal
  * processing is the parts' average thermal goodness. Each score is the average over requirements
  * weighted by their weights, and the final score is the weighted average of the four; a critic
- * judges the final score squared.
+ * judges the final score squared. Each requirement's scores are kept as its product's details.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +19,7 @@ namespace Recipes.Scoring
             List<ProductPart> parts = container.GetPartsRecursive();
             float taste = 0f, technical = 0f, temperature = 0f, thermal = 0f;
             float tasteWeight = 0f, technicalWeight = 0f, temperatureWeight = 0f, thermalWeight = 0f;
+            ComponentDetailedScore score = new ComponentDetailedScore();
 
             foreach (DishComponentQualityRequirements requirement in componentData.qualityRequirements)
             {
@@ -36,9 +37,17 @@ namespace Recipes.Scoring
                 technicalWeight += requirement.technicalWeight;
                 temperatureWeight += requirement.temperatureWeight;
                 thermalWeight += requirement.thermalWeight;
+                score.productsDetails.Add(new ProductDetailedScore
+                {
+                    ProductID = requirement.productID,
+                    ProductQuantity = quantity,
+                    TasteDetails = new ProductDetailedScoreBase { Score01 = present, ScoreWeight = requirement.tasteWeight },
+                    ThermalDetails = new ProductDetailedScoreBase { Score01 = thermalScore, ScoreWeight = requirement.thermalWeight },
+                    TechnicalDetails = new ProductDetailedTechnicalScore { Score01 = quantityScore, ScoreWeight = requirement.technicalWeight, ExpectedAmountOfProductTypeInComponent = requirement.targetQuantity },
+                    TemperatureDetails = new ProductDetailedScoreBase { Score01 = present, ScoreWeight = requirement.temperatureWeight }
+                });
             }
 
-            ComponentDetailedScore score = new ComponentDetailedScore();
             ComponentBasicData data = score.ComponentBasicData;
             data.tasteScoreWeight = tasteWeight;
             data.technicalScoreWeight = technicalWeight;

@@ -10,7 +10,7 @@ namespace BC.GamingPlatforms
 {
 	public class GamingPlatformManager : GamingPlatformServices
 	{
-		public static GPInAppPurchases InAppPurchases { get; } = new GPInAppPurchases();
+		public static GPInAppPurchases InAppPurchases { get; private set; } = new GPInAppPurchases();
 		public static GPLeaderboards Leaderboards { get; } = new GPLeaderboards();
 		public static GPSettings Settings { get; } = new GPSettings();
 
@@ -73,7 +73,7 @@ namespace BC.GamingPlatforms
 
 	public class GPInAppPurchases
 	{
-		public bool IsDlcPurchased(string dlcId, out bool isOwned)
+		public virtual bool IsDlcPurchased(string dlcId, out bool isOwned)
 		{
 			isOwned = false;
 			return true;

@@ -1,0 +1,17 @@
+/*
+ * Stand-in for the engine's Animator: it keeps its parameters (a trigger reads as a bool, set until
+ * reset) and plays nothing.
+ */
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
+		public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
+		public void SetTrigger(string name) => bools[name] = true;
+		public void ResetTrigger(string name) => bools[name] = false;
+	}
+}
