@@ -915,6 +915,7 @@ public class GameManager : Singleton<GameManager>, ISaveable
                     TemporalSingleton<ProductsManager>.Me.ResetProducts();
                     TemporalSingleton<SandboxManager>.Me.Initialize();
                     Game.Coroutines.StartCoroutine(InitLeaderboards(recipe));
+                    CS.Gallarix.CardboardsSpawner.Me.Initialize(recipe);
                 }));
             });
         }));

@@ -52,6 +52,14 @@ public class MovablePhysics : MonoBehaviour
     }
 
     /// <summary>
+    /// Breaks it as Break() does; the hit and the force would only send its pieces flying.
+    /// </summary>
+    public void Break(Collision hit, float force)
+    {
+        Break();
+    }
+
+    /// <summary>
     /// Registers the heat zone; false when it was registered already.
     /// </summary>
     public bool AddHeatTrigger(HeatTrigger heatTrigger)

@@ -2,7 +2,8 @@
  * Stand-in for the engine's physics: colliders are world-space boxes taken from their transforms,
  * ray casts are computed against them, and each frame the loop sends trigger enter, stay and exit
  * messages for triggers whose bounds start, keep or stop overlapping another collider, with a
- * Rigidbody on one side. A Rigidbody keeps its fields; there is no gravity or collision response.
+ * Rigidbody on one side, and collision enter messages when two solid colliders, with a Rigidbody on
+ * one side, start to overlap. A Rigidbody keeps its fields; there is no gravity or collision response.
  */
 using System;
 using System.Collections.Generic;
@@ -183,15 +184,17 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if ((a.isTrigger || b.isTrigger) && a.gameObject != b.gameObject && (a.attachedRigidbody != null || b.attachedRigidbody != null) && a.bounds.Intersects(b.bounds))
+					if (a.gameObject != b.gameObject && (a.attachedRigidbody != null || b.attachedRigidbody != null) && a.bounds.Intersects(b.bounds))
 						current.Add((a, b));
 				}
 			}
 			HashSet<(Collider, Collider)> previous = touching;
 			touching = current;
-			foreach ((Collider a, Collider b) in current)
+			foreach ((Collider a, Collider b) in current.Where(pair => pair.Item1.isTrigger || pair.Item2.isTrigger))
 				SendTrigger(a, b, previous.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
-			foreach ((Collider a, Collider b) in previous.Where(pair => !current.Contains(pair) && pair.Item1 && pair.Item2 && pair.Item1.enabled && pair.Item2.enabled))
+			foreach ((Collider a, Collider b) in current.Where(pair => !pair.Item1.isTrigger && !pair.Item2.isTrigger && !previous.Contains(pair) && pair.Item1.attachedRigidbody != pair.Item2.attachedRigidbody))
+				SendCollision(a, b);
+			foreach ((Collider a, Collider b) in previous.Where(pair => !current.Contains(pair) && pair.Item1 && pair.Item2 && pair.Item1.enabled && pair.Item2.enabled && (pair.Item1.isTrigger || pair.Item2.isTrigger)))
 				SendTrigger(a, b, "OnTriggerExit");
 		}
 
@@ -201,6 +204,14 @@ namespace UnityEngine
 				Lifecycle.Send(behaviour, message, b);
 			foreach (MonoBehaviour behaviour in b.GetComponents<MonoBehaviour>())
 				Lifecycle.Send(behaviour, message, a);
+		}
+
+		private static void SendCollision(Collider a, Collider b)
+		{
+			foreach (MonoBehaviour behaviour in a.GetComponents<MonoBehaviour>())
+				Lifecycle.Send(behaviour, "OnCollisionEnter", new Collision(b));
+			foreach (MonoBehaviour behaviour in b.GetComponents<MonoBehaviour>())
+				Lifecycle.Send(behaviour, "OnCollisionEnter", new Collision(a));
 		}
 
 		internal static void Reset() => touching.Clear();

@@ -1,5 +1,6 @@
 /*
- * Stand-in for the engine's rendering components: a renderer keeps its material and reports its
+ * Stand-in for the engine's rendering components: a renderer keeps its material (its own copy of the
+ * shared one once asked for it), a material its colours and floats, and a renderer reports its
  * bounds from the object's box collider, or a unit box at its position; a camera keeps its settings
  * and gives the ray through a screen point along its forward axis. Nothing is drawn.
  */
@@ -12,13 +13,21 @@ namespace UnityEngine
 		{
 			name = source?.name;
 			if (source != null)
+			{
 				colors = new System.Collections.Generic.Dictionary<string, Color>(source.colors);
+				floats = new System.Collections.Generic.Dictionary<string, float>(source.floats);
+			}
 		}
 
 		private System.Collections.Generic.Dictionary<string, Color> colors = new System.Collections.Generic.Dictionary<string, Color>();
 
 		public void SetColor(string name, Color value) => colors[name] = value;
 		public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : Color.black;
+
+		private System.Collections.Generic.Dictionary<string, float> floats = new System.Collections.Generic.Dictionary<string, float>();
+
+		public void SetFloat(string name, float value) => floats[name] = value;
+		public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0f;
 	}
 
 	public class Texture : Object { }
@@ -41,7 +50,26 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material material { get; set; }
+		[SerializeField] private Material m_Material;
+		private bool ownMaterial;
+
+		public Material material
+		{
+			get
+			{
+				if (!ownMaterial && m_Material != null)
+				{
+					m_Material = new Material(m_Material);
+					ownMaterial = true;
+				}
+				return m_Material;
+			}
+			set
+			{
+				m_Material = value;
+				ownMaterial = true;
+			}
+		}
 
 		public Bounds bounds
 		{

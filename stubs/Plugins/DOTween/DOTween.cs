@@ -1,7 +1,7 @@
 /*
  * Stand-in for the DOTween plug-in: a tween moves a value linearly from where it is when the tween
  * starts to its end value over its duration, advanced each frame by a hidden updater object of the
- * stand-in engine's loop.
+ * stand-in engine's loop, and then calls its completion callback.
  */
 using System;
 using System.Collections.Generic;
@@ -15,6 +15,7 @@ namespace DG.Tweening
 		internal Action<float> setter;
 		internal float startValue, endValue, duration, elapsed;
 		internal bool started;
+		internal TweenCallback onComplete;
 
 		/// <summary>
 		/// Moves the tween on by dt seconds; true once it has reached its end.
@@ -29,11 +30,32 @@ namespace DG.Tweening
 			elapsed += dt;
 			float t = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
 			setter(Mathf.Lerp(startValue, endValue, t));
+			if (t >= 1f)
+				onComplete?.Invoke();
 			return t >= 1f;
 		}
 	}
 
 	public class Tweener : Tween { }
+
+	public delegate void TweenCallback();
+
+	public static class DOTween
+	{
+		public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration)
+		{
+			return TweenRunner.Add(new Tweener { getter = getter, setter = setter, endValue = endValue, duration = duration });
+		}
+	}
+
+	public static class TweenSettingsExtensions
+	{
+		public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween
+		{
+			tween.onComplete = action;
+			return tween;
+		}
+	}
 
 	public static class ShortcutExtensions
 	{

@@ -1,0 +1,47 @@
+/*
+ * The stand where the finished dish is brought out. A plate put on it ends the dish: an empty plate
+ * is announced as such, otherwise the current recipe is served with it and its score announced.
+ * The checkout lasts while the plate is on the stand. Me is the kitchen's stand, when it has one.
+ */
+using System;
+using Recipes;
+
+public class CheckoutStand : SpawnPoint
+{
+    public static CheckoutStand Me { get; private set; }
+
+    public static event Action<RecipeScoreData> OnBringOutOrder;
+    public static event Action OnEmptyPlate;
+
+    public bool DuringCheckout => spawn != null;
+
+    public override void Awake()
+    {
+        base.Awake();
+        Me = this;
+    }
+
+    private void OnDestroy()
+    {
+        if (Me == this)
+        {
+            Me = null;
+        }
+    }
+
+    public override void RegisterMovable(IMovable toRegister, bool copy, bool pay, bool playSound = true, bool fromSave = false)
+    {
+        base.RegisterMovable(toRegister, copy, pay, playSound, fromSave);
+        if (toRegister is Container plate)
+        {
+            if (plate.Parts.Count == 0)
+            {
+                OnEmptyPlate?.Invoke();
+            }
+            else
+            {
+                OnBringOutOrder?.Invoke(RecipesManager.Me.ServeRecipe(LeaderboardsManager.Me.CurrentRecipe, plate));
+            }
+        }
+    }
+}

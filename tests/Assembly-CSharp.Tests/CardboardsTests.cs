@@ -1,0 +1,62 @@
+using CS.Gallarix;
+using LanleTix;
+using Recipes;
+using UnityEngine;
+using Xunit;
+
+public class CardboardsTests
+{
+	private static int Thrown() => Object.FindObjectsOfType<GallarixCardboardThrownMovable>().Length;
+
+	[Fact]
+	public void CardboardsThrowAtTheHandUntilCheckoutAndABumpDissolvesThem()
+	{
+		TestGame.Start();
+		GameManager.Me.StartGallarixMode("classic", Game.Configurations.Common.Recipes.AllRecipes[0]);
+		TestGame.RunUntil(() => Object.FindObjectOfType<CardboardBehaviour>() != null, 1200);
+		CardboardBehaviour cardboard = Object.FindObjectOfType<CardboardBehaviour>();
+		Material material = cardboard.GetComponent<Renderer>().material;
+		float spawned = Time.time;
+		Assert.Equal(1f, material.GetFloat("_Disolve"));
+		TestGame.RunUntil(() => Thrown() == 1, 400);
+		Assert.Equal(0f, material.GetFloat("_Disolve"));
+		Assert.Equal(5f, Time.time - spawned, 1);
+		GallarixCardboardThrownMovable part = Object.FindObjectOfType<GallarixCardboardThrownMovable>();
+		Assert.Equal(10f, part.Penalty);
+		Assert.Contains(part.GetComponent<ProductPart>().ID, new[] { 901, 902, 905, 906, 907, 908 });
+		Vector3 toHand = Player.Me.HandSpawnPoint.transform.position - part.transform.position;
+		Assert.Equal(0f, Vector3.Distance(toHand.normalized * 0.3f, part.GetComponent<Rigidbody>().velocity), 3);
+		TestGame.RunUntil(() => Thrown() == 2, 500);
+		Assert.Equal(12f, Time.time - spawned, 1);
+
+		CheckoutStand stand = TestGame.Place<CheckoutStand>("Checkout", new Vector3(5f, 0f, 0f));
+		Game.KitchenServices.ObjectsFactory.CreateContainer(1, Player.Me.MainSpawnPoint, false, true, true);
+		ActionsManager.Me.Drop(stand);
+		Assert.True(CheckoutStand.Me.DuringCheckout);
+		EngineLoop.RunFrames(480);
+		Assert.Equal(2, Thrown());
+
+		Product bump = TemporalSingleton<ProductsManager>.Me.CreateProduct(906, Player.Me.MainSpawnPoint, false);
+		ActionsManager.Me.Throw(bump.GetComponent<ProductPart>(), Vector3.forward, true, 1f, false);
+		ProductPartCrackController crack = bump.gameObject.AddComponent<ProductPartCrackController>();
+		bump.transform.position = cardboard.transform.position + Vector3.up;
+		EngineLoop.Step(1f / 60f);
+		Assert.True(crack.IsCracked);
+		EngineLoop.RunFrames(60);
+		Assert.Equal(1f, material.GetFloat("_Disolve"));
+		Assert.True(cardboard == null);
+
+		Container plate = (Container)stand.spawn;
+		RecipeScoreData served = null;
+		System.Action<RecipeScoreData> onServed = score => served = score;
+		CheckoutStand.OnBringOutOrder += onServed;
+		ProductPart tomato = TemporalSingleton<ProductsManager>.Me.CreateProduct(906, Player.Me.MainSpawnPoint, false).GetComponent<ProductPart>();
+		ActionsManager.Me.Throw(tomato, Vector3.zero, true, 0f, false);
+		tomato.transform.position = plate.transform.position + new Vector3(0f, 0.05f, 0f);
+		EngineLoop.Step(1f / 60f);
+		ActionsManager.Me.Pick(plate);
+		ActionsManager.Me.Drop(stand);
+		CheckoutStand.OnBringOutOrder -= onServed;
+		Assert.Equal(1, served.ID);
+	}
+}
