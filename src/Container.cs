@@ -72,6 +72,13 @@ public class Container : Movable, IMovableSpawnPointRegisterHandler, ICost
     /// </summary>
     public List<ProductPart> Parts => movables.OfType<ProductPart>().ToList();
 
+    public List<ProductPart> parts => Parts;
+
+    /// <summary>
+    /// The stats of the products held without a part of their own, such as a poured fluid.
+    /// </summary>
+    public List<ProductPartStats> virtualProductPartStats = new List<ProductPartStats>();
+
     public List<ProductPart> GetPartsRecursive()
     {
         return MovablesRecursive.OfType<ProductPart>().ToList();

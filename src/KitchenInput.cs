@@ -1,9 +1,9 @@
 /*
  * The player's pointer input in the kitchen. Each input frame it casts a ray from the camera
  * through the clickable layer, within the hover range: the clickable hit is hovered, and a left
- * click calls its click handler, unless the input is locked. Mouse axes are scaled by the mouse
- * sensitivity from the settings; the player's movement can be switched off, and the cursor locked
- * or shown.
+ * click calls its click handler, unless the input is locked; while the hover is locked, the
+ * hovered clickable stays as it is. Mouse axes are scaled by the mouse sensitivity from the
+ * settings; the player's movement can be switched off, and the cursor locked or shown.
  */
 using CS.Settings;
 using UnityEngine;
@@ -16,7 +16,8 @@ public class KitchenInput
     public bool PlayerMovementEnabled { get; set; } = true;
     public bool CursorLocked { get; private set; } = true;
     public bool CursorVisible { get; private set; }
-    public Clickable Hovered { get; private set; }
+    public Clickable CurrentHovered { get; private set; }
+    public bool HoverIsLocked { get; set; }
     public Vector3 hoveredHitPoint;
 
     public KitchenInput()
@@ -46,16 +47,16 @@ public class KitchenInput
             hoveredHitPoint = hit.point;
         }
 
-        if (hovered != Hovered)
+        if (hovered != CurrentHovered && !HoverIsLocked)
         {
-            Hovered?.OnHover(false, false);
-            Hovered = hovered;
-            Hovered?.OnHover(true, false);
+            CurrentHovered?.OnHover(false, false);
+            CurrentHovered = hovered;
+            CurrentHovered?.OnHover(true, false);
         }
 
-        if (Hovered != null && Game.Input.LeftClick.GetButtonDown(false))
+        if (CurrentHovered != null && Game.Input.LeftClick.GetButtonDown(false))
         {
-            Hovered.OnLeftClick();
+            CurrentHovered.OnLeftClick();
         }
     }
 }

@@ -13,4 +13,12 @@ public static class Localization
     {
         return LocalizationManager.GetTranslation(term) ?? term;
     }
+
+    /// <summary>
+    /// The name of the product of these stats: its custom name, else the product's name term.
+    /// </summary>
+    public static string Get(ProductPartStats stats)
+    {
+        return Get(string.IsNullOrEmpty(stats.CustomNameID) ? $"product_{stats.productID}" : stats.CustomNameID);
+    }
 }

@@ -1,11 +1,17 @@
 /*
  * A piece of a product in the kitchen, known by its product ID, with its state.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 public class ProductPart : Movable
 {
     public ProductPartStats stats = new ProductPartStats();
+
+    /// <summary>
+    /// The stats of the products on this piece without a part of their own, such as a sauce.
+    /// </summary>
+    public List<ProductPartStats> virtualProductPartStats = new List<ProductPartStats>();
 
     public int ID => stats.productID;
 

@@ -1,7 +1,7 @@
 /*
- * The state of one product part: its product, kind and quantity, the flavours it has taken and
- * how it was thermally processed. Equal states share a HashedID. PrepareFluid blends liquids into
- * one fluid.
+ * The state of one product part: its product, kind and quantity, its own flavour, the flavours it
+ * has taken and how it was thermally processed. Equal states share a HashedID. PrepareFluid blends
+ * liquids into one fluid.
  */
 using System;
 using System.Collections.Generic;
@@ -14,6 +14,7 @@ public class ProductPartStats
     public ProductType type;
     public float quantity;
     public string CustomNameID;
+    public Flavour flavour = new Flavour();
     public Dictionary<int, float> takenFlavours = new Dictionary<int, float>();
     public ThermalGoodness thermalGoodness = new ThermalGoodness();
 
@@ -26,15 +27,16 @@ public class ProductPartStats
             HashCode hash = new HashCode();
             hash.Add(productID);
             hash.Add(CustomNameID);
+            hash.Add(flavour.FlavourValue);
             foreach (KeyValuePair<int, float> flavour in takenFlavours.OrderBy(f => f.Key))
             {
                 hash.Add(flavour.Key);
                 hash.Add(flavour.Value);
             }
-            foreach (KeyValuePair<GoodnesType, float> area in thermalGoodness.Areas.OrderBy(a => a.Key))
+            foreach (KeyValuePair<GoodnesType, float> point in thermalGoodness.Areas.SelectMany(area => area.Points.OrderBy(p => p.Key)))
             {
-                hash.Add(area.Key);
-                hash.Add(area.Value);
+                hash.Add(point.Key);
+                hash.Add(point.Value);
             }
             return hash.ToHashCode();
         }
@@ -48,6 +50,7 @@ public class ProductPartStats
             type = type,
             quantity = quantity,
             CustomNameID = CustomNameID,
+            flavour = new Flavour { FlavourValue = flavour.FlavourValue },
             takenFlavours = new Dictionary<int, float>(takenFlavours),
             thermalGoodness = thermalGoodness.Clone()
         };

@@ -2,7 +2,6 @@
  * Shared base for these debug panels: subclasses supply a name, a state and their drawing, and
  * menu availability defaults to off.
  */
-using LanleTix.Extensions;
 
 namespace DebugOptions
 {

@@ -21,7 +21,10 @@ namespace RecipesComponentData
 
             foreach (ProductPartStats product in ResultProducts)
             {
-                product.thermalGoodness.Areas[thermalType] = 1f;
+                foreach (ThermalGoodness.ThermalGoodnessArea area in product.thermalGoodness.Areas)
+                {
+                    area.Points[thermalType] = 1f;
+                }
             }
         }
     }

@@ -13,6 +13,7 @@ namespace Shelter
         public LoreService Lore { get; } = new LoreService();
         public FactionsService FactionsService { get; } = new FactionsService();
         public FarmService Farm { get; } = new FarmService();
+        public EnvironmentScene.EnvironmentSceneService EnvironmentSceneService { get; } = new EnvironmentScene.EnvironmentSceneService();
 
         public override DayFlowManager DayFlow => dayFlow;
 

@@ -1,7 +1,7 @@
 /*
  * The stand-in's player loop, the one API that the engine itself lacks: the host and the tests call
  * Step or RunFrames. A frame advances Time, calls Start, FixedUpdate, Update, resumes coroutines,
- * calls LateUpdate, resumes end-of-frame coroutines and carries out the pending Destroy calls.
+ * calls LateUpdate and OnGUI, resumes end-of-frame coroutines and carries out the pending Destroy calls.
  */
 using System;
 using System.Collections.Generic;
@@ -69,6 +69,8 @@ namespace UnityEngine
 			SendToActive(behaviours, "Update");
 			ResumeCoroutines(false);
 			SendToActive(ActiveBehaviours(), "LateUpdate");
+			GUIState.BeginPass();
+			SendToActive(ActiveBehaviours(), "OnGUI");
 			ResumeCoroutines(true);
 			foreach (var pending in pendingDestroys.Where(p => p.time <= Time.time).ToList())
 			{
@@ -106,6 +108,7 @@ namespace UnityEngine
 			Time.Reset();
 			Application.quitRequested = false;
 			InputState.Reset();
+			GUIState.Reset();
 			Physics.Reset();
 			PlayerPrefs.Unload();
 		}

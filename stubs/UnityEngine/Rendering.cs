@@ -21,7 +21,7 @@ namespace UnityEngine
 		public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : Color.black;
 	}
 
-	public class Texture : Object { }
+	public partial class Texture : Object { }
 
 	public class Light : Behaviour
 	{

@@ -28,12 +28,12 @@ public class RecipesTests
 		Assert.Equal(200f, steps[1].ResultProducts.Single().takenFlavours[903]);
 		Assert.Equal(30f, steps[1].GetWorkLoad());
 		Assert.Equal(12.6f, steps[1].GetWorkTime(out _), 3);
-		Assert.Equal(1f, steps[2].ResultProducts.Single().thermalGoodness.Areas[GoodnesType.ThermalFrying]);
+		Assert.Equal(1f, steps[2].ResultProducts.Single().thermalGoodness.Areas[0].GetPointValue(GoodnesType.ThermalFrying));
 		Assert.Equal("desc_fry_03_forEachSide", steps[2].GetInstructions().Single().LocId);
 		Assert.Equal("30s", steps[2].GetInstructions().Single().XValues[0]);
 		ProductPartStats seasonedSteak = steps[3].ResultProducts.Single();
 		Assert.Equal(100f, seasonedSteak.takenFlavours[904]);
-		Assert.Equal(1f, seasonedSteak.thermalGoodness.Areas[GoodnesType.ThermalFrying]);
+		Assert.Equal(1f, seasonedSteak.thermalGoodness.Areas[0].GetPointValue(GoodnesType.ThermalFrying));
 		Assert.Equal("desc_grill_04_for", steps[4].GetInstructions().Single().LocId);
 		Assert.Empty(steps[5].GetInstructions());
 
@@ -82,7 +82,7 @@ public class RecipesTests
 			ProductPart part = new GameObject("Part").AddComponent<ProductPart>();
 			part.stats = new ProductPartStats { productID = productId, quantity = quantity };
 			if (fried)
-				part.stats.thermalGoodness.Areas[GoodnesType.ThermalFrying] = 1f;
+				part.stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalFrying] = 1f;
 			part.transform.SetParent(plate.transform);
 		}
 		return plate;

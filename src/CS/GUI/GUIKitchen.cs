@@ -9,6 +9,7 @@ namespace CS.GUI
     public class GUIKitchen : Singleton<GUIKitchen>
     {
         public GUITutorial tutorial;
+        public Intercom intercom;
         public GUIFinalWindow finalWindow;
         public GUIHoverWindow hoverWindow;
         public GUIPouring pouring;
