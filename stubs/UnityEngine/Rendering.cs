@@ -30,7 +30,7 @@ namespace UnityEngine
 		public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0f;
 	}
 
-	public class Texture : Object { }
+	public partial class Texture : Object { }
 
 	public class Light : Behaviour
 	{
