@@ -5,5 +5,6 @@ public enum AssetBundleType
 {
     PRODUCTS,
     CONTAINERS,
-    TOOLS
+    TOOLS,
+    VIRTUAL
 }

@@ -1,12 +1,15 @@
 /*
  * Chooses the context actions offered to the player; UseUnscaledTime says whether it runs on
- * unscaled time, as the kitchen's time settings decide.
+ * unscaled time, as the kitchen's time settings decide. CurrentContextRelation is the context the
+ * player is in, or null.
  */
 using LanleTix;
 
 public class ContextStrategyController : Singleton<ContextStrategyController>
 {
     public bool UseUnscaledTime { get; set; }
+
+    public ContextRelation CurrentContextRelation { get; set; }
 
     /// <summary>
     /// True while the player is in context mode.

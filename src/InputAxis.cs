@@ -68,7 +68,7 @@ public class InputAxis
         return buttonDown;
     }
 
-    public bool GetButtonDown(AxisRange axisContribution, bool showLabel, string labelLocID = "")
+    public bool GetButtonDown(AxisRange axisContribution, bool showLabel = false, string labelLocID = "")
     {
         bool buttonDown = false;
         switch (axisContribution)

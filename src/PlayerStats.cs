@@ -28,16 +28,19 @@ public class PlayerStats : Singleton<PlayerStats>
 
     public event Action<int> FameLevelChanged;
     public event Action<float> OnFameChange;
+    public event Action OnCashChanged;
 
     public void ForceSetCash(float cash)
     {
         Cash = cash;
+        OnCashChanged?.Invoke();
     }
 
     public void ChangeCash(float amount, CashType cashType)
     {
         Cash += amount;
         DailyCash[cashType] = (DailyCash.TryGetValue(cashType, out float daily) ? daily : 0f) + amount;
+        OnCashChanged?.Invoke();
     }
 
     /// <summary>

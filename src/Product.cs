@@ -1,13 +1,18 @@
 /*
- * A product taken into the kitchen, known by its product ID. Its parts are announced to the
+ * A product taken into the kitchen, known by its product ID, with its configured group. Its parts are announced to the
  * listeners when it starts, once the code that created it has subscribed.
  */
 using System;
 using UnityEngine;
+using WIUtils;
 
 public class Product : Clickable
 {
     public int id;
+
+    public int ID => id;
+
+    public ProductGroup group => TemporalSingleton<ProductsManager>.Me.GetProductGroup(id);
 
     public event Action<ProductPart> ProductPartSpawned;
 

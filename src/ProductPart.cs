@@ -1,7 +1,10 @@
 /*
- * A piece of a product in the kitchen, known by its product ID, with its state.
+ * A piece of a product in the kitchen, known by its product ID, with its state: its mass and its
+ * heat, the sum of its thermal processing averaged over its areas on a scale where 100 is done.
+ * Hovering it shows it in the hover window.
  */
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class ProductPart : Movable
@@ -23,6 +26,25 @@ public class ProductPart : Movable
     public Skewer OwnerSkewer { get; set; }
 
     public JointCorrections JointCorrection => GetComponent<JointCorrections>();
+
+    public float GetMass()
+    {
+        return stats.Mass;
+    }
+
+    public float GetSummarizedHeat()
+    {
+        return stats.thermalGoodness.Areas.Select(area => area.Points.Values.Sum()).DefaultIfEmpty().Average() * 100f;
+    }
+
+    public override void OnHover(bool over, bool beforeClick, bool lookForRange = true)
+    {
+        base.OnHover(over, beforeClick, lookForRange);
+        if (over)
+        {
+            CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+        }
+    }
 
     /// <summary>
     /// The piece's height when turned by the rotation, from its box collider; 0 without one.

@@ -85,6 +85,11 @@ public class UIFacade : MonoBehaviour
         onClosed?.Invoke();
     }
 
+    public void OpenFastDelivery()
+    {
+        OpenWindow("FastDelivery");
+    }
+
     public void OpenSlicingWindow()
     {
         OpenWindow("SlicingWindow");

@@ -15,6 +15,8 @@ namespace Configuration
 
 		public BakingConfigurations Baking { get; }
 
+		public ShelterConfigurations Shelter { get; }
+
 		[Configuration, CreateInstance]
 		public AssetBundlesConfiguration AssetBundles { get; private set; }
 
@@ -23,11 +25,12 @@ namespace Configuration
 			Common = new CommonConfigurations(configurationNodesCollection);
 			Pizza = new PizzaConfigurations(configurationNodesCollection);
 			Baking = new BakingConfigurations(configurationNodesCollection);
+			Shelter = new ShelterConfigurations(configurationNodesCollection);
 		}
 
 		public override void Initialize(Action initialized)
 		{
-			Common.Initialize(() => Pizza.Initialize(() => Baking.Initialize(() => base.Initialize(initialized))));
+			Common.Initialize(() => Pizza.Initialize(() => Baking.Initialize(() => Shelter.Initialize(() => base.Initialize(initialized)))));
 		}
 	}
 }

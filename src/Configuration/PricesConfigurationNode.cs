@@ -1,5 +1,6 @@
 /*
- * A designer-created asset listing prices of products, containers and tools.
+ * A designer-created asset listing prices of products, containers and tools, and
+ * the shelter shop's price list.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,7 +11,12 @@ namespace Configuration
 	{
 		public List<PriceData> Prices => prices;
 
+		public PricesConfigurationData PricesConfigurationData => pricesConfigurationData;
+
 		[SerializeField]
 		private List<PriceData> prices = new List<PriceData>();
+
+		[SerializeField]
+		private PricesConfigurationData pricesConfigurationData = new PricesConfigurationData();
 	}
 }

@@ -58,5 +58,31 @@ namespace LanleTix
             }
             return path;
         }
+
+        /// <summary>
+        /// Links the selectables in their order, each going up (or left) to the one before and down
+        /// (or right) to the one after, the ends wrapping around when asked.
+        /// </summary>
+        public static void SetAutoNavigation(this System.Collections.Generic.IEnumerable<UnityEngine.UI.Selectable> selectables, bool vertical, bool wrapAround)
+        {
+            UnityEngine.UI.Selectable[] items = System.Linq.Enumerable.ToArray(selectables);
+            for (int i = 0; i < items.Length; i++)
+            {
+                UnityEngine.UI.Selectable previous = i > 0 ? items[i - 1] : wrapAround ? items[items.Length - 1] : null;
+                UnityEngine.UI.Selectable next = i < items.Length - 1 ? items[i + 1] : wrapAround ? items[0] : null;
+                UnityEngine.UI.Navigation navigation = new UnityEngine.UI.Navigation { mode = UnityEngine.UI.Navigation.Mode.Explicit };
+                if (vertical)
+                {
+                    navigation.selectOnUp = previous;
+                    navigation.selectOnDown = next;
+                }
+                else
+                {
+                    navigation.selectOnLeft = previous;
+                    navigation.selectOnRight = next;
+                }
+                items[i].navigation = navigation;
+            }
+        }
     }
 }

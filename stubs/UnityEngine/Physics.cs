@@ -3,7 +3,7 @@
  * ray casts are computed against them, and each frame the loop sends trigger enter, stay and exit
  * messages for triggers whose bounds start, keep or stop overlapping another collider, with a
  * Rigidbody on one side, and collision enter messages when two solid colliders, with a Rigidbody on
- * one side, start to overlap. A Rigidbody keeps its fields; there is no gravity or collision response.
+ * one side, start to overlap. A Rigidbody keeps its fields; pairs can be told to ignore each other; there is no gravity or collision response.
  */
 using System;
 using System.Collections.Generic;
@@ -90,6 +90,7 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
 		public Vector3 velocity { get; set; }
+		public RigidbodyConstraints constraints { get; set; }
 
 		public void AddForce(Vector3 force) => velocity += force;
 
@@ -126,6 +127,15 @@ namespace UnityEngine
 		public Transform transform => collider?.transform;
 	}
 
+	[Flags]
+	public enum RigidbodyConstraints
+	{
+		None = 0,
+		FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
+		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+	}
+
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
@@ -155,6 +165,16 @@ namespace UnityEngine
 		}
 
 		private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		private static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+
+		/// <summary>
+		/// The two colliders no longer touch each other for collision and trigger messages.
+		/// </summary>
+		public static void IgnoreCollision(Collider a, Collider b)
+		{
+			ignored.Add((a, b));
+			ignored.Add((b, a));
+		}
 
 		/// <summary>
 		/// The nearest collider the ray meets within maxDistance.
@@ -184,7 +204,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					if (a.gameObject != b.gameObject && (a.attachedRigidbody != null || b.attachedRigidbody != null) && a.bounds.Intersects(b.bounds))
+					if (a.gameObject != b.gameObject && !ignored.Contains((a, b)) && (a.attachedRigidbody != null || b.attachedRigidbody != null) && a.bounds.Intersects(b.bounds))
 						current.Add((a, b));
 				}
 			}
@@ -214,6 +234,10 @@ namespace UnityEngine
 				Lifecycle.Send(behaviour, "OnCollisionEnter", new Collision(a));
 		}
 
-		internal static void Reset() => touching.Clear();
+		internal static void Reset()
+		{
+			touching.Clear();
+			ignored.Clear();
+		}
 	}
 }

@@ -1,5 +1,6 @@
 /*
- * Stand-in for the engine's RectTransform: a Transform that keeps its anchored position.
+ * Stand-in for the engine's RectTransform: a Transform that keeps its anchored position and its
+ * upper anchor.
  */
 namespace UnityEngine
 {
@@ -7,6 +8,9 @@ namespace UnityEngine
 	{
 		[SerializeField] private Vector2 m_AnchoredPosition = Vector2.zero;
 
+		[SerializeField] private Vector2 m_AnchorMax = Vector2.one;
+
 		public Vector2 anchoredPosition { get => m_AnchoredPosition; set => m_AnchoredPosition = value; }
+		public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
 	}
 }

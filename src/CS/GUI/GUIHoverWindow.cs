@@ -1,15 +1,38 @@
 /*
- * The window that tells about the hovered object.
+ * The window that tells about the hovered object. A hovered product part is described by the
+ * product hover panel, made from its view in Resources/UI/Hovers the first time it is needed; an
+ * additive object, such as a held pipette, is shown beside it.
  */
+using UnityEngine;
+
 namespace CS.GUI
 {
     public class GUIHoverWindow : GUIGenericWindow
     {
+        private Shelter.GUI.Hovers.ProductHover productHover;
+
         public Clickable Shown { get; private set; }
+
+        public Clickable Additive { get; private set; }
 
         public void Show(Clickable clickable)
         {
             Shown = clickable;
+
+            if (clickable is ProductPart part)
+            {
+                if (productHover == null)
+                {
+                    productHover = Instantiate(Resources.Load<GameObject>("UI/Hovers/ProductHover"), transform).GetComponent<Shelter.GUI.Hovers.ProductHover>();
+                }
+                productHover.gameObject.SetActive(true);
+                productHover.Show(part);
+            }
+        }
+
+        public void ShowAdditive(Clickable clickable, Transform anchor)
+        {
+            Additive = clickable;
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * The kitchen's interface: the input hints panel, the window of a served dish, the hover window,
- * the pouring report, the question popup, and whether the side menus are hidden.
+ * the pouring report, the question popup, the money display, the fade behind windows, and whether
+ * the side menus are hidden.
  */
 using LanleTix;
 
@@ -14,6 +15,9 @@ namespace CS.GUI
         public GUIHoverWindow hoverWindow;
         public GUIPouring pouring;
         public GUIPopup defaultPopup;
+        public GUIMoneyMonitor money;
+
+        public FadeController FadeController { get; } = new FadeController();
 
         public bool SideMenusShouldBeHidden { get; set; }
     }

@@ -1,6 +1,8 @@
 /*
- * Easing and formatting helpers for the game's interface.
+ * Easing and formatting helpers for the game's interface: product quantities in grams or
+ * millilitres.
  */
+using System.Linq;
 using UnityEngine;
 
 namespace CS.GUI
@@ -15,6 +17,30 @@ namespace CS.GUI
         {
             float stretched = Mathf.Clamp01((t - marginStart) / (1f - marginStart - marginEnd));
             return Mathf.Pow(Mathf.Sin(stretched * Mathf.PI * 0.5f), power);
+        }
+
+        /// <summary>
+        /// A quantity in grams, rounded, e.g. "150g".
+        /// </summary>
+        public static string ProductQuantityToString(float quantity)
+        {
+            return quantity.ToString("0") + "g";
+        }
+
+        /// <summary>
+        /// How much of the product there is: the mass of its parts.
+        /// </summary>
+        public static string GetProductCountString(Product product, string suffix)
+        {
+            return GetProductCountString(product.group, product.GetComponentsInChildren<ProductPart>().Sum(part => part.GetMass()), suffix);
+        }
+
+        /// <summary>
+        /// A mass of the group's product with the suffix: in millilitres for liquids, else in grams.
+        /// </summary>
+        public static string GetProductCountString(ProductGroup group, float mass, string suffix)
+        {
+            return mass.ToString("0") + (group && group.type.Is(ProductType.Liquid) ? "ml" : "g") + suffix;
         }
     }
 }

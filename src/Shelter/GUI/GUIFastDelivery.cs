@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
 using DarkTonic.MasterAudio;
-using GUI;
 using Shelter.GUI.CaravanTrade;
 using Parcel;
 using Rewired;

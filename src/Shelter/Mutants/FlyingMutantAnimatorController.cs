@@ -2,7 +2,6 @@
  * Relays Shot and Fall calls made on its own object to the assigned flying mutant.
  */
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace Shelter.Mutants
 {

@@ -13,7 +13,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CS;
 using CS.GUI;
-using Pizza.GUI.Hovers;
 using UnityEngine;
 using UnityEngine.UI;
 

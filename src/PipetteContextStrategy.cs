@@ -1,0 +1,6 @@
+/*
+ * The context strategy of a held pipette.
+ */
+public class PipetteContextStrategy : ContextStrategy
+{
+}

@@ -1,0 +1,10 @@
+/*
+ * Who sells a caravan trade item.
+ */
+namespace Shelter.GUI.CaravanTrade
+{
+    public enum ShopItemOwnership
+    {
+        Caravan
+    }
+}
