@@ -59,7 +59,7 @@ public static class Program
 			else if (started && !reported && GameManager.DuringGame)
 			{
 				reported = true;
-				Console.WriteLine($"Kitchen {GameManager.Me.KitchenID} ready in {GameManager.Me.GameState}: cash {PlayerStats.Me.Cash}, fame {PlayerStats.Me.fame}, day started {Game.CurrentGameService.DayFlow.DayStarted}");
+				Console.WriteLine($"Kitchen {GameManager.Me.KitchenID} ready in {GameManager.Me.GameState}: cash {PlayerStats.Me.Cash}, fame {PlayerStats.Me.fame}, day started {Game.CurrentGameService.DayFlow.IsDayStarted}");
 			}
 		}
 		Console.WriteLine($"Ran {ran} frames");

@@ -2,7 +2,8 @@
  * Carries out the player's actions on movables: picking one into the hand, dropping the held one
  * on a spawn point, moving one between spawn points, throwing and removing one. Before a drop it
  * can predict whether the movable would collide with something at its destination. Picking is
- * locked while a pick is under way.
+ * locked while a pick is under way; the player's standard actions can be locked as a whole, as at
+ * the end of a day, and then nothing is picked.
  */
 using System;
 using System.Linq;
@@ -15,6 +16,8 @@ public class ActionsManager : Singleton<ActionsManager>
 
     public bool PickIsLocked { get; set; }
 
+    public bool StandardActionsAreLocked { get; set; }
+
     public bool IsCurrentMovable(IMovable movable)
     {
         return currentMovable != null && currentMovable == movable;
@@ -24,7 +27,7 @@ public class ActionsManager : Singleton<ActionsManager>
     {
         PickIsLocked = true;
 
-        if (movable == null)
+        if (movable == null || StandardActionsAreLocked)
         {
             return;
         }

@@ -1,13 +1,21 @@
 /*
  * Runs a game day: PrepareDay readies the service's time for the next day, StartDay starts it and
  * EndDay stops it. A started day gives the perks used a number of times a day their uses back.
+ * Listeners are told when a day starts and ends. The end-of-day steps of the kitchen's objects are
+ * hooks for the day flows that run an end-of-day sequence; the base kitchen has none to process.
  */
+using System;
+using System.Collections;
 using System.Linq;
 using LanleTix;
 
 public class DayFlowManager
 {
-    public bool DayStarted { get; private set; }
+    public bool IsDayStarted { get; private set; }
+
+    public event Action DayStarted;
+
+    public event Action DayEnded;
 
     public bool DuringNextDayCoroutine { get; protected set; }
 
@@ -30,12 +38,64 @@ public class DayFlowManager
 
     protected void OnDayEnded()
     {
-        DayStarted = false;
+        IsDayStarted = false;
+        DayEnded?.Invoke();
+    }
+
+    /// <summary>
+    /// The day's clock stops as soon as the day starts ending.
+    /// </summary>
+    protected void OnStartDayEndingProcess()
+    {
+        Game.CurrentGameService.Time.timeRunning = false;
+    }
+
+    protected virtual IEnumerator CloseBoxOfStuff()
+    {
+        yield break;
+    }
+
+    protected virtual IEnumerator CompleteCurrentStrategy()
+    {
+        yield break;
+    }
+
+    protected virtual IEnumerator LockPlayerStand()
+    {
+        yield break;
+    }
+
+    protected virtual void ProcessTimersAtEndOfDay()
+    {
+    }
+
+    protected virtual void ProcessInfiniteProductsAtEndOfDay()
+    {
+    }
+
+    protected virtual void ProcessSwitchesAtEndOfDay()
+    {
+    }
+
+    protected virtual void ProcessMicrowavesAtEndOfDay()
+    {
+    }
+
+    protected virtual void ProcessPhonesAtEndOfDay()
+    {
+    }
+
+    protected virtual void ProcessPerksAtEndOfDay()
+    {
+    }
+
+    protected virtual void ProcessPlayerMovableAtEndOfDay()
+    {
     }
 
     protected void OnDayStarted()
     {
-        DayStarted = true;
+        IsDayStarted = true;
 
         if (TemporalSingleton<SkillSystem>.Me != null)
         {
@@ -44,5 +104,7 @@ public class DayFlowManager
                 perk.ResetUsages();
             }
         }
+
+        DayStarted?.Invoke();
     }
 }

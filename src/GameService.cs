@@ -1,7 +1,8 @@
 /*
  * The base of the game mode services (classic, pizza, baking, shelter): each has its day flow and
- * time. Initializing a service creates the kitchen objects it brings, from its prefab in
- * Resources/Services when there is one, and then initializes its time.
+ * time. Initializing a service first lets it set up what it owns for the kitchen, then creates the
+ * kitchen objects it brings, from its prefab in Resources/Services when there is one, and then
+ * initializes its time; deinitializing lets it let go of them.
  */
 using System;
 using UnityEngine;
@@ -16,6 +17,7 @@ public abstract class GameService : Initialization.IInitializable
 
     public void Initialize(Action initialized)
     {
+        OnInitialize();
         GameObject servicePrefab = Resources.Load<GameObject>("Services/" + GetType().Name);
 
         if (servicePrefab != null)
@@ -41,6 +43,19 @@ public abstract class GameService : Initialization.IInitializable
 
     public void Deinitialize()
     {
+        if (Initialized)
+        {
+            OnDeinitialize();
+        }
+
         Initialized = false;
+    }
+
+    protected virtual void OnInitialize()
+    {
+    }
+
+    protected virtual void OnDeinitialize()
+    {
     }
 }

@@ -1,7 +1,7 @@
 /*
  * The player's pointer input in the kitchen. Each input frame it casts a ray from the camera
  * through the clickable layer, within the hover range: the clickable hit is hovered, and a left
- * click calls its click handler, unless the input is locked; while the hover is locked, the
+ * click calls its click handler, unless the input is locked or clicks are disabled; while the hover is locked, the
  * hovered clickable stays as it is. Mouse axes are scaled by the mouse sensitivity from the
  * settings; the player's movement can be switched off, and the cursor locked or shown.
  */
@@ -18,6 +18,7 @@ public class KitchenInput
     public bool CursorVisible { get; private set; }
     public Clickable CurrentHovered { get; private set; }
     public bool HoverIsLocked { get; set; }
+    public bool ClickDisabled { get; private set; }
     public Vector3 hoveredHitPoint;
 
     public KitchenInput()
@@ -28,6 +29,16 @@ public class KitchenInput
     public void Dispose()
     {
         InputManager.OnGetInput -= ReadPointer;
+    }
+
+    public void DisableClick()
+    {
+        ClickDisabled = true;
+    }
+
+    public void EnableClick()
+    {
+        ClickDisabled = false;
     }
 
     public void SetCursor(bool locked, bool visible)
@@ -54,7 +65,7 @@ public class KitchenInput
             CurrentHovered?.OnHover(true, false);
         }
 
-        if (CurrentHovered != null && Game.Input.LeftClick.GetButtonDown(false))
+        if (CurrentHovered != null && !ClickDisabled && Game.Input.LeftClick.GetButtonDown(false))
         {
             CurrentHovered.OnLeftClick();
         }

@@ -1,5 +1,6 @@
 /*
- * The kitchen's services. The stands, the kitchen input and the objects factory are created when
+ * The kitchen's services. The stands, the kitchen input, the objects factory, the registered
+ * kitchen objects, the fractured objects and the phone's notifications are created when
  * the kitchen scene has loaded and dropped when the game leaves the kitchen; the tools service
  * lasts and forgets its tools when the game leaves the kitchen.
  */
@@ -13,6 +14,12 @@ public class KitchenServices
 
     public KitchenInput KitchenInput { get; private set; }
 
+    public ObjectContainer ObjectContainer { get; private set; }
+
+    public FracturedObjects FracturedObjects { get; private set; }
+
+    public MobileNotifications MobileNotifications { get; private set; }
+
     public bool KitchenShown { get; private set; }
 
     public void HandleKitchenSceneLoaded()
@@ -21,6 +28,9 @@ public class KitchenServices
         KitchenInput?.Dispose();
         KitchenInput = new KitchenInput();
         ObjectsFactory = new ObjectsFactory();
+        ObjectContainer = new ObjectContainer();
+        FracturedObjects = new FracturedObjects();
+        MobileNotifications = new MobileNotifications();
         Tools.HandleKitchenSceneLoaded();
     }
 
@@ -37,6 +47,9 @@ public class KitchenServices
         KitchenInput?.Dispose();
         KitchenInput = null;
         ObjectsFactory = null;
+        ObjectContainer = null;
+        FracturedObjects = null;
+        MobileNotifications = null;
         Tools.HandleLeavingKitchenGame();
     }
 }

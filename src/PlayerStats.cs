@@ -1,6 +1,7 @@
 /*
  * The player's cash, fame, fame level and experience level, kept across scene loads, with the day
- * number, the dishes served, and what was earned today: cash by type, fame and cooking points.
+ * number, the dishes served, what was earned today: cash by type, fame and cooking points, and the
+ * milestones achieved.
  */
 using System;
 using System.Collections.Generic;
@@ -15,6 +16,11 @@ public class PlayerStats : Singleton<PlayerStats>
         TRADE
     }
 
+    public enum Milestones
+    {
+        DirtyKitchenAtEndDay
+    }
+
     public int fame;
     public int fameLevel;
     public int expLevel;
@@ -25,6 +31,8 @@ public class PlayerStats : Singleton<PlayerStats>
     public Dictionary<CashType, float> DailyCash { get; } = new Dictionary<CashType, float>();
     public float DailyFame { get; private set; }
     public float DailyCP { get; private set; }
+
+    public HashSet<Milestones> AchievedMilestones { get; } = new HashSet<Milestones>();
 
     public event Action<int> FameLevelChanged;
     public event Action<float> OnFameChange;
@@ -79,6 +87,11 @@ public class PlayerStats : Singleton<PlayerStats>
     public float GetExpDelta(Recipe recipe, int stars)
     {
         return recipe.exp * stars / 10f;
+    }
+
+    public void AchieveMilestone(Milestones milestone)
+    {
+        AchievedMilestones.Add(milestone);
     }
 
     public void ResetDailyStats()

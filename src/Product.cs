@@ -1,5 +1,5 @@
 /*
- * A product taken into the kitchen, known by its product ID. Its parts are announced to the
+ * A product taken into the kitchen, known by its product ID, with its configured product. Its parts are announced to the
  * listeners when it starts, once the code that created it has subscribed.
  */
 using System;
@@ -8,6 +8,8 @@ using UnityEngine;
 public class Product : Clickable
 {
     public int id;
+
+    public ProductGroup group => Game.Configurations.Common.Products.GetProductByID(id);
 
     public event Action<ProductPart> ProductPartSpawned;
 

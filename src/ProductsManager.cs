@@ -1,14 +1,23 @@
 /*
- * Which products the player can take in the kitchen: ResetProducts returns to none unlocked,
- * UnlockAllProducts makes every product available. It creates products from the product prefab and
+ * Which products the player can take in the kitchen: ResetProducts returns to none unlocked (but
+ * the additional starting products), UnlockProduct(s) make products available and UnlockAllProducts
+ * makes every product available. It finds the kitchen's products in the scene. It creates products from the product prefab and
  * the product's data, on a spawn point or in the player's hand.
  */
+using System.Collections.Generic;
+using System.Linq;
 using LanleTix;
 using UnityEngine;
 
 public class ProductsManager : TemporalSingleton<ProductsManager>
 {
     private const string ProductPrefab = "Product";
+
+    public List<ProductGroup> additionalStartingProducts = new List<ProductGroup>();
+
+    protected List<Product> productsInScene;
+
+    private readonly List<int> unlockedProductsIDs = new List<int>();
 
     /// <summary>
     /// The configured product, or null for an unknown ID.
@@ -66,6 +75,39 @@ public class ProductsManager : TemporalSingleton<ProductsManager>
     public virtual void ResetProducts()
     {
         AllProductsUnlocked = false;
+        unlockedProductsIDs.Clear();
+        UnlockProducts(additionalStartingProducts.Select(product => product.id).ToList());
+    }
+
+    public void FindProductsInScene()
+    {
+        productsInScene = FindObjectsOfType<Product>().ToList();
+    }
+
+    public virtual List<int> GetAvailableProductsIDs()
+    {
+        return unlockedProductsIDs;
+    }
+
+    public virtual bool IsProductUnlocked(int id)
+    {
+        return AllProductsUnlocked || unlockedProductsIDs.Contains(id);
+    }
+
+    public virtual void UnlockProduct(int id, bool notify = false)
+    {
+        if (!unlockedProductsIDs.Contains(id))
+        {
+            unlockedProductsIDs.Add(id);
+        }
+    }
+
+    public virtual void UnlockProducts(List<int> listOfAvailableProducts, bool shouldNotify = false)
+    {
+        foreach (int id in listOfAvailableProducts)
+        {
+            UnlockProduct(id, shouldNotify);
+        }
     }
 
     public virtual void UnlockAllProducts()

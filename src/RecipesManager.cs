@@ -14,6 +14,7 @@ using UnityEngine;
 public class RecipesManager : TemporalSingleton<RecipesManager>
 {
     public bool active;
+    public bool disallowRecipeTrigger;
     public List<Recipe> unlockedRecipes = new List<Recipe>();
     public List<Recipe> forThisDayRecipes = new List<Recipe>();
     public List<Recipe> currentRecipes = new List<Recipe>();

@@ -78,6 +78,11 @@ public class SaveLoadManager
         Debug.Log($"Game saved ({reason}) to {SavePath}");
     }
 
+    public void QuickSave()
+    {
+        Save("QuickSave");
+    }
+
     public CookingSave Load(TextAsset saveAsset)
     {
         return saveAsset == null ? null : Parse(saveAsset.text);

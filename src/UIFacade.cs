@@ -1,5 +1,6 @@
 /*
- * The game's interface on its persistent GUI object: the loading screen, the fade background, the
+ * The game's interface on its persistent GUI object: the loading screen, the fade background and
+ * fading out and back in, the
  * pause-menu block, and the windows it opens from their views in Resources/UI/Windows.
  */
 using System;
@@ -63,6 +64,19 @@ public class UIFacade : MonoBehaviour
         yield return new WaitForSecondsRealtime(duration);
         fadeBackground.SetActive(fadeIn);
         onEnd?.Invoke();
+    }
+
+    /// <summary>
+    /// Fades out over duration seconds, calls onFadedOut behind the fade, fades back in over the
+    /// same time and then calls onEnd.
+    /// </summary>
+    public void FadeOutIn(Action onFadedOut = null, Action onEnd = null, float duration = 1f)
+    {
+        ToggleFade(true, duration, () =>
+        {
+            onFadedOut?.Invoke();
+            ToggleFade(false, duration, onEnd);
+        });
     }
 
     public void OpenTimeConstraintSelection()

@@ -1,5 +1,6 @@
 /*
- * The configurations of the pizza modes, reached as Game.Configurations.Pizza.
+ * The configurations of the pizza modes, reached as Game.Configurations.Pizza: recipes, constants,
+ * the pizza generator, quests, sliced products and achievements.
  */
 namespace Configuration
 {
@@ -7,6 +8,21 @@ namespace Configuration
 	{
 		[Configuration, CreateInstance]
 		public PizzaRecipesConfiguration Recipes { get; private set; }
+
+		[Configuration, CreateInstance]
+		public PizzaConstantsConfiguration Constants { get; private set; }
+
+		[Configuration, CreateInstance]
+		public Pizza.Configuration.PizzaGeneratorConfiguration PizzaGenerator { get; private set; }
+
+		[Configuration, CreateInstance]
+		public PizzaQuestsConfiguration Quests { get; private set; }
+
+		[Configuration, CreateInstance]
+		public SlicedProductsConfiguration SlicedProducts { get; private set; }
+
+		[Configuration, CreateInstance]
+		public PizzaAchievementsConfiguration AchievementsConfiguration { get; private set; }
 
 		public PizzaConfigurations(ConfigurationNodesCollection configurationNodesCollection) : base(configurationNodesCollection)
 		{

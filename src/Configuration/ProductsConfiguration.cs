@@ -1,5 +1,6 @@
 /*
- * The products of every ProductsConfigurationNode, looked up by ID.
+ * The products of every ProductsConfigurationNode, looked up by ID, with the products unlocked at
+ * start and the product categories of each content.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -11,6 +12,28 @@ namespace Configuration
 	{
 		[PropertyInitialize(InitializerType = typeof(ListAggregatePropertyInitializer))]
 		public List<ProductGroup> AllProducts { get; private set; } = new List<ProductGroup>();
+
+		[PropertyInitialize(InitializerType = typeof(ListAggregatePropertyInitializer))]
+		public List<int> UnlockedAtStartProductsIDs { get; private set; } = new List<int>();
+
+		[PropertyInitialize(InitializerType = typeof(ListAggregatePropertyInitializer))]
+		public List<ProductCategory> ProductCategories { get; private set; } = new List<ProductCategory>();
+
+		/// <summary>
+		/// Empty for an unknown ID.
+		/// </summary>
+		public List<int> GetConnectedProducts(int productID)
+		{
+			return GetProductByID(productID)?.connectedProducts ?? new List<int>();
+		}
+
+		/// <summary>
+		/// The names of the categories of the given contents that hold the product.
+		/// </summary>
+		public IEnumerable<string> GetProductCategories(int productID, IEnumerable<string> contentIDs)
+		{
+			return ProductCategories.Where(category => contentIDs.Contains(category.ContentID) && category.ProductIDs.Contains(productID)).Select(category => category.Name);
+		}
 
 		/// <summary>
 		/// Null for an unknown ID.

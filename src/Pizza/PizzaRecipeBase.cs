@@ -1,7 +1,9 @@
 /*
- * A pizza recipe of the pizza configuration.
+ * A pizza recipe of the pizza configuration: its kind and the quantity of each of its ingredients.
  */
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Pizza
 {
@@ -9,5 +11,19 @@ namespace Pizza
     public class PizzaRecipeBase
     {
         public int ID;
+        public PizzaRecipeType RecipeType;
+        public List<Ingredient> Ingredients = new List<Ingredient>();
+
+        public Dictionary<int, float> GetIngredients()
+        {
+            return Ingredients.ToDictionary(ingredient => ingredient.ProductID, ingredient => ingredient.Quantity);
+        }
+
+        [Serializable]
+        public class Ingredient
+        {
+            public int ProductID;
+            public float Quantity;
+        }
     }
 }

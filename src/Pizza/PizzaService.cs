@@ -1,17 +1,58 @@
 /*
- * The service of the pizza kitchen modes.
+ * The service of the pizza kitchen modes. When a pizza kitchen starts it creates its day flow,
+ * time, orders, quests, orders summary, player stats, custom menu and achievements, registers what
+ * is saved and joins the achievements and daily stats to the events they follow; leaving the
+ * kitchen undoes that.
  */
 namespace Pizza
 {
     public class PizzaService : GameService
     {
-        private readonly DayFlowManager dayFlow = new DayFlowManager();
-        private readonly TimeManager time = new TimeManager();
-
         public PizzaRecipesManager RecipesManager { get; } = new PizzaRecipesManager();
 
-        public override DayFlowManager DayFlow => dayFlow;
+        public PizzaDayFlowManager PizzaDayFlow { get; private set; }
 
-        public override TimeManager Time => time;
+        public PizzaTimeManager PizzaTime { get; private set; }
+
+        public OrdersManager OrdersManager { get; private set; }
+
+        public QuestsManager QuestsManager { get; private set; }
+
+        public OrdersSummaryManager OrdersSummaryManager { get; private set; }
+
+        public PizzaPlayerStats PlayerStats { get; private set; }
+
+        public PizzaCustomMenuService CustomMenuService { get; private set; }
+
+        public PizzaAchievementsManager Achievements { get; private set; }
+
+        public override DayFlowManager DayFlow => PizzaDayFlow;
+
+        public override TimeManager Time => PizzaTime;
+
+        protected override void OnInitialize()
+        {
+            PizzaDayFlow = new PizzaDayFlowManager();
+            PizzaTime = new PizzaTimeManager();
+            OrdersManager = new OrdersManager();
+            QuestsManager = new QuestsManager();
+            OrdersSummaryManager = new OrdersSummaryManager();
+            PlayerStats = new PizzaPlayerStats();
+            CustomMenuService = new PizzaCustomMenuService();
+            Achievements = new PizzaAchievementsManager();
+
+            Game.SaveLoadManager.RegisterToSave(PizzaTime);
+            OrdersSummaryManager.Initialize();
+            OrdersSummaryManager.OnCollectOrder += PlayerStats.CountCollectedOrder;
+            Achievements.Initialize(this);
+        }
+
+        protected override void OnDeinitialize()
+        {
+            Achievements.Deinitialize(this);
+            OrdersSummaryManager.OnCollectOrder -= PlayerStats.CountCollectedOrder;
+            OrdersSummaryManager.Deinitialize();
+            Game.SaveLoadManager.UnregisterFromSave(PizzaTime);
+        }
     }
 }

@@ -32,6 +32,15 @@ namespace UnityEngine
 				system.playedAt = Time.time;
 		}
 
+		/// <summary>
+		/// Stops the system and the systems under it.
+		/// </summary>
+		public void Stop()
+		{
+			foreach (ParticleSystem system in GetComponentsInChildren<ParticleSystem>())
+				system.playedAt = float.NegativeInfinity;
+		}
+
 		public struct MainModule
 		{
 			private readonly ParticleSystem system;

@@ -39,7 +39,7 @@ public class GameFlowTests
 		Assert.Equal(2, TemporalSingleton<SkillSystem>.Me.SkillPoints);
 		Assert.Equal(2, PlayerStats.Me.fameLevel);
 		Assert.Equal(240, PlayerStats.Me.fame);
-		Assert.True(Game.CurrentGameService.DayFlow.DayStarted);
+		Assert.True(Game.CurrentGameService.DayFlow.IsDayStarted);
 		Assert.True(Game.CurrentClassicGameService.Time.timeRunning);
 		Assert.False(Game.CurrentClassicGameService.StandardTime.IsRecipeTimeConstrained);
 		Assert.True(SkillSystem.TryGetPerkStatic(out TimeEnhancerPerk timePerk));
@@ -54,7 +54,7 @@ public class GameFlowTests
 		StartCareer(level: 0, tutorial: true);
 
 		Assert.True(FirstPlayTutorial.Me.TutorialRunning);
-		Assert.False(Game.CurrentGameService.DayFlow.DayStarted);
+		Assert.False(Game.CurrentGameService.DayFlow.IsDayStarted);
 		Assert.Equal(0, PlayerStats.Me.fame);
 	}
 

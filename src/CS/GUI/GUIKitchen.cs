@@ -1,6 +1,7 @@
 /*
  * The kitchen's interface: the input hints panel, the window of a served dish, the hover window,
- * the pouring report, the question popup, and whether the side menus are hidden.
+ * the pouring report, the question popup, whether the side menus are hidden, and the pause-menu
+ * block.
  */
 using LanleTix;
 
@@ -16,5 +17,10 @@ namespace CS.GUI
         public GUIPopup defaultPopup;
 
         public bool SideMenusShouldBeHidden { get; set; }
+
+        public void BlockPauseMenu(bool block)
+        {
+            Game.UIFacade.BlockPauseMenu(block);
+        }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the DOTween plug-in: a tween moves a value linearly from where it is when the tween
  * starts to its end value over its duration, advanced each frame by a hidden updater object of the
- * stand-in engine's loop, and then calls its completion callback.
+ * stand-in engine's loop, and then calls its completion callback. Killing a target's tweens drops
+ * them where they are.
  */
 using System;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ namespace DG.Tweening
 {
 	public class Tween
 	{
+		internal object target;
 		internal Func<float> getter;
 		internal Action<float> setter;
 		internal float startValue, endValue, duration, elapsed;
@@ -61,7 +63,12 @@ namespace DG.Tweening
 	{
 		public static Tweener DOIntensity(this Light target, float endValue, float duration)
 		{
-			return TweenRunner.Add(new Tweener { getter = () => target.intensity, setter = value => target.intensity = value, endValue = endValue, duration = duration });
+			return TweenRunner.Add(new Tweener { target = target, getter = () => target.intensity, setter = value => target.intensity = value, endValue = endValue, duration = duration });
+		}
+
+		public static int DOKill(this Component target, bool complete = false)
+		{
+			return TweenRunner.Kill(target);
 		}
 	}
 
@@ -76,6 +83,11 @@ namespace DG.Tweening
 				instance = new GameObject("[DOTween]").AddComponent<TweenRunner>();
 			instance.tweens.Add(tween);
 			return tween;
+		}
+
+		internal static int Kill(object target)
+		{
+			return instance == null ? 0 : instance.tweens.RemoveAll(tween => tween.target == target);
 		}
 
 		private void Update()

@@ -1,7 +1,8 @@
 /*
  * Stand-in for the gaming-platform layer (BC.GamingPlatforms): stats and unlocked achievements are
  * kept in memory, every DLC is answered as not owned, requested leaderboards are kept in memory with
- * no scores (nothing posts any), and there is no native platform UI and no platform settings entry.
+ * no scores (nothing posts any), and there is no native platform UI. The platform settings list the
+ * game's achievements, one key a line of the text asset GamingPlatformAchievements in Resources.
  */
 using System;
 using System.Collections.Generic;
@@ -140,7 +141,11 @@ namespace BC.GamingPlatforms
 	{
 		public IEnumerable<GPSettingsEntry> GetEntries(GPSettingsType type)
 		{
-			return Array.Empty<GPSettingsEntry>();
+			string keys = UnityEngine.Resources.Load<UnityEngine.TextAsset>("GamingPlatformAchievements")?.text ?? string.Empty;
+			foreach (string key in keys.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+			{
+				yield return new GPSettingsEntry { gameKey = key };
+			}
 		}
 	}
 

@@ -1,0 +1,13 @@
+/*
+ * The constants of pizza orders: how many archived orders the history keeps at least.
+ */
+using System;
+
+namespace Configuration
+{
+	[Serializable]
+	public class PizzaOrdersConstants
+	{
+		public int NumberOfOrdersToShowInHistory;
+	}
+}

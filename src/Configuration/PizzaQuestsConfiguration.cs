@@ -1,0 +1,15 @@
+/*
+ * The pizza quests of PizzaQuestsConfigurationNode.
+ */
+using System.Collections.Generic;
+using Pizza;
+
+namespace Configuration
+{
+	[PropertyInitializeDefaultType(typeof(PizzaQuestsConfigurationNode))]
+	public class PizzaQuestsConfiguration
+	{
+		[PropertyInitialize]
+		public List<PizzaQuest> AllQuests { get; private set; }
+	}
+}

@@ -1,0 +1,16 @@
+/*
+ * A product category of one content: its name and the products in it.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace Configuration
+{
+	[Serializable]
+	public class ProductCategory
+	{
+		public string Name;
+		public string ContentID;
+		public List<int> ProductIDs = new List<int>();
+	}
+}

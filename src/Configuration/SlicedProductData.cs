@@ -1,0 +1,13 @@
+/*
+ * One sliced variant of a product.
+ */
+using System;
+
+namespace Configuration
+{
+	[Serializable]
+	public class SlicedProductData
+	{
+		public int ProductID;
+	}
+}

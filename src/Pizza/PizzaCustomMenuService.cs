@@ -1,0 +1,15 @@
+/*
+ * The pizzeria's custom menu: whether it is switched on, whether it has been introduced to the
+ * player, and its items.
+ */
+namespace Pizza
+{
+    public class PizzaCustomMenuService
+    {
+        public bool IsMenuEnabled { get; set; }
+
+        public bool WasAlreadyIntroduced { get; set; }
+
+        public PizzaMenuItemsManager MenuItemsManager { get; } = new PizzaMenuItemsManager();
+    }
+}

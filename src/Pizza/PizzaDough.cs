@@ -1,0 +1,28 @@
+/*
+ * A dough made by the pizza generator: its stats, its volume level and the colour it gives the
+ * pizza made from it.
+ */
+using UnityEngine;
+
+namespace Pizza
+{
+    public class PizzaDough : MonoBehaviour
+    {
+        [SerializeField]
+        private Color doughColor = Color.white;
+
+        public PizzaDoughStats PizzaDoughStats { get; private set; }
+
+        public int VolumeLevel { get; set; }
+
+        public void SetPizzaDoughStats(PizzaDoughStats stats)
+        {
+            PizzaDoughStats = stats;
+        }
+
+        public Color GetDoughColor()
+        {
+            return doughColor;
+        }
+    }
+}

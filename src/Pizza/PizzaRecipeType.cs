@@ -1,0 +1,11 @@
+/*
+ * The kinds of pizza recipes.
+ */
+namespace Pizza
+{
+    public enum PizzaRecipeType
+    {
+        DoughRecipe,
+        SauceRecipe
+    }
+}
