@@ -12,7 +12,7 @@ public class Product : Clickable
 
     public int ID => id;
 
-    public ProductGroup group => TemporalSingleton<ProductsManager>.Me.GetProductGroup(id);
+    public ProductGroup group => Game.Configurations.Common.Products.GetProductByID(id);
 
     public event Action<ProductPart> ProductPartSpawned;
 

@@ -1,8 +1,9 @@
 /*
- * A configured product: its ID, kind, base stats, icon and radioactivity. A missing group counts as
- * false.
+ * A configured product: its ID, kind, base stats, icon, radioactivity and the products unlocked
+ * together with it. A missing group counts as false.
  */
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -18,4 +19,5 @@ public class ProductGroup
     {
         return group != null;
     }
+    public List<int> connectedProducts = new List<int>();
 }

@@ -1,7 +1,7 @@
 /*
  * The kitchen's interface: the input hints panel, the window of a served dish, the hover window,
- * the pouring report, the question popup, the money display, the fade behind windows, and whether
- * the side menus are hidden.
+ * the pouring report, the question popup, the money display, the fade behind windows, whether the
+ * side menus are hidden, and the pause-menu block.
  */
 using LanleTix;
 
@@ -20,5 +20,10 @@ namespace CS.GUI
         public FadeController FadeController { get; } = new FadeController();
 
         public bool SideMenusShouldBeHidden { get; set; }
+
+        public void BlockPauseMenu(bool block)
+        {
+            Game.UIFacade.BlockPauseMenu(block);
+        }
     }
 }
