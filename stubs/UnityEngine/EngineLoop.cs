@@ -95,11 +95,13 @@ namespace UnityEngine
 
 		/// <summary>
 		/// Destroys every object and resets time and the quit flag, so that a test starts anew.
+		/// Objects made by OnDestroy handlers meanwhile (such as a singleton's Me) are destroyed too.
 		/// </summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in SceneObjects.Where(go => go.transform.parent == null).ToList())
-				Object.DestroyImmediate(go);
+			while (SceneObjects.Any(go => go.transform.parent == null))
+				foreach (GameObject go in SceneObjects.Where(go => go.transform.parent == null).ToList())
+					Object.DestroyImmediate(go);
 			SceneObjects.Clear();
 			coroutines.Clear();
 			pendingDestroys.Clear();
