@@ -29,6 +29,7 @@ public class ActionsManager : Singleton<ActionsManager>
             return;
         }
 
+        (movable as Movable)?.OnPick(Player.Me.MainSpawnPoint);
         Move(movable, Player.Me.MainSpawnPoint, null, null, -1f);
         PickIsLocked = false;
     }
@@ -44,10 +45,10 @@ public class ActionsManager : Singleton<ActionsManager>
     }
 
     /// <summary>
-    /// Moves the movable off its spawn point onto the target, when the target can take it; the
-    /// time is how long the move lasts, with -1 for at once.
+    /// Moves the movable off its spawn point onto the target, when the target can take it, and
+    /// calls back once it is there; the time is how long the move lasts, with -1 for at once.
     /// </summary>
-    public void Move(IMovable movable, SpawnPoint target, Action onStarted, Action onEnded, float time)
+    public void Move(IMovable movable, SpawnPoint target, OnMoveEndCallback onMoveEnd, Action onEnded, float time)
     {
         if (!target.CanTake(movable))
         {
@@ -56,9 +57,9 @@ public class ActionsManager : Singleton<ActionsManager>
 
         currentMovable = movable;
         SetMoving(movable, true);
-        onStarted?.Invoke();
         movable.OwnerSpawnPoint?.UnregisterMovable(movable);
         target.RegisterMovable(movable, false, false);
+        onMoveEnd?.Invoke();
         SetMoving(movable, false);
         currentMovable = null;
         onEnded?.Invoke();

@@ -9,6 +9,17 @@ public interface IMovable
 
     SpawnPoint OwnerSpawnPoint { get; set; }
 
+    SpawnPoint PreviousSpawnPoint { get; set; }
+
+    Stand Owner { get; set; }
+
+    /// <summary>
+    /// The kind of asset it is; items of one kind share it.
+    /// </summary>
+    int AssetId { get; }
+
+    bool PhysicsEnabled { get; }
+
     MovablePhysics PhysicsController { get; }
 
     bool CanPutOnFloor { get; }
@@ -26,6 +37,8 @@ public interface IMovable
     }
 
     void OnDrop(SpawnPoint where);
+
+    void UnRegisterFromSpawnPoint();
 
     Quaternion GetMoveEndRotation(SpawnPoint where);
 }

@@ -7,6 +7,8 @@ public class KitchenServices
 {
     public ToolsService Tools { get; } = new ToolsService();
 
+    public KitchenObjectContainer ObjectContainer { get; } = new KitchenObjectContainer();
+
     public ObjectsFactory ObjectsFactory { get; private set; }
 
     public StandsService Stands { get; private set; }

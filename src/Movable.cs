@@ -9,7 +9,14 @@ public class Movable : Clickable, IMovable
     [SerializeField]
     private bool canPutOnFloor = true;
 
+    [SerializeField]
+    private int assetId;
+
     public SpawnPoint OwnerSpawnPoint { get; set; }
+    public SpawnPoint PreviousSpawnPoint { get; set; }
+    public Stand Owner { get; set; }
+    public int AssetId => assetId;
+    public bool PhysicsEnabled => PhysicsController != null;
     public MovablePhysics PhysicsController => GetComponent<MovablePhysics>();
     public bool CanPutOnFloor => canPutOnFloor;
 
@@ -20,6 +27,22 @@ public class Movable : Clickable, IMovable
 
     public virtual void OnDrop(SpawnPoint where)
     {
+    }
+
+    /// <summary>
+    /// Called as it is picked into the spawn point; returns where it goes.
+    /// </summary>
+    public virtual SpawnPoint OnPick(SpawnPoint where)
+    {
+        return where;
+    }
+
+    /// <summary>
+    /// Leaves the transform of the spawn point it sat on.
+    /// </summary>
+    public void UnRegisterFromSpawnPoint()
+    {
+        transform.SetParent(null);
     }
 
     public Quaternion GetMoveEndRotation(SpawnPoint where)

@@ -20,6 +20,10 @@ public class MovablePhysics : MonoBehaviour
 
     public bool temperatureReduction = true;
 
+    public bool kinematicInHand = true;
+
+    public bool kinematicOnTable;
+
     private readonly List<HeatTrigger> heatTriggers = new List<HeatTrigger>();
 
     private readonly Dictionary<Component, HashSet<Collider>> collidersInside = new Dictionary<Component, HashSet<Collider>>();
@@ -42,6 +46,7 @@ public class MovablePhysics : MonoBehaviour
     public bool IsBroken { get; private set; }
     public Rigidbody MoveRigidbody => GetComponent<Rigidbody>();
     public Renderer CurrentRenderer => GetComponent<Renderer>();
+    public Renderer CurrentMesh => CurrentRenderer;
 
     public void Break()
     {
@@ -139,7 +144,18 @@ public class MovablePhysics : MonoBehaviour
         }
     }
 
-    public void OnUnregisterFromSpawnPoint()
+    /// <summary>
+    /// Leaves every contents trigger it is in.
+    /// </summary>
+    public void Detach()
+    {
+        foreach (ContainsTrigger trigger in containsTriggers.ToList())
+        {
+            trigger.Detach(this, MovableBackup);
+        }
+    }
+
+    public void OnUnregisterFromSpawnPoint(SpawnPoint from = null)
     {
         if (MoveRigidbody != null)
         {

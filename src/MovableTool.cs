@@ -15,11 +15,19 @@ public class MovableTool : Tool, IMovable
 
     public float CustomPutDownSoundDelay => customPutDownSoundDelay;
     public SpawnPoint OwnerSpawnPoint { get; set; }
+    public SpawnPoint PreviousSpawnPoint { get; set; }
+    public int AssetId => GlobalId;
+    public bool PhysicsEnabled => PhysicsController != null;
     public MovablePhysics PhysicsController => GetComponent<MovablePhysics>();
     public bool CanPutOnFloor => canPutOnFloor;
 
     public void OnDrop(SpawnPoint where)
     {
+    }
+
+    public void UnRegisterFromSpawnPoint()
+    {
+        transform.SetParent(null);
     }
 
     public Quaternion GetMoveEndRotation(SpawnPoint where)

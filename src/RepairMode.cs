@@ -3,10 +3,15 @@
  * repair is announced with the cost.
  */
 using System;
-using UnityEngine;
+using LanleTix;
 
-public class RepairMode : MonoBehaviour
+public class RepairMode : TemporalSingleton<RepairMode>
 {
+    /// <summary>
+    /// Whether the player is repairing instead of handling objects.
+    /// </summary>
+    public bool IsActive { get; set; }
+
     public static event Action<int> OnRepair;
 
     public static void RepairStand(Stand stand, int cost)

@@ -5,6 +5,8 @@
  * empty spot takes it; clicked with empty hands, a filled spot gives its movable to the hand.
  */
 using System;
+using System.Collections.Generic;
+using Spawnpoints;
 using UnityEngine;
 
 public class SpawnPoint : Tool
@@ -12,7 +14,39 @@ public class SpawnPoint : Tool
     public IMovable spawn;
     public SpawnPoint parentSpawnPoint;
 
+    public Transform whereToMove;
+    public Collider colliderToDisable;
+    public string onUnregisterMovableSound;
+    public float onUnregisterMovableSoundDelay;
+
+    [SerializeField]
+    private Transform whereTo;
+
     public event Action<IMovable> MovableRegistered;
+    public event Action<IMovable> MovableUnregistered;
+
+    /// <summary>
+    /// Where the next movable put here ends up: the whereTo marker, or the point itself without one.
+    /// </summary>
+    public Transform WhereTo => whereTo != null ? whereTo : transform;
+
+    public bool InHand => Player.Me.MainSpawnPoint == this;
+
+    /// <summary>
+    /// Whether a reset of the container holding it clears it.
+    /// </summary>
+    public virtual bool ClearOnDetachFromContainer => true;
+
+    public bool OwnerDisabled => Owner != null && !Owner.enabled;
+
+    /// <summary>
+    /// Holding a movable makes a point busy.
+    /// </summary>
+    public override bool IsBusy
+    {
+        get => spawn != null;
+        protected set { }
+    }
 
     public virtual void RegisterMovable(IMovable toRegister, bool copy, bool pay, bool playSound = true, bool fromSave = false)
     {
@@ -20,7 +54,7 @@ public class SpawnPoint : Tool
         toRegister.OwnerSpawnPoint = this;
         Transform movable = toRegister.gameObject.transform;
         movable.SetParent(transform);
-        movable.position = transform.position + transform.TransformDirection(MoveOffset(toRegister));
+        movable.position = WhereTo.position + transform.TransformDirection(MoveOffset(toRegister));
         movable.rotation = toRegister.GetMoveEndRotation(this);
         toRegister.PhysicsController?.OnRegisterOnSpawnPoint();
 
@@ -57,7 +91,46 @@ public class SpawnPoint : Tool
 
     public bool CanTake(IMovable movable)
     {
-        return spawn == null && CheckMove(movable);
+        return CheckDestination(movable, this);
+    }
+
+    /// <summary>
+    /// Whether the movable may go to the point: the point is free and takes it, and, when asked,
+    /// there is room for it.
+    /// </summary>
+    public static bool CheckDestination(IMovable movable, SpawnPoint where, bool checkMove = true)
+    {
+        return movable != null && where != null && !where.IsBusy && where.IsProperMovableDestination() && (!checkMove || where.CheckMove(movable));
+    }
+
+    protected virtual bool IsProperMovableDestination()
+    {
+        return true;
+    }
+
+    /// <summary>
+    /// Moves the movable here, then calls back.
+    /// </summary>
+    protected virtual void DetermineWhatToDoWithMovable(IMovable movable, OnMoveEndCallback callback)
+    {
+        ActionsManager.Me.Move(movable, this, callback, null, -1f);
+    }
+
+    /// <summary>
+    /// A point at the position that hands the first movable put on it to the parent point, which
+    /// will put it there, and then goes away.
+    /// </summary>
+    public static SpawnPoint CreateTemporarySpawnPointDestroyedOnRegisterMovable(Vector3 position, SpawnPoint parent)
+    {
+        TemporarySpawnpoint point = new GameObject("TemporarySpawnpoint").AddComponent<TemporarySpawnpoint>();
+        point.transform.position = position;
+        point.transform.rotation = parent.transform.rotation;
+        point.spawnPoints = new List<SpawnPoint> { point };
+        point.parentSpawnPoint = parent;
+        parent.spawnPoints?.Add(point);
+        parent.WhereTo.position = position;
+        point.InitLifetime();
+        return point;
     }
 
     protected virtual bool CheckMove(IMovable movable)
@@ -73,6 +146,11 @@ public class SpawnPoint : Tool
     public void InvokeOnMovableRegistered(IMovable movable)
     {
         MovableRegistered?.Invoke(movable);
+    }
+
+    public void InvokeOnMovableUnregistered(IMovable movable)
+    {
+        MovableUnregistered?.Invoke(movable);
     }
 
     public override void OnLeftClick()

@@ -12,6 +12,12 @@ namespace Baking
 
         public BakingPlayerStats PlayerStats { get; } = new BakingPlayerStats();
 
+        public BakingCakeEvents CakeEvents { get; } = new BakingCakeEvents();
+
+        public BakingOthersEvents OthersEvents { get; } = new BakingOthersEvents();
+
+        public BakingDayHashtags DayHashtags { get; } = new BakingDayHashtags();
+
         public override DayFlowManager DayFlow => dayFlow;
 
         public override TimeManager Time => time;

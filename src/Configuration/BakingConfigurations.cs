@@ -8,6 +8,21 @@ namespace Configuration
 		[Configuration, CreateInstance]
 		public BakingProductsConfiguration Products { get; private set; }
 
+		[Configuration, CreateInstance]
+		public BakingCommonConfiguration Common { get; private set; }
+
+		[Configuration, CreateInstance]
+		public DoughDefinitionsConfiguration DoughDefinitions { get; private set; }
+
+		[Configuration, CreateInstance]
+		public HashtagsConfiguration HashtagsConfiguration { get; private set; }
+
+		[Configuration, CreateInstance]
+		public BakingRecipesConfiguration Recipes { get; private set; }
+
+		[Configuration, CreateInstance]
+		public SocialReactionsConfiguration SocialReactions { get; private set; }
+
 		public BakingConfigurations(ConfigurationNodesCollection configurationNodesCollection) : base(configurationNodesCollection)
 		{
 		}

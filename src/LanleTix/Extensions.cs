@@ -41,6 +41,16 @@ namespace LanleTix
             return UnityEngine.Vector3.Dot(transform.position - other.position, axis) < 0f;
         }
 
+        /// <summary>
+        /// True when the position, seen from above, lies to the right of the edge walked from start
+        /// to end, or on it when the edge itself counts.
+        /// </summary>
+        public static bool IsOnTheRightSideOfEdge(UnityEngine.Vector3 start, UnityEngine.Vector3 end, UnityEngine.Vector3 position, bool includeEdge)
+        {
+            float side = (position.x - start.x) * (end.z - start.z) - (position.z - start.z) * (end.x - start.x);
+            return includeEdge ? side >= 0f : side > 0f;
+        }
+
         public static UnityEngine.Vector3 Abs(this UnityEngine.Vector3 vector)
         {
             return new UnityEngine.Vector3(UnityEngine.Mathf.Abs(vector.x), UnityEngine.Mathf.Abs(vector.y), UnityEngine.Mathf.Abs(vector.z));

@@ -1,5 +1,5 @@
 /*
- * Engine object helpers: whether an object is missing or destroyed.
+ * Engine object helpers: whether an object, or a movable, is missing or destroyed.
  */
 namespace WIUtils
 {
@@ -8,6 +8,14 @@ namespace WIUtils
         public static bool IsNull(this UnityEngine.Object value)
         {
             return value == null;
+        }
+
+        /// <summary>
+        /// True for null and for a destroyed engine object behind an interface.
+        /// </summary>
+        public static bool IsNull(this IMovable value)
+        {
+            return value == null || (value is UnityEngine.Object engineObject && engineObject == null);
         }
     }
 }

@@ -7,7 +7,7 @@ using System;
 namespace UnityEngine
 {
 	[Serializable]
-	public struct Bounds
+	public partial struct Bounds
 	{
 		public Vector3 center;
 		public Vector3 extents;

@@ -3,7 +3,7 @@
  */
 namespace UnityEngine
 {
-	public static class Gizmos
+	public static partial class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
 

@@ -85,7 +85,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Rigidbody : Component
+	public partial class Rigidbody : Component
 	{
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
@@ -136,7 +136,7 @@ namespace UnityEngine
 		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
 
-	public static class Physics
+	public static partial class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 

@@ -5,7 +5,6 @@
  * runs before the position search, so a refused cake reserves no space.
  */
 using Baking;
-using Game.Services.Progression;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,0 +1,9 @@
+/*
+ * The pastry syringe the player decorates cakes with cream from.
+ */
+namespace Baking.Cream
+{
+    public class PastrySyringeTool : DummyMovable
+    {
+    }
+}

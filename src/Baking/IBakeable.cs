@@ -1,0 +1,9 @@
+/*
+ * Something that bakes in an oven.
+ */
+namespace Baking
+{
+    public interface IBakeable
+    {
+    }
+}

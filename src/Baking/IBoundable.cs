@@ -1,0 +1,9 @@
+/*
+ * Something whose overall bounds are known.
+ */
+namespace Baking
+{
+    public interface IBoundable
+    {
+    }
+}

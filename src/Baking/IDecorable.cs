@@ -1,0 +1,9 @@
+/*
+ * Something that can be decorated.
+ */
+namespace Baking
+{
+    public interface IDecorable
+    {
+    }
+}

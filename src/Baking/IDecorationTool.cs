@@ -1,0 +1,9 @@
+/*
+ * Something that can be used to decorate.
+ */
+namespace Baking
+{
+    public interface IDecorationTool
+    {
+    }
+}
