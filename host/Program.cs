@@ -5,8 +5,8 @@
  * named by --kitchen (the mode's first kitchen by default) through GameManager, as the main menu
  * would.
  *
- * Usage: dotnet run --project host -- [--frames N] [--mode career|sandbox|cookschool]
- *        [--kitchen ID] [--level N] [--tutorial]
+ * Usage: dotnet run --project host -- [--frames N] [--mode career|sandbox|cookschool|pizza|
+ *        pizzasandbox|baking|bakingsandbox|shelter|sheltersandbox] [--kitchen ID] [--level N] [--tutorial]
  */
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,13 @@ public static class Program
 	{
 		["career"] = GameState.Career,
 		["sandbox"] = GameState.Sandbox,
-		["cookschool"] = GameState.CookingSchool
+		["cookschool"] = GameState.CookingSchool,
+		["pizza"] = GameState.Pizza,
+		["pizzasandbox"] = GameState.PizzaSandbox,
+		["baking"] = GameState.Baking,
+		["bakingsandbox"] = GameState.BakingSandbox,
+		["shelter"] = GameState.Shelter,
+		["sheltersandbox"] = GameState.ShelterSandbox
 	};
 
 	public static int Main(string[] args)
@@ -74,6 +80,12 @@ public static class Program
 			case "career": GameManager.Me.StartBaseCareer(kitchen, level, tutorial); break;
 			case "sandbox": GameManager.Me.StartBaseSandbox(kitchen); break;
 			case "cookschool": GameManager.Me.StartCookSchool(kitchen); break;
+			case "pizza": GameManager.Me.StartPizza(kitchen, tutorial); break;
+			case "pizzasandbox": GameManager.Me.StartPizzaSandbox(kitchen); break;
+			case "baking": GameManager.Me.StartBaking(kitchen, tutorial); break;
+			case "bakingsandbox": GameManager.Me.StartBakingSandbox(kitchen); break;
+			case "shelter": GameManager.Me.StartShelter(kitchen, tutorial, true); break;
+			case "sheltersandbox": GameManager.Me.StartShelterSandbox(kitchen); break;
 		}
 	}
 }
