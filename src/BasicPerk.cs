@@ -1,5 +1,5 @@
 /*
- * A perk of the skill system: unlocked once bought, from the experience level MinimalLvL on. A perk
+ * A perk of the skill system: unlocked once bought (listeners are told), from the experience level MinimalLvL on. A perk
  * that is made not unlockable cannot be unlocked. In the pizza sandbox, EnabledInSandbox stands for
  * its purchase. Its save cell records whether it is unlocked.
  */
@@ -29,8 +29,11 @@ public class BasicPerk : MonoBehaviour
         if (unlockable)
         {
             IsUnlock = true;
+            OnPerkUnlock?.Invoke(IsUnlock);
         }
     }
+
+    public event Action<bool> OnPerkUnlock;
 
     public event Action OnPerkUsed;
 

@@ -15,4 +15,9 @@ public class ContextStrategyController : Singleton<ContextStrategyController>
     /// True while the player is in context mode.
     /// </summary>
     public bool IsCurrentContextMode { get; set; }
+
+    /// <summary>
+    /// True while the player controls a context action.
+    /// </summary>
+    public bool IsUseContextControll { get; set; }
 }

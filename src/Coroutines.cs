@@ -1,6 +1,7 @@
 /*
  * Runs coroutines for code that has no MonoBehaviour of its own, on a persistent object: a routine,
- * or an action at the end of the frame, after the next frame or after some seconds.
+ * or an action at the end of the frame, after the next frame or after some seconds of scaled or real
+ * time.
  */
 using System;
 using System.Collections;
@@ -30,6 +31,17 @@ public class Coroutines : MonoBehaviour
     public Coroutine StartWaitForSeconds(Action action, float seconds)
     {
         return StartCoroutine(WaitForSecondsRoutine(action, seconds));
+    }
+
+    public Coroutine StartWaitForSecondsRealtime(Action action, float seconds)
+    {
+        return StartCoroutine(WaitForSecondsRealtimeRoutine(action, seconds));
+    }
+
+    private IEnumerator WaitForSecondsRealtimeRoutine(Action action, float seconds)
+    {
+        yield return new WaitForSecondsRealtime(seconds);
+        action?.Invoke();
     }
 
     private IEnumerator WaitForNextFrameRoutine(Action action)

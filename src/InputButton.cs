@@ -58,7 +58,7 @@ public class InputButton
         return getButtonDown;
     }
 
-    public bool GetButtonUp(bool showLabel, string labelLocID = "")
+    public bool GetButtonUp(bool showLabel = false, string labelLocID = "")
     {
         if (showLabel)
         {

@@ -19,6 +19,7 @@ public class KitchenInput
     public Clickable CurrentHovered { get; private set; }
     public bool HoverIsLocked { get; set; }
     public bool ClickDisabled { get; private set; }
+    public bool TimeSkipping { get; set; }
     public Vector3 hoveredHitPoint;
 
     public KitchenInput()

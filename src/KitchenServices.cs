@@ -2,8 +2,11 @@
  * The kitchen's services. The stands, the kitchen input, the objects factory, the registered
  * kitchen objects, the fractured objects and the phone's notifications are created when
  * the kitchen scene has loaded and dropped when the game leaves the kitchen; the tools service
- * lasts and forgets its tools when the game leaves the kitchen.
+ * lasts and forgets its tools when the game leaves the kitchen. A kitchen whose game service has a
+ * phone (a view in Resources/UI/Phones named after the service) gets it in its scene.
  */
+using UnityEngine;
+
 public class KitchenServices
 {
     public ToolsService Tools { get; } = new ToolsService();
@@ -32,6 +35,12 @@ public class KitchenServices
         FracturedObjects = new FracturedObjects();
         MobileNotifications = new MobileNotifications();
         Tools.HandleKitchenSceneLoaded();
+
+        GameObject phone = Resources.Load<GameObject>("UI/Phones/" + Game.CurrentGameService?.GetType().Name);
+        if (phone != null)
+        {
+            Object.Instantiate(phone);
+        }
     }
 
     public void HandleKitchenSceneShown()

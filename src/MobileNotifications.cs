@@ -1,16 +1,26 @@
 /*
- * The kitchen phone's notifications: which of its views have something new to show, until they are
- * shown.
+ * The kitchen phone's notifications. Notifying a view pushes a notification to it, unread until
+ * the view is shown, and at the end of the frame tells the listeners (the phone) which app and view
+ * it is for, so that what the notifier records in the same step is there for them; nothing is told
+ * while the kitchen has no phone or the phone has no such view.
  */
 using System;
-using System.Collections.Generic;
+using System.Linq;
+using Baking.GUI.PhoneUI;
 
 public class MobileNotifications
 {
-    private readonly HashSet<Type> notifiedViews = new HashSet<Type>();
+    public static event Action<MobileApp, MobileAppView> OnNotify;
 
-    public void Notify<T>()
+    public void Notify<T>() where T : MobileAppView
     {
-        notifiedViews.Add(typeof(T));
+        MobileApp app = PhoneController.Me?.Apps.FirstOrDefault(a => a.GetView<T>() != null);
+
+        if (app != null)
+        {
+            T view = app.GetView<T>();
+            (view as IPushNotification)?.OnPushNotification();
+            Coroutines.StartWaitForEndOfFrame(() => OnNotify?.Invoke(app, view));
+        }
     }
 }

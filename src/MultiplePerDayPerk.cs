@@ -1,6 +1,8 @@
 /*
  * A perk that can be used a number of times each day; the uses come back when a new day starts.
+ * Listeners are told of each use and reset, with whether the perk can still be used.
  */
+using System;
 using UnityEngine;
 
 public class MultiplePerDayPerk : BasicPerk
@@ -11,6 +13,10 @@ public class MultiplePerDayPerk : BasicPerk
     public int UsageLeft { get; private set; }
 
     public virtual bool CanBeUse => IsUnlock && UsageLeft > 0;
+
+    public event Action<bool> PerkUsed;
+
+    public event Action<bool> PerkReset;
 
     private void Awake()
     {
@@ -23,11 +29,13 @@ public class MultiplePerDayPerk : BasicPerk
         {
             UsageLeft--;
             base.Use();
+            PerkUsed?.Invoke(CanBeUse);
         }
     }
 
     public void ResetUsages()
     {
         UsageLeft = usesPerDay;
+        PerkReset?.Invoke(CanBeUse);
     }
 }

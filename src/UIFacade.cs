@@ -99,6 +99,12 @@ public class UIFacade : MonoBehaviour
         onClosed?.Invoke();
     }
 
+    public void ShowBakingTutorialsWindow(Action onClosed)
+    {
+        GameObject window = OpenWindow("BakingTutorials");
+        StartCoroutine(CallbackWhenClosed(window, onClosed));
+    }
+
     public void OpenFastDelivery()
     {
         OpenWindow("FastDelivery");

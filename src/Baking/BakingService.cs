@@ -12,6 +12,8 @@ namespace Baking
 
         public BakingPlayerStats PlayerStats { get; } = new BakingPlayerStats();
 
+        public SmartphoneEvents SmartphoneEvents { get; } = new SmartphoneEvents();
+
         public override DayFlowManager DayFlow => dayFlow;
 
         public override TimeManager Time => time;

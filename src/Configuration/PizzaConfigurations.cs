@@ -1,6 +1,6 @@
 /*
  * The configurations of the pizza modes, reached as Game.Configurations.Pizza: recipes, constants,
- * the pizza generator, quests, sliced products and achievements.
+ * the pizza generator, quests, sliced products, achievements, order templates and product portions.
  */
 namespace Configuration
 {
@@ -23,6 +23,12 @@ namespace Configuration
 
 		[Configuration, CreateInstance]
 		public PizzaAchievementsConfiguration AchievementsConfiguration { get; private set; }
+
+		[Configuration, CreateInstance]
+		public Pizza.Configuration.PizzaOrdersConfiguration Orders { get; private set; }
+
+		[Configuration, CreateInstance]
+		public Pizza.Configuration.PizzaProductsConfiguration Products { get; private set; }
 
 		public PizzaConfigurations(ConfigurationNodesCollection configurationNodesCollection) : base(configurationNodesCollection)
 		{

@@ -1,5 +1,5 @@
 /*
- * The pizza quests of PizzaQuestsConfigurationNode.
+ * The pizza quests of PizzaQuestsConfigurationNode and their constants.
  */
 using System.Collections.Generic;
 using Pizza;
@@ -11,5 +11,8 @@ namespace Configuration
 	{
 		[PropertyInitialize]
 		public List<PizzaQuest> AllQuests { get; private set; }
+
+		[PropertyInitialize]
+		public PizzaQuestsConstants Constants { get; private set; }
 	}
 }

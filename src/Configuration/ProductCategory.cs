@@ -9,8 +9,8 @@ namespace Configuration
 	[Serializable]
 	public class ProductCategory
 	{
-		public string Name;
+		public string GroupName;
 		public string ContentID;
-		public List<int> ProductIDs = new List<int>();
+		public List<int> ProductsIDs = new List<int>();
 	}
 }

@@ -1,6 +1,6 @@
 /*
  * The products of every ProductsConfigurationNode, looked up by ID, with the products unlocked at
- * start and the product categories of each content.
+ * start and the product categories of each content, which can be listed by content.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +32,12 @@ namespace Configuration
 		/// </summary>
 		public IEnumerable<string> GetProductCategories(int productID, IEnumerable<string> contentIDs)
 		{
-			return ProductCategories.Where(category => contentIDs.Contains(category.ContentID) && category.ProductIDs.Contains(productID)).Select(category => category.Name);
+			return ProductCategories.Where(category => contentIDs.Contains(category.ContentID) && category.ProductsIDs.Contains(productID)).Select(category => category.GroupName);
+		}
+
+		public List<ProductCategory> GetProductsCategoriesByContentID(string contentID)
+		{
+			return ProductCategories.FindAll(category => category.ContentID == contentID);
 		}
 
 		/// <summary>

@@ -9,9 +9,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Game.Configurations.Common;
-using Game.Configurations.Pizza.Constants;
-using WellFired;
 
 namespace Pizza
 {

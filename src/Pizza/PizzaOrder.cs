@@ -1,15 +1,20 @@
 /*
- * An order of a pizza: which order template it comes from and the product IDs of its ingredients.
+ * An order of a pizza: which order template it comes from, the product IDs of its ingredients (one
+ * per portion) and its sauce recipe, -1 for no sauce. It can be pinned to the phone.
  */
 using System;
 using System.Collections.Generic;
+using Baking.GUI.PhoneUI;
 
 namespace Pizza
 {
     [Serializable]
-    public class PizzaOrder
+    public class PizzaOrder : IPhonePinnable
     {
         public int OrderId;
         public List<int> Ingredients = new List<int>();
+        public int SauceRecipe = -1;
+
+        public int ID => OrderId;
     }
 }

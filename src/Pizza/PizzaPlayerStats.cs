@@ -1,16 +1,28 @@
 /*
  * The player's pizza stats: the orders collected today, counted from the orders summary and
- * started again each day.
+ * started again each day, and the prestige earned by the rewards of completed quests.
  */
+using System;
+
 namespace Pizza
 {
     public class PizzaPlayerStats
     {
         public int DailyCollectedOrders { get; private set; }
 
+        public int Prestige { get; private set; }
+
+        public event Action<int> PrestigeChanged;
+
         public void CountCollectedOrder(PizzaOrder order, OrderSummaryData summary, PizzaBase pizza)
         {
             DailyCollectedOrders++;
+        }
+
+        public void CollectQuestReward(PizzaQuest quest)
+        {
+            Prestige += quest.Reward.Prestige;
+            PrestigeChanged?.Invoke(Prestige);
         }
 
         public void ResetDaily()

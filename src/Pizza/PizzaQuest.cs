@@ -1,5 +1,6 @@
 /*
- * A pizza quest of the quests configuration: its ID, category and whether it is a challenge.
+ * A pizza quest of the quests configuration: its ID, category, whether it is a challenge, the
+ * localization term of its text and its reward.
  */
 using System;
 
@@ -11,5 +12,12 @@ namespace Pizza
         public int Id;
         public PizzaQuestCategory Category;
         public bool Challenge;
+        public string LocalizationKey;
+        public PizzaQuestReward Reward = new PizzaQuestReward();
+
+        public string GetLocalization()
+        {
+            return Localization.Get(LocalizationKey);
+        }
     }
 }

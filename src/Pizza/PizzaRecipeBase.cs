@@ -1,9 +1,11 @@
 /*
- * A pizza recipe of the pizza configuration: its kind and the quantity of each of its ingredients.
+ * A pizza recipe of the pizza configuration: its kind, icon and the quantity of each of its
+ * ingredients.
  */
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine;
 
 namespace Pizza
 {
@@ -12,6 +14,7 @@ namespace Pizza
     {
         public int ID;
         public PizzaRecipeType RecipeType;
+        public Sprite RecipeIcon;
         public List<Ingredient> Ingredients = new List<Ingredient>();
 
         public Dictionary<int, float> GetIngredients()

@@ -1,7 +1,7 @@
 /*
  * The service of the pizza kitchen modes. When a pizza kitchen starts it creates its day flow,
  * time, orders, quests, orders summary, player stats, custom menu and achievements, registers what
- * is saved and joins the achievements and daily stats to the events they follow; leaving the
+ * is saved and joins the achievements, daily stats and quest rewards to the events they follow; leaving the
  * kitchen undoes that.
  */
 namespace Pizza
@@ -44,12 +44,14 @@ namespace Pizza
             Game.SaveLoadManager.RegisterToSave(PizzaTime);
             OrdersSummaryManager.Initialize();
             OrdersSummaryManager.OnCollectOrder += PlayerStats.CountCollectedOrder;
+            QuestsManager.QuestCompleted += PlayerStats.CollectQuestReward;
             Achievements.Initialize(this);
         }
 
         protected override void OnDeinitialize()
         {
             Achievements.Deinitialize(this);
+            QuestsManager.QuestCompleted -= PlayerStats.CollectQuestReward;
             OrdersSummaryManager.OnCollectOrder -= PlayerStats.CountCollectedOrder;
             OrdersSummaryManager.Deinitialize();
             Game.SaveLoadManager.UnregisterFromSave(PizzaTime);

@@ -1,23 +1,49 @@
 /*
- * The pizza quests in play: completing a quest counts it for the day and tells the listeners, and
- * rerolling one tells them too. The daily count starts again each day.
+ * The pizza quests in play. The quests of a category are taken in the configured order: the first
+ * one not completed is the category's active quest. Completing a quest counts it for the day,
+ * remembers it as the last completed one, notifies the phone's quests view, tells the listeners
+ * that it is completed and no longer active, and that the next quest of its category is active. Rerolling one tells them too. The
+ * daily count starts again each day. A category's tier is the number of its completed quests
+ * divided by the quests per tier, and the remainder its progress in that tier.
  */
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Pizza
 {
     public class QuestsManager
     {
+        private readonly List<PizzaQuest> completedQuests = new List<PizzaQuest>();
+
         public int CompletedToday { get; private set; }
+
+        public PizzaQuest LastCompletedQuest { get; private set; }
+
+        public IReadOnlyList<PizzaQuest> CompletedQuests => completedQuests;
 
         public event Action<PizzaQuest> QuestCompleted;
 
         public event Action<PizzaQuest> QuestRerolled;
 
+        public event Action<PizzaQuest> QuestActivated;
+
+        public event Action<PizzaQuest> QuestDeactivated;
+
         public void CompleteQuest(PizzaQuest quest)
         {
             CompletedToday++;
+            completedQuests.Add(quest);
+            LastCompletedQuest = quest;
+            Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.QuestsView>();
             QuestCompleted?.Invoke(quest);
+            QuestDeactivated?.Invoke(quest);
+
+            PizzaQuest next = GetActiveQuest(quest.Category);
+            if (next != null)
+            {
+                QuestActivated?.Invoke(next);
+            }
         }
 
         public void RerollQuest(PizzaQuest quest)
@@ -28,6 +54,44 @@ namespace Pizza
         public void ResetDailyCounter()
         {
             CompletedToday = 0;
+        }
+
+        /// <summary>
+        /// Null when every quest of the category is completed.
+        /// </summary>
+        public PizzaQuest GetActiveQuest(PizzaQuestCategory category)
+        {
+            return QuestsOf(category).FirstOrDefault(quest => !completedQuests.Contains(quest));
+        }
+
+        public bool IsCategoryCompleted(PizzaQuestCategory category)
+        {
+            return GetActiveQuest(category) == null;
+        }
+
+        public bool IsAllCategoriesCompleted()
+        {
+            return Game.Configurations.Pizza.Quests.AllQuests.All(completedQuests.Contains);
+        }
+
+        public int GetQuestCategoryTier(PizzaQuestCategory category)
+        {
+            return CompletedIn(category) / Game.Configurations.Pizza.Quests.Constants.GetCompletedQuestsPerTier(category);
+        }
+
+        public int GetQuestCategoryProgressInTier(PizzaQuestCategory category)
+        {
+            return CompletedIn(category) % Game.Configurations.Pizza.Quests.Constants.GetCompletedQuestsPerTier(category);
+        }
+
+        private IEnumerable<PizzaQuest> QuestsOf(PizzaQuestCategory category)
+        {
+            return Game.Configurations.Pizza.Quests.AllQuests.Where(quest => quest.Category == category);
+        }
+
+        private int CompletedIn(PizzaQuestCategory category)
+        {
+            return completedQuests.Count(quest => quest.Category == category);
         }
     }
 }

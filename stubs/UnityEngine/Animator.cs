@@ -11,6 +11,7 @@ namespace UnityEngine
 		private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
+		public void SetBool(string name, bool value) => bools[name] = value;
 		public void SetTrigger(string name) => bools[name] = true;
 		public void ResetTrigger(string name) => bools[name] = false;
 	}

@@ -22,6 +22,12 @@ namespace UnityEngine
 		public ColorUsageAttribute(bool showAlpha, bool hdr) { }
 	}
 
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenuAttribute : Attribute
+	{
+		public AddComponentMenuAttribute(string menuName) { }
+	}
+
 	public sealed class HeaderAttribute : PropertyAttribute
 	{
 		public readonly string header;

@@ -1,6 +1,6 @@
 /*
- * Stand-in for the engine's RectTransform: a Transform that keeps its anchored position and its
- * upper anchor.
+ * Stand-in for the engine's RectTransform: a Transform that keeps its anchored position, its
+ * upper anchor and its size delta.
  */
 namespace UnityEngine
 {
@@ -10,7 +10,10 @@ namespace UnityEngine
 
 		[SerializeField] private Vector2 m_AnchorMax = Vector2.one;
 
+		[SerializeField] private Vector2 m_SizeDelta = Vector2.zero;
+
 		public Vector2 anchoredPosition { get => m_AnchoredPosition; set => m_AnchoredPosition = value; }
 		public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
+		public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
 	}
 }

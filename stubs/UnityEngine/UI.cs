@@ -28,7 +28,7 @@ namespace UnityEngine.UI
 		public Selectable selectOnRight { get; set; }
 	}
 
-	public class Selectable : Behaviour
+	public class Selectable : UIBehaviour
 	{
 		public Navigation navigation { get; set; }
 		public bool interactable { get; set; } = true;
@@ -52,6 +52,8 @@ namespace UnityEngine.UI
 
 	public class Image : Behaviour
 	{
+		public RectTransform rectTransform => transform as RectTransform;
+
 		private float fill = 1f;
 
 		public Sprite sprite { get; set; }

@@ -13,13 +13,15 @@ public class PizzaDayTests
 	private class Scored : MonoBehaviour, IScorablePizzaComponent
 	{
 		public OrderSummaryData.ScoreType score;
+		public OrderSummaryData.ScoreSourceType source;
 
-		public OrderSummaryDataScoreCell GetScore(PizzaOrder pizzaOrder) => new OrderSummaryDataScoreCell { Score = score };
+		public OrderSummaryDataScoreCell GetScore(PizzaOrder pizzaOrder) => new OrderSummaryDataScoreCell { Score = score, SourceType = source };
 	}
 
-	private class Topping : IPizzaDecorationProduct
+	private class Topping : MonoBehaviour, IPizzaDecorationProduct
 	{
 		public int ProductID { get; set; }
+		public float GramsQuantity { get; set; }
 	}
 
 	private static PizzaService StartPizza()
@@ -185,8 +187,14 @@ public class PizzaDayTests
 		for (int i = 0; i < 10; i++)
 		{
 			PizzaBase pizzaBase = generator.GenerateRawPizza(generator.GenerateDough(3, 1));
-			pizzaBase.gameObject.AddComponent<Scored>().score = i == 0 ? OrderSummaryData.ScoreType.None : OrderSummaryData.ScoreType.Gold;
-			pizzaBase.PizzaIngredientsComponent.AttachedProducts.Add(new Topping { ProductID = 7000 });
+			foreach (OrderSummaryData.ScoreSourceType source in Enum.GetValues<OrderSummaryData.ScoreSourceType>())
+			{
+				Scored scored = pizzaBase.gameObject.AddComponent<Scored>();
+				(scored.score, scored.source) = (i == 0 ? OrderSummaryData.ScoreType.None : OrderSummaryData.ScoreType.Gold, source);
+			}
+			Topping topping = pizzaBase.gameObject.AddComponent<Topping>();
+			topping.ProductID = 7000;
+			pizzaBase.PizzaIngredientsComponent.AttachedProducts.Add(topping);
 			pizza.OrdersSummaryManager.CollectOrderSummary(pizzaBase, order);
 			if (i == 0)
 				Assert.False(Unlocked("PIZZA_ORDER_CLASSIC") || Unlocked("PIZZA_VEGETABLES"));

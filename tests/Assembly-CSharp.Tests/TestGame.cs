@@ -24,6 +24,7 @@ internal static class TestGame
 		Game.Configurations = null;
 		Game.UIFacade = null;
 		Rewired.JoystickState.Reset();
+		BC.GamingPlatforms.GamingPlatformManager.StatsAchievements.Reset();
 		INI.DeInitGlobal();
 		File.Copy(Path.Combine(Application.dataPath, "Resources", "DefaultSettings.ini"), Path.Combine(Application.streamingAssetsPath, "settings.ini"), true);
 	}

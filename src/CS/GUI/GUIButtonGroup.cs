@@ -1,6 +1,7 @@
 /*
  * A group of buttons of which one is selected, such as a window's tabs: a click selects its button
- * and calls the group's listeners. The buttons are set in the view or given at run time.
+ * and calls the group's listeners. The buttons are set in the view or given at run time. Selecting
+ * by index, or the next or previous button (wrapping around), changes the selection only.
  */
 using System;
 using System.Collections.Generic;
@@ -39,6 +40,21 @@ namespace CS.GUI
             buttons = items.Select(item => item.GetComponent<Button>()).ToList();
             SelectedIndex = Mathf.Max(0, items.IndexOf(defaultItem));
             ListenToButtons();
+        }
+
+        public void SelectIndex(int index)
+        {
+            SelectedIndex = index;
+        }
+
+        public void SelectNext()
+        {
+            SelectedIndex = (SelectedIndex + 1) % buttons.Count;
+        }
+
+        public void SelectPrevious()
+        {
+            SelectedIndex = (SelectedIndex + buttons.Count - 1) % buttons.Count;
         }
 
         private void ListenToButtons()

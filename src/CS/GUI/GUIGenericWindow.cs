@@ -1,8 +1,10 @@
 /*
  * The base of the game's windows: opening shows the window, closing hides it. FullyVisible is true
- * while it is open, and the open windows are listed. CheckCursor hides the cursor under joystick
- * control when the window wants it so.
+ * while it is open, and the open windows are listed; a window that has been destroyed no longer
+ * counts as open. CheckCursor hides the cursor under joystick control when the window wants it so.
+ * Windows that open and close in their own way report it through OnWindowOpened and OnWindowClosed.
  */
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,9 +20,18 @@ namespace CS.GUI
 
         public bool FullyVisible { get; private set; }
 
+        public static bool AnyWindowActive => activeWindows.Exists(window => window != null);
+
+        public event Action WindowOpened;
+
         public static void CheckCursor(bool hideForJoystick)
         {
             Cursor.visible = !(hideForJoystick && Game.Input.JoystickControl);
+        }
+
+        public static void HideCursor()
+        {
+            Cursor.visible = false;
         }
 
         public virtual void OpenWindow()
@@ -35,6 +46,22 @@ namespace CS.GUI
             FullyVisible = false;
             activeWindows.Remove(this);
             gameObject.SetActive(false);
+        }
+
+        public virtual void HideWindow()
+        {
+            CloseWindow();
+        }
+
+        protected void OnWindowOpened()
+        {
+            FullyVisible = true;
+            WindowOpened?.Invoke();
+        }
+
+        protected void OnWindowClosed()
+        {
+            FullyVisible = false;
         }
 
         protected virtual void OnDestroy()

@@ -1,8 +1,9 @@
 /*
  * Stand-in for the DOTween plug-in: a tween moves a value linearly from where it is when the tween
  * starts to its end value over its duration, advanced each frame by a hidden updater object of the
- * stand-in engine's loop, and then calls its completion callback. Killing a target's tweens drops
- * them where they are.
+ * stand-in engine's loop, and then calls its completion callback (vectors move along the same
+ * linear step). A sequence plays its appended tweens one after another. Killing a target's tweens
+ * drops them where they are; killing a tween with complete first moves it to its end.
  */
 using System;
 using System.Collections.Generic;
@@ -22,7 +23,7 @@ namespace DG.Tweening
 		/// <summary>
 		/// Moves the tween on by dt seconds; true once it has reached its end.
 		/// </summary>
-		internal bool Advance(float dt)
+		internal virtual bool Advance(float dt)
 		{
 			if (!started)
 			{
@@ -40,6 +41,23 @@ namespace DG.Tweening
 
 	public class Tweener : Tween { }
 
+	public class Sequence : Tween
+	{
+		internal readonly List<Tween> tweens = new List<Tween>();
+
+		internal override bool Advance(float dt)
+		{
+			while (tweens.Count > 0 && tweens[0].Advance(dt))
+			{
+				tweens.RemoveAt(0);
+				dt = 0f;
+			}
+			if (tweens.Count == 0)
+				onComplete?.Invoke();
+			return tweens.Count == 0;
+		}
+	}
+
 	public delegate void TweenCallback();
 
 	public static class DOTween
@@ -47,6 +65,11 @@ namespace DG.Tweening
 		public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration)
 		{
 			return TweenRunner.Add(new Tweener { getter = getter, setter = setter, endValue = endValue, duration = duration });
+		}
+
+		public static Sequence Sequence()
+		{
+			return TweenRunner.Add(new Sequence());
 		}
 	}
 
@@ -57,6 +80,25 @@ namespace DG.Tweening
 			tween.onComplete = action;
 			return tween;
 		}
+
+		public static Sequence Append(this Sequence sequence, Tween tween)
+		{
+			TweenRunner.Remove(tween);
+			sequence.tweens.Add(tween);
+			return sequence;
+		}
+	}
+
+	public static class TweenExtensions
+	{
+		public static void Kill(this Tween tween, bool complete = false)
+		{
+			if (tween == null)
+				return;
+			if (complete)
+				tween.Advance(float.MaxValue);
+			TweenRunner.Remove(tween);
+		}
 	}
 
 	public static class ShortcutExtensions
@@ -64,6 +106,32 @@ namespace DG.Tweening
 		public static Tweener DOIntensity(this Light target, float endValue, float duration)
 		{
 			return TweenRunner.Add(new Tweener { target = target, getter = () => target.intensity, setter = value => target.intensity = value, endValue = endValue, duration = duration });
+		}
+
+		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
+		{
+			Vector3 start = target.localPosition;
+			return Along(target, duration, t => target.localPosition = Vector3.Lerp(start, endValue, t), () => start = target.localPosition);
+		}
+
+		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
+		{
+			Vector3 start = target.localEulerAngles;
+			return Along(target, duration, t => target.localEulerAngles = Vector3.Lerp(start, endValue, t), () => start = target.localEulerAngles);
+		}
+
+		public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration)
+		{
+			Vector2 start = target.sizeDelta;
+			return Along(target, duration, t => target.sizeDelta = Vector2.Lerp(start, endValue, t), () => start = target.sizeDelta);
+		}
+
+		/// <summary>
+		/// A tween of the step from 0 to 1; the start value is taken again when the tween starts.
+		/// </summary>
+		private static Tweener Along(Component target, float duration, Action<float> apply, Action takeStart)
+		{
+			return TweenRunner.Add(new Tweener { target = target, getter = () => { takeStart(); return 0f; }, setter = apply, endValue = 1f, duration = duration });
 		}
 
 		public static int DOKill(this Component target, bool complete = false)
@@ -88,6 +156,12 @@ namespace DG.Tweening
 		internal static int Kill(object target)
 		{
 			return instance == null ? 0 : instance.tweens.RemoveAll(tween => tween.target == target);
+		}
+
+		internal static void Remove(Tween tween)
+		{
+			if (instance != null)
+				instance.tweens.Remove(tween);
 		}
 
 		private void Update()

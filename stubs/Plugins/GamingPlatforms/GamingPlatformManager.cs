@@ -35,6 +35,15 @@ namespace BC.GamingPlatforms
 		private readonly Dictionary<string, int> stats = new Dictionary<string, int>();
 		private readonly HashSet<string> unlockedAchievements = new HashSet<string>();
 
+		/// <summary>
+		/// Stand-in only: forgets every stat and achievement, as a fresh platform account would have.
+		/// </summary>
+		public void Reset()
+		{
+			stats.Clear();
+			unlockedAchievements.Clear();
+		}
+
 		public int GetStat(string statName)
 		{
 			return statName != null && stats.TryGetValue(statName, out int value) ? value : 0;

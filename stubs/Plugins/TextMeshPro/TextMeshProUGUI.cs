@@ -11,6 +11,8 @@ namespace TMPro
 		public string text;
 		public float fontSize = 36f;
 		public Color color = Color.white;
+
+		public void SetText(string value) => text = value;
 	}
 
 	public class TextMeshProUGUI : TMP_Text { }

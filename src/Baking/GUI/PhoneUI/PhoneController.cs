@@ -15,9 +15,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Baking.GUI.PhoneUI.Bakedex;
-using Baking.Phone;
-using BitStrap;
 using CS.GUI;
 using DarkTonic.MasterAudio;
 using DG.Tweening;
@@ -793,7 +790,7 @@ namespace Baking.GUI.PhoneUI
             }
             else if (isOrderSummaryDetails)
             {
-                notificationData = Game.Services.GetService<PizzaService>().OrdersSummaryManager.GetHistory(onlyLastDays: 1).LastOrDefault();
+                notificationData = Game.Services.GetService<PizzaService>().OrdersSummaryManager.GetHistory(numberOfLastOrders: 1).LastOrDefault();
             }
             else if (isQuestView)
             {

@@ -4,7 +4,6 @@
  * live details view for that order. Opening the app always lands on a refreshed orders list.
  */
 using Baking.GUI.PhoneUI;
-using Rewired;
 using UnityEngine;
 
 namespace Pizza.GUI.PhoneUI

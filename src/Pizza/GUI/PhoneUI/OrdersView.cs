@@ -6,11 +6,9 @@
  */
 using Baking.GUI.PhoneUI;
 using CS.GUI;
-using PSX.WorldInteractions;
 using Rewired;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Pizza.GUI.PhoneUI

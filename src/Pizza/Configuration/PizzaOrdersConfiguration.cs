@@ -1,0 +1,27 @@
+/*
+ * The pizza orders' data of PizzaOrdersConfigurationNode: the order templates, and the icons shown
+ * for an open choice of a product category, by category name.
+ */
+using System.Collections.Generic;
+using Configuration;
+
+namespace Pizza.Configuration
+{
+	[PropertyInitializeDefaultType(typeof(PizzaOrdersConfigurationNode))]
+	public class PizzaOrdersConfiguration
+	{
+		[PropertyInitialize]
+		public List<PizzaOrderTemplate> OrderTemplates { get; private set; }
+
+		[PropertyInitialize]
+		public List<ProductCategoryNameIconPair> RandomProductCategoryNameIconPairs { get; private set; }
+
+		/// <summary>
+		/// Null for an unknown order ID.
+		/// </summary>
+		public PizzaOrderTemplate GetTemplate(int orderID)
+		{
+			return OrderTemplates.Find(template => template.OrderID == orderID);
+		}
+	}
+}

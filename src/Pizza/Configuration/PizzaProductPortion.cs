@@ -1,0 +1,15 @@
+/*
+ * The grams of one portion of a product on a small and on a large pizza.
+ */
+using System;
+
+namespace Pizza.Configuration
+{
+	[Serializable]
+	public class PizzaProductPortion
+	{
+		public int ProductID;
+		public float SmallGrams;
+		public float LargeGrams;
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Shows a delivered order.
+ */
+namespace Pizza.GUI.PhoneUI
+{
+    public class ArchivedOrderElement : OrderElementBase
+    {
+    }
+}
