@@ -18,6 +18,8 @@ namespace Baking
 
         public BakingDayHashtags DayHashtags { get; } = new BakingDayHashtags();
 
+        public SmartphoneEvents SmartphoneEvents { get; } = new SmartphoneEvents();
+
         public override DayFlowManager DayFlow => dayFlow;
 
         public override TimeManager Time => time;
