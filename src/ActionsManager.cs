@@ -51,7 +51,7 @@ public class ActionsManager : Singleton<ActionsManager>
     /// Moves the movable off its spawn point onto the target, when the target can take it, and
     /// calls back once it is there; the time is how long the move lasts, with -1 for at once.
     /// </summary>
-    public void Move(IMovable movable, SpawnPoint target, OnMoveEndCallback onMoveEnd, Action onEnded, float time)
+    public void Move(IMovable movable, SpawnPoint target, OnMoveEndCallback onMoveEnd = null, Action onEnded = null, float time = -1f)
     {
         if (!target.CanTake(movable))
         {

@@ -1,7 +1,7 @@
 /*
  * One save: the packs of every registered saveable, in the order they were written, with the
  * binary payloads that some packs carry. ApplyLoad hands the payloads to every pack and then lets
- * each pack write itself back into the game.
+ * each pack write itself back into the game; then the packs that ask for it act on the whole load.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +26,11 @@ public class CookingSave
         foreach (ISavePack pack in Packs)
         {
             pack.AfterLoad();
+        }
+
+        foreach (ILoadActionsHandler handler in Packs.OfType<ILoadActionsHandler>())
+        {
+            handler.HandleAfterLoadAll();
         }
     }
 }

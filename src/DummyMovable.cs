@@ -1,6 +1,8 @@
 /*
  * A plain movable object of the kitchen, known by its ID, with the sound it makes when put down.
- * It may lie attached to another movable, such as a container it was put in.
+ * It may lie attached to another movable, such as a container it was put in. While hovered it
+ * sends its info to the hover window every frame. It can refuse to be picked up, and can block
+ * the context actions of a held object except picking.
  */
 using UnityEngine;
 
@@ -19,6 +21,10 @@ public class DummyMovable : Movable
 
     public bool CanBeClicked { get; set; } = true;
 
+    public bool cantPickup;
+
+    public bool BlockContextsExceptPick;
+
     public virtual bool CanDump => false;
 
     protected virtual bool ShowUIHover => false;
@@ -29,6 +35,31 @@ public class DummyMovable : Movable
     public IMovable AttachedMovable => transform.parent != null ? transform.parent.GetComponentInParent<IMovable>() : null;
 
     public bool IsAttachedToMovableInHand => AttachedMovable != null && AttachedMovable == Player.Me.ActiveMovable;
+
+    public override void OnHover(bool over, bool beforeClick, bool lookForRange = true)
+    {
+        base.OnHover(over, beforeClick, lookForRange);
+        if (over && !shouldDisplayOnHover)
+        {
+            shouldDisplayOnHover = true;
+            StartCoroutine(DisplayOnHover());
+        }
+        else if (!over)
+        {
+            hideHoverWindow();
+        }
+    }
+
+    protected virtual void hideHoverWindow()
+    {
+        shouldDisplayOnHover = false;
+    }
+
+    public void TryPick()
+    {
+        if (!cantPickup && Player.Me.ActiveMovable == null)
+            ActionsManager.Me.Pick(this);
+    }
 
     public virtual void OnMoveEnd(SpawnPoint to, Vector3 offset)
     {

@@ -1,6 +1,6 @@
 /*
  * A kitchen object the player can pick up and move: it sits on one spawn point at a time, and
- * ends a move turned like the spawn point it goes to.
+ * ends a move turned like the spawn point it goes to. It hears when its spawn point changes.
  */
 using UnityEngine;
 
@@ -12,7 +12,20 @@ public class Movable : Clickable, IMovable
     [SerializeField]
     private int assetId;
 
-    public SpawnPoint OwnerSpawnPoint { get; set; }
+    private SpawnPoint ownerSpawnPoint;
+
+    public SpawnPoint OwnerSpawnPoint
+    {
+        get => ownerSpawnPoint;
+        set
+        {
+            if (ownerSpawnPoint == value)
+                return;
+            ownerSpawnPoint = value;
+            OnSpawnPointChanged();
+        }
+    }
+
     public SpawnPoint PreviousSpawnPoint { get; set; }
     public Stand Owner { get; set; }
     public int AssetId => assetId;
@@ -24,6 +37,10 @@ public class Movable : Clickable, IMovable
     /// True while the actions manager moves it.
     /// </summary>
     public bool IsMoving { get; set; }
+
+    protected virtual void OnSpawnPointChanged()
+    {
+    }
 
     public virtual void OnDrop(SpawnPoint where)
     {

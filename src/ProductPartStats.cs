@@ -16,6 +16,11 @@ public class ProductPartStats
     public string CustomNameID;
     public Flavour flavour = new Flavour();
     public Dictionary<int, float> takenFlavours = new Dictionary<int, float>();
+
+    /// <summary>
+    /// For a blended fluid, the quantity of each liquid product blended into it.
+    /// </summary>
+    public Dictionary<int, float> fluidIngredients = new Dictionary<int, float>();
     public ThermalGoodness thermalGoodness = new ThermalGoodness();
 
     public float Mass => quantity;
@@ -52,6 +57,7 @@ public class ProductPartStats
             CustomNameID = CustomNameID,
             flavour = new Flavour { FlavourValue = flavour.FlavourValue },
             takenFlavours = new Dictionary<int, float>(takenFlavours),
+            fluidIngredients = new Dictionary<int, float>(fluidIngredients),
             thermalGoodness = thermalGoodness.Clone()
         };
     }
@@ -70,6 +76,8 @@ public class ProductPartStats
 
         foreach (ProductPartStats liquid in liquids)
         {
+            fluid.fluidIngredients[liquid.productID] = (fluid.fluidIngredients.TryGetValue(liquid.productID, out float blended) ? blended : 0f) + liquid.quantity;
+
             foreach (KeyValuePair<int, float> flavour in liquid.takenFlavours)
             {
                 fluid.takenFlavours[flavour.Key] = (fluid.takenFlavours.TryGetValue(flavour.Key, out float amount) ? amount : 0f) + flavour.Value;
@@ -77,5 +85,14 @@ public class ProductPartStats
         }
 
         return fluid;
+    }
+
+    /// <summary>
+    /// How much of each blended liquid the given quantity of this fluid holds.
+    /// </summary>
+    public Dictionary<int, float> GetFluidIngredients(float fluidQuantity)
+    {
+        float total = fluidIngredients.Values.Sum();
+        return fluidIngredients.ToDictionary(ingredient => ingredient.Key, ingredient => total > 0 ? fluidQuantity * ingredient.Value / total : 0f);
     }
 }

@@ -1,5 +1,6 @@
 /*
- * One sliced variant of a product.
+ * One sliced variant of a product: how it is cut, the product a portion of it makes, the grams of
+ * a portion, the most grams a tray holds of it, and the size of its pieces.
  */
 using System;
 
@@ -9,5 +10,9 @@ namespace Configuration
 	public class SlicedProductData
 	{
 		public int ProductID;
+		public Pizza.BemarInsidesType InsidesType;
+		public float GramsWeight;
+		public float BemarMaximumGramsWeight;
+		public Pizza.BemarInsidesSize ProductSize;
 	}
 }

@@ -1,6 +1,6 @@
 /*
  * The sliced variants of products, from SlicedProductsConfigurationNode, looked up by the whole
- * product's ID.
+ * product's ID, and with the cut type the variant of one cut.
  */
 using System.Collections.Generic;
 
@@ -16,6 +16,14 @@ namespace Configuration
 		{
 			definition = SlicedProducts.Find(slicedProduct => slicedProduct.ProductID == productID);
 			return definition != null;
+		}
+
+		public bool TryFindSlicedProductData(int productID, Pizza.BemarInsidesType insidesType, out SlicedProductData data)
+		{
+			data = null;
+			if (TryFindSlicedProductDefinition(productID, out var definition))
+				data = definition.SlicedProductData.Find(sliced => sliced.InsidesType == insidesType);
+			return data != null;
 		}
 	}
 }

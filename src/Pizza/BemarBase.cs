@@ -8,22 +8,9 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using BlackJack.ProjectM.Level;
 using CS.GUI;
-using Events.Level;
-using Game;
-using Game.Configurations.Energy;
-using Game.Configurations.Pizza;
-using Game.Configurations.Pizza.Constants;
-using Kitchen.Analytics;
-using Kitchen.Utils;
 using Pizza.Decoration;
-using Pizza.Multiparts;
-using Pizza.Saves;
-using Pizza.Tutorial;
-using UI;
 using UnityEngine;
-using UnityEngine.Events;
 
 namespace Pizza
 {

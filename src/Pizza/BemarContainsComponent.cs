@@ -9,12 +9,6 @@
  */
 using System;
 using System.Collections.Generic;
-using Game.Configurations.Pizza;
-using Game.Configurations.Pizza.Constants;
-using Kitchen.Analytics;
-using Kitchen.Utils;
-using Pizza.Saves;
-using Pizza.Tutorial;
 using UnityEngine;
 
 namespace Pizza

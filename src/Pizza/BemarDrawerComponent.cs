@@ -4,7 +4,6 @@
  * decide where the tray goes.
  */
 using System;
-using Pizza.Saves;
 using UnityEngine;
 
 namespace Pizza

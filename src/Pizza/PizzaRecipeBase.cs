@@ -17,6 +17,11 @@ namespace Pizza
         public Sprite RecipeIcon;
         public List<Ingredient> Ingredients = new List<Ingredient>();
 
+        public static implicit operator bool(PizzaRecipeBase recipe)
+        {
+            return recipe != null;
+        }
+
         public Dictionary<int, float> GetIngredients()
         {
             return Ingredients.ToDictionary(ingredient => ingredient.ProductID, ingredient => ingredient.Quantity);

@@ -13,6 +13,7 @@ namespace CS.GUI
         public Intercom intercom;
         public GUIFinalWindow finalWindow;
         public GUIHoverWindow hoverWindow;
+        public GUIPizzaDecorateWindow pizzaDecorateWindow;
         public GUIPouring pouring;
         public GUIPopup defaultPopup;
         public GUIMoneyMonitor money;

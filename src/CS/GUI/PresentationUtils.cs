@@ -38,9 +38,17 @@ namespace CS.GUI
         /// <summary>
         /// A mass of the group's product with the suffix: in millilitres for liquids, else in grams.
         /// </summary>
-        public static string GetProductCountString(ProductGroup group, float mass, string suffix)
+        public static string GetProductCountString(ProductGroup group, float mass, string suffix = "")
         {
             return mass.ToString("0") + (group && group.type.Is(ProductType.Liquid) ? "ml" : "g") + suffix;
+        }
+
+        /// <summary>
+        /// A mass in millilitres when it is liquid, else in grams.
+        /// </summary>
+        public static string GetProductCountString(float mass, bool liquid)
+        {
+            return mass.ToString("0") + (liquid ? "ml" : "g");
         }
     }
 }

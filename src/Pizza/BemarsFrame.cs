@@ -1,0 +1,44 @@
+/*
+ * The frame that holds the trays' drawer. It registers with the kitchen object container, gives
+ * its drawer the virtual drawer, passes the drawer input on while it is hovered, and lets the
+ * drawer's slots take trays only while the drawer is pulled out of the stand.
+ */
+using UnityEngine;
+
+namespace Pizza
+{
+    public class BemarsFrame : Clickable
+    {
+        private BemarsDrawer drawer;
+
+        public VirtualDrawer VirtualDrawer { get; private set; }
+
+        public override void Awake()
+        {
+            drawer = GetComponentInChildren<BemarsDrawer>();
+            VirtualDrawer = new VirtualDrawer(drawer);
+            drawer.Init(VirtualDrawer);
+            Game.KitchenServices?.ObjectContainer?.RegisterObject(this);
+        }
+
+        public override void Update()
+        {
+            if (IsHovered)
+                drawer.ProcessVirtualDrawerState();
+        }
+
+        private void OnDestroy()
+        {
+            Game.KitchenServices?.ObjectContainer?.UnRegisterObject(this);
+        }
+
+        public void UpdateDrawerSpawnPoints()
+        {
+            foreach (var point in drawer.GetComponentsInChildren<SpawnPoint>())
+            {
+                if (point.colliderToDisable != null)
+                    point.colliderToDisable.enabled = !drawer.IsLockedInStand;
+            }
+        }
+    }
+}
