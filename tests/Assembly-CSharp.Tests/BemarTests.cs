@@ -90,4 +90,99 @@ public class BemarTests
 		Assert.Equal(0f, contains.TakeOutIngredient(100f, out _));
 		Assert.Equal(400f, contains.CurrentGramsWeight);
 	}
+
+	[Fact]
+	public void TrayInTheStandRefreshesItsFlagsAndFeedsTheDecorationWindow()
+	{
+		StartPizza();
+		var stand = Kitchen("DecorationStand").GetComponent<PizzaDecorationStand>();
+		ActionsManager.Me.Pick(bemar);
+		ActionsManager.Me.Drop(Kitchen("DecorationStand/BemarSpot").GetComponent<SpawnPoint>());
+		Assert.True(bemar.IsInDecorationStand && !bemar.IsInDecorationStandReadyToEnterDecoration);
+
+		ActionsManager.Me.Move(Solid<DummyMovable>(Vector3.zero).gameObject.AddComponent<PizzaBase>().GetComponent<DummyMovable>(), Kitchen("DecorationStand/PizzaSpot").GetComponent<SpawnPoint>());
+		bemar.DebugFillWithIngredient(7000, BemarInsidesType.Whole);
+		Stand.LockedStand = stand;
+		bemar.OnHover(true, false);
+		EngineLoop.RunFrames(2, 0.02f);
+		Assert.True(bemar.IsInDecorationStandReadyToEnterDecoration && bemar.DecorateEnabled);
+		GUIPizzaDecorateWindow window = GUIKitchen.Me.pizzaDecorateWindow;
+		Assert.Same(bemar, window.Hovered);
+		Assert.Equal(("product_7000", "300g", "300g", "100g", "Product7000Icon"), (bemar.DecorateNameKey, bemar.DecorateInBemarValue, bemar.DecorateBemarCapacity, bemar.DecorateInHandValue, bemar.DecorateIcon.name));
+		Assert.Equal(PizzaDecorationInputSystemType.SmallSizeWhole, bemar.GetInputType());
+
+		bemar.OnLeftClick();
+		Assert.Same(bemar, stand.FlowManager.CurrentInputProvider);
+		Assert.False(bemar.CanEnterDecoration);
+		bemar.OnHover(false, false);
+		Stand.LockedStand = null;
+
+		bemar.BemarContains.TakeOutIngredient(300f, out _);
+		bemar.DebugFillWithIngredient(7001, BemarInsidesType.Grated);
+		Assert.Equal((PizzaDecorationInputSystemType.Topping, "~600g", 7003), (bemar.GetInputType(), bemar.DecorateInHandValue, bemar.DecorationProductId));
+		bemar.BemarContains.TakeOutIngredient(300f, out _);
+		bemar.DebugFillWithIngredient(99, BemarInsidesType.Sauce);
+		Assert.True(bemar.DecorateUseCustomIcon);
+		Assert.Equal(("-", "1000ml", PizzaDecorationInputSystemType.Sauce), (bemar.DecorateInHandValue, bemar.DecorateBemarCapacity, bemar.GetInputType()));
+	}
+
+	[Fact]
+	public void DrawerMovesSavesItsPositionAndTraysGoToTheirRememberedSlot()
+	{
+		StartPizza();
+		var frame = Kitchen("BemarsFrame").GetComponent<BemarsFrame>();
+		var drawer = Kitchen("BemarsFrame/Drawer").GetComponent<BemarsDrawer>();
+		SpawnPoint slot = Kitchen("BemarsFrame/Drawer/Slot0").GetComponent<SpawnPoint>();
+		ActionsManager.Me.Move(bemar, slot);
+		frame.OnHover(true, false);
+		InputState.SetKey(KeyCode.V, true);
+		EngineLoop.RunFrames(30, 0.02f);
+		InputState.SetKey(KeyCode.V, false);
+		Assert.False(drawer.IsLockedInStand);
+		Assert.Equal(new Vector3(0f, 0f, 1f), drawer.transform.localPosition);
+		Game.SaveLoadManager.QuickSave();
+
+		drawer.MoveToPositionImmediate(0);
+		frame.UpdateDrawerSpawnPoints();
+		Assert.False(slot.GetComponent<BoxCollider>().enabled);
+		Game.SaveLoadManager.Load(Game.SaveLoadManager.SavePath, false).ApplyLoad();
+		Assert.Equal(new Vector3(0f, 0f, 1f), drawer.transform.localPosition);
+		Assert.True(slot.GetComponent<BoxCollider>().enabled);
+		Assert.Same(bemar, slot.spawn);
+
+		foreach (int preset in new[] { 0, 1 })
+		{
+			BemarBase tray = Object.Instantiate(bemar);
+			tray.BemarDarwer.LoadData(new BemarDrawerComponentSave { DrawerPresetID = preset, IsAttachedToDrawer = true });
+			EngineLoop.RunFrames(1, 0.02f);
+			Assert.Equal(preset == 0, tray.gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void TrayFillsFromStockOnlyAsTheContextCheckAllows()
+	{
+		StartPizza();
+		var stock = Kitchen("Stock7000").GetComponent<InfiniteProduct>();
+		ActionsManager.Me.Pick(stock);
+		KitchenObjectsTests.Click(bemar.transform.position);
+		Assert.Equal((7000, 30f), (bemar.BemarContains.CurrentContainsID, bemar.BemarContains.CurrentGramsWeight));
+
+		var src = stock.GetComponent<ContextObjectData>();
+		var dst = bemar.GetComponent<ContextObjectData>();
+		bemar.transform.rotation = Quaternion.Euler(45f, 0f, 0f);
+		KitchenObjectsTests.Click(bemar.transform.position);
+		Assert.Equal(30f, bemar.BemarContains.CurrentGramsWeight);
+		Assert.False(BemarFillProductStrategyContextCheck.CheckStrategyContextObjects(src, dst));
+		bemar.transform.rotation = Quaternion.identity;
+		Assert.True(BemarFillProductStrategyContextCheck.CheckStrategyContextObjects(src, dst));
+		Assert.True(BemarFillProductStrategyContextCheck.CheckStrategyContextObjects(dst, src));
+		stock.stats.productID = 7001;
+		Assert.False(BemarFillProductStrategyContextCheck.CheckStrategyContextObjects(src, dst));
+		stock.stats = new ProductPartStats { productID = 7000 };
+		Assert.False(BemarFillProductStrategyContextCheck.CheckStrategyContextObjects(src, dst));
+		bemar.BemarContains.TryAddIngredient(7000, 270f, BemarInsidesType.Whole, BemarContainsComponent.AddType.Debug);
+		stock.stats.quantity = 30f;
+		Assert.False(BemarFillProductStrategyContextCheck.CheckStrategyContextObjects(src, dst));
+	}
 }
