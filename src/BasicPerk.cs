@@ -1,7 +1,7 @@
 /*
  * A perk of the skill system: unlocked once bought (listeners are told), from the experience level MinimalLvL on. A perk
  * that is made not unlockable cannot be unlocked. In the pizza sandbox, EnabledInSandbox stands for
- * its purchase. Its save cell records whether it is unlocked.
+ * its purchase. Its save cell records whether it is unlocked. Its name and description are terms.
  */
 using System;
 using UnityEngine;
@@ -21,6 +21,18 @@ public class BasicPerk : MonoBehaviour
 
     public int ID => id;
     public int MinimalLvL => minimalLvL;
+    public string LocalizationKey => localizationKey;
+
+    [SerializeField]
+    private string localizationKey;
+
+    [SerializeField]
+    private string descriptionKey;
+
+    public virtual string GetDescription()
+    {
+        return Localization.Get(descriptionKey);
+    }
     public bool IsUnlock { get; private set; }
     public bool EnabledInSandbox => enabledInSandbox;
 

@@ -30,6 +30,9 @@ namespace Configuration
 		[Configuration, CreateInstance]
 		public Pizza.Configuration.PizzaProductsConfiguration Products { get; private set; }
 
+		[Configuration, CreateInstance]
+		public Pizza.Configuration.PizzaCustomMenuConfiguration CustomMenuConfiguration { get; private set; }
+
 		public PizzaConfigurations(ConfigurationNodesCollection configurationNodesCollection) : base(configurationNodesCollection)
 		{
 		}

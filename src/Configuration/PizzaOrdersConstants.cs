@@ -9,5 +9,7 @@ namespace Configuration
 	public class PizzaOrdersConstants
 	{
 		public int NumberOfOrdersToShowInHistory;
+		public int MaxNumberOfIdenticalIngredients;
+		public int PrestigePerTier;
 	}
 }

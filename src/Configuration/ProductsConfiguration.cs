@@ -40,6 +40,11 @@ namespace Configuration
 			return ProductCategories.FindAll(category => category.ContentID == contentID);
 		}
 
+		public List<ProductCategory> GetProductsCategoriesByContent(List<string> contentIDs)
+		{
+			return ProductCategories.FindAll(category => contentIDs.Contains(category.ContentID));
+		}
+
 		/// <summary>
 		/// Null for an unknown ID.
 		/// </summary>

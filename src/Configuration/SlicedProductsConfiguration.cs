@@ -12,6 +12,8 @@ namespace Configuration
 		[PropertyInitialize]
 		public List<SlicedProductDefinition> SlicedProducts { get; private set; }
 
+		public System.Collections.ObjectModel.ReadOnlyCollection<SlicedProductDefinition> ReadOnlySlicedProductsCollection => SlicedProducts.AsReadOnly();
+
 		public bool TryFindSlicedProductDefinition(int productID, out SlicedProductDefinition definition)
 		{
 			definition = SlicedProducts.Find(slicedProduct => slicedProduct.ProductID == productID);

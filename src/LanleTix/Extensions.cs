@@ -19,6 +19,14 @@ namespace LanleTix
         }
 
         /// <summary>
+        /// True when no item matches.
+        /// </summary>
+        public static bool None<T>(this System.Collections.Generic.IEnumerable<T> items, System.Func<T, bool> predicate)
+        {
+            return !System.Linq.Enumerable.Any(items, predicate);
+        }
+
+        /// <summary>
         /// True when the transform is the given one or lies under it.
         /// </summary>
         public static bool HasParent(this UnityEngine.Transform transform, UnityEngine.Transform parent)

@@ -71,7 +71,7 @@ namespace Pizza
         private List<int> knownDoughRecipes;
         private List<int> knownSauceRecipes;
         private List<int> knownIngredients;
-        private List<ProductsCategory> productCategories;
+        private List<global::Configuration.ProductCategory> productCategories;
         private int maxNumberOfIdenticalIngredients;
 
         /// <summary>

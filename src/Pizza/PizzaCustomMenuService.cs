@@ -11,5 +11,15 @@ namespace Pizza
         public bool WasAlreadyIntroduced { get; set; }
 
         public PizzaMenuItemsManager MenuItemsManager { get; } = new PizzaMenuItemsManager();
+
+        public void SetIsMenuEnabled(bool enabled)
+        {
+            IsMenuEnabled = enabled;
+        }
+
+        public void SetWasAlreadyIntroduced(bool introduced)
+        {
+            WasAlreadyIntroduced = introduced;
+        }
     }
 }

@@ -15,6 +15,11 @@ namespace Pizza
 
         public int VolumeLevel { get; set; }
 
+        /// <summary>
+        /// Prefix of the terms of the pizza sizes, followed by the size's name.
+        /// </summary>
+        public static string pizzaSizeKeySufix = "pizza_size_";
+
         public void SetPizzaDoughStats(PizzaDoughStats stats)
         {
             PizzaDoughStats = stats;

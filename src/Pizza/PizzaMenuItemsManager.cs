@@ -1,10 +1,43 @@
 /*
- * The items of the pizzeria's custom menu: whether enough recipes are known to make a menu.
+ * The items of the pizzeria's custom menu: whether enough recipes are known to make a menu, whether
+ * the player is still picking it, the order templates picked and the product promoted.
  */
+using System.Collections.Generic;
+using Configuration;
+
 namespace Pizza
 {
     public class PizzaMenuItemsManager
     {
         public bool IsRecipeThresholdReached { get; set; }
+
+        public bool IsPickingMenuFinished { get; private set; }
+
+        /// <summary>
+        /// The order template IDs of the day's menu.
+        /// </summary>
+        public List<int> Menu { get; private set; } = new List<int>();
+
+        public int PromotedProductID { get; private set; } = -1;
+
+        public void SetIsPickingMenuFinished(bool finished)
+        {
+            IsPickingMenuFinished = finished;
+        }
+
+        public void SetMenu(List<int> orderIDs)
+        {
+            Menu = orderIDs;
+        }
+
+        /// <summary>
+        /// Draws the promoted product among the products that are sliced for pizzas.
+        /// </summary>
+        public int DrawRandomPromotedProducts()
+        {
+            List<SlicedProductDefinition> products = Game.Configurations.Pizza.SlicedProducts.SlicedProducts;
+            PromotedProductID = products[UnityEngine.Random.Range(0, products.Count)].ProductID;
+            return PromotedProductID;
+        }
     }
 }

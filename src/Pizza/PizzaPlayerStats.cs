@@ -1,6 +1,7 @@
 /*
  * The player's pizza stats: the orders collected today, counted from the orders summary and
- * started again each day, and the prestige earned by the rewards of completed quests.
+ * started again each day, and the prestige earned by the rewards of completed quests, which sets
+ * the player's tier.
  */
 using System;
 
@@ -23,6 +24,15 @@ namespace Pizza
         {
             Prestige += quest.Reward.Prestige;
             PrestigeChanged?.Invoke(Prestige);
+        }
+
+        /// <summary>
+        /// One tier for each PrestigePerTier of prestige.
+        /// </summary>
+        public int GetPlayerTier()
+        {
+            int prestigePerTier = Game.Configurations.Pizza.Constants.PizzaOrdersConstants.PrestigePerTier;
+            return prestigePerTier > 0 ? Prestige / prestigePerTier : 0;
         }
 
         public void ResetDaily()

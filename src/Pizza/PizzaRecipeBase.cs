@@ -15,6 +15,7 @@ namespace Pizza
         public int ID;
         public PizzaRecipeType RecipeType;
         public Sprite RecipeIcon;
+        public string RecipeNameLocID;
         public List<Ingredient> Ingredients = new List<Ingredient>();
 
         public Dictionary<int, float> GetIngredients()

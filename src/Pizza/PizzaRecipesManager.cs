@@ -1,5 +1,6 @@
 /*
- * The pizza recipes the player has unlocked, looked up by kind and ID.
+ * The pizza recipes the player has unlocked, looked up by kind and ID, and the IDs of those of a
+ * kind that can be made from the usable products.
  */
 using System.Collections.Generic;
 
@@ -18,6 +19,20 @@ namespace Pizza
         public PizzaRecipeBase GetRecipe(PizzaRecipeType recipeType, int recipeID)
         {
             return UnlockedRecipes.Find(recipe => recipe.RecipeType == recipeType && recipe.ID == recipeID);
+        }
+
+        public List<int> GetKnownAndUsableDoughRecipes() => GetKnownAndUsable(PizzaRecipeType.DoughRecipe);
+
+        public List<int> GetKnownAndUsableSauceRecipes() => GetKnownAndUsable(PizzaRecipeType.SauceRecipe);
+
+        /// <summary>
+        /// The unlocked recipes of that kind whose ingredients are all available and usable.
+        /// </summary>
+        private List<int> GetKnownAndUsable(PizzaRecipeType recipeType)
+        {
+            return UnlockedRecipes.FindAll(recipe => recipe.RecipeType == recipeType &&
+                recipe.Ingredients.TrueForAll(ingredient => PizzaProductsManager.Me.IsProductUnlockedAndUsable(ingredient.ProductID)))
+                .ConvertAll(recipe => recipe.ID);
         }
 
         public void UnlockRecipe(PizzaRecipeBase recipe, bool notifyPlayer)

@@ -1,5 +1,5 @@
 /*
- * The sizes of pizza, by the volume level of their dough.
+ * The sizes of pizza, by the volume level of their dough, and the next and previous size.
  */
 namespace Pizza
 {
@@ -7,5 +7,12 @@ namespace Pizza
     {
         Small = 1,
         Large = 2
+    }
+
+    public static class PizzaSizeExtensions
+    {
+        public static PizzaSize Next(this PizzaSize size) => size + 1;
+
+        public static PizzaSize Previous(this PizzaSize size) => size - 1;
     }
 }

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the engine's Animator: it keeps its parameters (a trigger reads as a bool, set until
- * reset) and plays nothing.
+ * reset) and the state it was last told to play, and plays nothing.
  */
 using System.Collections.Generic;
 
@@ -14,5 +14,9 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) => bools[name] = value;
 		public void SetTrigger(string name) => bools[name] = true;
 		public void ResetTrigger(string name) => bools[name] = false;
+
+		public int CurrentStateHash { get; private set; }
+		public void Play(int stateNameHash) => CurrentStateHash = stateNameHash;
+		public static int StringToHash(string name) => name.GetHashCode();
 	}
 }

@@ -1,6 +1,6 @@
 /*
  * Stand-in for the engine's RectTransform: a Transform that keeps its anchored position, its
- * upper anchor and its size delta.
+ * upper anchor, its size delta and its corner offsets.
  */
 namespace UnityEngine
 {
@@ -15,5 +15,7 @@ namespace UnityEngine
 		public Vector2 anchoredPosition { get => m_AnchoredPosition; set => m_AnchoredPosition = value; }
 		public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
 		public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
+		public Vector2 offsetMin { get; set; }
+		public Vector2 offsetMax { get; set; }
 	}
 }

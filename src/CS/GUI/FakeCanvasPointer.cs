@@ -1,6 +1,6 @@
 /*
- * Scrolls a scrollbar from the scroll input, as the pointer would over the canvas: speed is the
- * share of the bar scrolled per unit of input a second.
+ * Gamepad stand-in for the pointer on canvases: the vertical stick scrolls a scroll bar at the
+ * given speed (in scroll bar lengths a second).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +11,7 @@ namespace CS.GUI
     {
         public static void ControlVerticalScroll(Scrollbar scrollbar, float speed)
         {
-            scrollbar.value += Game.Input.Scroll.GetAxis() * speed * Time.unscaledDeltaTime;
+            scrollbar.value += Game.Input.CameraVertical.GetAxis() * speed * Time.unscaledDeltaTime;
         }
     }
 }

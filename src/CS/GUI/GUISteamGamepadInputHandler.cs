@@ -1,7 +1,7 @@
 /*
- * Text entry with a gamepad: while initialized and under joystick control, selecting a text field
- * opens the gaming platform's on-screen keyboard, whose closing hands the typed text back. This
- * build's platform layer has no on-screen keyboard, so the window never opens.
+ * Text entry by gamepad for a search field: selecting the field under gamepad control opens the
+ * platform's text window, and its closing hands the entered text to WindowClosed. The platform
+ * layer here has no text window of its own, so the text comes back as it was.
  */
 using System;
 
@@ -9,22 +9,26 @@ namespace CS.GUI
 {
     public class GUISteamGamepadInputHandler
     {
-        public event Action<string> WindowClosed;
+        private bool initialized;
 
-        public bool Initialized { get; private set; }
+        public event Action<string> WindowClosed;
 
         public void Init()
         {
-            Initialized = true;
+            initialized = true;
         }
 
         public void Deinit()
         {
-            Initialized = false;
+            initialized = false;
         }
 
         public void OpenWindow(string currentText)
         {
+            if (initialized && Game.Input.JoystickControl)
+            {
+                WindowClosed?.Invoke(currentText);
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * The pizza orders' data of PizzaOrdersConfigurationNode: the order templates, and the icons shown
- * for an open choice of a product category, by category name.
+ * for an open choice of a product category, by category name, and for a choice of any dough or sauce;
+ * the templates offered up to a tier.
  */
 using System.Collections.Generic;
 using Configuration;
@@ -15,6 +16,17 @@ namespace Pizza.Configuration
 
 		[PropertyInitialize]
 		public List<ProductCategoryNameIconPair> RandomProductCategoryNameIconPairs { get; private set; }
+
+		[PropertyInitialize]
+		public UnityEngine.Sprite UniversalDoughSprite { get; private set; }
+
+		[PropertyInitialize]
+		public UnityEngine.Sprite UniversalSauceSprite { get; private set; }
+
+		public List<PizzaOrderTemplate> GetAllOrdersForTier(int tier)
+		{
+			return OrderTemplates.FindAll(template => template.Tier <= tier);
+		}
 
 		/// <summary>
 		/// Null for an unknown order ID.

@@ -12,6 +12,16 @@ namespace Pizza.Configuration
 		public List<PizzaOrderTemplate> OrderTemplates => orderTemplates;
 		public List<ProductCategoryNameIconPair> RandomProductCategoryNameIconPairs => randomProductCategoryNameIconPairs;
 
+		public Sprite UniversalDoughSprite => universalDoughSprite;
+
+		public Sprite UniversalSauceSprite => universalSauceSprite;
+
+		[SerializeField]
+		private Sprite universalDoughSprite;
+
+		[SerializeField]
+		private Sprite universalSauceSprite;
+
 		[SerializeField]
 		private List<PizzaOrderTemplate> orderTemplates = new List<PizzaOrderTemplate>();
 

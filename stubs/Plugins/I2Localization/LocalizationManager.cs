@@ -1,7 +1,7 @@
 /*
  * Stand-in for the I2 Localization plug-in: the current language and the translation of a term
  * from the language's term table that the game ships in Resources/I2Languages/<language>.json;
- * null for a term the table lacks.
+ * null for a term the table lacks. Setting another language raises OnLocalizeEvent.
  */
 using System.Collections.Generic;
 using System.Text.Json;
@@ -13,7 +13,21 @@ namespace I2.Loc
 	{
 		private static readonly Dictionary<string, Dictionary<string, string>> tables = new Dictionary<string, Dictionary<string, string>>();
 
-		public static string CurrentLanguage { get; set; } = "English";
+		private static string currentLanguage = "English";
+
+		public static event System.Action OnLocalizeEvent;
+
+		public static string CurrentLanguage
+		{
+			get => currentLanguage;
+			set
+			{
+				if (currentLanguage == value)
+					return;
+				currentLanguage = value;
+				OnLocalizeEvent?.Invoke();
+			}
+		}
 
 		public static string GetTranslation(string Term)
 		{

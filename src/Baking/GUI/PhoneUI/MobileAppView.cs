@@ -2,7 +2,8 @@
  * A view of a phone app. Showing it marks its pushed notification as read and calls OnShowView,
  * hiding it calls OnHideView; each only on an actual change. Back opens the view set as the one to
  * go back to, if any. A view flagged HideOnPhoneClose is left when the phone closes. The gamepad
- * hints show the prompts of the pin and back actions.
+ * hints show the prompts of the pin and back actions. Show and Hide open and put away the view within
+ * its app; ViewOnBack and ViewToLeft are the views that a view's back and leave actions return to.
  */
 using UnityEngine;
 
@@ -20,7 +21,36 @@ namespace Baking.GUI.PhoneUI
 
         public bool Active { get; private set; }
 
+        [SerializeField]
+        private MobileAppView viewToLeft;
+
         public bool HideOnPhoneClose => hideOnPhoneClose;
+
+        public MobileAppView ViewOnBack { get => backView; set => backView = value; }
+
+        public MobileAppView ViewToLeft { get => viewToLeft; set => viewToLeft = value; }
+
+        protected virtual void Awake()
+        {
+        }
+
+        protected virtual void Start()
+        {
+        }
+
+        protected virtual void OnDestroy()
+        {
+        }
+
+        public virtual void Show(bool fromRight)
+        {
+            App.ForceOpenView(this);
+        }
+
+        public virtual void Hide(bool toRight)
+        {
+            SetShown(false);
+        }
 
         internal void Init(MobileApp app)
         {

@@ -10,6 +10,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Configuration;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using WIUtils;

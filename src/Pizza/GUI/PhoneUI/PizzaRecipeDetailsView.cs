@@ -15,7 +15,6 @@ using System.Linq;
 using Baking.GUI.PhoneUI;
 using Configuration;
 using CS.GUI;
-using HeurekaGames.AssetHunter;
 using Pizza.Configuration;
 using TMPro;
 using UnityEngine;
@@ -163,7 +162,7 @@ namespace Pizza.GUI.PhoneUI
         private int pizzaMaxSizeValue;
 
         private PizzaOrdersConfiguration ordersConfig;
-        private Configurations configurations;
+        private GameConfigurations configurations;
 
         /// <summary>
         /// Recipe IDs behind the dropdowns. Option i (i ≥ 1) maps to entry i - 1, because option 0

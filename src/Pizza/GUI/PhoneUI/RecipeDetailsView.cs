@@ -9,9 +9,19 @@ namespace Pizza.GUI.PhoneUI
     {
         public PizzaRecipeBase Recipe { get; private set; }
 
+        private System.Action backButtonClickAction;
+
         public void PrepareRecipeDetails(PizzaRecipeBase recipe)
         {
             Recipe = recipe;
+        }
+
+        /// <summary>
+        /// What the back button does instead of going back to ViewOnBack.
+        /// </summary>
+        public void SetBackButtonClickAction(System.Action action)
+        {
+            backButtonClickAction = action;
         }
     }
 }
