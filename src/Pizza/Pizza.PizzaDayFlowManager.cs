@@ -115,6 +115,8 @@ namespace Pizza {
 
 			// This blocks until the summary view reports Ended.
 			yield return Game.Coroutines.StartCoroutine(ShowDayEndSummary(daySummary));
+			if (shouldOpenCustomRecipeMenuWindow)
+				yield return Game.Coroutines.StartCoroutine(PizzaUI.Me.ShowCustomMenu(customMenuService.MenuItemsManager));
 			OnDayEnded();
 
 			// StartDay sets Phase to PizzaTime, which raises OnPhaseChanged before the quicksave.
