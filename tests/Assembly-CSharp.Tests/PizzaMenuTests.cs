@@ -145,25 +145,23 @@ public class PizzaMenuTests
 	public void PerksAppListsOfferedPerksAndTogglesOnlyBoughtOnes()
 	{
 		StartPizza();
+		List<BasicPerk> offered = PizzaSkillSystem.Me.GetAvailablePerks();
+		PizzaSkillSystem.Me.SaveBoughtPerkID(offered[1].ID);
+		offered[1].ForceSetUnlock(true);
 		MobileApp app = phone.GetApp<PerksApp>();
 		app.Show();
 		EngineLoop.RunFrames(2, 0.02f);
 		List<PerkElement> rows = app.GetComponentsInChildren<PerkElement>().ToList();
-		List<BasicPerk> offered = PizzaSkillSystem.Me.GetAvailablePerks();
 		Assert.Equal(offered, rows.Select(row => row.AssignedPerk));
 		Assert.All(rows, row => Assert.Equal(PizzaSkillSystem.Me.GetPerkSprite(row.AssignedPerk), Find<Image>(row, "Icon").sprite));
-		PerkElement locked = rows.First(row => !SkillSystem.Me.IsPerkBought(row.AssignedPerk.ID));
-		Assert.False(locked.selectToggle.interactable);
-		Assert.True(Find<Image>(locked, "Lock").enabled);
+		Assert.Equal(rows[1].gameObject, EventSystem.current.currentSelectedGameObject);
+		Assert.True(rows[1].selectToggle.isOn && rows[1].selectToggle.interactable && !Find<Image>(rows[1], "Lock").enabled);
+		Assert.True(!rows[0].selectToggle.interactable && Find<Image>(rows[0], "Lock").enabled);
 
-		PerkElement bought = rows.FirstOrDefault(row => SkillSystem.Me.IsPerkBought(row.AssignedPerk.ID));
-		if (bought != null)
-		{
-			bool wasOn = bought.AssignedPerk.IsUnlock;
-			bought.selectToggle.isOn = !wasOn;
-			Assert.Equal(!wasOn, bought.AssignedPerk.IsUnlock);
-			Assert.Equal(rows.First(row => row.AssignedPerk.IsUnlock).gameObject, wasOn ? EventSystem.current.currentSelectedGameObject : rows.First(row => row.AssignedPerk.IsUnlock).gameObject);
-		}
+		rows[1].selectToggle.isOn = false;
+		Assert.False(offered[1].IsUnlock);
+		rows[0].selectToggle.isOn = true;
+		Assert.False(offered[0].IsUnlock || rows[0].selectToggle.isOn);
 	}
 
 	[Fact]
