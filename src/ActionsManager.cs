@@ -12,6 +12,30 @@ using UnityEngine;
 
 public class ActionsManager : Singleton<ActionsManager>
 {
+    public CollisionPredictionController CPController { get; } = new CollisionPredictionController();
+
+    public GameObject PredictionPath { get; private set; }
+
+    /// <summary>
+    /// Lays the prediction path from the movable to where the spawn point would put it: its start,
+    /// middle and end points.
+    /// </summary>
+    public void GetPredictionPath(IMovable movable, SpawnPoint target)
+    {
+        if (PredictionPath == null)
+        {
+            PredictionPath = new GameObject("PredictionPath");
+            for (int i = 0; i < 3; i++)
+                new GameObject("Point" + i).transform.SetParent(PredictionPath.transform);
+        }
+
+        Vector3 start = movable.gameObject.transform.position;
+        Vector3 end = target.transform.position + target.transform.TransformDirection(target.MoveOffset(movable));
+        PredictionPath.transform.GetChild(0).position = start;
+        PredictionPath.transform.GetChild(1).position = Vector3.Lerp(start, end, 0.5f);
+        PredictionPath.transform.GetChild(2).position = end;
+    }
+
     private IMovable currentMovable;
 
     public bool PickIsLocked { get; set; }

@@ -3,5 +3,7 @@
  */
 public class BoxOfStuff : Movable
 {
+    public bool IsBurning { get; set; }
+
     public BurnPart Burnpart;
 }

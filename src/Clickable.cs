@@ -8,6 +8,11 @@ using UnityEngine;
 
 public class Clickable : MonoBehaviour
 {
+    public virtual bool CanBeClicked => true;
+
+    public bool IsAttachedToMovableInHand => Player.Me.ActiveMovable != null && (object)Player.Me.ActiveMovable != this &&
+        transform.IsChildOf(Player.Me.ActiveMovable.gameObject.transform);
+
     protected bool shouldDisplayOnHover;
 
     public bool IsHovered { get; private set; }

@@ -8,7 +8,7 @@ public class Clock : Clickable
     [SerializeField]
     private bool canBeClicked = true;
 
-    public bool CanBeClicked => canBeClicked;
+    public override bool CanBeClicked => canBeClicked;
 
     protected virtual void OnDestroy()
     {

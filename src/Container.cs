@@ -9,6 +9,22 @@ using UnityEngine;
 
 public class Container : Movable, IMovableSpawnPointRegisterHandler, ICost
 {
+    public SpawnPoint MainSpawnPoint => GetComponentInChildren<SpawnPoint>();
+
+    public UtensilCategory category = UtensilCategory.Other;
+
+    public bool IsAnyFluid => virtualProductPartStats.Count > 0;
+
+    public bool IsTurnedDown()
+    {
+        return Vector3.Dot(transform.up, Vector3.up) < 0f;
+    }
+
+    public List<ProductPart> GetPartsThatCanBeChopped()
+    {
+        return Parts.Where(part => part.stats.type != ProductType.LooseProduct).ToList();
+    }
+
     public int id;
 
     [SerializeField]

@@ -5,4 +5,6 @@ using UnityEngine;
 
 public class ContextObjectData : MonoBehaviour
 {
+    public ContextObjectsTypes Type;
+    public ContextObjectsGroups Groups;
 }

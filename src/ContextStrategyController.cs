@@ -10,6 +10,8 @@ using LanleTix;
 
 public class ContextStrategyController : Singleton<ContextStrategyController>
 {
+    private ContextStrategy availableContext;
+
     public bool UseUnscaledTime { get; set; }
 
     public ContextRelation CurrentContextRelation { get; set; }
@@ -25,6 +27,28 @@ public class ContextStrategyController : Singleton<ContextStrategyController>
     public bool IsUseContextControll { get; set; }
 
     private readonly List<ContextStrategy> strategies = new List<ContextStrategy> { new Pizza.BemarFillProductContextStrategy() };
+
+    /// <summary>
+    /// Finds the strategy that applies to a source and a destination, by default the held and the
+    /// hovered object's data, and keeps it as the available context.
+    /// </summary>
+    public bool IsAvailableContext(ContextObjectData src, ContextObjectData dst, ContextRelation relation = null)
+    {
+        src ??= Player.Me.ActiveMovable?.gameObject.GetComponent<ContextObjectData>();
+        dst ??= Game.KitchenServices.KitchenInput.CurrentHovered?.GetComponent<ContextObjectData>();
+        availableContext = src != null && dst != null ? strategies.FirstOrDefault(strategy => strategy.CanExecute(src, dst)) : null;
+        return availableContext != null;
+    }
+
+    public bool CanExecuteAvailableContext()
+    {
+        return availableContext != null;
+    }
+
+    public bool CanExecuteContextOnContainer(Container container)
+    {
+        return IsAvailableContext(null, container.GetComponent<ContextObjectData>());
+    }
 
     public void Execute(ContextObjectData src, ContextObjectData dst)
     {

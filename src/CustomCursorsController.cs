@@ -1577,7 +1577,7 @@ public class CustomCursorsController : MonoBehaviour
             // rules. A usable one points down unless its environment is Outdoor.
             if (tp.CanUseTeleport())
             {
-                if (tp.EnvironmentType != EnvironmentScene.EnvironmentSceneType.Outdoor)
+                if (tp.EnvironmentType != Shelter.EnvironmentScene.EnvironmentSceneType.Outdoor)
                     return CustomCursor.ShelterLadderDown;
                 return CustomCursor.ShelterLadderUp;
             }

@@ -4,8 +4,10 @@
 using System;
 using UnityEngine;
 
-public class Door : MonoBehaviour
+public class Door : Clickable
 {
+    public bool IsDoorOpened => IsOpen;
+
     public event Action OnDoorOpen;
     public event Action OnDoorClose;
 

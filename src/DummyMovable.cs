@@ -4,10 +4,13 @@
  * sends its info to the hover window every frame. It can refuse to be picked up, and can block
  * the context actions of a held object except picking.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 public class DummyMovable : Movable
 {
+    public List<MovableDestination> PossibleDestinations = new List<MovableDestination>();
+
     public int id;
 
     [SerializeField]

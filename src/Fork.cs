@@ -4,6 +4,16 @@
  */
 public class Fork : MovableTool
 {
+    public bool HoldsItem()
+    {
+        return AttachedMovable != null;
+    }
+
+    public bool CheckHeight(float height)
+    {
+        return height <= maxSpawnYBounds;
+    }
+
     public float maxSpawnYBounds = 0.1f;
 
     public bool JawsClosed { get; private set; }

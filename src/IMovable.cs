@@ -5,6 +5,10 @@ using UnityEngine;
 
 public interface IMovable
 {
+    IMovable AttachedMovable { get; }
+
+    bool BlockPuttingDown { get; }
+
     GameObject gameObject { get; }
 
     SpawnPoint OwnerSpawnPoint { get; set; }

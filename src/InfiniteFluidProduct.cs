@@ -6,6 +6,13 @@ using UnityEngine;
 
 public class InfiniteFluidProduct : Movable
 {
+    public VirtualProductTransporter virtualProductTransporter = new VirtualProductTransporter();
+
+    public bool IsTurnedDown()
+    {
+        return Vector3.Dot(transform.up, Vector3.up) < 0f;
+    }
+
     [SerializeField]
     private string customPutDownSound;
 

@@ -36,6 +36,8 @@ public class KitchenServices
         MobileNotifications = new MobileNotifications();
         Tools.HandleKitchenSceneLoaded();
 
+        Object.Instantiate(Resources.Load<GameObject>("UI/Cursors"));
+
         GameObject phone = Resources.Load<GameObject>("UI/Phones/" + Game.CurrentGameService?.GetType().Name);
         if (phone != null)
         {

@@ -27,6 +27,8 @@ public class Movable : Clickable, IMovable
     }
 
     public SpawnPoint PreviousSpawnPoint { get; set; }
+    public IMovable AttachedMovable { get; set; }
+    public bool BlockPuttingDown { get; set; }
     public Stand Owner { get; set; }
     public int AssetId => assetId;
     public bool PhysicsEnabled => PhysicsController != null;

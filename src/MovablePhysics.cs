@@ -9,6 +9,8 @@ using UnityEngine;
 
 public class MovablePhysics : MonoBehaviour
 {
+    public CollisionPredictionController CPController { get; } = new CollisionPredictionController();
+
     [SerializeField]
     private bool canBreak;
 

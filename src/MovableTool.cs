@@ -16,6 +16,8 @@ public class MovableTool : Tool, IMovable
     public float CustomPutDownSoundDelay => customPutDownSoundDelay;
     public SpawnPoint OwnerSpawnPoint { get; set; }
     public SpawnPoint PreviousSpawnPoint { get; set; }
+    public IMovable AttachedMovable { get; set; }
+    public bool BlockPuttingDown { get; set; }
     public int AssetId => GlobalId;
     public bool PhysicsEnabled => PhysicsController != null;
     public MovablePhysics PhysicsController => GetComponent<MovablePhysics>();

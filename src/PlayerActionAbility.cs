@@ -3,5 +3,9 @@
  */
 public enum PlayerActionAbility
 {
-    BuyContainers
+    BuyContainers,
+    BuyProducts,
+    PickUpContainers,
+    PickUpProductParts,
+    PickUpTools
 }

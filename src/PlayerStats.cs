@@ -3,13 +3,16 @@
  * number, the dishes served, what was earned today: cash by type, fame and cooking points, and the
  * milestones achieved.
  */
-using System;
 using System.Collections.Generic;
+using System;
 using LanleTix;
 using Recipes;
+using UnityEngine;
 
 public class PlayerStats : Singleton<PlayerStats>
 {
+    public float LastExpenseTime { get; private set; } = float.MinValue;
+
     public enum CashType
     {
         CREDIT,
@@ -47,6 +50,8 @@ public class PlayerStats : Singleton<PlayerStats>
     public void ChangeCash(float amount, CashType cashType)
     {
         Cash += amount;
+        if (amount < 0f)
+            LastExpenseTime = Time.unscaledTime;
         DailyCash[cashType] = (DailyCash.TryGetValue(cashType, out float daily) ? daily : 0f) + amount;
         OnCashChanged?.Invoke();
     }

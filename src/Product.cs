@@ -8,6 +8,17 @@ using WIUtils;
 
 public class Product : Clickable
 {
+    public int containerId = -1;
+
+    public float ProductHeight => GetComponent<Collider>() != null ? GetComponent<Collider>().bounds.size.y : 0f;
+
+    public ProductPart Template;
+
+    public bool CanBeSpearOnSkewer(Movable skewer)
+    {
+        return skewer is GrillSkewer grillSkewer ? grillSkewer.CanBeAttach(null, group.type) : skewer is Skewer;
+    }
+
     public int id;
 
     public int ID => id;

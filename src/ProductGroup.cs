@@ -9,6 +9,8 @@ using UnityEngine;
 [Serializable]
 public class ProductGroup
 {
+    public float Cost;
+
     public int id;
     public ProductType type;
     public ProductStats stats = new ProductStats();

@@ -9,6 +9,15 @@ using UnityEngine;
 
 public class ProductPart : Movable
 {
+    /// <summary>
+    /// The container the part lies in, or null.
+    /// </summary>
+    public new Container Owner => OwnerSpawnPoint != null ? OwnerSpawnPoint.GetComponentInParent<Container>() : null;
+
+    public float hotHeat = 60f;
+
+    public TemperatureRange TemperatureRange => GetSummarizedHeat() >= hotHeat ? TemperatureRange.Hot : GetSummarizedHeat() > 0f ? TemperatureRange.Warm : TemperatureRange.Cold;
+
     public ProductPartStats stats = new ProductPartStats();
 
     /// <summary>

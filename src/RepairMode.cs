@@ -7,6 +7,16 @@ using LanleTix;
 
 public class RepairMode : TemporalSingleton<RepairMode>
 {
+    public enum IconMode
+    {
+        None,
+        Repair,
+        CantAfford,
+        Fixed
+    }
+
+    public IconMode iconMode;
+
     /// <summary>
     /// Whether the player is repairing instead of handling objects.
     /// </summary>

@@ -5,5 +5,10 @@ using System.Collections.Generic;
 
 public class Skewer : Movable
 {
+    public bool CanPipetteBeUsed()
+    {
+        return AttachedProducts.Count > 0;
+    }
+
     public List<ProductPart> AttachedProducts { get; } = new List<ProductPart>();
 }

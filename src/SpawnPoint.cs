@@ -4,13 +4,24 @@
  * asked, and tells the listeners; unregistering lets it go. Clicked with a movable in hand, an
  * empty spot takes it; clicked with empty hands, a filled spot gives its movable to the hand.
  */
-using System;
 using System.Collections.Generic;
+using System.Linq;
+using System;
 using Spawnpoints;
 using UnityEngine;
 
 public class SpawnPoint : Tool
 {
+    public List<MovableDestination> movableDestinations = new List<MovableDestination>();
+
+    public MovableDestination MainDestination => movableDestinations.FirstOrDefault();
+
+    public bool IsLocked { get; set; }
+
+    public bool OnlyOneObjectOnSpawnPoint = true;
+
+    public bool LockTransferContext;
+
     public IMovable spawn;
     public SpawnPoint parentSpawnPoint;
 

@@ -3,7 +3,7 @@
  */
 using UnityEngine;
 
-public class Stand : MonoBehaviour
+public class Stand : Clickable
 {
     public static Stand LockedStand;
 }

@@ -5,6 +5,18 @@ using System;
 
 public class Switch : Tool
 {
+    public delegate bool CanClickCheck(out CustomCursor result, out CustomCursor falseResult);
+
+    public CanClickCheck CanClick;
+
+    public SwitchCustomType SwitchCustomType;
+
+    public SwitchUsage usage;
+
+    public bool LockState { get; set; }
+
+    public bool OwnerDisabled => Owner != null && !Owner.enabled;
+
     public event Action OnSwitchOn;
     public event Action OnSwitchOff;
 

@@ -7,5 +7,6 @@ public enum UtensilCategory
     Pan,
     Pot,
     Knife,
-    Board
+    Board,
+    Slicing
 }

@@ -9,6 +9,13 @@ namespace Baking
 {
     public class BakingFormDoughSlot : Clickable
     {
+        public float maxFillAngle = 30f;
+
+        public bool IsValidAngle()
+        {
+            return Vector3.Angle(transform.up, Vector3.up) <= maxFillAngle;
+        }
+
         [SerializeField]
         private Cake cakePrefab;
         [SerializeField]

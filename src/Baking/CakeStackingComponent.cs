@@ -9,6 +9,12 @@ namespace Baking
 {
     public class CakeStackingComponent : CakeComponent
     {
+        public bool CanStackCake(Cake cake, bool onTop)
+        {
+            var target = onTop ? StackTopCake : OwnerCake;
+            return cake != null && cake != OwnerCake && !StackBlockedByItem && target.StackingComponent.StackedCake == null;
+        }
+
         [SerializeField]
         private SpawnPoint stackSpawnPoint;
 

@@ -14,6 +14,8 @@ namespace Baking
         Stacking = 4,
         Topping = 8,
         WhippedCream = 16,
-        AdditionalObjects = 32
+        AdditionalObjects = 32,
+        OneLayer = Frosting,
+        Decoration = AdditionalObjects
     }
 }

@@ -9,6 +9,10 @@ namespace Pizza
 {
     public class BemarsFrame : Clickable
     {
+        public bool CanBeMoved { get; set; } = true;
+
+        public bool Pushable { get; set; } = true;
+
         private BemarsDrawer drawer;
 
         public VirtualDrawer VirtualDrawer { get; private set; }

@@ -10,7 +10,7 @@ using UnityEngine;
 
 namespace Pizza
 {
-    public class PizzaBase : MonoBehaviour
+    public class PizzaBase : Movable
     {
         public int VolumeLevel { get; set; }
 

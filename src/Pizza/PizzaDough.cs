@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Pizza
 {
-    public class PizzaDough : MonoBehaviour
+    public class PizzaDough : Movable
     {
         [SerializeField]
         private Color doughColor = Color.white;

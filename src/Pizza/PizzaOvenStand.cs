@@ -5,11 +5,11 @@ using UnityEngine;
 
 namespace Pizza
 {
-    public class PizzaOvenStand : MonoBehaviour
+    public class PizzaOvenStand : Clickable
     {
         public PizzaOvenFlowManager PizzaOvenFlowManager => GetComponentInChildren<PizzaOvenFlowManager>();
 
-        private void Awake()
+        public override void Awake()
         {
             Game.KitchenServices?.ObjectContainer?.RegisterObject(this);
         }

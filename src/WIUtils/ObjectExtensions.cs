@@ -10,6 +10,11 @@ namespace WIUtils
             return value == null;
         }
 
+        public static bool IsNull(this Movable value)
+        {
+            return value == null;
+        }
+
         /// <summary>
         /// True for null and for a destroyed engine object behind an interface.
         /// </summary>

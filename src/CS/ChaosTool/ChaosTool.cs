@@ -7,6 +7,8 @@ namespace CS.ChaosTool
 {
     public class ChaosTool : MonoBehaviour
     {
+        public ChaosToolVisuals Visuals => GetComponent<ChaosToolVisuals>();
+
         public static bool Active;
     }
 }

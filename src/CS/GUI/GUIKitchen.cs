@@ -9,6 +9,8 @@ namespace CS.GUI
 {
     public class GUIKitchen : Singleton<GUIKitchen>
     {
+        public GUIThrowProgressBar throwProgressBar;
+
         public GUITutorial tutorial;
         public Intercom intercom;
         public GUIFinalWindow finalWindow;

@@ -1,0 +1,6 @@
+/*
+ * The shelter's ammunition box: the player takes rifle ammunition from it.
+ */
+public class AmmoSpawner : Clickable
+{
+}

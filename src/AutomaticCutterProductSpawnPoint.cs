@@ -1,0 +1,6 @@
+/*
+ * The spot of the automatic cutter where a container's choppable parts go in.
+ */
+public class AutomaticCutterProductSpawnPoint : SpawnPoint
+{
+}

@@ -1,0 +1,9 @@
+/*
+ * An attachment of the dough dispenser.
+ */
+namespace Baking
+{
+    public class BakingDoughDispenserAttachment : Clickable
+    {
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * Raw dough, filled into the dough dispenser.
+ */
+namespace Baking
+{
+    public interface IRawDough
+    {
+    }
+}

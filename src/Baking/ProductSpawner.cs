@@ -1,0 +1,15 @@
+/*
+ * Spawns product parts from its plates.
+ */
+using UnityEngine;
+
+namespace Baking
+{
+    public class ProductSpawner : MonoBehaviour
+    {
+        public class ProductPlate : Clickable
+        {
+            public int partToSpawnCount;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * Splits a held egg into yolk and white.
+ */
+namespace Baking
+{
+    public class YolkSplitter : Clickable
+    {
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * The kneading machine's beater.
+ */
+public class Beater : KneadingMachineTool
+{
+}

@@ -1,0 +1,9 @@
+/*
+ * A kitchen timer.
+ */
+namespace CS.Timer
+{
+    public class TimerComponent : Clickable
+    {
+    }
+}

@@ -1,0 +1,37 @@
+/*
+ * The kinds of context objects.
+ */
+public enum ContextObjectsTypes
+{
+    None,
+    Basket,
+    Bemar,
+    BigPot,
+    Blender,
+    Cake,
+    DoughDispenserTool,
+    FillingDecorationTool,
+    Fluids,
+    Fork,
+    Grill,
+    HotPlate,
+    Knife,
+    MeasuringCup,
+    ModernSink,
+    ParticleProduct,
+    PastrySyringeTool,
+    PizzaDoughBag,
+    PizzaDoughMachine,
+    PizzaJug,
+    PizzaSauceMachine,
+    PlasticCup,
+    ProductPart,
+    ShelterSink,
+    Sink,
+    Skewer,
+    SmallPot,
+    Spatula,
+    Spawn,
+    Spices,
+    ToppingDecorationTool
+}

@@ -1,0 +1,6 @@
+/*
+ * Starts the slicing minigame when clicked.
+ */
+public class CookingNinjaMinigameTrigger : Clickable
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * The button of the darts shield.
+ */
+public class DartsShieldButton : Clickable
+{
+}

@@ -1,0 +1,7 @@
+/*
+ * The fire extinguisher; Active while it sprays.
+ */
+public class Extinguisher : Movable
+{
+    public bool Active { get; set; }
+}

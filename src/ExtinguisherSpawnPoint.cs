@@ -1,0 +1,6 @@
+/*
+ * The extinguisher's holder.
+ */
+public class ExtinguisherSpawnPoint : SpawnPoint
+{
+}

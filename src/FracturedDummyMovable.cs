@@ -1,0 +1,6 @@
+/*
+ * A dummy movable broken into pieces.
+ */
+public class FracturedDummyMovable : DummyMovable
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * The button of the frier.
+ */
+public class FrierButton : Clickable
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * The kneading machine's dough hook.
+ */
+public class Hook : KneadingMachineTool
+{
+}

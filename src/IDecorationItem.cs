@@ -1,0 +1,6 @@
+/*
+ * An item that decorates a cake.
+ */
+public interface IDecorationItem
+{
+}

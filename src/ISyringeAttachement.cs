@@ -1,0 +1,6 @@
+/*
+ * An attachment of the pastry syringe.
+ */
+public interface ISyringeAttachement
+{
+}

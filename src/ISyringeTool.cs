@@ -1,0 +1,7 @@
+/*
+ * The pastry syringe, whose attachment may be changed while CanChangeAttachment.
+ */
+public interface ISyringeTool
+{
+    bool CanChangeAttachment { get; }
+}

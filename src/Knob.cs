@@ -1,0 +1,6 @@
+/*
+ * A knob of a kitchen device.
+ */
+public class Knob : Clickable
+{
+}

@@ -1,0 +1,7 @@
+/*
+ * The microwave: its spawn point takes what is put inside.
+ */
+public class MicrowaveStand : Stand
+{
+    public SpawnPoint MainSpawnPoint;
+}

@@ -1,0 +1,6 @@
+/*
+ * The mop's holder.
+ */
+public class MopSpawnPoint : SpawnPoint
+{
+}

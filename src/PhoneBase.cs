@@ -1,0 +1,6 @@
+/*
+ * The base of the kitchen phone.
+ */
+public class PhoneBase : SpawnPoint
+{
+}

@@ -1,0 +1,9 @@
+/*
+ * The pizzeria's checkout spot.
+ */
+namespace Pizza
+{
+    public class PizzaCheckoutSpawnpoint : SpawnPoint
+    {
+    }
+}

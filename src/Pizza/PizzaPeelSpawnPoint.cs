@@ -1,0 +1,9 @@
+/*
+ * The pizza peel's holder.
+ */
+namespace Pizza
+{
+    public class PizzaPeelSpawnPoint : SpawnPoint
+    {
+    }
+}

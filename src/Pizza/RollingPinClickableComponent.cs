@@ -1,0 +1,10 @@
+/*
+ * The rolling pin: clicked, it enters the decoration while it can.
+ */
+namespace Pizza
+{
+    public class RollingPinClickableComponent : Clickable
+    {
+        public bool CanEnterDecoration { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+/*
+ * The kitchen radio.
+ */
+public class Radio : Clickable
+{
+}

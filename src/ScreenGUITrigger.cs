@@ -1,0 +1,6 @@
+/*
+ * Opens the screen interface when clicked.
+ */
+public class ScreenGUITrigger : Clickable
+{
+}

@@ -1,0 +1,8 @@
+/*
+ * The double tap of the sink, whose doors open the taps.
+ */
+using UnityEngine;
+
+public class SinkDoubleTap : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+/*
+ * How a switch is used.
+ */
+public enum SwitchUsage
+{
+    Switch,
+    Press,
+    PressForInfinity
+}

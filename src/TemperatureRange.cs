@@ -1,0 +1,9 @@
+/*
+ * The temperature ranges of a product part.
+ */
+public enum TemperatureRange
+{
+    Cold,
+    Warm,
+    Hot
+}

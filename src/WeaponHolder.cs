@@ -1,0 +1,6 @@
+/*
+ * The rack the shelter rifle is hung on.
+ */
+public class WeaponHolder : Clickable
+{
+}

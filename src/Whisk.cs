@@ -1,0 +1,6 @@
+/*
+ * The kneading machine's whisk.
+ */
+public class Whisk : KneadingMachineTool
+{
+}
