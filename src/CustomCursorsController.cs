@@ -9,15 +9,11 @@
  * and SetCursorAnimationTime act on nothing before then.
  */
 using Baking;
-using Baking.Cream;
 using CS.ChaosTool;
 using CS.GUI;
 using CS.GUI.ScreenUI;
-using CS.InteractableDoor;
-using ProductsTransformation;
 using Shelter;
 using Shelter.Farm;
-using Spawnpoints.Baking;
 using System.Collections.Generic;
 using System.Linq;
 using Pizza;
