@@ -9,15 +9,11 @@
  * and SetCursorAnimationTime act on nothing before then.
  */
 using Baking;
-using Baking.Cream;
 using CS.ChaosTool;
 using CS.GUI;
 using CS.GUI.ScreenUI;
-using CS.InteractableDoor;
-using ProductsTransformation;
 using Shelter;
 using Shelter.Farm;
-using Spawnpoints.Baking;
 using System.Collections.Generic;
 using System.Linq;
 using Pizza;
@@ -1577,7 +1573,7 @@ public class CustomCursorsController : MonoBehaviour
             // rules. A usable one points down unless its environment is Outdoor.
             if (tp.CanUseTeleport())
             {
-                if (tp.EnvironmentType != EnvironmentScene.EnvironmentSceneType.Outdoor)
+                if (tp.EnvironmentType != Shelter.EnvironmentScene.EnvironmentSceneType.Outdoor)
                     return CustomCursor.ShelterLadderDown;
                 return CustomCursor.ShelterLadderUp;
             }
