@@ -6,7 +6,9 @@
  * would.
  *
  * Usage: dotnet run --project host -- [--frames N] [--mode career|sandbox|cookschool|pizza|
- *        pizzasandbox|baking|bakingsandbox|shelter|sheltersandbox] [--kitchen ID] [--level N] [--tutorial]
+ *        pizzasandbox|baking|bakingsandbox|shelter|sheltersandbox|foodnetwork|christmas|gallarix|
+ *        leaderboards] [--kitchen ID] [--level N] [--tutorial] [--fastdelivery] [--minutes N]
+ *        [--stars N] [--recipe ID] [--menu N]
  */
 using System;
 using System.Collections.Generic;
@@ -24,15 +26,19 @@ public static class Program
 		["baking"] = GameState.Baking,
 		["bakingsandbox"] = GameState.BakingSandbox,
 		["shelter"] = GameState.Shelter,
-		["sheltersandbox"] = GameState.ShelterSandbox
+		["sheltersandbox"] = GameState.ShelterSandbox,
+		["foodnetwork"] = GameState.FoodNetwork,
+		["christmas"] = GameState.ChristmasDinner,
+		["gallarix"] = GameState.GallarixMode,
+		["leaderboards"] = GameState.Leaderboards
 	};
 
 	public static int Main(string[] args)
 	{
 		int frames = 300;
 		string mode = null, kitchen = null;
-		int level = 0;
-		bool tutorial = false;
+		int level = 0, minutes = 10, stars = 3, recipe = 1, menu = -1;
+		bool tutorial = false, fastDelivery = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -42,6 +48,11 @@ public static class Program
 				case "--kitchen": kitchen = args[++i]; break;
 				case "--level": level = int.Parse(args[++i]); break;
 				case "--tutorial": tutorial = true; break;
+				case "--fastdelivery": fastDelivery = true; break;
+				case "--minutes": minutes = int.Parse(args[++i]); break;
+				case "--stars": stars = int.Parse(args[++i]); break;
+				case "--recipe": recipe = int.Parse(args[++i]); break;
+				case "--menu": menu = int.Parse(args[++i]); break;
 				default: Console.Error.WriteLine($"Unknown argument {args[i]}"); return 2;
 			}
 		}
@@ -54,26 +65,35 @@ public static class Program
 		new GameObject(nameof(GameBootstrap)).AddComponent<GameBootstrap>();
 		int ran = 0;
 		bool started = mode == null, reported = mode == null;
+		int readyAt = 0;
 		while (ran < frames && EngineLoop.RunFrames(1) == 1)
 		{
 			ran++;
 			if (!started && Game.UIFacade != null && GameManager.Me.IsMenu && !Game.UIFacade.LoadingScreenShown)
 			{
 				started = true;
-				StartMode(mode, kitchen ?? Game.Configurations.Common.Kitchens.GetKitchenIDByGameMode(Modes[mode]), level, tutorial);
+				StartMode(mode, kitchen ?? Game.Configurations.Common.Kitchens.GetKitchenIDByGameMode(Modes[mode]), level, tutorial, fastDelivery, minutes, stars, recipe);
 			}
-			else if (started && !reported && GameManager.DuringGame)
+			else if (started && !reported && GameManager.DuringGame && ++readyAt == 3)
 			{
+				// Reported on the third frame in play, once what a start leaves to the next frames has run.
 				reported = true;
+				readyAt = ran;
 				Console.WriteLine($"Kitchen {GameManager.Me.KitchenID} ready in {GameManager.Me.GameState}: cash {PlayerStats.Me.Cash}, fame {PlayerStats.Me.fame}, day started {Game.CurrentGameService.DayFlow.IsDayStarted}");
+			}
+			else if (mode != null && reported && ran == readyAt + menu)
+			{
+				Console.WriteLine("Back to the main menu");
+				GameManager.Me.OpenMainMenu(() => Console.WriteLine($"Main menu open in {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, service {Game.CurrentGameService?.GetType().Name ?? "none"}"));
 			}
 		}
 		Console.WriteLine($"Ran {ran} frames");
 		return 0;
 	}
 
-	private static void StartMode(string mode, string kitchen, int level, bool tutorial)
+	private static void StartMode(string mode, string kitchen, int level, bool tutorial, bool fastDelivery, int minutes, int stars, int recipeID)
 	{
+		Recipe recipe = Game.Configurations.Common.Recipes.AllRecipes.Find(r => r.ID == recipeID);
 		Console.WriteLine($"Starting {mode} in kitchen {kitchen}");
 		switch (mode)
 		{
@@ -84,8 +104,12 @@ public static class Program
 			case "pizzasandbox": GameManager.Me.StartPizzaSandbox(kitchen); break;
 			case "baking": GameManager.Me.StartBaking(kitchen, tutorial); break;
 			case "bakingsandbox": GameManager.Me.StartBakingSandbox(kitchen); break;
-			case "shelter": GameManager.Me.StartShelter(kitchen, tutorial, true); break;
+			case "shelter": GameManager.Me.StartShelter(kitchen, tutorial, fastDelivery); break;
 			case "sheltersandbox": GameManager.Me.StartShelterSandbox(kitchen); break;
+			case "foodnetwork": GameManager.Me.StartFoodNetwork(kitchen, minutes, stars, true, tutorial); break;
+			case "christmas": GameManager.Me.StartChristmasDinner(kitchen, new ChristmasDinnerData()); break;
+			case "gallarix": GameManager.Me.StartGallarixMode(kitchen, recipe); break;
+			case "leaderboards": GameManager.Me.StartLeaderboards(kitchen, recipe); break;
 		}
 	}
 }

@@ -61,7 +61,7 @@ public class DateTimeTimeManager : TimeManager, ISaveable
         {
             yield return null;
 
-            if (timeRunning)
+            if (timeRunning && Game.CurrentGameService?.Time == this)
             {
                 UpdateDayTime(Time.deltaTime);
             }

@@ -1,7 +1,9 @@
 /*
  * The kitchen's services. The stands, the kitchen input, the objects factory, the registered
  * kitchen objects, the fractured objects and the phone's notifications are created when
- * the kitchen scene has loaded and dropped when the game leaves the kitchen; the tools service
+ * the kitchen scene has loaded and dropped when the game leaves the kitchen, but for the input,
+ * which stops reading the pointer and stays until the next kitchen (the kitchen's objects still
+ * run until its scene is unloaded); the tools service
  * lasts and forgets its tools when the game leaves the kitchen. A kitchen whose game service has a
  * phone (a view in Resources/UI/Phones named after the service) gets it in its scene.
  */
@@ -54,7 +56,6 @@ public class KitchenServices
         KitchenShown = false;
         Stands = null;
         KitchenInput?.Dispose();
-        KitchenInput = null;
         ObjectsFactory = null;
         ObjectContainer = null;
         FracturedObjects = null;

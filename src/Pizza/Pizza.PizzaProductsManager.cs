@@ -40,7 +40,7 @@ namespace Pizza {
 
 		protected override void OnSingletonDestroy() {
 			base.OnSingletonDestroy();
-			Game.CurrentPizzaGameService.DayFlow.DayStarted -= Me_DayStarted;
+			Game.Services.GetService<PizzaService>().DayFlow.DayStarted -= Me_DayStarted;
 			Game.SaveLoadManager.UnregisterFromSave(this);
 		}
 
