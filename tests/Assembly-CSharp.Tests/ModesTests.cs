@@ -29,26 +29,34 @@ public class ModesTests
 	private static void BackToMenu(params string[] sounds)
 	{
 		DateTimeTimeManager clock = Game.CurrentGameService.Time as DateTimeTimeManager;
-		TextWriter stderr = Console.Error;
-		StringWriter errors = new StringWriter();
-		Console.SetError(errors);
-		try
+		WithoutErrors(() =>
 		{
 			GameManager.Me.OpenMainMenu();
 			TestGame.RunUntil(() => GameManager.Me.IsMenu && !Game.UIFacade.LoadingScreenShown);
 			DateTime stopped = clock?.CurrentDateTime ?? default;
 			EngineLoop.RunFrames(30);
 			Assert.Equal(stopped, clock?.CurrentDateTime ?? default);
+		});
+		Assert.Null(Game.CurrentGameService);
+		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(b => b.GetType()),
+			type => !menuTypes.Contains(type) && type.BaseType != typeof(Singleton<>).MakeGenericType(type));
+		Assert.DoesNotContain(sounds, MasterAudio.IsSoundGroupPlaying);
+	}
+
+	private static void WithoutErrors(Action run)
+	{
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		try
+		{
+			run();
 		}
 		finally
 		{
 			Console.SetError(stderr);
 		}
 		Assert.Equal("", errors.ToString());
-		Assert.Null(Game.CurrentGameService);
-		Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Select(b => b.GetType()),
-			type => !menuTypes.Contains(type) && type.BaseType != typeof(Singleton<>).MakeGenericType(type));
-		Assert.DoesNotContain(sounds, MasterAudio.IsSoundGroupPlaying);
 	}
 
 	[Theory]
@@ -218,10 +226,13 @@ public class ModesTests
 		List<string> content = GameManager.Me.CurrentContentIDs.ToList();
 		Type service = Game.CurrentGameService.GetType();
 		Game.SaveLoadManager.Save("test");
-		BackToMenu();
-
-		GameManager.Me.LoadGame(Game.SaveLoadManager.SavePath, false);
-		TestGame.RunUntil(() => GameManager.DuringGame);
+		WithoutErrors(() =>
+		{
+			GameManager.Me.StartBaseSandbox("classic");
+			TestGame.RunUntil(() => GameManager.Me.GameState == GameState.Sandbox && GameManager.DuringGame);
+			GameManager.Me.LoadGame(Game.SaveLoadManager.SavePath, false);
+			TestGame.RunUntil(() => GameManager.Me.GameState == state && GameManager.DuringGame);
+		});
 
 		Assert.Equal((kitchen, state), (GameManager.Me.KitchenID, GameManager.Me.GameState));
 		Assert.Equal(content, GameManager.Me.CurrentContentIDs);
@@ -232,5 +243,6 @@ public class ModesTests
 			Assert.Equal(1, Game.CurrentPizzaGameService.PizzaTime.CurrentDay);
 		if (state == GameState.BakingSandbox)
 			Assert.True(TemporalSingleton<SandboxManager>.Me.IsInitialized);
+		BackToMenu();
 	}
 }
