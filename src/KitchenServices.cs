@@ -1,11 +1,11 @@
 /*
  * The kitchen's services. The stands, the kitchen input, the objects factory, the registered
- * kitchen objects, the fractured objects and the phone's notifications are created when
- * the kitchen scene has loaded and dropped when the game leaves the kitchen, but for the input,
- * which stops reading the pointer and stays until the next kitchen (the kitchen's objects still
- * run until its scene is unloaded); the tools service
- * lasts and forgets its tools when the game leaves the kitchen. A kitchen whose game service has a
- * phone (a view in Resources/UI/Phones named after the service) gets it in its scene.
+ * kitchen objects, the fractured objects and the phone's notifications are created when the
+ * kitchen scene has loaded, with the cursors view and, when the game service has one (a view in
+ * Resources/UI/Phones named after the service), the phone. Leaving the kitchen drops them, but for
+ * the input, which stops reading the pointer and stays until the next kitchen, as the kitchen's
+ * objects still run until its scene is unloaded. The tools service lasts and forgets its tools when
+ * the game leaves the kitchen.
  */
 using UnityEngine;
 
