@@ -11,9 +11,7 @@ public class BemarTests
 
 	private static void StartPizza()
 	{
-		TestGame.Start();
-		GameManager.Me.StartPizza("pizzeria", tutorial: false);
-		TestGame.RunUntil(() => GameManager.DuringGame);
+		TestGame.Pizza();
 		bemar = Kitchen("Bemar").GetComponent<BemarBase>();
 	}
 

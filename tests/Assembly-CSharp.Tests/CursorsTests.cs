@@ -74,9 +74,7 @@ public class CursorsTests
 	[Fact]
 	public void PizzaKitchenCursors()
 	{
-		TestGame.Start();
-		GameManager.Me.StartPizza("pizzeria", false);
-		TestGame.RunUntil(() => GameManager.DuringGame);
+		TestGame.Pizza();
 		Assert.Equal(CustomCursor.PizzaBellOrderingEnabled, Over<Bell>(new Vector3(100f, 0f, 100f), b => b.OrderingEnabled = true));
 		Assert.Equal(CustomCursor.PizzaOvenCombustorAddFuelDisabled, Over<PizzaOvenCombustor>(new Vector3(102f, 0f, 100f)));
 		Assert.Equal(CustomCursor.PizzaCantRollDough, Over<RollingPinClickableComponent>(new Vector3(104f, 0f, 100f)));

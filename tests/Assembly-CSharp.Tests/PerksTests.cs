@@ -7,12 +7,7 @@ public class PerksTests
 {
 	private static PizzaSkillSystem StartPizzaKitchen(bool sandbox)
 	{
-		TestGame.Start();
-		if (sandbox)
-			GameManager.Me.StartPizzaSandbox("pizzeria");
-		else
-			GameManager.Me.StartPizza("pizzeria", tutorial: false);
-		TestGame.RunUntil(() => GameManager.DuringGame);
+		TestGame.Pizza(sandbox);
 		return PizzaSkillSystem.Me;
 	}
 

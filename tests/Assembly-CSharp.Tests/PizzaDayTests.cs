@@ -24,13 +24,7 @@ public class PizzaDayTests
 		public float GramsQuantity { get; set; }
 	}
 
-	private static PizzaService StartPizza()
-	{
-		TestGame.Start();
-		GameManager.Me.StartPizza("pizzeria", tutorial: false);
-		TestGame.RunUntil(() => GameManager.DuringGame);
-		return Game.CurrentPizzaGameService;
-	}
+	private static PizzaService StartPizza() => TestGame.Pizza();
 
 	private static GameObject Kitchen(string path) => PizzaSkillSystem.Me.transform.Find(path).gameObject;
 

@@ -20,16 +20,9 @@ public class PizzaMenuTests
 
 	private static PizzaService StartPizza(bool sandbox = false)
 	{
-		TestGame.Start();
-		if (sandbox)
-			GameManager.Me.StartPizzaSandbox("pizzeria");
-		else
-			GameManager.Me.StartPizza("pizzeria", tutorial: false);
-		TestGame.RunUntil(() => GameManager.DuringGame);
+		PizzaService pizza = PizzaOrdersTests.StartPizza(sandbox);
 		phone = PhoneController.Me;
-		TestGame.RunUntil(() => phone.State == PhoneController.PhoneState.OnlyTopBar && !phone.AnimationLocked);
-		Game.Configurations.Pizza.Recipes.AllRecipes.ForEach(recipe => Game.CurrentPizzaGameService.RecipesManager.UnlockRecipe(recipe, false));
-		return Game.CurrentPizzaGameService;
+		return pizza;
 	}
 
 	private static T Find<T>(Component root, string path) where T : Component => root.transform.Find(path).GetComponent<T>();

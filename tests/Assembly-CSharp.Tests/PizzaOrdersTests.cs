@@ -18,11 +18,12 @@ public class PizzaOrdersTests
 
 	private static PhoneController phone;
 
-	private static PizzaService StartPizza()
+	/// <summary>
+	/// A pizza kitchen in play, its phone settled in the top bar, with every pizza recipe unlocked.
+	/// </summary>
+	internal static PizzaService StartPizza(bool sandbox = false)
 	{
-		TestGame.Start();
-		GameManager.Me.StartPizza("pizzeria", tutorial: false);
-		TestGame.RunUntil(() => GameManager.DuringGame);
+		TestGame.Pizza(sandbox);
 		phone = PhoneController.Me;
 		TestGame.RunUntil(() => phone.State == PhoneController.PhoneState.OnlyTopBar && !phone.AnimationLocked);
 		Game.Configurations.Pizza.Recipes.AllRecipes.ForEach(recipe => Game.CurrentPizzaGameService.RecipesManager.UnlockRecipe(recipe, false));

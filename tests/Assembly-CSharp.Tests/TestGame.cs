@@ -64,6 +64,20 @@ internal static class TestGame
 	}
 
 	/// <summary>
+	/// Starts the pizza kitchen, or its sandbox, and runs until it is in play.
+	/// </summary>
+	public static Pizza.PizzaService Pizza(bool sandbox = false)
+	{
+		Start();
+		if (sandbox)
+			GameManager.Me.StartPizzaSandbox("pizzeria");
+		else
+			GameManager.Me.StartPizza("pizzeria", tutorial: false);
+		RunUntil(() => GameManager.DuringGame);
+		return Game.CurrentPizzaGameService;
+	}
+
+	/// <summary>
 	/// Sets a field as a designer would in a prefab, declared on the type or one of its bases.
 	/// </summary>
 	public static void Set(object target, string field, object value)
