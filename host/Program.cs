@@ -3,12 +3,13 @@
  * holds, the GameBootstrap, and runs the player loop frame by frame until Application.Quit or the
  * frame limit. With --mode, once the main menu is open it starts that game mode in the kitchen
  * named by --kitchen (the mode's first kitchen by default) through GameManager, as the main menu
- * would.
+ * would; with --load it continues the game saved at PATH (the game's save file by default), as the
+ * menu's continue would. The run ends through Application.Quit.
  *
  * Usage: dotnet run --project host -- [--frames N] [--mode career|sandbox|cookschool|pizza|
  *        pizzasandbox|baking|bakingsandbox|shelter|sheltersandbox|foodnetwork|christmas|gallarix|
- *        leaderboards] [--kitchen ID] [--level N] [--tutorial] [--fastdelivery] [--minutes N]
- *        [--stars N] [--recipe ID] [--menu N]
+ *        leaderboards] [--load [PATH]] [--kitchen ID] [--level N] [--tutorial] [--fastdelivery]
+ *        [--minutes N] [--stars N] [--recipe ID] [--menu N]
  */
 using System;
 using System.Collections.Generic;
@@ -36,7 +37,8 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		int frames = 300;
-		string mode = null, kitchen = null;
+		string mode = null, kitchen = null, save = null;
+		bool load = false;
 		int level = 0, minutes = 10, stars = 3, recipe = 1, menu = -1;
 		bool tutorial = false, fastDelivery = false;
 		for (int i = 0; i < args.Length; i++)
@@ -45,6 +47,11 @@ public static class Program
 			{
 				case "--frames": frames = int.Parse(args[++i]); break;
 				case "--mode": mode = args[++i]; break;
+				case "--load":
+					load = true;
+					if (i + 1 < args.Length && !args[i + 1].StartsWith("--"))
+						save = args[++i];
+					break;
 				case "--kitchen": kitchen = args[++i]; break;
 				case "--level": level = int.Parse(args[++i]); break;
 				case "--tutorial": tutorial = true; break;
@@ -64,7 +71,7 @@ public static class Program
 
 		new GameObject(nameof(GameBootstrap)).AddComponent<GameBootstrap>();
 		int ran = 0;
-		bool started = mode == null, reported = mode == null;
+		bool play = mode != null || load, started = !play, reported = !play;
 		int readyAt = 0;
 		while (ran < frames && EngineLoop.RunFrames(1) == 1)
 		{
@@ -72,7 +79,20 @@ public static class Program
 			if (!started && Game.UIFacade != null && GameManager.Me.IsMenu && !Game.UIFacade.LoadingScreenShown)
 			{
 				started = true;
-				StartMode(mode, kitchen ?? Game.Configurations.Common.Kitchens.GetKitchenIDByGameMode(Modes[mode]), level, tutorial, fastDelivery, minutes, stars, recipe);
+				if (load)
+				{
+					save ??= Game.SaveLoadManager.SavePath;
+					if (!System.IO.File.Exists(save))
+					{
+						Console.Error.WriteLine($"No saved game at {save}");
+						Application.Quit();
+						return 1;
+					}
+					Console.WriteLine($"Loading {save}");
+					GameManager.Me.LoadGame(save, false);
+				}
+				else
+					StartMode(mode, kitchen ?? Game.Configurations.Common.Kitchens.GetKitchenIDByGameMode(Modes[mode]), level, tutorial, fastDelivery, minutes, stars, recipe);
 			}
 			else if (started && !reported && GameManager.DuringGame && ++readyAt == 3)
 			{
@@ -81,13 +101,14 @@ public static class Program
 				readyAt = ran;
 				Console.WriteLine($"Kitchen {GameManager.Me.KitchenID} ready in {GameManager.Me.GameState}: cash {PlayerStats.Me.Cash}, fame {PlayerStats.Me.fame}, day started {Game.CurrentGameService.DayFlow.IsDayStarted}");
 			}
-			else if (mode != null && reported && ran == readyAt + menu)
+			else if (play && reported && ran == readyAt + menu)
 			{
 				Console.WriteLine("Back to the main menu");
 				GameManager.Me.OpenMainMenu(() => Console.WriteLine($"Main menu open in {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, service {Game.CurrentGameService?.GetType().Name ?? "none"}"));
 			}
 		}
 		Console.WriteLine($"Ran {ran} frames");
+		Application.Quit();
 		return 0;
 	}
 

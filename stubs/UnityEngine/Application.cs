@@ -1,7 +1,8 @@
 /*
  * Stand-in for the engine's Application and PlayerPrefs. dataPath is the Assets folder next to the
  * running binary; persistentDataPath is a writable folder, GAME_PERSISTENT_DATA_PATH when set.
- * PlayerPrefs are kept in memory and saved as JSON under persistentDataPath.
+ * PlayerPrefs are kept in memory and saved as JSON under persistentDataPath. Quit sends
+ * OnApplicationQuit to the live behaviours and saves PlayerPrefs, once; the loop then stops.
  */
 using System;
 using System.Collections.Generic;
@@ -32,8 +33,11 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			PlayerPrefs.Save();
+			if (quitRequested)
+				return;
 			quitRequested = true;
+			EngineLoop.SendQuit();
+			PlayerPrefs.Save();
 		}
 	}
 

@@ -79,6 +79,8 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void SendQuit() => SendToActive(ActiveBehaviours(), "OnApplicationQuit");
+
 		/// <summary>
 		/// Runs count frames, or fewer when Application.Quit is called; returns the frames run.
 		/// </summary>

@@ -5,6 +5,8 @@
  * prefab as {"$ref": "Child/Path:TypeName"} and to another asset as {"$asset": "bundle/name"}.
  * Fields follow the engine's rules: public or [SerializeField], not static, readonly or
  * [NonSerialized]. A value written with "$type" is read into that subclass of the field's type.
+ * As in the engine, a list, array or [Serializable] class field left null by the data is read as
+ * empty (classes up to ten levels deep).
  */
 using System;
 using System.Collections;
@@ -117,7 +119,10 @@ namespace UnityEngine
 
 		private sealed class Reader
 		{
+			private static readonly JsonElement emptyObject = JsonDocument.Parse("{}").RootElement;
+			private static readonly JsonElement emptyArray = JsonDocument.Parse("[]").RootElement;
 			private GameObject root;
+			private int depth;
 			private readonly List<(object target, JsonElement data)> pending = new List<(object, JsonElement)>();
 
 			public Reader(GameObject root) { this.root = root; }
@@ -174,6 +179,13 @@ namespace UnityEngine
 					if (field != null)
 						field.SetValue(target, ReadValue(property.Value, field.FieldType));
 				}
+				foreach (FieldInfo field in fields)
+				{
+					Type type = field.FieldType;
+					bool collection = type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>);
+					if (field.GetValue(target) == null && type != typeof(string) && !typeof(Object).IsAssignableFrom(type) && (collection || !type.IsAbstract && depth < 10))
+						field.SetValue(target, ReadValue(collection ? emptyArray : emptyObject, type));
+				}
 				if (target is ISerializationCallbackReceiver receiver)
 					receiver.OnAfterDeserialize();
 			}
@@ -213,7 +225,9 @@ namespace UnityEngine
 				if (data.ValueKind == JsonValueKind.Object && data.TryGetProperty("$type", out JsonElement concreteType))
 					type = FindType(concreteType.GetString());
 				object instance = CreateInstance(type);
+				depth++;
 				Populate(instance, data);
+				depth--;
 				return instance;
 			}
 

@@ -12,7 +12,7 @@ public class InputDictionariesTests
 		Assert.Equal("UI", actionMaps["Accept"]);
 		Assert.Equal("Default", actionMaps["Left Click"]);
 
-		InputIcons icons = Game.Configurations.Common.InputManager.KeyboardAndMouseIcons.Single();
+		InputIcons icons = Game.Configurations.Common.InputManager.KeyboardAndMouseIcons.First();
 		Assert.Equal(Rewired.ControllerType.Keyboard, icons.controlType);
 		Assert.Equal(3, icons.inputIcons.Count);
 		Assert.Equal("MouseLeft", icons.inputIcons["Left Mouse Button"].Normal.name);

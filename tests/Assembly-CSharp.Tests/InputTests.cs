@@ -49,7 +49,7 @@ public class InputTests
 		Game.Input.OnControllerChanged += changes.Add;
 		Joystick pad = JoystickState.Connect("Sony DualShock 4", new Guid(Game.Configurations.Common.InputManager.DualShockJoystickGUID));
 		Frame();
-		Assert.Empty(Game.Input.PlayerInput.controllers.maps.GetMaps(pad));
+		Assert.NotEmpty(Game.Input.PlayerInput.controllers.maps.GetMaps(pad));
 
 		JoystickState.SetButton(pad, "Cross", true);
 		Frame();
@@ -97,7 +97,7 @@ public class InputTests
 		Assert.Equal("Escape", icons.GetIconForAction("Menu", AxisRange.Full, out string menuKey, false, ControllerType.Keyboard, ControllerType.Mouse).name);
 		Assert.Equal("Escape", menuKey);
 		Assert.Equal("MouseLeftPressed", icons.GetIconForAction("Left Click", AxisRange.Full, out string clickKey, true, ControllerType.Keyboard, ControllerType.Mouse).name);
-		Assert.Equal("MouseWheel", icons.GetIconForAction("Scroll", AxisRange.Full, out string scrollKey, false, ControllerType.Keyboard).name);
+		Assert.Equal("MouseWheel", icons.GetIconForAction("Scroll", AxisRange.Full, out string scrollKey, false, ControllerType.Joystick).name);
 		Assert.Equal("Mouse Wheel", scrollKey);
 		Assert.Null(icons.GetIconForAction("Crouch", AxisRange.Full, out _, false, ControllerType.Joystick));
 

@@ -163,11 +163,15 @@ namespace Rewired
 	/// <summary>
 	/// Stand-in only: connects and disconnects joysticks and sets their buttons and axes, by the
 	/// element names that the joystick maps use ("A", "Left Stick X", ...). Axis values are clamped
-	/// to [-1, 1]. A connected joystick belongs to player 0 and takes the lowest free id; its maps
-	/// saved by the user data store are loaded at once.
+	/// to [-1, 1]. A connected joystick belongs to player 0 and takes the lowest free id; it gets the
+	/// plug-in's default maps of its hardware (here the game's XML maps in Assets/Bundles/input: the
+	/// DualShock 4's own, the gamepad template's for any other), and then its maps saved by the user
+	/// data store.
 	/// </summary>
 	public static class JoystickState
 	{
+		private static readonly Guid dualShock4 = new Guid("cd9718bf-a87a-44bc-8716-60a0def28a9f");
+
 		public static Joystick Connect(string name, Guid hardwareTypeGuid)
 		{
 			int id = 0;
@@ -175,6 +179,9 @@ namespace Rewired
 				id++;
 			Joystick joystick = new Joystick(id, name, hardwareTypeGuid);
 			ReInput.joysticks.Add(joystick);
+			string mapFile = System.IO.Path.Combine(Application.dataPath, "Bundles", "input", hardwareTypeGuid == dualShock4 ? "DualshockJoystickMap.xml" : "DefaultJoystickMap.xml");
+			foreach (ControllerMap map in ControllerMap.FromXml(System.IO.File.ReadAllText(mapFile), joystick))
+				ReInput.players.GetPlayer(0).controllers.maps.AddMap(joystick, map);
 			ReInput.userDataStore.Load(joystick);
 			return joystick;
 		}
