@@ -1,5 +1,5 @@
 /*
- * A door of the kitchen's furniture; listeners hear it open and close.
+ * A door of the kitchen's furniture: a click opens or closes it, and listeners hear it.
  */
 using System;
 using UnityEngine;
@@ -12,6 +12,21 @@ public class Door : Clickable
     public event Action OnDoorClose;
 
     public bool IsOpen { get; private set; }
+
+    /// <summary>
+    /// A click opens a closed door and closes an open one.
+    /// </summary>
+    public override void OnLeftClick()
+    {
+        if (IsOpen)
+        {
+            Close();
+        }
+        else
+        {
+            Open();
+        }
+    }
 
     public void Open()
     {

@@ -1,17 +1,17 @@
 /*
  * The tongs: they hold pieces no taller than maxSpawnYBounds, and their jaws close on each piece
- * they take.
+ * they take and open when it leaves them.
  */
 public class Fork : MovableTool
 {
     public bool HoldsItem()
     {
-        return AttachedMovable != null;
+        return JawsClosed;
     }
 
     public bool CheckHeight(float height)
     {
-        return height <= maxSpawnYBounds;
+        return height < maxSpawnYBounds;
     }
 
     public float maxSpawnYBounds = 0.1f;
@@ -21,5 +21,10 @@ public class Fork : MovableTool
     public void CloseJaws()
     {
         JawsClosed = true;
+    }
+
+    public void OpenJaws()
+    {
+        JawsClosed = false;
     }
 }

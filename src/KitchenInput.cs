@@ -2,7 +2,8 @@
  * The player's pointer input in the kitchen. Each input frame it casts a ray from the camera
  * through the clickable layer, within the hover range: the clickable hit is hovered, and a left
  * click calls its click handler, unless the input is locked or clicks are disabled; while the hover is locked, the
- * hovered clickable stays as it is. Mouse axes are scaled by the mouse sensitivity from the
+ * hovered clickable stays as it is. A hint clickable hit by the ray raises its hint on a left or a
+ * right click. Mouse axes are scaled by the mouse sensitivity from the
  * settings; the player's movement can be switched off, and the cursor locked or shown.
  */
 using CS.Settings;
@@ -52,10 +53,12 @@ public class KitchenInput
     {
         Camera camera = Camera.main;
         Clickable hovered = null;
+        HintorialClickable hint = null;
 
         if (camera != null && !IsLocked && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, Game.Configurations.Common.KitchenInput.MaxHoverRange, Game.Configurations.Common.KitchenInput.ClickableLayer))
         {
             hovered = hit.collider.GetComponentInParent<Clickable>();
+            hint = hit.collider.GetComponentInParent<HintorialClickable>();
             hoveredHitPoint = hit.point;
         }
 
@@ -69,6 +72,19 @@ public class KitchenInput
         if (CurrentHovered != null && !ClickDisabled && Game.Input.LeftClick.GetButtonDown(false))
         {
             CurrentHovered.OnLeftClick();
+        }
+
+        if (hint != null && !ClickDisabled)
+        {
+            if (Game.Input.LeftClick.GetButtonDown(false))
+            {
+                hint.OnLeftClick();
+            }
+
+            if (Game.Input.RightClick.GetButtonDown(false))
+            {
+                hint.OnRightClick();
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
 /*
  * A kitchen object the player can pick up and move: it sits on one spawn point at a time, and
- * ends a move turned like the spawn point it goes to. It hears when its spawn point changes.
+ * ends a move turned like the spawn point it goes to. It hears when its spawn point changes, and
+ * clicked with empty hands it goes into the hand.
  */
 using UnityEngine;
 
@@ -42,6 +43,17 @@ public class Movable : Clickable, IMovable
 
     protected virtual void OnSpawnPointChanged()
     {
+    }
+
+    /// <summary>
+    /// Clicked with empty hands, it is picked up from wherever it lies.
+    /// </summary>
+    public override void OnLeftClick()
+    {
+        if (Player.Me.ActiveMovable == null)
+        {
+            ActionsManager.Me.Pick(this);
+        }
     }
 
     public virtual void OnDrop(SpawnPoint where)

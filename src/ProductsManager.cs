@@ -2,7 +2,7 @@
  * Which products the player can take in the kitchen: ResetProducts returns to none unlocked (but
  * the additional starting products), UnlockProduct(s) make products available and UnlockAllProducts
  * makes every product available. It finds the kitchen's products in the scene. It creates products from the product prefab and
- * the product's data, on a spawn point or in the player's hand.
+ * the product's data, on a spawn point or in the player's hand; a loose product comes out loose.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +50,12 @@ public class ProductsManager : TemporalSingleton<ProductsManager>
         product.name = $"Product {id}";
         ProductPart part = product.GetComponent<ProductPart>();
         part.stats = data.stats.CloneToPartStats(id, data.type, data.stats.quantity);
+
+        if (data.type.Is(ProductType.LooseProduct))
+        {
+            product.gameObject.AddComponent<ProductPartLooseComponent>();
+        }
+
         SpawnPoint target = pickToHand ? Player.Me.MainSpawnPoint : where;
 
         if (!target.CanTake(part))

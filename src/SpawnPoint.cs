@@ -37,9 +37,21 @@ public class SpawnPoint : Tool
     public event Action<IMovable> MovableUnregistered;
 
     /// <summary>
-    /// Where the next movable put here ends up: the whereTo marker, or the point itself without one.
+    /// Where the next movable put here ends up: the whereTo marker, made at the point itself when
+    /// the point has none, so that moving it leaves the point in place.
     /// </summary>
-    public Transform WhereTo => whereTo != null ? whereTo : transform;
+    public Transform WhereTo
+    {
+        get
+        {
+            if (whereTo == null)
+            {
+                whereTo = new GameObject("WhereTo").transform;
+                whereTo.SetParent(transform, false);
+            }
+            return whereTo;
+        }
+    }
 
     public bool InHand => Player.Me.MainSpawnPoint == this;
 

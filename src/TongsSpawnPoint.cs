@@ -1,6 +1,7 @@
 /*
  * Spawn point on a Fork tool: it accepts only food pieces whose height at their final rotation is
- * under the Fork's limit, and closes the Fork's jaws after each registration.
+ * under the Fork's limit, closes the Fork's jaws after each registration and opens them when the
+ * piece leaves.
  */
 using UnityEngine;
 
@@ -18,6 +19,16 @@ public class TongsSpawnPoint : SpawnPoint
 	{
 		base.RegisterMovable(toRegister, copy, pay, playSound, fromSave);
 		myTool.CloseJaws();
+	}
+
+	public override IMovable UnregisterMovable(IMovable what = null, bool stayInHand = false)
+	{
+		IMovable released = base.UnregisterMovable(what, stayInHand);
+		if (released != null)
+		{
+			myTool.OpenJaws();
+		}
+		return released;
 	}
 
 	/// <summary>

@@ -1,8 +1,7 @@
 /*
- * The prices of every PricesConfigurationNode, looked up by asset ID and kind; 0 when unlisted.
- * The shelter shop's price list comes from the node as well.
+ * The price list of the PricesConfigurationNode, which the shelter shop sells from, looked up by
+ * asset ID and kind; 0 when unlisted.
  */
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Configuration
@@ -10,9 +9,6 @@ namespace Configuration
 	[PropertyInitializeDefaultType(typeof(PricesConfigurationNode))]
 	public class PricesConfiguration
 	{
-		[PropertyInitialize(InitializerType = typeof(ListAggregatePropertyInitializer))]
-		public List<PriceData> Prices { get; private set; } = new List<PriceData>();
-
 		[PropertyInitialize]
 		public PricesConfigurationData PricesConfigurationData { get; private set; } = new PricesConfigurationData();
 
@@ -28,7 +24,7 @@ namespace Configuration
 
 		public float GetPrice(int id, AssetBundleType type)
 		{
-			return Prices.FirstOrDefault(price => price.id == id && price.type == type)?.price ?? 0f;
+			return GetPriceData(id, type)?.price ?? 0f;
 		}
 	}
 }

@@ -344,8 +344,9 @@ namespace Pizza
             {
                 TryAddIngredient(productPart.ID, productPart.Quantity, BemarInsidesType.Whole, AddType.ByHand);
                 AddedProductPartsInstanceIDs.Add(productPart.gameObject.GetInstanceID());
-                // The part is consumed by the tray: its instance ID is recorded and its object
-                // destroyed.
+                // The part is consumed by the tray: its instance ID is recorded, it leaves its spawn
+                // point and its object is destroyed.
+                productPart.OwnerSpawnPoint?.UnregisterMovable(productPart);
                 Destroy(productPart.gameObject);
             }
         }

@@ -54,11 +54,16 @@ namespace Spawnpoints
         }
 
         /// <summary>
-        /// Unregisters from the tools service and stops the timer however the object was destroyed.
+        /// Unregisters from the tools service, leaves the parent's list and stops the timer however the
+        /// object was destroyed.
         /// </summary>
         private void OnDestroy()
         {
             Game.KitchenServices.Tools?.UnRegisterNonZeroTool(this);
+            if (parentSpawnPoint != null)
+            {
+                parentSpawnPoint.spawnPoints?.Remove(this);
+            }
             if (destroyCoroutine != null)
             {
                 StopCoroutine(destroyCoroutine);

@@ -63,7 +63,7 @@ public class BakingTests
 		ActionsManager.Me.Drop(cake.transform.Find("Stack").GetComponent<SpawnPoint>());
 		Assert.Same(cookie, cake.StackingComponent.StackedCake);
 		Assert.Equal(new[] { cake, cookie }, cookie.StackingComponent.GetWholeStackCakes());
-		Assert.Equal(4.6f, cake.GetCost(), 3);
+		Assert.Equal(132.6f, cake.GetCost(), 3);
 		Assert.Equal(new[] { 906, 907, 906 }, cake.GetAllCakeIngredientsIDs());
 		Assert.Equal(2.76f, cake.GetAllHashtags()["#fruity"], 3);
 		Assert.Equal(new[] { "#round" }, cake.GetBinaryHashtags());

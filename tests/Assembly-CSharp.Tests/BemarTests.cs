@@ -42,15 +42,22 @@ public class BemarTests
 		EngineLoop.RunFrames(2, 0.02f);
 		Assert.True(part == null);
 		Assert.Equal((7000, BemarInsidesType.Whole, 30f, 300f), (contains.CurrentContainsID, contains.CurrentInsidesType, contains.CurrentGramsWeight, contains.CurrentContainsMaximumGramsWeight));
+		ProductPart second = Solid<ProductPart>(Vector3.zero);
+		second.stats = new ProductPartStats { productID = 7000, quantity = 10 };
+		Player.Me.MainSpawnPoint.RegisterMovable(second, false, false);
+		KitchenObjectsTests.Click(bemar.transform.position);
+		EngineLoop.RunFrames(2, 0.02f);
+		Assert.True(second == null);
+		Assert.Equal(40f, contains.CurrentGramsWeight);
 
 		VirtualProductSphereTrigger sphere = Solid<VirtualProductSphereTrigger>(bemar.transform.position);
 		sphere.virtualProducts[new ProductPartStats { productID = 7000 }] = 2f;
 		sphere.quantity = 5f;
 		EngineLoop.RunFrames(2, 0.02f);
-		Assert.Equal(40f, contains.CurrentGramsWeight);
-		Assert.Equal(new[] { "set 7000 Whole 30", "quantity 30", "quantity 40" }, events);
+		Assert.Equal(50f, contains.CurrentGramsWeight);
+		Assert.Equal(new[] { "set 7000 Whole 30", "quantity 30", "quantity 40", "quantity 50" }, events);
 
-		Assert.Equal(40f, contains.TakeOutIngredient(100f, out int taken));
+		Assert.Equal(50f, contains.TakeOutIngredient(100f, out int taken));
 		Assert.Equal(7000, taken);
 		Assert.Equal(int.MinValue, contains.CurrentContainsID);
 		Assert.Equal("cleared", events[^1]);

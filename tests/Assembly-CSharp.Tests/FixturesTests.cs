@@ -95,21 +95,26 @@ public class FixturesTests
 		EngineLoop.RunFrames(30, 0.025f);
 		Assert.Equal(0f, bulb.intensity);
 
-		Player.Me.gameObject.AddComponent<BoxCollider>();
-		Player.Me.gameObject.AddComponent<Rigidbody>();
 		RenderSettings.ambientSkyColor = Color.black;
-		AmbientLightTrigger hall = TestGame.Place<AmbientLightTrigger>("Hall", new Vector3(0f, 0f, 20f), true);
+		AmbientLightTrigger hall = TestGame.Place<AmbientLightTrigger>("Hall", new Vector3(0f, 0f, 2f), true);
 		TestGame.Set(hall, "skyColor", Color.white);
 		TestGame.Set(hall, "changeSeconds", 1f);
 		TestGame.Set(hall, "changeCurveOverNormalizedTime", new AnimationCurve(new Keyframe(0f, 0f, 1f, 1f), new Keyframe(1f, 1f, 1f, 1f)));
-		AmbientLightTrigger cellar = TestGame.Place<AmbientLightTrigger>("Cellar", new Vector3(0f, 0f, 40f), true);
+		AmbientLightTrigger cellar = TestGame.Place<AmbientLightTrigger>("Cellar", new Vector3(0f, 0f, 4f), true);
 		TestGame.Set(cellar, "skyColor", Color.blue);
 		TestGame.Set(cellar, "changeSeconds", 0f);
 		TestGame.Set(cellar, "changeCurveOverNormalizedTime", new AnimationCurve(new Keyframe(0f, 1f)));
-		Player.Me.transform.position = hall.transform.position;
-		EngineLoop.RunFrames(26, 0.02f);
+		void WalkInto(Component room)
+		{
+			InputState.SetKey(KeyCode.W, true);
+			TestGame.RunUntil(() => Player.Me.GetComponent<Collider>().bounds.Intersects(room.GetComponent<Collider>().bounds));
+			InputState.SetKey(KeyCode.W, false);
+			EngineLoop.Step(0.02f);
+		}
+		WalkInto(hall);
+		EngineLoop.RunFrames(25, 0.02f);
 		Assert.InRange(RenderSettings.ambientSkyColor.r, 0.4f, 0.6f);
-		Player.Me.transform.position = cellar.transform.position;
+		WalkInto(cellar);
 		EngineLoop.RunFrames(60, 0.02f);
 		Assert.Equal(Color.blue, RenderSettings.ambientSkyColor);
 	}

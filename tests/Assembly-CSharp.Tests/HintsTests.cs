@@ -1,21 +1,25 @@
 using CS.GUI;
 using CS.Settings;
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class HintsTests
 {
 	private static readonly HintorialArgs Args = new HintorialArgs("hintorial_start", "hintorial_start_desc");
 
+	private static Transform HintPanel => GUIKitchen.Me.transform.Find("Kitchen/Hint/Panel");
+
 	[Fact]
 	public void HintIsRaisedOnceAcrossSessionsAndNeverWhenDisabled()
 	{
-		TestGame.Start();
-		HintorialArgs shown = null;
-		Hintorial.Me.Register(HintorialType.Start, args => shown = args);
-
-		Assert.True(Hintorial.Me.Raise(HintorialType.Start, Args));
-		Assert.Same(Args, shown);
+		TestGame.Career();
+		Assert.True(HintPanel.gameObject.activeSelf);
+		Assert.Equal("hintorial_start", HintPanel.Find("Title").GetComponent<TMP_Text>().text);
+		Assert.Equal("hintorial_start_desc", HintPanel.Find("Description").GetComponent<TMP_Text>().text);
+		HintPanel.Find("Close").GetComponent<Button>().onClick.Invoke();
+		Assert.False(HintPanel.gameObject.activeSelf);
 		Assert.False(Hintorial.Me.Raise(HintorialType.Start, Args));
 
 		PlayerPrefs.Save();
@@ -35,10 +39,11 @@ public class HintsTests
 	[Fact]
 	public void TriggerRaisesWhenThePlayerEntersAndClickableOnEitherClick()
 	{
-		TestGame.Start();
-		int raised = 0;
-		Hintorial.Me.Register(HintorialType.Start, args => raised++);
+		TestGame.Career();
+		HintPanel.gameObject.SetActive(false);
+		Hintorial.Me.Reset(HintorialType.Start);
 		GameObject triggerObject = new GameObject("HintTrigger");
+		triggerObject.transform.position = new Vector3(0f, 0f, 3f);
 		BoxCollider triggerCollider = triggerObject.AddComponent<BoxCollider>();
 		triggerCollider.isTrigger = true;
 		HintorialTrigger trigger = triggerObject.AddComponent<HintorialTrigger>();
@@ -50,28 +55,39 @@ public class HintsTests
 		Hintorial.Me.SetTrigger(HintorialType.Start, true);
 
 		GameObject other = new GameObject("Crate");
+		other.transform.position = triggerObject.transform.position;
 		other.AddComponent<BoxCollider>();
 		other.AddComponent<Rigidbody>();
 		EngineLoop.Step(0.02f);
-		Assert.Equal(0, raised);
+		Assert.False(Hintorial.Me.Raised(HintorialType.Start));
 
-		GameObject player = new GameObject("Player") { layer = LayerMask.NameToLayer("Player") };
-		player.transform.position = new Vector3(5f, 0f, 0f);
-		player.AddComponent<BoxCollider>();
-		player.AddComponent<Rigidbody>();
-		EngineLoop.Step(0.02f);
-		Assert.Equal(0, raised);
-		player.transform.position = Vector3.zero;
-		EngineLoop.Step(0.02f);
-		Assert.Equal(1, raised);
+		InputState.SetKey(KeyCode.W, true);
+		TestGame.RunUntil(() => HintPanel.gameObject.activeSelf);
+		InputState.SetKey(KeyCode.W, false);
+		Assert.InRange(Player.Me.transform.position.z, 2f, 3f);
 
 		Hintorial.Me.Reset(HintorialType.Start);
-		HintorialClickable clickable = new GameObject("Clickable").AddComponent<HintorialClickable>();
+		HintPanel.gameObject.SetActive(false);
+		HintorialClickable clickable = TestGame.Place<HintorialClickable>("Clickable", new Vector3(5f, 0f, 0f));
 		clickable.args = Args;
-		Assert.True(clickable.OnRightClick());
-		Assert.False(clickable.OnLeftClick());
+		void ClickWith(int button)
+		{
+			FpsCamera.Me.transform.position = clickable.transform.position + Vector3.up;
+			FpsCamera.Me.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+			EngineLoop.Step(0.02f);
+			InputState.SetMouseButton(button, true);
+			EngineLoop.Step(0.02f);
+			InputState.SetMouseButton(button, false);
+			EngineLoop.Step(0.02f);
+		}
+		ClickWith(1);
+		Assert.True(HintPanel.gameObject.activeSelf);
+		HintPanel.gameObject.SetActive(false);
+		ClickWith(0);
+		Assert.False(HintPanel.gameObject.activeSelf);
 		Hintorial.Me.Reset(HintorialType.Start);
-		Assert.True(clickable.OnLeftClick());
+		ClickWith(0);
+		Assert.True(HintPanel.gameObject.activeSelf);
 	}
 
 	[Fact]

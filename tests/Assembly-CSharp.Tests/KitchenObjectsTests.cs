@@ -95,7 +95,8 @@ public class KitchenObjectsTests
 
 		TableSpawnPoint floor = TestGame.Place<TableSpawnPoint>("Floor", new Vector3(0f, -1f, 4f));
 		floor.tableType = TableSpawnPoint.TableType.Floor;
-		ActionsManager.Me.Pick(tomato);
+		Click(tomato.transform.position);
+		Assert.Same(tomato, Player.Me.ActivePart);
 		JsonUtility.FromJsonOverwrite("{\"canPutOnFloor\": false}", tomato);
 		Click(floor.transform.position);
 		Assert.Same(tomato, Player.Me.ActivePart);
@@ -125,6 +126,12 @@ public class KitchenObjectsTests
 		ActionsManager.Me.Drop(grip);
 		Assert.Same(grip, slice.GetComponent<ProductPart>().OwnerSpawnPoint);
 		Assert.True(fork.JawsClosed);
+		Assert.True(fork.HoldsItem());
+		Assert.False(fork.CheckHeight(fork.maxSpawnYBounds));
+
+		Click(slice.transform.position);
+		Assert.Same(slice.GetComponent<ProductPart>(), Player.Me.ActivePart);
+		Assert.False(fork.HoldsItem());
 	}
 
 	[Fact]
@@ -162,11 +169,14 @@ public class KitchenObjectsTests
 		Assert.True(temporary == null);
 
 		TemporarySpawnpoint expiring = new GameObject("Drop").AddComponent<TemporarySpawnpoint>();
+		expiring.parentSpawnPoint = shelf;
+		shelf.spawnPoints.Add(expiring);
 		expiring.InitLifetime(0.5f);
 		EngineLoop.RunFrames(20, 0.02f);
 		Assert.False(expiring == null);
 		EngineLoop.RunFrames(10, 0.02f);
 		Assert.True(expiring == null);
+		Assert.Empty(shelf.spawnPoints);
 
 		SpawnpointWithMovablesList loose = new GameObject("Loose").AddComponent<SpawnpointWithMovablesList>();
 		Assert.Empty(loose.Movables);
@@ -176,6 +186,28 @@ public class KitchenObjectsTests
 		SpawnpointWithMovablesList listed = Object.Instantiate(inBowl, bowl.transform);
 		Product pepper = TemporalSingleton<ProductsManager>.Me.CreateProduct(906, bowl.GetComponentInChildren<SpawnPoint>(), false);
 		Assert.Contains(pepper.GetComponent<ProductPart>(), listed.Movables);
+	}
+
+	[Fact]
+	public void AnAreaWithoutAMarkerPutsTheClickedItemInPlaceAndStaysWhereItIs()
+	{
+		TestGame.Career();
+		GameObject shelf = new GameObject("Shelf");
+		shelf.SetActive(false);
+		shelf.transform.position = new Vector3(0f, 0f, 1.5f);
+		shelf.AddComponent<BoxCollider>().size = new Vector3(1f, 0.02f, 0.6f);
+		Transform[] corners = new[] { new Vector3(0.5f, 0f, 0.3f), new Vector3(0.5f, 0f, -0.3f), new Vector3(-0.5f, 0f, -0.3f), new Vector3(-0.5f, 0f, 0.3f) }
+			.Select(corner => { Transform t = new GameObject("Corner").transform; t.SetParent(shelf.transform, false); t.localPosition = corner; return t; }).ToArray();
+		BoundsSpawnpoint area = shelf.AddComponent<BoundsSpawnpoint>();
+		TestGame.Set(area, "spawnpointEdges", corners);
+		shelf.SetActive(true);
+		ProductPart tomato = TemporalSingleton<ProductsManager>.Me.CreateProduct(906, Player.Me.MainSpawnPoint, false).GetComponent<ProductPart>();
+
+		Click(shelf.transform.position);
+		EngineLoop.Step(0.02f);
+		Assert.Same(area, tomato.OwnerSpawnPoint);
+		Assert.Equal(new Vector3(0f, 0f, 1.5f), shelf.transform.position);
+		Assert.NotEqual(shelf.transform.position, tomato.transform.position);
 	}
 
 	[Fact]
@@ -209,6 +241,8 @@ public class KitchenObjectsTests
 		TestGame.Career();
 		GameObject cupboard = new GameObject("Cupboard");
 		cupboard.SetActive(false);
+		cupboard.transform.position = new Vector3(0f, 0f, 1.5f);
+		cupboard.AddComponent<BoxCollider>();
 		Door door = cupboard.AddComponent<Door>();
 		GameObject outlineObject = new GameObject("Outline");
 		outlineObject.transform.SetParent(cupboard.transform);
@@ -216,9 +250,10 @@ public class KitchenObjectsTests
 		TestGame.Set(outline, "door", door);
 		cupboard.SetActive(true);
 		Assert.False(outline.gameObject.activeSelf);
-		door.Open();
+		Click(cupboard.transform.position);
+		Assert.True(door.IsOpen);
 		Assert.True(outline.gameObject.activeSelf);
-		door.Close();
+		Click(cupboard.transform.position);
 		Assert.False(outline.gameObject.activeSelf);
 
 		GameObject magic = new GameObject("Magic");

@@ -141,8 +141,11 @@ public class ShelterTests
 	public void ProductHoverDescribesTheHoveredPartRedrawsHeatAndHidesUnlessAPipetteContextKeepsIt()
 	{
 		StartShelter();
-		ProductPart tomato = TestGame.Place<ProductPart>("Tomato", new Vector3(0f, 0f, 1.5f));
-		tomato.stats = new ProductPartStats { productID = 906, quantity = 50f };
+		SpawnPointThatSpawnsProductPart crate = new GameObject("Crate").AddComponent<SpawnPointThatSpawnsProductPart>();
+		crate.transform.position = new Vector3(0f, 0f, 1.5f);
+		crate.idToCreate = 906;
+		EngineLoop.Step(0.02f);
+		ProductPart tomato = (ProductPart)crate.spawn;
 		tomato.stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalFrying] = 0.5f;
 		tomato.virtualProductPartStats.Add(new ProductPartStats { productID = 903, quantity = 20f });
 		LookAt(tomato.transform.position);
@@ -150,7 +153,9 @@ public class ShelterTests
 		ProductHover hover = GUIKitchen.Me.hoverWindow.GetComponentInChildren<ProductHover>();
 		string Text(string path) => hover.transform.Find(path).GetComponent<TMP_Text>().text;
 		Assert.True(hover.IsShown);
-		Assert.Equal(new[] { "product_906", "50g", "5" }, new[] { Text("Name"), Text("Weight"), Text("Radiation") });
+		Assert.Same(tomato, Game.KitchenServices.KitchenInput.CurrentHovered);
+		Assert.Equal(CustomCursor.PickUp, Object.FindObjectOfType<CustomCursorsController>().CurrentCursor);
+		Assert.Equal(new[] { "product_906", "120g", "5" }, new[] { Text("Name"), Text("Weight"), Text("Radiation") });
 		Assert.Equal(903, hover.GetComponentsInChildren<GUIProductIconNameQuantity>().Single().itemID);
 		RectTransform green = hover.transform.Find("Temperature/Green").GetComponent<RectTransform>();
 		RectTransform red = hover.transform.Find("Temperature/Red").GetComponent<RectTransform>();

@@ -154,20 +154,20 @@ public class TriggersTests
 		{
 			ProductPart part = Loose(id, new Vector3(x, 0f, 0f));
 			part.stats.quantity = quantity;
-			ProductPartLooseComponent loose = part.gameObject.AddComponent<ProductPartLooseComponent>();
+			ProductPartLooseComponent loose = part.GetComponent<ProductPartLooseComponent>();
 			TestGame.Set(loose, "isPowdery", powdery);
 			return loose;
 		}
-		ProductPartLooseComponent flour = Pile(906, 1f, 10f, false), moreFlour = Pile(906, 1.5f, 12f, false), sugar = Pile(907, 3f, 14f, true);
+		ProductPartLooseComponent flour = Pile(7100, 1f, 10f, false), moreFlour = Pile(7100, 1.5f, 12f, false), sugar = Pile(7102, 3f, 14f, true);
 		flour.transform.position = moreFlour.transform.position = sugar.transform.position = holder.transform.position + new Vector3(0f, 0.05f, 0f);
 		EngineLoop.Step(0.02f);
 		Assert.Equal(3, added.Count);
 		Assert.Same(holder, flour.LooseObjectsHolder);
-		Assert.Equal(2.5f, holder.LooseProductsAmountRead[906]);
-		Assert.Equal(3f, holder.LooseProductsAmountRead[907]);
-		Assert.Equal(907, holder.MostQuantityProductID);
+		Assert.Equal(2.5f, holder.LooseProductsAmountRead[7100]);
+		Assert.Equal(3f, holder.LooseProductsAmountRead[7102]);
+		Assert.Equal(7102, holder.MostQuantityProductID);
 		Assert.Same(bowl, GUIKitchen.Me.pouring.Container);
-		Assert.Equal(907, GUIKitchen.Me.pouring.ProductID);
+		Assert.Equal(7102, GUIKitchen.Me.pouring.ProductID);
 		ParticleSystem insertion = Assert.Single(visuals.GetComponentsInChildren<ParticleSystem>());
 		Assert.Equal(new Color(0.95f, 0.9f, 0.8f, 1f), insertion.main.startColor.color);
 		Assert.True(insertion.isPlaying);
@@ -177,7 +177,7 @@ public class TriggersTests
 		sugar.transform.position = holder.transform.position;
 		EngineLoop.RunFrames(10, 0.02f);
 		Assert.Empty(removed);
-		Assert.Equal(907, holder.MostQuantityProductID);
+		Assert.Equal(7102, holder.MostQuantityProductID);
 
 		sugar.transform.position = new Vector3(20f, 0f, 0f);
 		EngineLoop.RunFrames(3, 0.02f);
@@ -185,15 +185,15 @@ public class TriggersTests
 		EngineLoop.RunFrames(5, 0.02f);
 		Assert.Equal(new[] { sugar }, removed);
 		Assert.Null(sugar.LooseObjectsHolder);
-		Assert.Equal(906, holder.MostQuantityProductID);
+		Assert.Equal(7100, holder.MostQuantityProductID);
 		QualityVFXController ejection = Object.FindObjectOfType<QualityVFXController>();
 		Assert.Equal(sugar.transform.position, ejection.transform.position);
-		Assert.Equal(new Color(0.8f, 0.1f, 0.1f, 1f), ejection.GetComponent<ParticleSystem>().main.startColor.color);
-		Assert.Equal(new Color(0.8f, 0.1f, 0.1f, 1f), ejection.GetComponentInChildren<Brush>(true).Color);
+		Assert.Equal(new Color(0.98f, 0.97f, 0.93f, 1f), ejection.GetComponent<ParticleSystem>().main.startColor.color);
+		Assert.Equal(new Color(0.98f, 0.97f, 0.93f, 1f), ejection.GetComponentInChildren<Brush>(true).Color);
 		EngineLoop.RunFrames(60, 0.02f);
 		Assert.Empty(visuals.GetComponentsInChildren<ParticleSystem>());
 
 		Object.DestroyImmediate(flour.gameObject);
-		Assert.Equal(1.5f, holder.LooseProductsAmountRead[906]);
+		Assert.Equal(1.5f, holder.LooseProductsAmountRead[7100]);
 	}
 }
