@@ -1,6 +1,6 @@
 /*
  * A product taken into the kitchen, known by its product ID, with its configured group. Its parts are announced to the
- * listeners when it starts, once the code that created it has subscribed.
+ * listeners when it starts, once the code that created it has subscribed. Hovering it shows it in the hover window.
  */
 using System;
 using UnityEngine;
@@ -26,6 +26,15 @@ public class Product : Clickable
     public ProductGroup group => Game.Configurations.Common.Products.GetProductByID(id);
 
     public event Action<ProductPart> ProductPartSpawned;
+
+    public override void OnHover(bool over, bool beforeClick, bool lookForRange = true)
+    {
+        base.OnHover(over, beforeClick, lookForRange);
+        if (over)
+        {
+            CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
+        }
+    }
 
     public override void Start()
     {

@@ -163,6 +163,10 @@ public class ShelterTests
 		tomato.stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalFrying] = 1.5f;
 		EngineLoop.Step(0.02f);
 		Assert.Equal(new[] { 1f, 0.5f }, new[] { green.anchorMax.x, red.anchorMax.x });
+		Product box = TestGame.Place<Product>("TomatoBox", new Vector3(3f, 0f, 1.5f));
+		box.id = 907;
+		LookAt(box.transform.position);
+		Assert.Equal(new[] { "product_907", "0g" }, new[] { Text("Name"), Text("Weight") });
 
 		ContextRelation pipette = new ContextRelation();
 		pipette.UpdateStrategies.Add(new PipetteContextStrategy());

@@ -1,6 +1,6 @@
 /*
- * The window that tells about the hovered object. A hovered product part is described by the
- * product hover panel, made from its view in Resources/UI/Hovers the first time it is needed; an
+ * The window that tells about the hovered object. A hovered product part or whole product is
+ * described by the product hover panel, made from its view in Resources/UI/Hovers the first time it is needed; an
  * additive object, such as a held pipette, is shown beside it.
  */
 using UnityEngine;
@@ -21,13 +21,22 @@ namespace CS.GUI
 
             if (clickable is ProductPart part)
             {
-                if (productHover == null)
-                {
-                    productHover = Instantiate(Resources.Load<GameObject>("UI/Hovers/ProductHover"), transform).GetComponent<Shelter.GUI.Hovers.ProductHover>();
-                }
-                productHover.gameObject.SetActive(true);
-                productHover.Show(part);
+                ShowProductHover().Show(part);
             }
+            else if (clickable is Product product)
+            {
+                ShowProductHover().Show(product);
+            }
+        }
+
+        private Shelter.GUI.Hovers.ProductHover ShowProductHover()
+        {
+            if (productHover == null)
+            {
+                productHover = Instantiate(Resources.Load<GameObject>("UI/Hovers/ProductHover"), transform).GetComponent<Shelter.GUI.Hovers.ProductHover>();
+            }
+            productHover.gameObject.SetActive(true);
+            return productHover;
         }
 
         public void ShowAdditive(Clickable clickable, Transform anchor)
