@@ -117,5 +117,10 @@ public class FixturesTests
 		WalkInto(cellar);
 		EngineLoop.RunFrames(60, 0.02f);
 		Assert.Equal(Color.blue, RenderSettings.ambientSkyColor);
+
+		InputState.mousePosition += new Vector3(100f, 50f, 0f);
+		EngineLoop.Step(0.02f);
+		Assert.Equal(20f, Player.Me.transform.eulerAngles.y, 2);
+		Assert.Equal(350f, FpsCamera.Me.transform.localEulerAngles.x, 2);
 	}
 }
