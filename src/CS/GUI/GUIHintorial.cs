@@ -23,14 +23,6 @@ namespace CS.GUI
             }
         }
 
-        private void OnDestroy()
-        {
-            foreach (HintorialType type in Enum.GetValues(typeof(HintorialType)))
-            {
-                Singleton<Hintorial>.Me?.Deregister(type, Show);
-            }
-        }
-
         public void Show(HintorialArgs args)
         {
             title.text = Localization.Get(args.titleKey);
