@@ -76,6 +76,25 @@ public class BakingTests
 		Assert.Equal(cake.GetAllHashtags()["#sweet"], restored.GetAllHashtags()["#sweet"]);
 	}
 
+	[Fact]
+	public void FormOnTheOvenShelfBakesItsCakesWhileTheOvenIsOn()
+	{
+		StartBaking();
+		Cake cookie = Pour("CookieSheet/Slot1", (906, 36f));
+		Transform oven = GameObject.Find("Oven").transform;
+		ActionsManager.Me.Pick(GameObject.Find("CookieSheet").GetComponent<DummyBakingForm>());
+		KitchenObjectsTests.Click(oven.Find("Shelf").position);
+		EngineLoop.RunFrames(100, 1f);
+		Assert.Equal(0f, cookie.BakePoints);
+		KitchenObjectsTests.Click(oven.Find("Knob").position);
+		EngineLoop.RunFrames(300, 1f);
+		Assert.True(cookie.IsBaked());
+		KitchenObjectsTests.Click(oven.Find("Knob").position);
+		float points = cookie.BakePoints;
+		EngineLoop.RunFrames(100, 1f);
+		Assert.Equal(points, cookie.BakePoints);
+	}
+
 	private static BakingCheckoutTray Tray => Object.FindObjectOfType<BakingCheckoutTray>();
 
 	private static Vector3 FreeTraySpot => Tray.transform.position + new Vector3(-0.4f, 0f, -0.25f);
@@ -192,7 +211,10 @@ public class BakingTests
 		cake = PickTinCake(1200f);
 		KitchenObjectsTests.Click(FreeTraySpot);
 		process = RingTheCounter();
-		process.SkipSellingAnimation();
+		TestGame.RunUntil(() => process.CanStopSelling);
+		InputState.SetKey(KeyCode.Return, true);
+		EngineLoop.Step(0.02f);
+		InputState.SetKey(KeyCode.Return, false);
 		Assert.False(process.IsSelling || camera.IsLocked);
 		EngineLoop.RunFrames(40, 1f / 60f);
 		Assert.True(cake == null);

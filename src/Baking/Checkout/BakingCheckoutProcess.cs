@@ -220,6 +220,14 @@ namespace Baking.Checkout
 
         public bool IsSkipping { get; private set; } = false;
 
+        void Update()
+        {
+            if (CanStopSelling && !IsSkipping && Game.Input.Accept.GetButtonDown())
+            {
+                SkipSellingAnimation();
+            }
+        }
+
         /// <summary>
         /// Leaves the camera at once; the coroutine keeps running but no longer pauses between
         /// cakes, and it clears IsSkipping when it ends.
