@@ -1,10 +1,17 @@
 /*
- * The shelter's day flow: a started day also moves the fast-delivery parcels on.
+ * The shelter's day flow: preparing a day counts it, and a started day also moves the
+ * fast-delivery parcels on.
  */
 namespace Shelter
 {
     public class ShelterDayFlowManager : DayFlowManager
     {
+        public override void PrepareDay()
+        {
+            PlayerStats.Me.DayNum++;
+            base.PrepareDay();
+        }
+
         public override void StartDay()
         {
             base.StartDay();

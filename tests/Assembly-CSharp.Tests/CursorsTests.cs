@@ -97,7 +97,7 @@ public class CursorsTests
 		TestGame.Start();
 		GameManager.Me.StartShelter("shelter", false, true);
 		TestGame.RunUntil(() => GameManager.DuringGame);
-		Assert.Equal(CustomCursor.ShelterClockCant, Over<ShelterClock>(new Vector3(100f, 0f, 100f)));
+		Assert.Equal(CustomCursor.ShelterClock, Over<ShelterClock>(new Vector3(100f, 0f, 100f)));
 		Assert.Equal(CustomCursor.ShelterMapCant, Over<ShelterWorldMap>(new Vector3(102f, 0f, 100f)));
 		Seedling seedling = TestGame.Place<Seedling>("Seedling", new Vector3(9f, 0f, 9f));
 		Assert.Equal(CustomCursor.ShelterFarmPlant, Over<PlantPot>(new Vector3(104f, 0f, 100f), p => p.CanPlaceSeedling = true, seedling));

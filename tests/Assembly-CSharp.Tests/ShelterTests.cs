@@ -1,5 +1,6 @@
 using System.Linq;
 using CS.GUI;
+using CS.InteractableDoor;
 using Dreamteck.Splines;
 using Shelter.GUI;
 using Shelter.GUI.CaravanTrade;
@@ -59,7 +60,7 @@ public class ShelterTests
 
 	private static GUIFastDelivery OpenShop()
 	{
-		KitchenObjectsTests.Click(Object.FindObjectOfType<Shelter.FastDeliveryTerminal>().transform.position);
+		KitchenObjectsTests.Click(Object.FindObjectOfType<FastDeliveryRadio>().transform.position);
 		return Object.FindObjectsOfType<GUIFastDelivery>().Single(shop => shop.gameObject.activeSelf);
 	}
 
@@ -115,6 +116,40 @@ public class ShelterTests
 		Game.CurrentShelterGameService.DayFlow.StartDay();
 		Assert.Empty(cart.SpawnedElements);
 		Assert.False(shop.transform.Find("Lock").gameObject.activeSelf);
+	}
+
+	private static void Click<T>() where T : Component => KitchenObjectsTests.Click(Object.FindObjectOfType<T>().transform.position);
+
+	[Fact]
+	public void ClickingTheClockEndsTheDayAndTheNextDayStarts()
+	{
+		StartShelter();
+		int day = PlayerStats.Me.DayNum, ended = 0;
+		Game.CurrentShelterGameService.DayFlow.DayEnded += () => ended++;
+		Click<ShelterClock>();
+		Assert.Equal((1, day + 1, true), (ended, PlayerStats.Me.DayNum, Game.CurrentShelterGameService.DayFlow.IsDayStarted));
+	}
+
+	[Fact]
+	public void ParcelOrderedAtTheRadioIsReceivedAtTheDoorOnceDeliveredAndItsGoodsComeIn()
+	{
+		StartShelter();
+		PlayerStats.Me.ForceSetCash(100f);
+		GUIFastDelivery shop = OpenShop();
+		List(shop, "Inventory").SpawnedElements[0].Button.onClick.Invoke();
+		Press(shop, "QuantityPopup/More");
+		Press(shop, "QuantityPopup/Ok");
+		Press(shop, "Confirm");
+		Press(shop, "ConfirmPopup/Yes");
+		Press(shop, "Cancel");
+		InteractableDoorController door = Object.FindObjectOfType<InteractableDoorController>();
+		Click<ShelterClock>();
+		Assert.False(door.IsAnyInteraction);
+		Click<ShelterClock>();
+		Assert.IsType<DoorParcelInteraction>(door.CurrentAvailableInteraction);
+		Click<InteractableDoorController>();
+		Assert.False(door.IsAnyInteraction);
+		Assert.Equal(new[] { 906, 906 }, door.GetComponentsInChildren<Product>().Select(product => product.id));
 	}
 
 	[Fact]
