@@ -1,6 +1,24 @@
 /*
- * The rack the shelter rifle is hung on.
+ * The rack the shelter rifle is hung on: it holds only the rifle, which hangs on it from the start.
  */
-public class WeaponHolder : Clickable
+using UnityEngine;
+
+public class WeaponHolder : SpawnPoint
 {
+    [SerializeField]
+    private Shelter.Rifle rifle;
+
+    public override void Start()
+    {
+        base.Start();
+        if (rifle != null)
+        {
+            RegisterMovable(rifle, false, false);
+        }
+    }
+
+    protected override bool CheckMove(IMovable movable)
+    {
+        return movable is Shelter.Rifle;
+    }
 }

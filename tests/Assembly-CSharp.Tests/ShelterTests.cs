@@ -153,6 +153,27 @@ public class ShelterTests
 	}
 
 	[Fact]
+	public void RifleFromTheRackLoadedAtTheAmmoBoxUsesARoundAShotAndKillsTheMutantHit()
+	{
+		FlyingMutant mutant = StartShelter();
+		Click<WeaponHolder>();
+		Shelter.Rifle rifle = Assert.IsType<Shelter.Rifle>(Player.Me.ActiveMovable);
+		Click<AmmoSpawner>();
+		Assert.Equal((5, 5), (rifle.LoadedAmmo, Game.CurrentShelterGameService.WeaponManager.CurrentAvailableAmmo(Shelter.WeaponManager.WeaponType.Rifle)));
+		EngineLoop.RunFrames(10, 0.1f);
+		for (int shot = 0; shot < 2; shot++)
+		{
+			FpsCamera.Me.transform.position = mutant.transform.position + new Vector3(0f, 0f, -5f);
+			FpsCamera.Me.transform.rotation = Quaternion.Euler(0f, shot == 0 ? 90f : 0f, 0f);
+			InputState.SetMouseButton(0, true);
+			EngineLoop.Step(0.02f);
+			InputState.SetMouseButton(0, false);
+			EngineLoop.Step(0.02f);
+			Assert.Equal((shot == 0, 4 - shot), (mutant.IsAlive, rifle.LoadedAmmo));
+		}
+	}
+
+	[Fact]
 	public void SandboxShopSellsOnlyTheCustomList()
 	{
 		TestGame.Start();
