@@ -1,7 +1,7 @@
 /*
  * The player's cash, fame, fame level and experience level, kept across scene loads, with the day
  * number, the dishes served, what was earned today: cash by type, fame and cooking points, and the
- * milestones achieved.
+ * milestones achieved. A default save sets cash, fame, the levels and the day number.
  */
 using System.Collections.Generic;
 using System;
@@ -40,6 +40,24 @@ public class PlayerStats : Singleton<PlayerStats>
     public event Action<int> FameLevelChanged;
     public event Action<float> OnFameChange;
     public event Action OnCashChanged;
+
+    public class PlayerStatsSave : ISavePack
+    {
+        public float cash;
+        public int fame;
+        public int fameLevel;
+        public int expLevel;
+        public int dayNum;
+
+        public void AfterLoad()
+        {
+            Me.fame = fame;
+            Me.fameLevel = fameLevel;
+            Me.expLevel = expLevel;
+            Me.DayNum = dayNum;
+            Me.ForceSetCash(cash);
+        }
+    }
 
     public void ForceSetCash(float cash)
     {

@@ -131,10 +131,10 @@ public class ShelterTests
 	}
 
 	[Fact]
-	public void ParcelOrderedAtTheRadioIsReceivedAtTheDoorOnceDeliveredAndItsGoodsComeIn()
+	public void FromTheDefaultSavesCashAParcelOrderedAtTheRadioIsReceivedAtTheDoorOnceDelivered()
 	{
 		StartShelter();
-		PlayerStats.Me.ForceSetCash(100f);
+		Assert.Equal((500f, 1), (PlayerStats.Me.Cash, PlayerStats.Me.DayNum));
 		GUIFastDelivery shop = OpenShop();
 		List(shop, "Inventory").SpawnedElements[0].Button.onClick.Invoke();
 		Press(shop, "QuantityPopup/More");
