@@ -1,7 +1,8 @@
 /*
  * The game's debug tool: it lists the debug panels and, with the immediate-mode GUI, draws a button
- * for each panel offered in the current game state. A pressed button opens that panel (or closes it
- * when open), and the open panel draws its content below while it is offered.
+ * for each panel offered in the current game state (one of its content states). A pressed button
+ * opens that panel (or closes it when open), and the open panel draws its content below while it
+ * is offered.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,7 +38,7 @@ namespace DebugOptions
 
         private static bool IsOffered(IContentDebugOptions panel, GameState state)
         {
-            return state == GameState.Menu ? panel.AvailableInMenu : (panel.ContentState & state) == state;
+            return state == GameState.Menu ? panel.AvailableInMenu : (panel.ContentState & state) != 0;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace DebugOptions
 {
     public class MipMapStreamingDebug : ToolDebugBase
 {
-    public override GameState ContentState => ContentDebugExtensions.NonMenuState(this);
+    public override GameState ContentState => GameState.Shelter;
     public override string DebugName => "MipMaps";
 
     /// <summary>

@@ -60,6 +60,7 @@ public class DebugPanelsTests
 	{
 		TestGame.Career();
 		Press("Intercom");
+		Assert.DoesNotContain("MipMaps", GUIState.Drawn);
 		Press("LOCK INTERCOM");
 		Assert.True(GUIKitchen.Me.intercom.Locked);
 		Assert.Contains("INTERCOM. Locked: True", GUIState.Drawn);
