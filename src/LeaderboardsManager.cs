@@ -1,7 +1,8 @@
 /*
  * Runs a leaderboards session for one recipe: its clock runs from the start until the dish is
  * served, and then the results window shows the dish's scores with points of its final score
- * (1000 for a perfect dish) and the personal best from the platform's leaderboard.
+ * (1000 for a perfect dish) and the personal best from the platform's leaderboard, to which the
+ * points are then submitted.
  */
 using LanleTix;
 using Recipes;
@@ -37,7 +38,9 @@ public class LeaderboardsManager : TemporalSingleton<LeaderboardsManager>
     {
         running = false;
         RecipesManager.Me.OnRecipeEnd -= HandleRecipeEnd;
-        Game.UIFacade.ShowLeaderboardsSummary(scoreData, CurrentRecipe, Mathf.RoundToInt(scoreData.finalScore * 1000f));
+        int points = Mathf.RoundToInt(scoreData.finalScore * 1000f);
+        Game.UIFacade.ShowLeaderboardsSummary(scoreData, CurrentRecipe, points);
+        BC.GamingPlatforms.GamingPlatformManager.Leaderboards.SubmitScore(recipeLeaderboardPrefix + CurrentRecipe.ID, points);
     }
 
     public void RestartGame()

@@ -120,8 +120,16 @@ public class UIFacade : MonoBehaviour
         GetWindow("Timer").GetComponent<GUITimer>().ShowForTimer(timer);
     }
 
+    /// <summary>
+    /// The results view holds one dish, so each dish gets a new one.
+    /// </summary>
     public void ShowLeaderboardsSummary(RecipeScoreData scoreData, Recipe recipe, int points, int personalBest = -1)
     {
+        if (windows.TryGetValue("LeaderboardsSummary", out GameObject shown) && shown != null)
+        {
+            Destroy(shown);
+            windows.Remove("LeaderboardsSummary");
+        }
         GetWindow("LeaderboardsSummary").GetComponent<GUILeaderboardsSummary>().OpenWindow(scoreData, recipe, points, personalBest);
     }
 

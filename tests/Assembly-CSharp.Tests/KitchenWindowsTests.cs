@@ -110,7 +110,35 @@ public class KitchenWindowsTests
 		Assert.Equal("60g", text("ProductDetails/Quantity"));
 
 		Game.UIFacade.ShowLeaderboardsSummary(served, recipe, 10, 500);
+		EngineLoop.Step(0.02f);
+		window = UnityEngine.Object.FindObjectOfType<GUILeaderboardsSummary>();
 		Assert.Equal("<voffset=0.16279072em>lb_pbest: </voffset><size=43>500", text("BestScore"));
+	}
+
+	[Fact]
+	public void LeaderboardsDishOnTheCheckoutOpensItsOwnResultsSubmitsItsPointsAndTheNextRoundShowsThemAsBest()
+	{
+		TestGame.Start();
+		GameManager.Me.StartLeaderboards("classic", Game.Configurations.Common.Recipes.AllRecipes.Single(r => r.ID == 1));
+		GUILeaderboardsSummary Round()
+		{
+			TestGame.RunUntil(() => !Game.UIFacade.LoadingScreenShown && LeaderboardsUI.Me != null && LeaderboardsUI.Me.IsInitialized);
+			CheckoutStand stand = TestGame.Place<CheckoutStand>("Checkout", new Vector3(5f, 0f, 0f));
+			ActionsManager.Me.Pick(RecipesTests.Plate((908, 150f, true), (907, 60f, false)));
+			KitchenObjectsTests.Click(stand.transform.position);
+			return UnityEngine.Object.FindObjectOfType<GUILeaderboardsSummary>();
+		}
+		GUILeaderboardsSummary first = Round();
+		int rows = first.GetComponentsInChildren<GUILeaderboardsSummaryProductButton>(true).Length;
+		string points = first.transform.Find("Score").GetComponent<TextMeshProUGUI>().text;
+		Assert.False(first.transform.Find("BestScore").gameObject.activeSelf);
+
+		Press(first, "Restart");
+		Press(GUIKitchen.Me.defaultPopup, "Yes");
+		GUILeaderboardsSummary second = Round();
+		Assert.NotSame(first, second);
+		Assert.Equal(rows, second.GetComponentsInChildren<GUILeaderboardsSummaryProductButton>(true).Length);
+		Assert.EndsWith(">" + points, second.transform.Find("BestScore").GetComponent<TextMeshProUGUI>().text);
 	}
 
 	[Fact]

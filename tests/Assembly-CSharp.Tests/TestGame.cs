@@ -25,6 +25,7 @@ internal static class TestGame
 		Game.UIFacade = null;
 		Rewired.JoystickState.Reset();
 		BC.GamingPlatforms.GamingPlatformManager.StatsAchievements.Reset();
+		BC.GamingPlatforms.GamingPlatformManager.Leaderboards.Reset();
 		INI.DeInitGlobal();
 		File.Copy(Path.Combine(Application.dataPath, "Resources", "DefaultSettings.ini"), Path.Combine(Application.streamingAssetsPath, "settings.ini"), true);
 	}

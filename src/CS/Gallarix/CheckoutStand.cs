@@ -40,7 +40,8 @@ public class CheckoutStand : SpawnPoint
             }
             else
             {
-                OnBringOutOrder?.Invoke(RecipesManager.Me.ServeRecipe(LeaderboardsManager.Me.CurrentRecipe, plate));
+                RecipeScoreData scoreData = RecipesManager.Me.ServeRecipe(LeaderboardsManager.Me.CurrentRecipe, plate);
+                OnBringOutOrder?.Invoke(scoreData);
             }
         }
     }

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the gaming-platform layer (BC.GamingPlatforms): stats and unlocked achievements are
- * kept in memory, every DLC is answered as not owned, requested leaderboards are kept in memory with
- * no scores (nothing posts any), and there is no native platform UI. The platform settings list the
+ * kept in memory, every DLC is answered as not owned, leaderboards are kept in memory with the
+ * scores submitted to them, and there is no native platform UI. The platform settings list the
  * game's achievements, one key a line of the text asset GamingPlatformAchievements in Resources.
  */
 using System;
@@ -111,6 +111,22 @@ namespace BC.GamingPlatforms
 				leaderboards.Add(id, leaderboard);
 			}
 			LeaderboardRequested?.Invoke(leaderboard);
+		}
+
+		public void Reset()
+		{
+			leaderboards.Clear();
+			requests.Clear();
+		}
+
+		public void SubmitScore(string leaderboardId, long score)
+		{
+			if (!leaderboards.TryGetValue(leaderboardId, out GPLeaderboard leaderboard))
+			{
+				leaderboard = new GPLeaderboard { LeaderboardId = leaderboardId };
+				leaderboards.Add(leaderboardId, leaderboard);
+			}
+			leaderboard.Scores.Add(new GPLeaderboardScore { Score = score });
 		}
 
 		public void ShowNativeLeaderboardUi(string leaderboardId)
