@@ -1,6 +1,6 @@
 /*
  * Runs a leaderboards session for one recipe: its clock runs from the start until the dish is
- * served, and then the results window shows the dish's scores with points of its final score
+ * served, with time penalties added, and then the results window shows the dish's scores with points of its final score
  * (1000 for a perfect dish) and the personal best from the platform's leaderboard, to which the
  * points are then submitted.
  */
@@ -24,6 +24,11 @@ public class LeaderboardsManager : TemporalSingleton<LeaderboardsManager>
         GameTime = 0f;
         running = true;
         RecipesManager.Me.OnRecipeEnd += HandleRecipeEnd;
+    }
+
+    public void AddTimePenalty(float seconds)
+    {
+        GameTime += seconds;
     }
 
     private void Update()

@@ -1,3 +1,4 @@
+using System.Linq;
 using CS.Gallarix;
 using LanleTix;
 using Recipes;
@@ -9,7 +10,7 @@ public class CardboardsTests
 	private static int Thrown() => Object.FindObjectsOfType<GallarixCardboardThrownMovable>().Length;
 
 	[Fact]
-	public void CardboardsThrowAtTheHandUntilCheckoutAndABumpDissolvesThem()
+	public void CardboardsThrowAtTheHandAHitCostsTimeAndABumpDissolvesTheOneBumped()
 	{
 		TestGame.Start();
 		GameManager.Me.StartGallarixMode("classic", Game.Configurations.Common.Recipes.AllRecipes[0]);
@@ -26,6 +27,11 @@ public class CardboardsTests
 		Assert.Contains(part.GetComponent<ProductPart>().ID, new[] { 901, 902, 905, 906, 907, 908 });
 		Vector3 toHand = Player.Me.HandSpawnPoint.transform.position - part.transform.position;
 		Assert.Equal(0f, Vector3.Distance(toHand.normalized * 0.3f, part.GetComponent<Rigidbody>().velocity), 3);
+		float time = LeaderboardsManager.GameTime;
+		part.transform.position = Player.Me.HandSpawnPoint.transform.position;
+		EngineLoop.Step(0.5f);
+		EngineLoop.Step(0.5f);
+		Assert.Equal(time + 11f, LeaderboardsManager.GameTime, 3);
 		TestGame.RunUntil(() => Thrown() == 2, 500);
 		Assert.Equal(12f, Time.time - spawned, 1);
 
@@ -36,15 +42,16 @@ public class CardboardsTests
 		EngineLoop.RunFrames(480);
 		Assert.Equal(2, Thrown());
 
+		CardboardBehaviour newest = Object.FindObjectsOfType<CardboardBehaviour>().Single(standing => standing != cardboard);
 		Product bump = TemporalSingleton<ProductsManager>.Me.CreateProduct(906, Player.Me.MainSpawnPoint, false);
 		ActionsManager.Me.Throw(bump.GetComponent<ProductPart>(), Vector3.forward, true, 1f, false);
 		ProductPartCrackController crack = bump.gameObject.AddComponent<ProductPartCrackController>();
-		bump.transform.position = cardboard.transform.position + Vector3.up;
+		bump.transform.position = newest.transform.position + Vector3.up;
 		EngineLoop.Step(1f / 60f);
 		Assert.True(crack.IsCracked);
 		EngineLoop.RunFrames(60);
-		Assert.Equal(1f, material.GetFloat("_Disolve"));
-		Assert.True(cardboard == null);
+		Assert.Equal(0f, material.GetFloat("_Disolve"));
+		Assert.True(newest == null && cardboard != null);
 
 		Container plate = (Container)stand.spawn;
 		RecipeScoreData served = null;

@@ -105,7 +105,7 @@ namespace CS.Gallarix
                     && movable.gameObject.GetComponent<GallarixCardboardThrownMovable>() == null) //to prevent card destroying itself with flying card
                 {
                     if (duringDissolve == false)
-                        owner.DestroyCardboard(null);
+                        owner.DestroyCardboard(this);
                     
                     if (movable.PhysicsController.CanBreak)
                     {

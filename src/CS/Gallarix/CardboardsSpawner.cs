@@ -53,19 +53,10 @@ namespace CS.Gallarix
         }
 
         /// <summary>
-        /// Dissolves the cardboard away and then destroys it. Null, as a bumped cardboard passes it,
-        /// stands for the oldest cardboard still standing.
+        /// Dissolves the cardboard away and then destroys it.
         /// </summary>
         public void DestroyCardboard(CardboardBehaviour cardboard)
         {
-            if (cardboard == null)
-            {
-                cardboard = cardboards.FirstOrDefault();
-            }
-            if (cardboard == null)
-            {
-                return;
-            }
             cardboards.Remove(cardboard);
             cardboard.StartDissolve(1f, data.enemyDissolveTime, () => Destroy(cardboard.gameObject));
         }
