@@ -142,19 +142,25 @@ public class KitchenWindowsTests
 	}
 
 	[Fact]
-	public void BuyButtonTracksTheModeAndReportsItsPurchaseOnceOwned()
+	public void EachModeNotOwnedHasABuyButtonThatTracksTheModeAndReportsItsPurchaseOnceOwned()
 	{
 		TestGame.Start();
 		AnalyticsWrapper.Instance.SentEvents.Clear();
-		GUIMenu.Me.GameModesUI.BuyGameMode("dlc_pizza");
+		GameObject modes = GUIMenu.Me.GameModesUI.gameObject;
+		string[] buyButtons = { "BuyFoodNetwork", "BuyPizza", "BuyBaking", "BuyShelter" };
+		Assert.All(buyButtons, name => Assert.True(modes.transform.Find(name).gameObject.activeSelf));
+		Press(modes.transform, "BuyPizza");
 		EngineLoop.RunFrames(5, 0.02f);
 		Assert.Equal(new[] { "GameModeBuyTrack" }, AnalyticsWrapper.Instance.SentEvents.Select(data => data.Keys.Single()));
 
 		typeof(GamingPlatformManager).GetProperty(nameof(GamingPlatformManager.InAppPurchases)).SetValue(null, new PaidDlc("dlc_pizza"));
 		EngineLoop.RunFrames(3, 0.02f);
+		modes.SetActive(false);
+		modes.SetActive(true);
 		typeof(GamingPlatformManager).GetProperty(nameof(GamingPlatformManager.InAppPurchases)).SetValue(null, new GPInAppPurchases());
 		Assert.Equal("dlc_pizza", AnalyticsWrapper.Instance.SentEvents.Last()["dlc_bought_during_game"]);
 		Assert.Equal(2, AnalyticsWrapper.Instance.SentEvents.Count);
+		Assert.Equal(new[] { true, false, true, true }, buyButtons.Select(name => modes.transform.Find(name).gameObject.activeSelf));
 	}
 
 	/// <summary>
