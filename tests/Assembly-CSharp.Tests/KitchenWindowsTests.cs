@@ -110,23 +110,57 @@ public class KitchenWindowsTests
 		Assert.Equal("60g", text("ProductDetails/Quantity"));
 
 		Game.UIFacade.ShowLeaderboardsSummary(served, recipe, 10, 500);
+		EngineLoop.Step(0.02f);
+		window = UnityEngine.Object.FindObjectOfType<GUILeaderboardsSummary>();
 		Assert.Equal("<voffset=0.16279072em>lb_pbest: </voffset><size=43>500", text("BestScore"));
 	}
 
 	[Fact]
-	public void BuyButtonTracksTheModeAndReportsItsPurchaseOnceOwned()
+	public void LeaderboardsDishOnTheCheckoutOpensItsOwnResultsSubmitsItsPointsAndTheNextRoundShowsThemAsBest()
+	{
+		TestGame.Start();
+		GameManager.Me.StartLeaderboards("classic", Game.Configurations.Common.Recipes.AllRecipes.Single(r => r.ID == 1));
+		GUILeaderboardsSummary Round()
+		{
+			TestGame.RunUntil(() => !Game.UIFacade.LoadingScreenShown && LeaderboardsUI.Me != null && LeaderboardsUI.Me.IsInitialized);
+			CheckoutStand stand = TestGame.Place<CheckoutStand>("Checkout", new Vector3(5f, 0f, 0f));
+			ActionsManager.Me.Pick(RecipesTests.Plate((908, 150f, true), (907, 60f, false)));
+			KitchenObjectsTests.Click(stand.transform.position);
+			return UnityEngine.Object.FindObjectOfType<GUILeaderboardsSummary>();
+		}
+		GUILeaderboardsSummary first = Round();
+		int rows = first.GetComponentsInChildren<GUILeaderboardsSummaryProductButton>(true).Length;
+		string points = first.transform.Find("Score").GetComponent<TextMeshProUGUI>().text;
+		Assert.False(first.transform.Find("BestScore").gameObject.activeSelf);
+
+		Press(first, "Restart");
+		Press(GUIKitchen.Me.defaultPopup, "Yes");
+		GUILeaderboardsSummary second = Round();
+		Assert.NotSame(first, second);
+		Assert.Equal(rows, second.GetComponentsInChildren<GUILeaderboardsSummaryProductButton>(true).Length);
+		Assert.EndsWith(">" + points, second.transform.Find("BestScore").GetComponent<TextMeshProUGUI>().text);
+	}
+
+	[Fact]
+	public void EachModeNotOwnedHasABuyButtonThatTracksTheModeAndReportsItsPurchaseOnceOwned()
 	{
 		TestGame.Start();
 		AnalyticsWrapper.Instance.SentEvents.Clear();
-		GUIMenu.Me.GameModesUI.BuyGameMode("dlc_pizza");
+		GameObject modes = GUIMenu.Me.GameModesUI.gameObject;
+		string[] buyButtons = { "BuyFoodNetwork", "BuyPizza", "BuyBaking", "BuyShelter" };
+		Assert.All(buyButtons, name => Assert.True(modes.transform.Find(name).gameObject.activeSelf));
+		Press(modes.transform, "BuyPizza");
 		EngineLoop.RunFrames(5, 0.02f);
 		Assert.Equal(new[] { "GameModeBuyTrack" }, AnalyticsWrapper.Instance.SentEvents.Select(data => data.Keys.Single()));
 
 		typeof(GamingPlatformManager).GetProperty(nameof(GamingPlatformManager.InAppPurchases)).SetValue(null, new PaidDlc("dlc_pizza"));
 		EngineLoop.RunFrames(3, 0.02f);
+		modes.SetActive(false);
+		modes.SetActive(true);
 		typeof(GamingPlatformManager).GetProperty(nameof(GamingPlatformManager.InAppPurchases)).SetValue(null, new GPInAppPurchases());
 		Assert.Equal("dlc_pizza", AnalyticsWrapper.Instance.SentEvents.Last()["dlc_bought_during_game"]);
 		Assert.Equal(2, AnalyticsWrapper.Instance.SentEvents.Count);
+		Assert.Equal(new[] { true, false, true, true }, buyButtons.Select(name => modes.transform.Find(name).gameObject.activeSelf));
 	}
 
 	/// <summary>

@@ -1,5 +1,6 @@
 using System.Linq;
 using CS.GUI;
+using CS.InteractableDoor;
 using Dreamteck.Splines;
 using Shelter.GUI;
 using Shelter.GUI.CaravanTrade;
@@ -59,7 +60,7 @@ public class ShelterTests
 
 	private static GUIFastDelivery OpenShop()
 	{
-		KitchenObjectsTests.Click(Object.FindObjectOfType<Shelter.FastDeliveryTerminal>().transform.position);
+		KitchenObjectsTests.Click(Object.FindObjectOfType<FastDeliveryRadio>().transform.position);
 		return Object.FindObjectsOfType<GUIFastDelivery>().Single(shop => shop.gameObject.activeSelf);
 	}
 
@@ -115,6 +116,61 @@ public class ShelterTests
 		Game.CurrentShelterGameService.DayFlow.StartDay();
 		Assert.Empty(cart.SpawnedElements);
 		Assert.False(shop.transform.Find("Lock").gameObject.activeSelf);
+	}
+
+	private static void Click<T>() where T : Component => KitchenObjectsTests.Click(Object.FindObjectOfType<T>().transform.position);
+
+	[Fact]
+	public void ClickingTheClockEndsTheDayAndTheNextDayStarts()
+	{
+		StartShelter();
+		int day = PlayerStats.Me.DayNum, ended = 0;
+		Game.CurrentShelterGameService.DayFlow.DayEnded += () => ended++;
+		Click<ShelterClock>();
+		Assert.Equal((1, day + 1, true), (ended, PlayerStats.Me.DayNum, Game.CurrentShelterGameService.DayFlow.IsDayStarted));
+	}
+
+	[Fact]
+	public void FromTheDefaultSavesCashAParcelOrderedAtTheRadioIsReceivedAtTheDoorOnceDelivered()
+	{
+		StartShelter();
+		Assert.Equal((500f, 1), (PlayerStats.Me.Cash, PlayerStats.Me.DayNum));
+		GUIFastDelivery shop = OpenShop();
+		List(shop, "Inventory").SpawnedElements[0].Button.onClick.Invoke();
+		Press(shop, "QuantityPopup/More");
+		Press(shop, "QuantityPopup/Ok");
+		Press(shop, "Confirm");
+		Press(shop, "ConfirmPopup/Yes");
+		Press(shop, "Cancel");
+		InteractableDoorController door = Object.FindObjectOfType<InteractableDoorController>();
+		Click<ShelterClock>();
+		Assert.False(door.IsAnyInteraction);
+		Click<ShelterClock>();
+		Assert.IsType<DoorParcelInteraction>(door.CurrentAvailableInteraction);
+		Click<InteractableDoorController>();
+		Assert.False(door.IsAnyInteraction);
+		Assert.Equal(new[] { 906, 906 }, door.GetComponentsInChildren<Product>().Select(product => product.id));
+	}
+
+	[Fact]
+	public void RifleFromTheRackLoadedAtTheAmmoBoxUsesARoundAShotAndKillsTheMutantHit()
+	{
+		FlyingMutant mutant = StartShelter();
+		Click<WeaponHolder>();
+		Shelter.Rifle rifle = Assert.IsType<Shelter.Rifle>(Player.Me.ActiveMovable);
+		Click<AmmoSpawner>();
+		Assert.Equal((5, 5), (rifle.LoadedAmmo, Game.CurrentShelterGameService.WeaponManager.CurrentAvailableAmmo(Shelter.WeaponManager.WeaponType.Rifle)));
+		EngineLoop.RunFrames(10, 0.1f);
+		for (int shot = 0; shot < 2; shot++)
+		{
+			FpsCamera.Me.transform.position = mutant.transform.position + new Vector3(0f, 0f, -5f);
+			FpsCamera.Me.transform.rotation = Quaternion.Euler(0f, shot == 0 ? 90f : 0f, 0f);
+			InputState.SetMouseButton(0, true);
+			EngineLoop.Step(0.02f);
+			InputState.SetMouseButton(0, false);
+			EngineLoop.Step(0.02f);
+			Assert.Equal((shot == 0, 4 - shot), (mutant.IsAlive, rifle.LoadedAmmo));
+		}
 	}
 
 	[Fact]
