@@ -328,6 +328,10 @@ public class GameManager : Singleton<GameManager>, ISaveable
         FpsCamera.Me.SetCameraActive(active: true);
         Game.CurrentGameService.DayFlow.PrepareDay();
         FirstPlayTutorial.Me?.SetFirstPlayFinished(finished: false);
+        foreach (Recipe recipe in Game.Configurations.Common.Recipes.GetRecipesByContentID(CurrentContentIDs))
+        {
+            TemporalSingleton<RecipesManager>.Me.UnlockRecipe(recipe);
+        }
         TemporalSingleton<RecipesManager>.Me.OnNewGameStart();
         // Deferred by one frame so that the day preparation, tutorial reset and recipe setup above
         // have taken effect before the tutorial starts or the day begins.

@@ -1,7 +1,9 @@
 /*
  * The physics of a movable: its rigidbody and renderer, and whether it breaks. It is held still
  * while on a spawn point and falls free once taken off one. It keeps the contents triggers it is
- * in and the heat zones that heat it, with which of its colliders are inside each of them.
+ * in and the heat zones that heat it, with which of its colliders are inside each of them. A
+ * product part in a heated zone cooks the zone's way: its thermal goodness rises by a hundredth of
+ * the zone's heat a minute.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -162,6 +164,16 @@ public class MovablePhysics : MonoBehaviour
         if (MoveRigidbody != null)
         {
             MoveRigidbody.isKinematic = false;
+        }
+    }
+
+    private void Update()
+    {
+        HeatTrigger zone = CurrentHeatTrigger;
+        if (zone != null && zone.Heat > 0f && Movable is ProductPart part)
+        {
+            Dictionary<GoodnesType, float> points = part.stats.thermalGoodness.Areas[0].Points;
+            points[zone.ThermalGoodnesType] = (points.TryGetValue(zone.ThermalGoodnesType, out float done) ? done : 0f) + zone.Heat * Time.deltaTime / 6000f;
         }
     }
 }

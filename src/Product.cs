@@ -1,6 +1,7 @@
 /*
  * A product taken into the kitchen, known by its product ID, with its configured group. Its parts are announced to the
- * listeners when it starts, once the code that created it has subscribed.
+ * listeners when it starts, once the code that created it has subscribed. Clicked with a spice in
+ * hand, its part takes the spice's flavour, a hundred for each gram.
  */
 using System;
 using UnityEngine;
@@ -26,6 +27,16 @@ public class Product : Clickable
     public ProductGroup group => Game.Configurations.Common.Products.GetProductByID(id);
 
     public event Action<ProductPart> ProductPartSpawned;
+
+    public override void OnLeftClick()
+    {
+        ProductPart spice = Player.Me.ActivePart;
+        ProductPart part = GetComponent<ProductPart>();
+        if (spice != null && part != null && spice != part && spice.stats.type.Is(ProductType.Spice))
+        {
+            part.stats.takenFlavours[spice.ID] = (part.stats.takenFlavours.TryGetValue(spice.ID, out float taken) ? taken : 0f) + spice.Quantity * 100f;
+        }
+    }
 
     public override void Start()
     {

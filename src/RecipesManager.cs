@@ -1,7 +1,9 @@
 /*
  * The classic kitchen's recipes: those unlocked, those offered today, those being cooked and those
- * pinned by the player. It works while active. A served dish goes into the player's history and is
- * announced; so is a recipe upgrade.
+ * pinned by the player. It works while active. During a started career day today's recipes are
+ * ordered one at a time and an open order's time runs; against the clock, an order whose time has
+ * run out is served as failed. A served dish closes its order, earns its cooking points, goes into
+ * the player's history and is announced; so is a recipe upgrade.
  */
 using System;
 using System.Collections.Generic;
@@ -38,10 +40,16 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
     /// </summary>
     public RecipeScoreData ServeRecipe(Recipe recipe, Container container, bool failed = false)
     {
-        RecipeScoreData scoreData = RecipeScoreCalculator.CalculateRecipeScore(recipe, container, failed);
+        RecipeScoreData scoreData = RecipeScoreCalculator.CalculateRecipeScore(recipe, container, failed, refundUnlocked: GameManager.Me.GameState == GameState.Career);
+        currentRecipes.Remove(recipe);
         PlayerStats.Me.ChangeCash(scoreData.profit, PlayerStats.CashType.CREDIT);
         PlayerStats.Me.ChangeFame(scoreData.fameDelta);
+        PlayerStats.Me.AddCookingPoints(scoreData.expDelta);
         EndRecipe(scoreData);
+        if (scoreData.refundNeeded)
+        {
+            CS.GUI.GUIKitchen.Me.finalWindow.Show(scoreData);
+        }
         return scoreData;
     }
 
@@ -72,6 +80,34 @@ public class RecipesManager : TemporalSingleton<RecipesManager>
         if (forceRefresh || forThisDayRecipes.Count == 0)
         {
             forThisDayRecipes = new List<Recipe>(unlockedRecipes);
+        }
+    }
+
+    private void Update()
+    {
+        if (!active || GameManager.Me.GameState != GameState.Career || !Game.CurrentGameService.DayFlow.IsDayStarted)
+        {
+            return;
+        }
+
+        if (currentRecipes.Count == 0)
+        {
+            RefreshRecipesLists(forceRefresh: false);
+            if (forThisDayRecipes.Count > 0)
+            {
+                forThisDayRecipes[0].currentTime = 0f;
+                currentRecipes.Add(forThisDayRecipes[0]);
+                forThisDayRecipes.RemoveAt(0);
+            }
+        }
+
+        foreach (Recipe recipe in currentRecipes.ToList())
+        {
+            recipe.currentTime += Time.deltaTime;
+            if (Game.CurrentClassicGameService.StandardTime.IsRecipeTimeConstrained == true && recipe.currentTime > recipe.EstimatedTime + Constants.Me.GetFameLevelInfo(PlayerStats.Me.fameLevel).recipeBackupTime)
+            {
+                ServeRecipe(recipe, null, failed: true);
+            }
         }
     }
 

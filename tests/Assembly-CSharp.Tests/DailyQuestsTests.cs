@@ -92,16 +92,22 @@ public class DailyQuestsTests
 	{
 		DailyQuestsManager quests = StartCareerDay(5);
 		PlayerStats.Me.ChangeFame(3f);
-		GUIKitchen.Me.finalWindow.Refund();
 		Stand stand = new GameObject("Stove").AddComponent<Stand>();
 		Game.KitchenServices.Stands.BrokenStands.Add(stand);
 		RepairMode.RepairStand(stand, 40);
-		Assert.False(Quest<NoRefundsQuest>(quests).CheckIfCompleted());
+		Assert.True(Quest<NoRefundsQuest>(quests).CheckIfCompleted());
 		Assert.False(Quest<NoRepairsQuest>(quests).CheckIfCompleted());
 		Assert.True(Quest<DontLooseFameQuest>(quests).CheckIfCompleted());
 		Assert.True(Quest<DontLooseFameQuest>(quests).UIRepresentation.Finished);
 		Assert.Contains(stand, Game.KitchenServices.Stands.WorkingStands);
-		PlayerStats.Me.ChangeFame(-1f);
+		EngineLoop.RunFrames(70, 1f);
+		ProductPart steak = TemporalSingleton<ProductsManager>.Me.CreateProduct(908, Player.Me.MainSpawnPoint, false).GetComponent<ProductPart>();
+		float cash = PlayerStats.Me.Cash;
+		Assert.True(CareerTests.GiveOut(new Vector3(-3f, 0f, 3f), steak).refundNeeded);
+		GUIKitchen.Me.finalWindow.transform.Find("Refund").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(cash, PlayerStats.Me.Cash);
+		Assert.False(GUIKitchen.Me.finalWindow.FullyVisible);
+		Assert.False(Quest<NoRefundsQuest>(quests).CheckIfCompleted());
 		Assert.False(Quest<DontLooseFameQuest>(quests).CheckIfCompleted());
 
 		quests = StartCareerDay(6);

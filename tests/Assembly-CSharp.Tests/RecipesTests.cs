@@ -82,7 +82,10 @@ public class RecipesTests
 			ProductPart part = new GameObject("Part").AddComponent<ProductPart>();
 			part.stats = new ProductPartStats { productID = productId, quantity = quantity };
 			if (fried)
+			{
 				part.stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalFrying] = 1f;
+				part.stats.takenFlavours[904] = 100f;
+			}
 			part.transform.SetParent(plate.transform);
 		}
 		return plate;

@@ -1,7 +1,9 @@
 /*
- * The window shown for a served dish, where the player can ask for a refund.
+ * The window shown for a served dish that qualifies for a refund, where the player can ask for
+ * one: the refund pays the dish's profit back and closes the window.
  */
 using System;
+using Recipes;
 
 namespace CS.GUI
 {
@@ -9,9 +11,19 @@ namespace CS.GUI
     {
         public event Action OnRefund;
 
+        private RecipeScoreData scoreData;
+
+        public void Show(RecipeScoreData scoreData)
+        {
+            this.scoreData = scoreData;
+            OpenWindow();
+        }
+
         public void Refund()
         {
+            PlayerStats.Me.ChangeCash(-scoreData.profit, PlayerStats.CashType.CREDIT);
             OnRefund?.Invoke();
+            CloseWindow();
         }
     }
 }

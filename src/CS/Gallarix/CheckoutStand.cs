@@ -1,9 +1,11 @@
 /*
  * The stand where the finished dish is brought out. A plate put on it ends the dish: an empty plate
- * is announced as such, otherwise the current recipe is served with it and its score announced.
+ * is announced as such, otherwise the current recipe (the career's open order, else the session's
+ * recipe) is served with it and its score announced.
  * The checkout lasts while the plate is on the stand. Me is the kitchen's stand, when it has one.
  */
 using System;
+using System.Linq;
 using Recipes;
 
 public class CheckoutStand : SpawnPoint
@@ -40,7 +42,12 @@ public class CheckoutStand : SpawnPoint
             }
             else
             {
-                OnBringOutOrder?.Invoke(RecipesManager.Me.ServeRecipe(LeaderboardsManager.Me.CurrentRecipe, plate));
+                Recipe recipe = GameManager.Me.GameState == GameState.Career ? RecipesManager.Me.currentRecipes.FirstOrDefault() : LeaderboardsManager.Me.CurrentRecipe;
+                if (recipe != null)
+                {
+                    RecipeScoreData scoreData = RecipesManager.Me.ServeRecipe(recipe, plate);
+                    OnBringOutOrder?.Invoke(scoreData);
+                }
             }
         }
     }

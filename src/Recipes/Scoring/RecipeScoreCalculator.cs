@@ -197,7 +197,7 @@ namespace Recipes.Scoring
 				sumOfThermalProcessedProducts += sumOfThermalProcessedProductsInComponent;
 
 				bool isScoringFromCritic = recipeModifiers != null && recipeModifiers.modifyComponentsQualities;
-				componentScores[i] = ComponentScoreCalculator.GetComponentQualityScore(componentData, container, isScoringFromCritic, ignoredUnwantedProducts);
+				componentScores[i] = ComponentScoreCalculator.GetComponentQualityScore(componentData, container, isScoringFromCritic, ignoredUnwantedProducts, r);
 				componentScores[i].ComponentWeight = componentDataWrapper.componentQualityWeight;
 				// Modifiers may lower a component's score before weighting; scores 0.8 and 0.5
 				// with weights 2 and 1 average to (1.6 + 0.5) / 3 = 0.7.
