@@ -1,6 +1,7 @@
 /*
  * The classic kitchen's day: preparing it counts a new day and clears the daily stats, starting it
- * gives the day's quests, and ending it checks them.
+ * gives the day's quests, and ending it checks them and pays their rewards, then opens the skill
+ * window, after which the next day starts.
  */
 public class ClassicDayFlowManager : DayFlowManager
 {
@@ -28,5 +29,10 @@ public class ClassicDayFlowManager : DayFlowManager
     {
         dailyQuests.CheckDayQuests();
         base.EndDay();
+        Game.UIFacade.ShowSkillScreen(delegate
+        {
+            PrepareDay();
+            StartDay();
+        });
     }
 }

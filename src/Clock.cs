@@ -1,5 +1,6 @@
 /*
- * A clock in the kitchen that the player can point at and, where the designer allows it, click.
+ * A clock in the kitchen that the player can point at and, where the designer allows it, click to
+ * end a started day.
  */
 using UnityEngine;
 
@@ -9,6 +10,14 @@ public class Clock : Clickable
     private bool canBeClicked = true;
 
     public override bool CanBeClicked => canBeClicked;
+
+    public override void OnLeftClick()
+    {
+        if (CanBeClicked && Game.CurrentGameService.DayFlow.IsDayStarted)
+        {
+            Game.CurrentGameService.DayFlow.EndDay();
+        }
+    }
 
     protected virtual void OnDestroy()
     {

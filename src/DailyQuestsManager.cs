@@ -1,7 +1,8 @@
 /*
  * The classic kitchen's daily quests: when a day starts, the quests the daily quests pack gives for
  * that day are created, started and shown on the daily quests panel with their rewards; when the
- * day ends, each is checked.
+ * day ends, each is checked and ended, and those completed pay their rewards: cash, then skill
+ * points.
  */
 using System;
 using System.Collections.Generic;
@@ -48,6 +49,20 @@ public class DailyQuestsManager
     /// </summary>
     public int CheckDayQuests()
     {
-        return CurrentQuests.Count(quest => quest.CheckIfCompleted());
+        int successes = 0;
+
+        foreach (BaseDailyQuest quest in CurrentQuests)
+        {
+            if (quest.CheckIfCompleted())
+            {
+                successes++;
+                PlayerStats.Me.ChangeCash(quest.Data.Rewards.ElementAtOrDefault(0), PlayerStats.CashType.CREDIT);
+                LanleTix.TemporalSingleton<SkillSystem>.Me.SkillPoints += quest.Data.Rewards.ElementAtOrDefault(1);
+            }
+
+            quest.EndQuest();
+        }
+
+        return successes;
     }
 }

@@ -105,6 +105,15 @@ public class UIFacade : MonoBehaviour
         StartCoroutine(CallbackWhenClosed(window, onClosed));
     }
 
+    /// <summary>
+    /// Calls back once the skill window has been closed, at once when it cannot be shown.
+    /// </summary>
+    public void ShowSkillScreen(Action onClosed)
+    {
+        GameObject window = OpenWindow("SkillScreen");
+        StartCoroutine(CallbackWhenClosed(window, onClosed));
+    }
+
     public void OpenFastDelivery()
     {
         OpenWindow("FastDelivery");

@@ -1,7 +1,10 @@
 using System.Linq;
+using CS.GUI;
+using LanleTix;
 using Recipes;
 using Recipes.Scoring;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class CareerTests
@@ -33,13 +36,11 @@ public class CareerTests
 		return PlayerStats.Me.recipesHistory.Last();
 	}
 
-	[Fact]
-	public void AnOrderCookedSeasonedAndGivenOutIsScoredByItsStepsAndClosed()
+	/// <summary>
+	/// A steak from its crate fried on a burner and peppered, as recipe 1's steps leave it, in the hand.
+	/// </summary>
+	private static ProductPart CookedSteak()
 	{
-		TestGame.Career();
-		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
-		Recipe order = RecipesManager.Me.currentRecipes.Single();
-		Assert.Equal(1, order.ID);
 		Stack steaks = Crate(908, new Vector3(0f, 0f, 1.5f)), pepper = Crate(904, new Vector3(1.5f, 0f, 1.5f));
 		SpawnPoint burner = TestGame.Place<SpawnPoint>("Burner", new Vector3(3f, 0f, 3f));
 		burner.GetComponent<BoxCollider>().size = new Vector3(1f, 0.01f, 1f);
@@ -59,6 +60,17 @@ public class CareerTests
 		KitchenObjectsTests.Click(board.transform.position);
 		KitchenObjectsTests.Click(burner.transform.position + new Vector3(0.45f, 0f, 0.45f));
 		Assert.Same(steak, Player.Me.ActivePart);
+		return steak;
+	}
+
+	[Fact]
+	public void AnOrderCookedSeasonedAndGivenOutIsScoredByItsStepsAndClosed()
+	{
+		TestGame.Career();
+		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
+		Recipe order = RecipesManager.Me.currentRecipes.Single();
+		Assert.Equal(1, order.ID);
+		ProductPart steak = CookedSteak();
 
 		float cash = PlayerStats.Me.Cash;
 		RecipeScoreData served = GiveOut(new Vector3(-3f, 0f, 3f), steak);
@@ -78,5 +90,27 @@ public class CareerTests
 		Assert.Equal(0f, uncooked.finalThermalScore);
 		raw.GetComponentInChildren<ProductPart>().stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalGrilled] = 1f;
 		Assert.Equal(0f, RecipeScoreCalculator.CalculateRecipeScore(order, raw).dishComponentsScores[0].ComponentBasicData.finalThermalScore);
+	}
+
+	[Fact]
+	public void TheDayEndsWhenItsTimeIsUpPayingItsCompletedQuestsAndTheNextStartsAfterTheSkillWindow()
+	{
+		TestGame.Career();
+		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
+		GiveOut(new Vector3(-3f, 0f, 3f), CookedSteak());
+		float cash = PlayerStats.Me.Cash;
+		int points = TemporalSingleton<SkillSystem>.Me.SkillPoints;
+
+		EngineLoop.RunFrames(1200, 1f);
+		Assert.False(Game.CurrentGameService.DayFlow.IsDayStarted);
+		Assert.Equal(cash + 150f, PlayerStats.Me.Cash);
+		Assert.Equal(points + 5, TemporalSingleton<SkillSystem>.Me.SkillPoints);
+		GuiSkillScreen window = Object.FindObjectOfType<GuiSkillScreen>();
+		Assert.True(window.FullyVisible);
+		window.transform.Find("NextButton").GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Step(0.02f);
+		Assert.True(Game.CurrentGameService.DayFlow.IsDayStarted);
+		Assert.Equal(2, PlayerStats.Me.DayNum);
+		Assert.Equal(0f, PlayerStats.Me.DailyCP);
 	}
 }

@@ -10,14 +10,14 @@ using Xunit;
 public class WindowsTests
 {
 	[Fact]
-	public void SkillWindowListsAccessibleSkillsAndSpendsPointsOnUpgrades()
+	public void SkillWindowOpensAtTheClockedDayEndListsAccessibleSkillsAndSpendsPointsOnUpgrades()
 	{
 		TestGame.Start();
 		GameManager.Me.StartBaseCareer("classic");
-		TestGame.RunUntil(() => GameManager.DuringGame);
-		GuiSkillScreen window = Object.Instantiate(Resources.Load<GameObject>("UI/Windows/SkillScreen")).GetComponent<GuiSkillScreen>();
-
-		window.OpenWindow();
+		TestGame.RunUntil(() => GameManager.DuringGame && Game.CurrentGameService.DayFlow.IsDayStarted);
+		KitchenObjectsTests.Click(TestGame.Place<Clock>("Clock", new Vector3(0f, 0f, 4f)).transform.position);
+		GuiSkillScreen window = Object.FindObjectOfType<GuiSkillScreen>();
+		Assert.True(window.FullyVisible);
 		GUISkillItem[] items = window.GetComponentsInChildren<GUISkillItem>();
 		Text points = window.transform.Find("Points").GetComponent<Text>();
 		Assert.Equal(new[] { 1, 2 }, items.Select(i => i.Skill.ID));

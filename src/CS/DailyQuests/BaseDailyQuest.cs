@@ -1,6 +1,6 @@
 /*
- * A quest of the day. It is set up from its data, started when the day starts, and checked when
- * the day ends. It is completed once its rule is met, which marks its panel item finished.
+ * A quest of the day. It is set up from its data, started when the day starts, and checked and
+ * ended, no longer listening, when the day ends. It is completed once its rule is met, which marks its panel item finished.
  */
 namespace CS.DailyQuests
 {
@@ -32,6 +32,10 @@ namespace CS.DailyQuests
         }
 
         public virtual void StartQuest()
+        {
+        }
+
+        public virtual void EndQuest()
         {
         }
 

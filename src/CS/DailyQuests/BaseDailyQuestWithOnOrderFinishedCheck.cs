@@ -13,6 +13,11 @@ namespace CS.DailyQuests
             RecipesManager.Me.OnRecipeEnd += CheckQuestOnOrderFinished;
         }
 
+        public override void EndQuest()
+        {
+            RecipesManager.Me.OnRecipeEnd -= CheckQuestOnOrderFinished;
+        }
+
         protected virtual void CheckQuestOnOrderFinished(RecipeScoreData rh)
         {
             CheckIfCompleted();

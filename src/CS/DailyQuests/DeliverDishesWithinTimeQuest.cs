@@ -35,6 +35,11 @@ namespace CS.DailyQuests
             WIUtils.TemporalSingleton<RecipesManager>.Me.OnRecipeEnd += CheckDishes;
         }
 
+        public override void EndQuest()
+        {
+            WIUtils.TemporalSingleton<RecipesManager>.Me.OnRecipeEnd -= CheckDishes;
+        }
+
         /// <summary>
         /// CheckDishes(RecipeScoreData last)
         /// - compares time of last dish with n-th dish from past

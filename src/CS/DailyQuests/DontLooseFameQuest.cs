@@ -22,6 +22,11 @@ namespace CS.DailyQuests
             base.StartQuest();
         }
 
+        public override void EndQuest()
+        {
+            PlayerStats.Me.OnFameChange -= CheckCompletionOnFameChange;
+        }
+
         /// <summary>
         /// CheckCompletionOnFameChange(float fame)
         /// - if player looses fame - quest fails and will be canceled

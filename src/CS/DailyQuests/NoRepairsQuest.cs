@@ -15,6 +15,11 @@ namespace CS.DailyQuests
             base.StartQuest();
         }
 
+        public override void EndQuest()
+        {
+            RepairMode.OnRepair -= CheckCompletion;
+        }
+
         void CheckCompletion(int a)
         {
             Completed = true;

@@ -1,5 +1,5 @@
 /*
- * The base of the game's windows: opening shows the window, closing hides it. FullyVisible is true
+ * The base of the game's windows: opening shows the window, unless it cannot be shown now, closing hides it. FullyVisible is true
  * while it is open, and the open windows are listed; a window that has been destroyed no longer
  * counts as open. CheckCursor hides the cursor under joystick control when the window wants it so.
  * Windows that open and close in their own way report it through OnWindowOpened and OnWindowClosed.
@@ -36,6 +36,11 @@ namespace CS.GUI
 
         public virtual void OpenWindow()
         {
+            if (!CanBeShown)
+            {
+                return;
+            }
+
             gameObject.SetActive(true);
             FullyVisible = true;
             activeWindows.Add(this);

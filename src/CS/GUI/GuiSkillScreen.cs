@@ -50,6 +50,10 @@ namespace CS.GUI
         public override void OpenWindow()
         {
             base.OpenWindow();
+            if (!FullyVisible)
+            {
+                return;
+            }
             Init();
             PrepareView();
         }
