@@ -57,13 +57,23 @@ public class PlayerStats : Singleton<PlayerStats>
     }
 
     /// <summary>
-    /// Listeners get the change, negative for a loss.
+    /// Listeners get the change, negative for a loss. The fame counts from the start of the fame
+    /// level; once it reaches the next level's start the player moves up to it.
     /// </summary>
     public void ChangeFame(float delta)
     {
         fame += (int)delta;
         DailyFame += delta;
         OnFameChange?.Invoke(delta);
+
+        FameLevelInfo next = Constants.Me.GetFameLevelInfo(fameLevel + 1);
+        int levelFame = next.minFame - Constants.Me.GetFameLevelInfo(fameLevel).minFame;
+        if (next.level > fameLevel && fame >= levelFame)
+        {
+            fame -= levelFame;
+            fameLevel = next.level;
+            FameLevelChanged?.Invoke(fameLevel);
+        }
     }
 
     public void AddCookingPoints(float points)

@@ -3,7 +3,7 @@
  * bought, and saves and restores all of it. Skills and perks are components listed on the
  * instance. Lookups go through the singleton instance, so the static helpers return false when
  * there is none. Points are added by fame-level rewards, skips, paid resets and refunds. Init
- * registers the instance with the save manager, and on load SkillSystemSave.AfterLoad writes the
+ * registers the instance with the save manager and for the player's new fame levels, and on load SkillSystemSave.AfterLoad writes the
  * saved values back into the live instance.
  */
 using System;
@@ -74,12 +74,18 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
     base.Init();
 
     Game.SaveLoadManager.RegisterToSaveAsUnique(this);
+    PlayerStats.Me.FameLevelChanged += OnFameLevelChanged;
   }
 
   protected override void OnSingletonDestroy() {
     base.OnSingletonDestroy();
 
     Game.SaveLoadManager.UnregisterFromSave(this);
+    PlayerStats.Me.FameLevelChanged -= OnFameLevelChanged;
+  }
+
+  private void OnFameLevelChanged(int fameLevel) {
+    AddPointsOnNewFameLevel();
   }
   #endregion
 

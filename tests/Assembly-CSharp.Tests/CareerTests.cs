@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
 using LanleTix;
@@ -17,15 +18,15 @@ public class CareerTests
 	}
 
 	/// <summary>
-	/// Puts the parts on a plate on a shelf at the position, then takes the plate to a checkout
-	/// stand beside it.
+	/// Puts the parts, each taken into the hand in turn, on a plate on a shelf at the position, then
+	/// takes the plate to a checkout stand beside it.
 	/// </summary>
-	internal static RecipeScoreData GiveOut(Vector3 at, params ProductPart[] parts)
+	internal static RecipeScoreData GiveOut(Vector3 at, params System.Func<ProductPart>[] parts)
 	{
 		SpawnPoint shelf = TestGame.Place<SpawnPoint>("Shelf", at);
 		CheckoutStand stand = TestGame.Place<CheckoutStand>("Checkout", at + new Vector3(2f, 0f, 0f));
 		Container plate = Game.KitchenServices.ObjectsFactory.CreateContainer(1, shelf, false, true, false);
-		foreach (ProductPart part in parts)
+		foreach (ProductPart part in parts.Select(take => take()))
 		{
 			ActionsManager.Me.Throw(part, Vector3.zero, true, 0f, false);
 			part.transform.position = plate.transform.position + new Vector3(0f, 0.05f, 0f);
@@ -37,30 +38,51 @@ public class CareerTests
 	}
 
 	/// <summary>
-	/// A steak from its crate fried on a burner and peppered, as recipe 1's steps leave it, in the hand.
+	/// Steaks from their crate fried on burners and peppered, as recipe 1's steps leave them, left
+	/// on their burners.
 	/// </summary>
-	private static ProductPart CookedSteak()
+	private static List<ProductPart> CookedSteaks(int count)
 	{
 		Stack steaks = Crate(908, new Vector3(0f, 0f, 1.5f)), pepper = Crate(904, new Vector3(1.5f, 0f, 1.5f));
-		SpawnPoint burner = TestGame.Place<SpawnPoint>("Burner", new Vector3(3f, 0f, 3f));
-		burner.GetComponent<BoxCollider>().size = new Vector3(1f, 0.01f, 1f);
-		HeatTrigger stove = TestGame.Place<HeatTrigger>("Stove", burner.transform.position, true);
-		stove.gameObject.layer = 2;
-		stove.constHeat = 180f;
 		SpawnPoint board = TestGame.Place<SpawnPoint>("Board", new Vector3(-3f, 0f, 5f));
-
-		KitchenObjectsTests.Click(steaks.transform.position);
-		ProductPart steak = Player.Me.ActivePart;
-		KitchenObjectsTests.Click(burner.transform.position);
+		List<ProductPart> cooked = new List<ProductPart>();
+		for (int i = 0; i < count; i++)
+		{
+			SpawnPoint burner = TestGame.Place<SpawnPoint>("Burner", new Vector3(3f + 2f * i, 0f, 3f));
+			burner.GetComponent<BoxCollider>().size = new Vector3(1f, 0.01f, 1f);
+			HeatTrigger stove = TestGame.Place<HeatTrigger>("Stove", burner.transform.position, true);
+			stove.gameObject.layer = 2;
+			stove.constHeat = 180f;
+			KitchenObjectsTests.Click(steaks.transform.position);
+			cooked.Add(Player.Me.ActivePart);
+			KitchenObjectsTests.Click(burner.transform.position);
+		}
 		EngineLoop.RunFrames(1700, 0.02f);
-		Assert.Equal(TemperatureRange.Hot, steak.TemperatureRange);
 		KitchenObjectsTests.Click(pepper.transform.position);
-		KitchenObjectsTests.Click(steak.transform.position);
-		Assert.Equal(100f, steak.stats.takenFlavours[904]);
+		foreach (ProductPart steak in cooked)
+		{
+			Assert.Equal(TemperatureRange.Hot, steak.TemperatureRange);
+			KitchenObjectsTests.Click(steak.transform.position);
+			Assert.Equal(100f, steak.stats.takenFlavours[904]);
+		}
 		KitchenObjectsTests.Click(board.transform.position);
-		KitchenObjectsTests.Click(burner.transform.position + new Vector3(0.45f, 0f, 0.45f));
+		return cooked;
+	}
+
+	/// <summary>
+	/// Takes the steak from its burner, clicking the burner beside it.
+	/// </summary>
+	private static ProductPart Take(ProductPart steak)
+	{
+		KitchenObjectsTests.Click(steak.transform.position + new Vector3(0.45f, 0f, 0.45f));
 		Assert.Same(steak, Player.Me.ActivePart);
 		return steak;
+	}
+
+	private static ProductPart Take(Stack crate)
+	{
+		KitchenObjectsTests.Click(crate.transform.position);
+		return Player.Me.ActivePart;
 	}
 
 	[Fact]
@@ -70,10 +92,12 @@ public class CareerTests
 		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
 		Recipe order = RecipesManager.Me.currentRecipes.Single();
 		Assert.Equal(1, order.ID);
-		ProductPart steak = CookedSteak();
+		ProductPart steak = CookedSteaks(1)[0];
+		Stack tomatoes = Crate(906, new Vector3(0f, 0f, -3f));
 
 		float cash = PlayerStats.Me.Cash;
-		RecipeScoreData served = GiveOut(new Vector3(-3f, 0f, 3f), steak);
+		RecipeScoreData served = GiveOut(new Vector3(-3f, 0f, 3f), () => Take(steak), () => Take(tomatoes));
+		Assert.Equal(10, served.stars);
 		Assert.Equal(1, served.ID);
 		ComponentBasicData cooked = served.dishComponentsScores[0].ComponentBasicData;
 		Assert.Equal(1f, cooked.finalTasteScore);
@@ -97,7 +121,8 @@ public class CareerTests
 	{
 		TestGame.Career();
 		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
-		GiveOut(new Vector3(-3f, 0f, 3f), CookedSteak());
+		ProductPart steak = CookedSteaks(1)[0];
+		GiveOut(new Vector3(-3f, 0f, 3f), () => Take(steak), () => Take(Crate(906, new Vector3(0f, 0f, -3f))));
 		float cash = PlayerStats.Me.Cash;
 		int points = TemporalSingleton<SkillSystem>.Me.SkillPoints;
 
@@ -112,5 +137,41 @@ public class CareerTests
 		Assert.True(Game.CurrentGameService.DayFlow.IsDayStarted);
 		Assert.Equal(2, PlayerStats.Me.DayNum);
 		Assert.Equal(0f, PlayerStats.Me.DailyCP);
+	}
+
+	[Fact]
+	public void FameCrossingALevelGivesSkillPointsForTheFameSkillThatDishesThenUse()
+	{
+		TestGame.Career();
+		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
+		Queue<ProductPart> steaks = new Queue<ProductPart>(CookedSteaks(6));
+		Stack tomatoes = Crate(906, new Vector3(0f, 0f, -3f));
+		List<int> levels = new List<int>();
+		PlayerStats.Me.FameLevelChanged += levels.Add;
+		int points = TemporalSingleton<SkillSystem>.Me.SkillPoints, dishes = 0;
+		System.Func<RecipeScoreData> serveSteak = () =>
+		{
+			while (RecipesManager.Me.currentRecipes[0].ID != 1)
+				GiveOut(new Vector3(-8f, 0f, 2f * dishes++), () => Take(tomatoes));
+			return GiveOut(new Vector3(-8f, 0f, 2f * dishes++), () => Take(steaks.Dequeue()), () => Take(tomatoes));
+		};
+		while (PlayerStats.Me.fameLevel == 0)
+			Assert.Equal(20, serveSteak().fameDelta);
+		PlayerStats.Me.FameLevelChanged -= levels.Add;
+		Assert.Equal(new[] { 1 }, levels);
+		Assert.Equal(0, PlayerStats.Me.fame);
+		Assert.Equal(points + 3, TemporalSingleton<SkillSystem>.Me.SkillPoints);
+
+		KitchenObjectsTests.Click(TestGame.Place<Clock>("Clock", new Vector3(0f, 0f, 6f)).transform.position);
+		GuiSkillScreen window = Object.FindObjectOfType<GuiSkillScreen>();
+		GUISkillItem fameSkill = window.GetComponentsInChildren<GUISkillItem>().Single(item => item.Skill is BetterFameOnStrike);
+		fameSkill.MyButton.onClick.Invoke();
+		InputState.SetKey(KeyCode.Space, true);
+		EngineLoop.Step(0.02f);
+		InputState.SetKey(KeyCode.Space, false);
+		Assert.Equal(1, fameSkill.Skill.UpgradeLevel);
+		window.transform.Find("NextButton").GetComponent<Button>().onClick.Invoke();
+		EngineLoop.Step(0.02f);
+		Assert.Equal(22, serveSteak().fameDelta);
 	}
 }

@@ -103,7 +103,7 @@ public class DailyQuestsTests
 		EngineLoop.RunFrames(70, 1f);
 		ProductPart steak = TemporalSingleton<ProductsManager>.Me.CreateProduct(908, Player.Me.MainSpawnPoint, false).GetComponent<ProductPart>();
 		float cash = PlayerStats.Me.Cash;
-		Assert.True(CareerTests.GiveOut(new Vector3(-3f, 0f, 3f), steak).refundNeeded);
+		Assert.True(CareerTests.GiveOut(new Vector3(-3f, 0f, 3f), () => steak).refundNeeded);
 		GUIKitchen.Me.finalWindow.transform.Find("Refund").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(cash, PlayerStats.Me.Cash);
 		Assert.False(GUIKitchen.Me.finalWindow.FullyVisible);
