@@ -174,4 +174,21 @@ public class CareerTests
 		EngineLoop.Step(0.02f);
 		Assert.Equal(22, serveSteak().fameDelta);
 	}
+
+	[Fact]
+	public void AgainstTheClockAnOrderWhoseTimeRunsOutIsServedAsFailedAndTheNextIsOrdered()
+	{
+		TestGame.Start();
+		GameManager.Me.StartBaseCareer("classic", timeConstrained: true);
+		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
+		Recipe order = RecipesManager.Me.currentRecipes.Single();
+		EngineLoop.RunFrames(89, 1f);
+		Assert.Empty(PlayerStats.Me.recipesHistory);
+		Assert.True(order.currentTime > 88f);
+		EngineLoop.RunFrames(2, 1f);
+		RecipeScoreData failed = PlayerStats.Me.recipesHistory.Single();
+		Assert.True(failed.failed);
+		Assert.Equal(0, failed.stars);
+		Assert.Equal(2, RecipesManager.Me.currentRecipes.Single().ID);
+	}
 }
