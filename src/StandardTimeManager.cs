@@ -1,7 +1,7 @@
 /*
  * The classic kitchen's clock, which also holds whether recipes run against the clock; null until
- * the player has chosen. Listeners are told when the choice changes. A day lasts DayLength seconds
- * of running time and then ends.
+ * the player has chosen. Listeners are told when the choice changes. A career day lasts DayLength
+ * seconds of running time and then ends.
  */
 using System;
 
@@ -20,7 +20,7 @@ public class StandardTimeManager : DateTimeTimeManager
     public override void UpdateDayTime(float timeInRealSecondsSinceLastCheck)
     {
         DayTime += timeInRealSecondsSinceLastCheck;
-        if (DayTime >= DayLength)
+        if (DayTime >= DayLength && GameManager.Me.GameState == GameState.Career)
         {
             Game.CurrentGameService.DayFlow.EndDay();
         }

@@ -1,8 +1,9 @@
 /*
- * The base of the game's windows: opening shows the window, unless it cannot be shown now, closing hides it. FullyVisible is true
- * while it is open, and the open windows are listed; a window that has been destroyed no longer
- * counts as open. CheckCursor hides the cursor under joystick control when the window wants it so.
- * Windows that open and close in their own way report it through OnWindowOpened and OnWindowClosed.
+ * The base of the game's windows: opening shows the window unless it cannot be shown now, closing
+ * hides it. FullyVisible is true while it is open, and the open windows are listed; a window that
+ * has been destroyed no longer counts as open. CheckCursor hides the cursor under joystick control
+ * when the window wants it so. Windows that open and close in their own way report it through
+ * OnWindowOpened and OnWindowClosed.
  */
 using System;
 using System.Collections.Generic;

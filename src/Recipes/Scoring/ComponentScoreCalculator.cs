@@ -86,7 +86,8 @@ namespace Recipes.Scoring
         }
 
         /// <summary>
-        /// The average over the flavours the steps give of how close the part's is, 1 when they give none.
+        /// The average over the flavours the steps give of how close the part's is; 1 when they
+        /// give none.
         /// </summary>
         private static float TasteScore(ProductPartStats part, ProductPartStats result)
         {
