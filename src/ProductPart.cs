@@ -1,7 +1,8 @@
 /*
  * A piece of a product in the kitchen, known by its product ID, with its state: its mass and its
  * heat, the sum of its thermal processing averaged over its areas on a scale where 100 is done.
- * Hovering it shows it in the hover window.
+ * Hovering it shows it in the hover window; clicked with a spice in hand, it takes the spice's
+ * flavour, a hundred for each gram.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -53,6 +54,17 @@ public class ProductPart : Movable
         {
             CS.GUI.GUIKitchen.Me.hoverWindow.Show(this);
         }
+    }
+
+    public override void OnLeftClick()
+    {
+        ProductPart spice = Player.Me.ActivePart;
+        if (spice != null && spice != this && spice.stats.type.Is(ProductType.Spice))
+        {
+            stats.takenFlavours[spice.ID] = (stats.takenFlavours.TryGetValue(spice.ID, out float taken) ? taken : 0f) + spice.Quantity * 100f;
+            return;
+        }
+        base.OnLeftClick();
     }
 
     /// <summary>
