@@ -37,7 +37,7 @@ public class PizzaMenuTests
 	private static PizzaRecipeDetailsView Details(int template)
 	{
 		PizzaRecipeDetailsView view = phone.GetView<PizzaRecipeDetailsView>();
-		phone.GetApp<OrdersApp>().Show();
+		phone.GetApp<PizzaRecipesApp>().Show();
 		view.PrepareViewData(Game.Configurations.Pizza.Orders.GetTemplate(template));
 		view.Show(true);
 		EngineLoop.RunFrames(2, 0.02f);
@@ -63,7 +63,7 @@ public class PizzaMenuTests
 		Assert.Equal(new[] { "dlc_pizza_random_cheese " }, Rows(view, "Cheese"));
 		Assert.Equal(new[] { "dlc_pizza_random_vegetables " }, Rows(view, "Other"));
 		Press(view, "Exit");
-		Assert.IsType<OrdersView>(view.App.CurrentView);
+		Assert.IsType<PizzaRecipesView>(view.App.CurrentView);
 	}
 
 	[Fact]
@@ -105,7 +105,7 @@ public class PizzaMenuTests
 	public void FiltersListIngredientsSortedByNameSearchAndApplyTheirSlicedProducts()
 	{
 		StartPizza();
-		phone.GetApp<OrdersApp>().Show();
+		phone.GetApp<PizzaRecipesApp>().Show();
 		PizzaFiltersView view = phone.GetView<PizzaFiltersView>();
 		List<PizzaFilters.PizzaFilter> applied = new List<PizzaFilters.PizzaFilter>();
 		view.Filters.OnFiltersSelected += applied.Add;
@@ -127,11 +127,11 @@ public class PizzaMenuTests
 		vegetables.Cast<Transform>().Skip(1).ToList().ForEach(row => row.GetComponent<Toggle>().isOn = true);
 		Press(view, "Apply");
 		Assert.Equal(new[] { 7000, 7001 }, applied.Single().IngredientIDs.OrderBy(id => id));
-		Assert.IsType<OrdersView>(view.App.CurrentView);
+		Assert.IsType<PizzaRecipesView>(view.App.CurrentView);
 
 		view.Show(true);
 		Press(view, "Back");
-		Assert.IsType<OrdersView>(view.App.CurrentView);
+		Assert.IsType<PizzaRecipesView>(view.App.CurrentView);
 	}
 
 	[Fact]

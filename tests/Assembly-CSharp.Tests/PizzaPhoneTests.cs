@@ -1,0 +1,73 @@
+using System.Linq;
+using Baking.GUI.PhoneUI;
+using Pizza;
+using Pizza.GUI.PhoneUI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PizzaPhoneTests
+{
+	private static PhoneController phone;
+
+	private static PizzaService Start(bool sandbox)
+	{
+		PizzaService pizza = TestGame.Pizza(sandbox);
+		phone = PhoneController.Me;
+		TestGame.RunUntil(() => phone.State == PhoneController.PhoneState.OnlyTopBar && !phone.AnimationLocked);
+		return pizza;
+	}
+
+	private static void Frames(float seconds) => EngineLoop.RunFrames(Mathf.RoundToInt(seconds * 60f), 1f / 60f);
+
+	private static void Key(KeyCode key)
+	{
+		InputState.SetKey(key, true);
+		Frames(0.05f);
+		InputState.SetKey(key, false);
+		Frames(0.4f);
+	}
+
+	private static void Press(string path) => phone.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+
+	private static string Text(Component root, string path) => root.transform.Find(path).GetComponent<AutoLocalizedTextMeshProUGUI>().text;
+
+	/// <summary>
+	/// Opens the phone with its key and the app through its launcher button.
+	/// </summary>
+	private static MobileApp OpenApp<T>() where T : MobileApp
+	{
+		Key(KeyCode.V);
+		phone.Apps.OfType<T>().Single().AppButton.button.onClick.Invoke();
+		Frames(0.05f);
+		return phone.CurrentApp;
+	}
+
+	private static string[] Recipes() => phone.GetComponentInChildren<PizzaRecipesView>().Rows.Select(row => Text(row, "Name")).ToArray();
+
+	[Fact]
+	public void RecipesAppListsKnownRecipesOpensDetailsWhosePlaceStartsTheOrderPinsADoughAndFilters()
+	{
+		PizzaService pizza = Start(sandbox: true);
+		MobileApp app = OpenApp<PizzaRecipesApp>();
+		Assert.IsType<PizzaRecipesView>(app.CurrentView);
+		Assert.Equal(new[] { "pizza_order_tomato" }, Recipes());
+		phone.GetComponentInChildren<PizzaRecipesView>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
+		Assert.IsType<PizzaRecipeDetailsView>(app.CurrentView);
+		Press("Apps/Recipes/Recipe/Dough/Recipe");
+		Assert.Equal("pizza_dough_classic", Text(app.CurrentView, "Name"));
+		Key(KeyCode.Space);
+		Assert.Equal(3, (phone.PinnedElement as PizzaRecipeBase)?.ID);
+		Press("Apps/Recipes/Details/Back");
+		Press("Apps/Recipes/Recipe/Order/Place");
+		Assert.Equal(3, pizza.OrdersManager.CurrentOrders.Single().OrderId);
+
+		Press("Apps/Recipes/Recipe/Exit");
+		Press("Apps/Recipes/List/Filter");
+		Assert.IsType<PizzaFiltersView>(app.CurrentView);
+		phone.transform.Find("Apps/Recipes/Filters/Cheese").GetComponentsInChildren<Toggle>().ToList().ForEach(toggle => toggle.isOn = true);
+		Press("Apps/Recipes/Filters/Apply");
+		Assert.IsType<PizzaRecipesView>(app.CurrentView);
+		Assert.Empty(Recipes());
+	}
+}
