@@ -17,7 +17,8 @@ namespace Pizza
         /// <summary>
         /// Makes an order of the template at its set size: its ingredients, or for each category
         /// mask one known ingredient of that category drawn at random; its dough and sauce the ones
-        /// set on the template, else one of its acceptable known recipes drawn at random.
+        /// set on the template, else one of its acceptable known recipes drawn at random. What was set on
+        /// the template was for this order only and is cleared.
         /// </summary>
         public PizzaOrder StartOrder(PizzaOrderTemplate template, List<int> knownDoughRecipes, List<int> knownSauceRecipes, List<int> knownIngredients, bool isCustomMenuOrder)
         {
@@ -36,6 +37,9 @@ namespace Pizza
 
             order.DoughRecipe = template.OverriddenDoughRecipe >= 0 ? template.OverriddenDoughRecipe : Draw(template.AcceptableDoughRecipes, knownDoughRecipes);
             order.SauceRecipe = template.OverriddenSauceRecipe >= 0 ? template.OverriddenSauceRecipe : Draw(template.AcceptableSauceRecipes, knownSauceRecipes);
+            template.OverridePizzaSize(PizzaSize.Small);
+            template.OverridePizzaDoughRecipe(-1);
+            template.OverridePizzaSauceRecipe(-1);
             CurrentOrders.Add(order);
             OrderStarted?.Invoke(order, isCustomMenuOrder);
             return order;

@@ -6,7 +6,8 @@ namespace Pizza
     public enum PizzaSize
     {
         Small = 1,
-        Large = 2
+        Medium = 2,
+        Large = 3
     }
 
     public static class PizzaSizeExtensions

@@ -232,7 +232,7 @@ public class PizzaDayTests
 		Assert.Equal(2, dough.VolumeLevel);
 		PizzaBase pizzaBase = generator.GenerateRawPizza(dough);
 		Assert.Same(dough.PizzaDoughStats, pizzaBase.PizzaDoughStats);
-		Assert.Equal("PizzaClassicLarge", pizzaBase.GetComponent<Renderer>().material.name);
+		Assert.Equal("PizzaClassicMedium", pizzaBase.GetComponent<Renderer>().material.name);
 		Assert.Equal(dough.GetDoughColor(), pizzaBase.DoughColor);
 		Assert.Equal(2, pizzaBase.VolumeLevel);
 

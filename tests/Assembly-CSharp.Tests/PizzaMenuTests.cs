@@ -81,6 +81,7 @@ public class PizzaMenuTests
 		Assert.Same(Find<Selectable>(view, "Cheese/Ingredient(Clone)"), Find<Selectable>(view, "Sauce").navigation.selectOnDown);
 		Assert.False(Find<Button>(view, "Order/Smaller").interactable);
 		Press(view, "Order/Larger");
+		Press(view, "Order/Larger");
 		Assert.Equal("pizza_size_Large", Text(view, "Order/Size"));
 		Assert.Equal(new[] { "Tomato 60g" }, Rows(view, "Other"));
 		Assert.False(Find<Button>(view, "Order/Larger").interactable);
@@ -96,6 +97,7 @@ public class PizzaMenuTests
 		Press(view, "Order/Place");
 		PizzaOrder order = pizza.OrdersManager.CurrentOrders.Last();
 		Assert.Equal((2, 5, PizzaSize.Large), (order.OrderId, order.DoughRecipe, order.Size));
+		Assert.Equal(-1, Game.Configurations.Pizza.Orders.GetTemplate(2).OverriddenDoughRecipe);
 		Assert.Contains(order.SauceRecipe, new[] { 4, 6 });
 		Assert.Equal(new[] { 7000 }, order.Ingredients);
 		JoystickState.Disconnect(pad);

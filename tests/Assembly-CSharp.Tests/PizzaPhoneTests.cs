@@ -70,4 +70,20 @@ public class PizzaPhoneTests
 		Assert.IsType<PizzaRecipesView>(app.CurrentView);
 		Assert.Empty(Recipes());
 	}
+
+	[Fact]
+	public void SizeStepsThroughMediumBothWaysAndTheOrderTakesIt()
+	{
+		PizzaService pizza = Start(sandbox: true);
+		OpenApp<PizzaRecipesApp>();
+		phone.GetComponentInChildren<PizzaRecipesView>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
+		Button Size(string name) => phone.transform.Find("Apps/Recipes/Recipe/Order/" + name).GetComponent<Button>();
+		Size("Larger").onClick.Invoke();
+		Size("Larger").onClick.Invoke();
+		Assert.True(Size("Smaller").interactable && !Size("Larger").interactable);
+		Size("Smaller").onClick.Invoke();
+		Assert.True(Size("Smaller").interactable && Size("Larger").interactable);
+		Press("Apps/Recipes/Recipe/Order/Place");
+		Assert.Equal(PizzaSize.Medium, pizza.OrdersManager.CurrentOrders.Single().Size);
+	}
 }

@@ -1,5 +1,5 @@
 /*
- * The grams of one portion of a product on a small and on a large pizza.
+ * The grams of one portion of a product on a small, a medium and a large pizza.
  */
 using System;
 
@@ -10,6 +10,7 @@ namespace Pizza.Configuration
 	{
 		public int ProductID;
 		public float SmallGrams;
+		public float MediumGrams;
 		public float LargeGrams;
 	}
 }

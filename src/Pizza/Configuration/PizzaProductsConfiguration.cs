@@ -17,7 +17,7 @@ namespace Pizza.Configuration
 		public float GetProductPortionForPizzaSize(int productID, PizzaSize pizzaSize, bool rounded)
 		{
 			PizzaProductPortion portion = Portions.Find(p => p.ProductID == productID);
-			float grams = portion == null ? 0f : pizzaSize == PizzaSize.Small ? portion.SmallGrams : portion.LargeGrams;
+			float grams = portion == null ? 0f : pizzaSize == PizzaSize.Small ? portion.SmallGrams : pizzaSize == PizzaSize.Medium ? portion.MediumGrams : portion.LargeGrams;
 			return rounded ? Mathf.Round(grams) : grams;
 		}
 	}
