@@ -42,6 +42,8 @@ namespace Pizza
             Achievements = new PizzaAchievementsManager();
 
             Game.SaveLoadManager.RegisterToSave(PizzaTime);
+            RecipesManager.UnlockedRecipes.Clear();
+            Game.SaveLoadManager.RegisterToSave(RecipesManager);
             OrdersSummaryManager.Initialize();
             OrdersSummaryManager.OnCollectOrder += PlayerStats.CountCollectedOrder;
             QuestsManager.QuestCompleted += PlayerStats.CollectQuestReward;
@@ -55,6 +57,7 @@ namespace Pizza
             OrdersSummaryManager.OnCollectOrder -= PlayerStats.CountCollectedOrder;
             OrdersSummaryManager.Deinitialize();
             Game.SaveLoadManager.UnregisterFromSave(PizzaTime);
+            Game.SaveLoadManager.UnregisterFromSave(RecipesManager);
         }
     }
 }

@@ -86,4 +86,11 @@ public class PizzaPhoneTests
 		Press("Apps/Recipes/Recipe/Order/Place");
 		Assert.Equal(PizzaSize.Medium, pizza.OrdersManager.CurrentOrders.Single().Size);
 	}
+
+	[Fact]
+	public void CareerStartsKnowingTheClassicDoughAndTomatoSauce()
+	{
+		PizzaService pizza = Start(sandbox: false);
+		Assert.Equal(new[] { 3, 4 }, pizza.RecipesManager.UnlockedRecipes.Select(recipe => recipe.ID));
+	}
 }
