@@ -1,8 +1,8 @@
 /*
  * The kitchen phone's notifications. Notifying a view pushes a notification to it, unread until
- * the view is shown, and at the end of the frame tells the listeners (the phone) which app and view
- * it is for, so that what the notifier records in the same step is there for them; nothing is told
- * while the kitchen has no phone or the phone has no such view.
+ * the view is shown, and tells the listeners (the phone) at once which app and view it is for, so
+ * that they read the item the notifier has just recorded; nothing is told while the kitchen has no
+ * phone or the phone has no such view.
  */
 using System;
 using System.Linq;
@@ -20,7 +20,7 @@ public class MobileNotifications
         {
             T view = app.GetView<T>();
             (view as IPushNotification)?.OnPushNotification();
-            Coroutines.StartWaitForEndOfFrame(() => OnNotify?.Invoke(app, view));
+            OnNotify?.Invoke(app, view);
         }
     }
 }

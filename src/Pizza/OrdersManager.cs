@@ -1,7 +1,7 @@
 /*
  * The pizza orders open in the kitchen. Rerolling an order puts another order in its place and
- * tells the listeners which order was replaced by which. Starting an order from a template adds it
- * and tells the listeners.
+ * tells the listeners which order was replaced by which. Starting an order from a template adds it,
+ * notifies the phone's orders view and tells the listeners.
  */
 using System;
 using System.Collections.Generic;
@@ -41,6 +41,7 @@ namespace Pizza
             template.OverridePizzaDoughRecipe(-1);
             template.OverridePizzaSauceRecipe(-1);
             CurrentOrders.Add(order);
+            Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.OrdersView>();
             OrderStarted?.Invoke(order, isCustomMenuOrder);
             return order;
         }

@@ -90,11 +90,10 @@ namespace Pizza
                 Score = scores,
                 PizzaOrder = pizzaOrder
             };
-            Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.ArchivedOrderSummaryView>();
-            
-            // The order is added before the event is raised so that handlers reading GetHistory,
-            // such as the streak checks, already see it.
+            // The order is added before the phone is notified and the event is raised so that
+            // handlers reading GetHistory, such as the phone and the streak checks, already see it.
             history.Add(temp);
+            Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.ArchivedOrderSummaryView>();
             OnCollectOrder?.Invoke(pizzaOrder, temp, pizzaBase);
             return temp;
         }

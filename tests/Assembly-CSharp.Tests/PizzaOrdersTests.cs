@@ -160,6 +160,7 @@ public class PizzaOrdersTests
 		pizza.OrdersSummaryManager.CollectOrderSummary(Pizza(), Order(2));
 		Frames(0.4f);
 		Assert.True(panel.Visible && delivered.activeSelf);
+		Assert.Equal("pizza_order_vegetable", Find<AutoLocalizedTextMeshProUGUI>("Notifications/Delivered/Name").text);
 		Key(KeyCode.V);
 		Assert.True(phone.State == PhoneController.PhoneState.FullView && !panel.Visible && !delivered.activeSelf);
 		Frames(4f);

@@ -93,4 +93,19 @@ public class PizzaPhoneTests
 		PizzaService pizza = Start(sandbox: false);
 		Assert.Equal(new[] { 3, 4 }, pizza.RecipesManager.UnlockedRecipes.Select(recipe => recipe.ID));
 	}
+
+	[Fact]
+	public void PlacedOrdersAreAnnouncedOnTheOrdersAppUntilItIsOpened()
+	{
+		Start(sandbox: true);
+		OpenApp<PizzaRecipesApp>();
+		phone.GetComponentInChildren<PizzaRecipesView>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
+		Press("Apps/Recipes/Recipe/Order/Place");
+		Press("Apps/Recipes/Recipe/Order/Place");
+		MobileApp orders = phone.GetApp<OrdersApp>();
+		Assert.Equal(1, orders.GetNotificationsInApp());
+		Key(KeyCode.Escape);
+		orders.AppButton.button.onClick.Invoke();
+		Assert.Equal(0, orders.GetNotificationsInApp());
+	}
 }
