@@ -1,12 +1,12 @@
 /*
- * The pizzeria's custom menu: whether it is switched on, whether it has been introduced to the
+ * The pizzeria's custom menu: whether it is switched on (until the player declines it), whether it has been introduced to the
  * player, and its items.
  */
 namespace Pizza
 {
     public class PizzaCustomMenuService
     {
-        public bool IsMenuEnabled { get; set; }
+        public bool IsMenuEnabled { get; set; } = true;
 
         public bool WasAlreadyIntroduced { get; set; }
 

@@ -3,7 +3,8 @@
  * ingredients of no dough type are dangerous objects, left out unless asked for; the weight is the
  * sum of the quantities kept and each ingredient's share its part of it; the dough type is the first
  * configured one whose ingredients are all in the dough. OrderIsAcceptable tells whether an order
- * template can be made of the known recipes and ingredients; orders and their IDs convert both ways.
+ * template can be made of the known recipes and ingredients, and GetKnownOrders lists the templates of
+ * the player's tier that can; orders and their IDs convert both ways.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +34,18 @@ namespace Pizza
             }
 
             return template.IngredientsCategoriesMasks.All(mask => categories.Any(category => category.GroupName == mask && category.ProductsIDs.Any(knownIngredients.Contains)));
+        }
+
+        public static List<PizzaOrderTemplate> GetKnownOrders()
+        {
+            PizzaService service = Game.Services.GetService<PizzaService>();
+            List<int> knownDoughs = service.RecipesManager.GetKnownAndUsableDoughRecipes();
+            List<int> knownSauces = service.RecipesManager.GetKnownAndUsableSauceRecipes();
+            List<int> knownIngredients = PizzaProductsManager.Me.GetAvailableAndUsableProductsIDs();
+            List<ProductCategory> categories = Game.Configurations.Common.Products.GetProductsCategoriesByContent(PizzaOrderTemplate.productCategoriesContents);
+            int maxIdentical = Game.Configurations.Pizza.Constants.PizzaOrdersConstants.MaxNumberOfIdenticalIngredients;
+            return Game.Configurations.Pizza.Orders.GetAllOrdersForTier(service.PlayerStats.GetPlayerTier())
+                .FindAll(template => OrderIsAcceptable(template, knownDoughs, knownSauces, knownIngredients, categories, maxIdentical));
         }
 
         public static List<int> OrdersToIds(List<PizzaOrderTemplate> orders)

@@ -9,7 +9,10 @@ namespace Pizza
 {
     public class PizzaMenuItemsManager
     {
-        public bool IsRecipeThresholdReached { get; set; }
+        /// <summary>
+        /// True once the player knows as many recipes as the fewest dishes a menu may have.
+        /// </summary>
+        public bool IsRecipeThresholdReached => PizzaHelpers.GetKnownOrders().Count >= Game.Configurations.Pizza.CustomMenuConfiguration.MinDishesInMenu;
 
         public bool IsPickingMenuFinished { get; private set; }
 

@@ -163,9 +163,7 @@ public class PizzaMenuTests
 	public void EndOfDayOpensTheCustomMenuOfAcceptableRecipesAndClosingStoresTheSelectionAsTheMenu()
 	{
 		PizzaService pizza = StartPizza();
-		PizzaProductsManager.Me.UnlockProducts(new List<int> { 7000, 7100, 7101 });
-		pizza.CustomMenuService.IsMenuEnabled = true;
-		pizza.CustomMenuService.MenuItemsManager.IsRecipeThresholdReached = true;
+		PizzaProductsManager.Me.UnlockProducts(new List<int> { 7000, 7001, 7100, 7101 });
 		pizza.CustomMenuService.MenuItemsManager.SetMenu(new List<int> { 3 });
 		PizzaUI.Me.CustomMenu.SelectedRecipes.Clear();
 		pizza.PizzaDayFlow.EndDay();
@@ -179,17 +177,12 @@ public class PizzaMenuTests
 		GUIPizzaCustomMenuRecipeButton[] Buttons(string list) => menu.transform.Find("Menu/" + list).GetComponentsInChildren<GUIPizzaCustomMenuRecipeButton>();
 		string[] Names(string list) => Buttons(list).Select(button => Text(button, "Name")).ToArray();
 		Assert.Equal(new[] { "Tomato pizza" }, Names("Selected"));
-		Assert.Equal(new string[0], Names("Available"));
+		Assert.Equal(new[] { "pizza_order_chef", "Vegetable pizza" }, Names("Available"));
 		Assert.Equal("1/2", Find<TextMeshProUGUI>(menu, "Menu/Count").text);
 		Assert.False(Find<Button>(menu, "Menu/Finalize").interactable);
 		int promoted = pizza.CustomMenuService.MenuItemsManager.PromotedProductID;
 		Assert.Equal(Localization.Get("product_" + promoted), Find<TextMeshProUGUI>(menu, "Menu/Promoted").text);
 
-		PizzaProductsManager.Me.UnlockProducts(new List<int> { 7001 });
-		menu.CloseWindow();
-		menu.OpenWindow(null);
-		EngineLoop.RunFrames(2, 0.02f);
-		Assert.Equal(new[] { "pizza_order_chef", "Vegetable pizza" }, Names("Available"));
 		List<int> alternatives = Game.Configurations.Pizza.SlicedProducts.SlicedProducts.Find(p => p.ProductID == pizza.CustomMenuService.MenuItemsManager.PromotedProductID).SlicedProductData.Select(d => d.ProductID).ToList();
 		Assert.All(Buttons("Available"), button => Assert.Equal(button.OrderTemplate.IngredientsIDs.Any(alternatives.Contains), button.transform.Find("Promoted").gameObject.activeSelf));
 		Press(menu, "Menu/SortDescending");

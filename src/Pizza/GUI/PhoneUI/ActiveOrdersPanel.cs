@@ -1,7 +1,7 @@
 /*
  * The orders list's tab of the orders in play: each time it is shown it makes one row per current
- * order from the row template; a row's button opens the order's details. With a gamepad the first
- * row can be selected.
+ * order from the row template, marked when the order is on the custom menu; a row's button opens the
+ * order's details. With a gamepad the first row can be selected.
  */
 using System.Collections.Generic;
 using Baking.GUI.PhoneUI;
@@ -28,6 +28,7 @@ namespace Pizza.GUI.PhoneUI
                 PizzaOrderListElement row = Instantiate(rowTemplate, rowTemplate.transform.parent);
                 row.gameObject.SetActive(true);
                 row.InitializeOrderElement(Game.Configurations.Pizza.Orders.GetTemplate(order.OrderId), () => OpenDetails(order));
+                row.SetAsCustomMenuOrder(Game.Services.GetService<PizzaService>().CustomMenuService.MenuItemsManager.Menu.Contains(order.OrderId));
                 rows.Add(row);
             }
         }

@@ -47,16 +47,7 @@ namespace Pizza.GUI.PhoneUI
             rows.ForEach(row => Destroy(row.gameObject));
             rows.Clear();
 
-            PizzaService service = Game.Services.GetService<PizzaService>();
-            List<int> knownDoughs = service.RecipesManager.GetKnownAndUsableDoughRecipes();
-            List<int> knownSauces = service.RecipesManager.GetKnownAndUsableSauceRecipes();
-            List<int> knownIngredients = PizzaProductsManager.Me.GetAvailableAndUsableProductsIDs();
-            var categories = Game.Configurations.Common.Products.GetProductsCategoriesByContent(PizzaOrderTemplate.productCategoriesContents);
-            int maxIdentical = Game.Configurations.Pizza.Constants.PizzaOrdersConstants.MaxNumberOfIdenticalIngredients;
-
-            foreach (PizzaOrderTemplate template in Game.Configurations.Pizza.Orders.GetAllOrdersForTier(service.PlayerStats.GetPlayerTier())
-                .Where(template => PizzaHelpers.OrderIsAcceptable(template, knownDoughs, knownSauces, knownIngredients, categories, maxIdentical) && Matches(template))
-                .OrderBy(template => Localization.Get(template.LocalizationId)))
+            foreach (PizzaOrderTemplate template in PizzaHelpers.GetKnownOrders().Where(Matches).OrderBy(template => Localization.Get(template.LocalizationId)))
             {
                 PizzaOrderListElement row = Instantiate(rowTemplate, rowTemplate.transform.parent);
                 row.gameObject.SetActive(true);
