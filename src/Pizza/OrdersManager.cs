@@ -22,6 +22,15 @@ namespace Pizza
         /// </summary>
         public PizzaOrder StartOrder(PizzaOrderTemplate template, List<int> knownDoughRecipes, List<int> knownSauceRecipes, List<int> knownIngredients, bool isCustomMenuOrder)
         {
+            PizzaOrder order = CreateOrder(template, knownDoughRecipes, knownSauceRecipes, knownIngredients);
+            CurrentOrders.Add(order);
+            Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.OrdersView>();
+            OrderStarted?.Invoke(order, isCustomMenuOrder);
+            return order;
+        }
+
+        public PizzaOrder CreateOrder(PizzaOrderTemplate template, List<int> knownDoughRecipes, List<int> knownSauceRecipes, List<int> knownIngredients)
+        {
             PizzaOrder order = new PizzaOrder { OrderId = template.OrderID, Size = template.Size };
             order.Ingredients.AddRange(template.IngredientsIDs);
 
@@ -40,9 +49,6 @@ namespace Pizza
             template.OverridePizzaSize(PizzaSize.Small);
             template.OverridePizzaDoughRecipe(-1);
             template.OverridePizzaSauceRecipe(-1);
-            CurrentOrders.Add(order);
-            Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.OrdersView>();
-            OrderStarted?.Invoke(order, isCustomMenuOrder);
             return order;
         }
 

@@ -1,7 +1,7 @@
 /*
  * The player's pizza stats: the orders collected today, counted from the orders summary and
  * started again each day, and the prestige earned by the rewards of completed quests, which sets
- * the player's tier.
+ * the player's tier; a reward's perk is bought for the player.
  */
 using System;
 
@@ -23,6 +23,10 @@ namespace Pizza
         public void CollectQuestReward(PizzaQuest quest)
         {
             Prestige += quest.Reward.Prestige;
+            if (quest.Reward.PerkId > 0)
+            {
+                PizzaSkillSystem.Me.SaveBoughtPerkID(quest.Reward.PerkId);
+            }
             PrestigeChanged?.Invoke(Prestige);
         }
 

@@ -1,8 +1,8 @@
 /*
  * The service of the pizza kitchen modes. When a pizza kitchen starts it creates its day flow,
  * time, orders, quests, orders summary, player stats, custom menu and achievements, registers what
- * is saved and joins the achievements, daily stats and quest rewards to the events they follow; leaving the
- * kitchen undoes that.
+ * is saved and joins the achievements, daily stats, quest progress and quest rewards to the events
+ * they follow; leaving the kitchen undoes that.
  */
 namespace Pizza
 {
@@ -46,6 +46,7 @@ namespace Pizza
             Game.SaveLoadManager.RegisterToSave(RecipesManager);
             OrdersSummaryManager.Initialize();
             OrdersSummaryManager.OnCollectOrder += PlayerStats.CountCollectedOrder;
+            OrdersSummaryManager.OnCollectOrder += QuestsManager.CountCollectedOrder;
             QuestsManager.QuestCompleted += PlayerStats.CollectQuestReward;
             Achievements.Initialize(this);
         }
@@ -55,6 +56,7 @@ namespace Pizza
             Achievements.Deinitialize(this);
             QuestsManager.QuestCompleted -= PlayerStats.CollectQuestReward;
             OrdersSummaryManager.OnCollectOrder -= PlayerStats.CountCollectedOrder;
+            OrdersSummaryManager.OnCollectOrder -= QuestsManager.CountCollectedOrder;
             OrdersSummaryManager.Deinitialize();
             Game.SaveLoadManager.UnregisterFromSave(PizzaTime);
             Game.SaveLoadManager.UnregisterFromSave(RecipesManager);

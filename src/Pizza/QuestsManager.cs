@@ -2,7 +2,10 @@
  * The pizza quests in play. The quests of a category are taken in the configured order: the first
  * one not completed is the category's active quest. Completing a quest counts it for the day,
  * remembers it as the last completed one, notifies the phone's quests view, tells the listeners
- * that it is completed and no longer active, and that the next quest of its category is active. Rerolling one tells them too. The
+ * that it is completed and no longer active, and that the next quest of its category is active.
+ * Each order given out counts toward the goal of every active quest whose gold stars it reaches, and
+ * completes the quests whose goal it meets. Rerolling an active quest sets it behind the other quests
+ * of its category, with its count started again, and tells the listeners as completing does. The
  * daily count starts again each day. A category's tier is the number of its completed quests
  * divided by the quests per tier, and the remainder its progress in that tier.
  */
@@ -15,6 +18,10 @@ namespace Pizza
     public class QuestsManager
     {
         private readonly List<PizzaQuest> completedQuests = new List<PizzaQuest>();
+
+        private readonly List<PizzaQuest> rerolledQuests = new List<PizzaQuest>();
+
+        private readonly Dictionary<PizzaQuest, int> progress = new Dictionary<PizzaQuest, int>();
 
         public int CompletedToday { get; private set; }
 
@@ -48,7 +55,40 @@ namespace Pizza
 
         public void RerollQuest(PizzaQuest quest)
         {
+            rerolledQuests.Remove(quest);
+            rerolledQuests.Add(quest);
+            progress.Remove(quest);
             QuestRerolled?.Invoke(quest);
+            QuestDeactivated?.Invoke(quest);
+
+            PizzaQuest next = GetActiveQuest(quest.Category);
+            if (next != null)
+            {
+                QuestActivated?.Invoke(next);
+            }
+        }
+
+        public int GetProgress(PizzaQuest quest)
+        {
+            return progress.TryGetValue(quest, out int count) ? count : 0;
+        }
+
+        public void CountCollectedOrder(PizzaOrder order, OrderSummaryData summary, PizzaBase pizza)
+        {
+            foreach (PizzaQuestCategory category in Game.Configurations.Pizza.Quests.AllQuests.Select(quest => quest.Category).Distinct().ToList())
+            {
+                PizzaQuest quest = GetActiveQuest(category);
+                if (quest == null || quest.Goal <= 0 || summary.GetNumberOfGoldStars() < quest.MinGoldStars)
+                {
+                    continue;
+                }
+
+                progress[quest] = GetProgress(quest) + 1;
+                if (progress[quest] >= quest.Goal)
+                {
+                    CompleteQuest(quest);
+                }
+            }
         }
 
         public void ResetDailyCounter()
@@ -57,11 +97,12 @@ namespace Pizza
         }
 
         /// <summary>
-        /// Null when every quest of the category is completed.
+        /// The first quest of the category not completed, those rerolled last in the order rerolled;
+        /// null when every quest of the category is completed.
         /// </summary>
         public PizzaQuest GetActiveQuest(PizzaQuestCategory category)
         {
-            return QuestsOf(category).FirstOrDefault(quest => !completedQuests.Contains(quest));
+            return QuestsOf(category).Where(quest => !completedQuests.Contains(quest)).OrderBy(rerolledQuests.IndexOf).FirstOrDefault();
         }
 
         public bool IsCategoryCompleted(PizzaQuestCategory category)

@@ -16,10 +16,10 @@ public class PerksTests
 	{
 		PizzaSkillSystem skills = StartPizzaKitchen(sandbox: false);
 
-		Assert.Equal(new[] { 101, 102, 103, 104, 106, 107, 108 }, skills.GetAvailablePerks().Select(p => p.ID));
+		Assert.Equal(new[] { 101, 102, 103, 104, 105, 106, 107, 108 }, skills.GetAvailablePerks().Select(p => p.ID));
 		Assert.True(skills.TryGetPerk(106, out BasicPerk eye));
 		Assert.IsType<PizzaioloEyePizzaPerk>(eye);
-		Assert.False(skills.TryGetPerk(105, out _));
+		Assert.True(skills.TryGetPerk(105, out _));
 		Assert.Equal("PerkIconPizzaioloEyePizzaPerk", skills.GetPerkSprite(eye).name);
 		Assert.True(skills.IsSuperPerk(eye));
 		Assert.False(skills.IsSuperPerk(skills.GetAllPerks().Single(p => p.ID == 102)));

@@ -178,6 +178,14 @@ public class PizzaDayTests
 		PizzaGenerator generator = new PizzaGenerator(Game.Configurations.Pizza.PizzaGenerator);
 		int served = Stat("PIZZA_SERVED_PIZZAS_COUNTER");
 		PizzaOrder order = new PizzaOrder { OrderId = 1, Ingredients = { 7000 } };
+		List<PizzaQuest> quests = Game.Configurations.Pizza.Quests.AllQuests;
+		pizza.QuestsManager.CompleteQuest(quests[0]);
+		Assert.False(Unlocked("PIZZA_QUESTS_Speed"));
+		pizza.QuestsManager.CompleteQuest(quests[1]);
+		Assert.True(Unlocked("PIZZA_QUESTS_Speed"));
+		Assert.False(Unlocked("PIZZA_QUESTS_ALL"));
+		pizza.QuestsManager.CompleteQuest(quests[3]);
+		Assert.True(Unlocked("PIZZA_QUESTS_CHALLENGE_Quality") && Unlocked("PIZZA_CHALLENGE_QUESTS_ALL"));
 		for (int i = 0; i < 10; i++)
 		{
 			PizzaBase pizzaBase = generator.GenerateRawPizza(generator.GenerateDough(3, 1));
@@ -202,14 +210,6 @@ public class PizzaDayTests
 		pizza.OrdersManager.CurrentOrders.Add(order);
 		pizza.OrdersManager.RerollOrder(order, new PizzaOrder());
 		Assert.Equal(rerolls + 1, Stat("PIZZA_REROLL_ORDERS_COUNTER"));
-		List<PizzaQuest> quests = Game.Configurations.Pizza.Quests.AllQuests;
-		pizza.QuestsManager.CompleteQuest(quests[0]);
-		Assert.False(Unlocked("PIZZA_QUESTS_Speed"));
-		pizza.QuestsManager.CompleteQuest(quests[1]);
-		Assert.True(Unlocked("PIZZA_QUESTS_Speed"));
-		Assert.False(Unlocked("PIZZA_QUESTS_ALL"));
-		pizza.QuestsManager.CompleteQuest(quests[3]);
-		Assert.True(Unlocked("PIZZA_QUESTS_CHALLENGE_Quality") && Unlocked("PIZZA_CHALLENGE_QUESTS_ALL"));
 
 		foreach (GPSettingsEntry entry in GamingPlatformManager.Settings.GetEntries(GPSettingsType.Achievements))
 			if (entry.gameKey != "PIZZA_AMELINIUM")

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Collections.Generic;
 using Baking.GUI.PhoneUI;
 using Pizza;
 using Pizza.GUI.PhoneUI;
@@ -33,11 +34,12 @@ public class PizzaPhoneTests
 	private static string Text(Component root, string path) => root.transform.Find(path).GetComponent<AutoLocalizedTextMeshProUGUI>().text;
 
 	/// <summary>
-	/// Opens the phone with its key and the app through its launcher button.
+	/// Opens the phone with its key, unless open, and the app through its launcher button.
 	/// </summary>
 	private static MobileApp OpenApp<T>() where T : MobileApp
 	{
-		Key(KeyCode.V);
+		if (phone.State != PhoneController.PhoneState.FullView)
+			Key(KeyCode.V);
 		phone.Apps.OfType<T>().Single().AppButton.button.onClick.Invoke();
 		Frames(0.05f);
 		return phone.CurrentApp;
@@ -107,5 +109,56 @@ public class PizzaPhoneTests
 		Key(KeyCode.Escape);
 		orders.AppButton.button.onClick.Invoke();
 		Assert.Equal(0, orders.GetNotificationsInApp());
+	}
+
+	/// <summary>
+	/// Gives out a raw pizza for an order as the checkout would (issue 28 joins the checkout).
+	/// </summary>
+	private static void GiveOut(PizzaService pizza)
+	{
+		PizzaGenerator generator = new PizzaGenerator(Game.Configurations.Pizza.PizzaGenerator);
+		pizza.OrdersSummaryManager.CollectOrderSummary(generator.GenerateRawPizza(generator.GenerateDough(3, 1)), new PizzaOrder { OrderId = 3, SauceRecipe = 4 });
+	}
+
+	[Fact]
+	public void OrdersGivenOutCompleteQuestsWhosePerkRewardsUnlockInThePerksAppAndRerollQuests()
+	{
+		PizzaService pizza = Start(sandbox: false);
+		for (int i = 0; i < 4; i++)
+			GiveOut(pizza);
+		Assert.Equal(new[] { 0, 4 }, pizza.QuestsManager.CompletedQuests.Select(quest => quest.Id).OrderBy(id => id));
+		Assert.Equal(15, pizza.PlayerStats.Prestige);
+		MobileApp perks = OpenApp<PerksApp>();
+		List<PerkElement> rows = perks.GetComponentsInChildren<PerkElement>().ToList();
+		Assert.Equal("Order reroll", Text(rows[6], "Name"));
+		Assert.Equal("Every ordered topping scores gold", Text(rows[4], "Description"));
+		Assert.Equal(new[] { false, false, false, false, false, false, false, true }, rows.Select(row => row.selectToggle.interactable));
+		rows[7].selectToggle.isOn = true;
+		Key(KeyCode.Escape);
+		OpenApp<PizzaQuestsApp>();
+		Press("Apps/Quests/Overview/Categories/Quality/Reroll");
+		Assert.Equal(3, pizza.QuestsManager.GetActiveQuest(PizzaQuestCategory.Quality).Id);
+		Assert.True(SkillSystem.TryGetPerkStatic(out RerollQuestPizzaPerk perk) && perk.UsageLeft == 1);
+
+		GiveOut(pizza);
+		GiveOut(pizza);
+		Assert.Contains(pizza.QuestsManager.CompletedQuests, quest => quest.Id == 1);
+		Assert.True(PizzaSkillSystem.Me.IsPerkBought(107));
+	}
+
+	[Fact]
+	public void OrderRerollButtonPutsANewOrderInThePlaceOfTheShownOne()
+	{
+		PizzaService pizza = Start(sandbox: true);
+		OpenApp<PizzaRecipesApp>();
+		phone.GetComponentInChildren<PizzaRecipesView>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
+		Press("Apps/Recipes/Recipe/Order/Place");
+		PizzaOrder placed = pizza.OrdersManager.CurrentOrders.Single();
+		Key(KeyCode.Escape);
+		OpenApp<OrdersApp>();
+		phone.GetComponentInChildren<ActiveOrdersPanel>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
+		Press("Apps/Orders/Details/Reroll");
+		Assert.NotSame(placed, pizza.OrdersManager.CurrentOrders.Single());
+		Assert.Same(pizza.OrdersManager.CurrentOrders.Single(), phone.GetView<OrderDetailsView>().Order);
 	}
 }

@@ -1,6 +1,7 @@
 /*
  * The quests overview's element of one quest category: the category's tier, its progress in the
- * tier, and whether all of its quests are completed.
+ * tier, and whether all of its quests are completed. Its reroll button, while the quest reroll perk
+ * can be used, uses it and rerolls the category's active quest.
  */
 using TMPro;
 using UnityEngine;
@@ -14,6 +15,23 @@ namespace Pizza.GUI.PhoneUI
         [SerializeField] private TMP_Text tierLabel;
         [SerializeField] private Image progressFill;
         [SerializeField] private GameObject completedMark;
+        [SerializeField] private Button rerollButton;
+
+        private void Awake()
+        {
+            rerollButton.onClick.AddListener(RerollQuest);
+        }
+
+        private void RerollQuest()
+        {
+            QuestsManager questsManager = Game.Services.GetService<PizzaService>().QuestsManager;
+            PizzaQuest quest = questsManager.GetActiveQuest(category);
+            if (SkillSystem.TryGetPerkStatic(out RerollQuestPizzaPerk perk) && perk.CanBeUse && quest != null)
+            {
+                perk.Use();
+                questsManager.RerollQuest(quest);
+            }
+        }
 
         public void Refresh(QuestsManager questsManager)
         {
