@@ -100,6 +100,8 @@ public class PizzaMenuTests
 		Assert.Equal(-1, Game.Configurations.Pizza.Orders.GetTemplate(2).OverriddenDoughRecipe);
 		Assert.Contains(order.SauceRecipe, new[] { 4, 6 });
 		Assert.Equal(new[] { 7000 }, order.Ingredients);
+		view.PrepareViewData(Game.Configurations.Pizza.Orders.GetTemplate(3));
+		Assert.Same(Find<Selectable>(view, "Other/Ingredient(Clone)"), Find<Selectable>(view, "Sauce").navigation.selectOnDown);
 		JoystickState.Disconnect(pad);
 	}
 

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using Baking.GUI.PhoneUI;
@@ -160,5 +162,30 @@ public class PizzaPhoneTests
 		Press("Apps/Orders/Details/Reroll");
 		Assert.NotSame(placed, pizza.OrdersManager.CurrentOrders.Single());
 		Assert.Same(pizza.OrdersManager.CurrentOrders.Single(), phone.GetView<OrderDetailsView>().Order);
+	}
+
+	[Fact]
+	public void SandboxPhoneWithAPadPutsAwayTheAppsItLeavesOutAndLogsNoErrors()
+	{
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		try
+		{
+			Start(sandbox: true);
+			Rewired.Joystick pad = Rewired.JoystickState.Connect("Sony DualShock 4", new Guid(Game.Configurations.Common.InputManager.DualShockJoystickGUID));
+			Rewired.JoystickState.SetButton(pad, "Cross", true);
+			Frames(0.1f);
+			Rewired.JoystickState.SetButton(pad, "Cross", false);
+			Frames(0.5f);
+			Assert.True(Game.Input.JoystickControl);
+			Rewired.JoystickState.Disconnect(pad);
+		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		Assert.False(phone.transform.Find("Apps/Quests").gameObject.activeSelf);
+		Assert.Equal("", errors.ToString());
 	}
 }

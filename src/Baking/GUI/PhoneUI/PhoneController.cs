@@ -826,11 +826,12 @@ namespace Baking.GUI.PhoneUI
 
         private void CreateAppButtons()
         {
-            // In either sandbox mode, apps not flagged for the sandbox are removed from apps
-            // itself, so later lookups such as GetApp no longer find them.
+            // In either sandbox mode, apps not flagged for the sandbox are put away and removed from
+            // apps itself, so later lookups such as GetApp no longer find them.
             if (WIUtils.Singleton<GameManager>.Me.GameState.HasFlag(GameState.BakingSandbox) ||
                 WIUtils.Singleton<GameManager>.Me.GameState.HasFlag(GameState.PizzaSandbox))
             {
+                apps.FindAll(value => !value.AppData.shouldBeAvaiableInSandbox).ForEach(value => value.gameObject.SetActive(false));
                 apps.RemoveAll(value => !value.AppData.shouldBeAvaiableInSandbox);
             }
 

@@ -1,6 +1,6 @@
 /*
  * A list of ingredient rows with their amounts, such as a pizza's cheeses or toppings: one pooled
- * row a shown ingredient, the rows left over hidden.
+ * row a shown ingredient, the rows left over hidden; the displayed elements are the rows shown.
  */
 using System;
 using System.Collections.Generic;
@@ -16,22 +16,26 @@ namespace Pizza.GUI.PhoneUI
             [SerializeField] private IngredientPanelSimple elementPrefab;
             [SerializeField] private Transform holder;
 
+            private readonly List<IngredientPanelSimple> pool = new List<IngredientPanelSimple>();
+
             public List<IngredientPanelSimple> DisplayedElements { get; } = new List<IngredientPanelSimple>();
 
             public void Show(List<IngredientPanelSimple.IngredientUIData> data)
             {
-                while (DisplayedElements.Count < data.Count)
+                while (pool.Count < data.Count)
                 {
-                    DisplayedElements.Add(UnityEngine.Object.Instantiate(elementPrefab, holder));
+                    pool.Add(UnityEngine.Object.Instantiate(elementPrefab, holder));
                 }
 
-                for (int i = 0; i < DisplayedElements.Count; i++)
+                DisplayedElements.Clear();
+                for (int i = 0; i < pool.Count; i++)
                 {
-                    DisplayedElements[i].gameObject.SetActive(i < data.Count);
+                    pool[i].gameObject.SetActive(i < data.Count);
 
                     if (i < data.Count)
                     {
-                        DisplayedElements[i].SetData(data[i]);
+                        pool[i].SetData(data[i]);
+                        DisplayedElements.Add(pool[i]);
                     }
                 }
             }

@@ -17,7 +17,7 @@ namespace Pizza.GUI.PhoneUI
 
             if (Game.Input.JoystickControl)
             {
-                CurrentView.ShowHintsForGamepad(false, false);
+                CurrentView?.ShowHintsForGamepad(false, false);
             }
         }
     }

@@ -14,7 +14,7 @@ namespace Pizza.GUI.PhoneUI
 
             if (Game.Input.JoystickControl)
             {
-                CurrentView.ShowHintsForGamepad(false, false);
+                CurrentView?.ShowHintsForGamepad(false, false);
             }
         }
     }
