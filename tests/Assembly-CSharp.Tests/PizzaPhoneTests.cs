@@ -62,6 +62,9 @@ public class PizzaPhoneTests
 		Assert.Equal("pizza_dough_classic", Text(app.CurrentView, "Name"));
 		Key(KeyCode.Space);
 		Assert.Equal(3, (phone.PinnedElement as PizzaRecipeBase)?.ID);
+		Key(KeyCode.V);
+		Assert.True(phone.State == PhoneController.PhoneState.OnlyTopBar && app.GetComponent<Animator>().GetBool("Pinned"));
+		Assert.Same(phone.PinnedElement, (app.CurrentView as RecipeDetailsView)?.Recipe);
 		Press("Apps/Recipes/Details/Back");
 		Press("Apps/Recipes/Recipe/Order/Place");
 		Assert.Equal(3, pizza.OrdersManager.CurrentOrders.Single().OrderId);
