@@ -1,7 +1,7 @@
 /*
  * The pizza orders open in the kitchen. Rerolling an order puts another order in its place and
- * tells the listeners which order was replaced by which. Starting an order from a template adds it
- * and tells the listeners.
+ * tells the listeners which order was replaced by which. Starting an order from a template adds it,
+ * notifies the phone's orders view and tells the listeners.
  */
 using System;
 using System.Collections.Generic;
@@ -17,9 +17,19 @@ namespace Pizza
         /// <summary>
         /// Makes an order of the template at its set size: its ingredients, or for each category
         /// mask one known ingredient of that category drawn at random; its dough and sauce the ones
-        /// set on the template, else one of its acceptable known recipes drawn at random.
+        /// set on the template, else one of its acceptable known recipes drawn at random. What was set on
+        /// the template was for this order only and is cleared.
         /// </summary>
         public PizzaOrder StartOrder(PizzaOrderTemplate template, List<int> knownDoughRecipes, List<int> knownSauceRecipes, List<int> knownIngredients, bool isCustomMenuOrder)
+        {
+            PizzaOrder order = CreateOrder(template, knownDoughRecipes, knownSauceRecipes, knownIngredients);
+            CurrentOrders.Add(order);
+            Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.OrdersView>();
+            OrderStarted?.Invoke(order, isCustomMenuOrder);
+            return order;
+        }
+
+        public PizzaOrder CreateOrder(PizzaOrderTemplate template, List<int> knownDoughRecipes, List<int> knownSauceRecipes, List<int> knownIngredients)
         {
             PizzaOrder order = new PizzaOrder { OrderId = template.OrderID, Size = template.Size };
             order.Ingredients.AddRange(template.IngredientsIDs);
@@ -36,8 +46,9 @@ namespace Pizza
 
             order.DoughRecipe = template.OverriddenDoughRecipe >= 0 ? template.OverriddenDoughRecipe : Draw(template.AcceptableDoughRecipes, knownDoughRecipes);
             order.SauceRecipe = template.OverriddenSauceRecipe >= 0 ? template.OverriddenSauceRecipe : Draw(template.AcceptableSauceRecipes, knownSauceRecipes);
-            CurrentOrders.Add(order);
-            OrderStarted?.Invoke(order, isCustomMenuOrder);
+            template.OverridePizzaSize(PizzaSize.Small);
+            template.OverridePizzaDoughRecipe(-1);
+            template.OverridePizzaSauceRecipe(-1);
             return order;
         }
 

@@ -37,7 +37,7 @@ public class PizzaMenuTests
 	private static PizzaRecipeDetailsView Details(int template)
 	{
 		PizzaRecipeDetailsView view = phone.GetView<PizzaRecipeDetailsView>();
-		phone.GetApp<OrdersApp>().Show();
+		phone.GetApp<PizzaRecipesApp>().Show();
 		view.PrepareViewData(Game.Configurations.Pizza.Orders.GetTemplate(template));
 		view.Show(true);
 		EngineLoop.RunFrames(2, 0.02f);
@@ -63,7 +63,7 @@ public class PizzaMenuTests
 		Assert.Equal(new[] { "dlc_pizza_random_cheese " }, Rows(view, "Cheese"));
 		Assert.Equal(new[] { "dlc_pizza_random_vegetables " }, Rows(view, "Other"));
 		Press(view, "Exit");
-		Assert.IsType<OrdersView>(view.App.CurrentView);
+		Assert.IsType<PizzaRecipesView>(view.App.CurrentView);
 	}
 
 	[Fact]
@@ -81,6 +81,7 @@ public class PizzaMenuTests
 		Assert.Same(Find<Selectable>(view, "Cheese/Ingredient(Clone)"), Find<Selectable>(view, "Sauce").navigation.selectOnDown);
 		Assert.False(Find<Button>(view, "Order/Smaller").interactable);
 		Press(view, "Order/Larger");
+		Press(view, "Order/Larger");
 		Assert.Equal("pizza_size_Large", Text(view, "Order/Size"));
 		Assert.Equal(new[] { "Tomato 60g" }, Rows(view, "Other"));
 		Assert.False(Find<Button>(view, "Order/Larger").interactable);
@@ -96,8 +97,11 @@ public class PizzaMenuTests
 		Press(view, "Order/Place");
 		PizzaOrder order = pizza.OrdersManager.CurrentOrders.Last();
 		Assert.Equal((2, 5, PizzaSize.Large), (order.OrderId, order.DoughRecipe, order.Size));
+		Assert.Equal(-1, Game.Configurations.Pizza.Orders.GetTemplate(2).OverriddenDoughRecipe);
 		Assert.Contains(order.SauceRecipe, new[] { 4, 6 });
 		Assert.Equal(new[] { 7000 }, order.Ingredients);
+		view.PrepareViewData(Game.Configurations.Pizza.Orders.GetTemplate(3));
+		Assert.Same(Find<Selectable>(view, "Other/Ingredient(Clone)"), Find<Selectable>(view, "Sauce").navigation.selectOnDown);
 		JoystickState.Disconnect(pad);
 	}
 
@@ -105,7 +109,7 @@ public class PizzaMenuTests
 	public void FiltersListIngredientsSortedByNameSearchAndApplyTheirSlicedProducts()
 	{
 		StartPizza();
-		phone.GetApp<OrdersApp>().Show();
+		phone.GetApp<PizzaRecipesApp>().Show();
 		PizzaFiltersView view = phone.GetView<PizzaFiltersView>();
 		List<PizzaFilters.PizzaFilter> applied = new List<PizzaFilters.PizzaFilter>();
 		view.Filters.OnFiltersSelected += applied.Add;
@@ -127,11 +131,11 @@ public class PizzaMenuTests
 		vegetables.Cast<Transform>().Skip(1).ToList().ForEach(row => row.GetComponent<Toggle>().isOn = true);
 		Press(view, "Apply");
 		Assert.Equal(new[] { 7000, 7001 }, applied.Single().IngredientIDs.OrderBy(id => id));
-		Assert.IsType<OrdersView>(view.App.CurrentView);
+		Assert.IsType<PizzaRecipesView>(view.App.CurrentView);
 
 		view.Show(true);
 		Press(view, "Back");
-		Assert.IsType<OrdersView>(view.App.CurrentView);
+		Assert.IsType<PizzaRecipesView>(view.App.CurrentView);
 	}
 
 	[Fact]
@@ -161,9 +165,7 @@ public class PizzaMenuTests
 	public void EndOfDayOpensTheCustomMenuOfAcceptableRecipesAndClosingStoresTheSelectionAsTheMenu()
 	{
 		PizzaService pizza = StartPizza();
-		PizzaProductsManager.Me.UnlockProducts(new List<int> { 7000, 7100, 7101 });
-		pizza.CustomMenuService.IsMenuEnabled = true;
-		pizza.CustomMenuService.MenuItemsManager.IsRecipeThresholdReached = true;
+		PizzaProductsManager.Me.UnlockProducts(new List<int> { 7000, 7001, 7100, 7101 });
 		pizza.CustomMenuService.MenuItemsManager.SetMenu(new List<int> { 3 });
 		PizzaUI.Me.CustomMenu.SelectedRecipes.Clear();
 		pizza.PizzaDayFlow.EndDay();
@@ -177,17 +179,12 @@ public class PizzaMenuTests
 		GUIPizzaCustomMenuRecipeButton[] Buttons(string list) => menu.transform.Find("Menu/" + list).GetComponentsInChildren<GUIPizzaCustomMenuRecipeButton>();
 		string[] Names(string list) => Buttons(list).Select(button => Text(button, "Name")).ToArray();
 		Assert.Equal(new[] { "Tomato pizza" }, Names("Selected"));
-		Assert.Equal(new string[0], Names("Available"));
+		Assert.Equal(new[] { "pizza_order_chef", "Vegetable pizza" }, Names("Available"));
 		Assert.Equal("1/2", Find<TextMeshProUGUI>(menu, "Menu/Count").text);
 		Assert.False(Find<Button>(menu, "Menu/Finalize").interactable);
 		int promoted = pizza.CustomMenuService.MenuItemsManager.PromotedProductID;
 		Assert.Equal(Localization.Get("product_" + promoted), Find<TextMeshProUGUI>(menu, "Menu/Promoted").text);
 
-		PizzaProductsManager.Me.UnlockProducts(new List<int> { 7001 });
-		menu.CloseWindow();
-		menu.OpenWindow(null);
-		EngineLoop.RunFrames(2, 0.02f);
-		Assert.Equal(new[] { "pizza_order_chef", "Vegetable pizza" }, Names("Available"));
 		List<int> alternatives = Game.Configurations.Pizza.SlicedProducts.SlicedProducts.Find(p => p.ProductID == pizza.CustomMenuService.MenuItemsManager.PromotedProductID).SlicedProductData.Select(d => d.ProductID).ToList();
 		Assert.All(Buttons("Available"), button => Assert.Equal(button.OrderTemplate.IngredientsIDs.Any(alternatives.Contains), button.transform.Find("Promoted").gameObject.activeSelf));
 		Press(menu, "Menu/SortDescending");
