@@ -1,6 +1,6 @@
 /*
  * The service of the classic kitchen modes: career, sandbox, cooking school and the event modes,
- * with their daily quests.
+ * with their daily quests. Its clock is saved while it is initialized.
  */
 public class ClassicGameService : GameService
 {
@@ -18,4 +18,14 @@ public class ClassicGameService : GameService
     public override DayFlowManager DayFlow => dayFlow;
 
     public override TimeManager Time => StandardTime;
+
+    protected override void OnInitialize()
+    {
+        Game.SaveLoadManager.RegisterToSave(StandardTime);
+    }
+
+    protected override void OnDeinitialize()
+    {
+        Game.SaveLoadManager.UnregisterFromSave(StandardTime);
+    }
 }

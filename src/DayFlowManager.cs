@@ -1,8 +1,8 @@
 /*
- * Runs a game day: PrepareDay readies the service's time for the next day, StartDay starts it and
- * EndDay stops it. A started day gives the perks used a number of times a day their uses back.
- * Listeners are told when a day starts and ends. The end-of-day steps of the kitchen's objects are
- * hooks for the day flows that run an end-of-day sequence; the base kitchen has none to process.
+ * Runs a game day: PrepareDay readies the service's time for the next day, not started yet,
+ * StartDay starts it and EndDay stops it. A started day gives the perks used a number of times a
+ * day their uses back. Listeners are told when a day starts and ends. The end-of-day steps of the
+ * kitchen's objects are hooks for the day flows that run an end-of-day sequence; the base kitchen has none to process.
  */
 using System;
 using System.Collections;
@@ -21,6 +21,7 @@ public class DayFlowManager
 
     public virtual void PrepareDay()
     {
+        IsDayStarted = false;
         Game.CurrentGameService.Time.PrepareNextDay();
     }
 

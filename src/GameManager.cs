@@ -1174,6 +1174,17 @@ public class GameManager : Singleton<GameManager>, ISaveable
     }
 
     /// <summary>
+    /// The quicksave key saves the game while a kitchen is in play.
+    /// </summary>
+    private void Update()
+    {
+        if (DuringGame && Game.Input.Quicksave.GetButtonDown())
+        {
+            Game.SaveLoadManager.QuickSave();
+        }
+    }
+
+    /// <summary>
     /// Leaves the kitchen and loads the main menu scene. Bundles for the old content are released
     /// and the content list is emptied, so LoadScene loads only the menu scene's own bundles.
     /// onComplete runs after the menu is loaded and the loading screen is hidden.

@@ -1,7 +1,7 @@
 /*
  * The player's cash, fame, fame level and experience level, kept across scene loads, with the day
  * number, the dishes served, what was earned today: cash by type, fame and cooking points, and the
- * milestones achieved.
+ * milestones achieved. Cash, fame, the levels and the day number are saved.
  */
 using System.Collections.Generic;
 using System;
@@ -9,8 +9,12 @@ using LanleTix;
 using Recipes;
 using UnityEngine;
 
-public class PlayerStats : Singleton<PlayerStats>
+public class PlayerStats : Singleton<PlayerStats>, ISaveable
 {
+    public bool SaveInDefaultSave => false;
+
+    public int SavePriority => 0;
+
     public float LastExpenseTime { get; private set; } = float.MinValue;
 
     public enum CashType
@@ -40,6 +44,34 @@ public class PlayerStats : Singleton<PlayerStats>
     public event Action<int> FameLevelChanged;
     public event Action<float> OnFameChange;
     public event Action OnCashChanged;
+
+    protected override void Init()
+    {
+        Game.SaveLoadManager.RegisterToSave(this);
+    }
+
+    public ISavePack SaveYourself()
+    {
+        return new PlayerStatsSave { cash = Cash, fame = fame, fameLevel = fameLevel, expLevel = expLevel, dayNum = DayNum };
+    }
+
+    public class PlayerStatsSave : ISavePack
+    {
+        public float cash;
+        public int fame;
+        public int fameLevel;
+        public int expLevel;
+        public int dayNum;
+
+        public void AfterLoad()
+        {
+            Me.fame = fame;
+            Me.fameLevel = fameLevel;
+            Me.expLevel = expLevel;
+            Me.DayNum = dayNum;
+            Me.ForceSetCash(cash);
+        }
+    }
 
     public void ForceSetCash(float cash)
     {

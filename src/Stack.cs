@@ -3,7 +3,7 @@
  * takes back an empty matching container. Returned containers are counted in countOfPutoff, and
  * later buys use that count up first, creating containers with saveInGame set to false. The stack
  * also shows hover info and sends tutorial input checks while hovered. It saves its countOfPutoff
- * keyed by idToCreate.
+ * keyed by idToCreate, registered with the save manager while it exists.
  */
 using DarkTonic.MasterAudio;
 using System;
@@ -13,8 +13,12 @@ using System.Linq;
 using UnityEngine;
 using LanleTix;
 
-public class Stack : SpawnPoint, ICost
+public class Stack : SpawnPoint, ICost, ISaveable
 {
+  public bool SaveInDefaultSave => true;
+
+  public int SavePriority => 0;
+
   public int idToCreate;
   /// <summary>
   /// Number of containers returned to this stack and not yet taken again.
@@ -40,6 +44,17 @@ public class Stack : SpawnPoint, ICost
   /// Static, so one listener hears buys from every stack.
   /// </summary>
   public static event System.Action<Clickable> OnBuy;
+
+  public override void Awake()
+  {
+    base.Awake();
+    Game.SaveLoadManager.RegisterToSave(this);
+  }
+
+  void OnDestroy()
+  {
+    Game.SaveLoadManager.UnregisterFromSave(this);
+  }
 
   public override void OnLeftClick()
   {

@@ -1,6 +1,6 @@
 /*
  * The saved state of a date-and-time clock; each clock saves its own kind. Applying a loaded save
- * hands it to the current service's clock.
+ * hands it to the current service's clock, which then runs on from the saved time.
  */
 using System;
 
@@ -9,6 +9,8 @@ public class TimeManagerSave : ISavePack
 {
     public void AfterLoad()
     {
-        (Game.CurrentGameService?.Time as DateTimeTimeManager)?.ApplySaveData(this);
+        DateTimeTimeManager time = Game.CurrentGameService?.Time as DateTimeTimeManager;
+        time?.ApplySaveData(this);
+        time?.StartDay();
     }
 }

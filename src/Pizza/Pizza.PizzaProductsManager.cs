@@ -2,8 +2,8 @@
  * Keeps the list of unlocked product ids and a second list of ids that were unlocked but are not
  * usable yet. The second list is cleared whenever a day starts, so most products unlocked during a
  * day become usable the next day. Unlocking an id also unlocks its connected products and any
- * sliced variants, and turns on their scene objects. The day-start hook is attached only after the
- * first scene load finishes. Only the not-usable list is written into this manager's save pack.
+ * sliced variants, and turns on their scene objects. The day-start hook is attached when the
+ * manager starts with its pizza service. Both lists are written into this manager's save pack.
  */
 using System;
 using System.Collections.Generic;
@@ -20,7 +20,7 @@ namespace Pizza {
 		public int SavePriority => 0;
 
 		/// <summary>
-		/// The pack holds a reference to the live not-usable list; it does not copy it.
+		/// The pack holds a reference to the live lists; it does not copy them.
 		/// </summary>
 		public ISavePack SaveYourself() => new PizzaProductsManagerSave().Set(this);
 
@@ -33,8 +33,7 @@ namespace Pizza {
 
 		protected override void Init() {
 			base.Init();
-			// The hook runs once; it unsubscribes itself and then subscribes to DayStarted.
-			Singleton<GameManager>.Me.OnLoadSceneComplete += Me_OnLoadSceneComplete;
+			Game.CurrentPizzaGameService.DayFlow.DayStarted += Me_DayStarted;
 			Game.SaveLoadManager.RegisterToSave(this);
 		}
 
@@ -42,11 +41,6 @@ namespace Pizza {
 			base.OnSingletonDestroy();
 			Game.Services.GetService<PizzaService>().DayFlow.DayStarted -= Me_DayStarted;
 			Game.SaveLoadManager.UnregisterFromSave(this);
-		}
-
-		void Me_OnLoadSceneComplete() {
-			Singleton<GameManager>.Me.OnLoadSceneComplete -= Me_OnLoadSceneComplete;
-			Game.CurrentPizzaGameService.DayFlow.DayStarted += Me_DayStarted;
 		}
 
 		void Me_DayStarted() {
@@ -169,19 +163,21 @@ namespace Pizza {
 		}
 
 		/// <summary>
-		/// The loaded list replaces the field itself, so later changes affect the save pack's list
-		/// as well.
+		/// The loaded lists replace the fields themselves, so later changes affect the save pack's
+		/// lists as well.
 		/// </summary>
-		void SetFromSave(List<int> unlockedButNotUsableProducts) {
+		void SetFromSave(List<int> unlockedProducts, List<int> unlockedButNotUsableProducts) {
+			this.unlockedProducts = unlockedProducts;
 			this.unlockedButNotUsableProducts = unlockedButNotUsableProducts;
 		}
 
 		public class PizzaProductsManagerSave : ISavePack {
+			public List<int> unlockedProducts = new List<int>();
 			public List<int> unlockedButNotUsableProducts = new List<int>();
 
 			public void AfterLoad() {
 				if (PizzaProductsManager.Me != null) {
-					PizzaProductsManager.Me.SetFromSave(unlockedButNotUsableProducts);
+					PizzaProductsManager.Me.SetFromSave(unlockedProducts, unlockedButNotUsableProducts);
 				}
 			}
 
@@ -201,6 +197,7 @@ namespace Pizza {
 			}
 
 			public ISavePack Set(PizzaProductsManager questManager) {
+				unlockedProducts = questManager.unlockedProducts;
 				unlockedButNotUsableProducts = questManager.unlockedButNotUsableProducts;
 				return this;
 			}

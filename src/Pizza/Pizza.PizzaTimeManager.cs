@@ -40,9 +40,9 @@ namespace Pizza {
 			if (timeManagerSave is PizzaTimeManagerSaveData pizzaTimeManagerSavedData) {
 				elapsedTimeSinceDayStart = pizzaTimeManagerSavedData.elapsedTime;
 				CurrentDay = pizzaTimeManagerSavedData.dayCounter;
-				// Game time is moved forward by the saved real seconds times the acceleration; for
-				// example, 30 s at 20 gives 600 s, which is 10 game minutes.
-				CurrentDateTime = CurrentDateTime.AddSeconds(elapsedTimeSinceDayStart * timeAcceleration);
+				// Game time is the day's noon moved forward by the saved real seconds times the
+				// acceleration; for example, 30 s at 20 gives 600 s, which is 12:10.
+				CurrentDateTime = DateTime.Today.AddHours(12).AddSeconds(elapsedTimeSinceDayStart * timeAcceleration);
 				UpdateEvents(CurrentDateTime.TimeOfDay);
 				
 				// The phase is applied through ApplySavePhase, so no phase-changed event fires on

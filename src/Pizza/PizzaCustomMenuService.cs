@@ -1,11 +1,17 @@
 /*
  * The pizzeria's custom menu: whether it is switched on, whether it has been introduced to the
- * player, and its items.
+ * player, and its items, all of which are saved.
  */
+using System.Collections.Generic;
+
 namespace Pizza
 {
-    public class PizzaCustomMenuService
+    public class PizzaCustomMenuService : ISaveable
     {
+        public bool SaveInDefaultSave => false;
+
+        public int SavePriority => 0;
+
         public bool IsMenuEnabled { get; set; }
 
         public bool WasAlreadyIntroduced { get; set; }
@@ -20,6 +26,40 @@ namespace Pizza
         public void SetWasAlreadyIntroduced(bool introduced)
         {
             WasAlreadyIntroduced = introduced;
+        }
+
+        public ISavePack SaveYourself()
+        {
+            return new PizzaCustomMenuServiceSave
+            {
+                isMenuEnabled = IsMenuEnabled,
+                wasAlreadyIntroduced = WasAlreadyIntroduced,
+                isRecipeThresholdReached = MenuItemsManager.IsRecipeThresholdReached,
+                isPickingMenuFinished = MenuItemsManager.IsPickingMenuFinished,
+                menu = MenuItemsManager.Menu,
+                promotedProductID = MenuItemsManager.PromotedProductID
+            };
+        }
+
+        public class PizzaCustomMenuServiceSave : ISavePack
+        {
+            public bool isMenuEnabled;
+            public bool wasAlreadyIntroduced;
+            public bool isRecipeThresholdReached;
+            public bool isPickingMenuFinished;
+            public List<int> menu = new List<int>();
+            public int promotedProductID = -1;
+
+            public void AfterLoad()
+            {
+                PizzaCustomMenuService service = Game.CurrentPizzaGameService.CustomMenuService;
+                service.IsMenuEnabled = isMenuEnabled;
+                service.WasAlreadyIntroduced = wasAlreadyIntroduced;
+                service.MenuItemsManager.IsRecipeThresholdReached = isRecipeThresholdReached;
+                service.MenuItemsManager.SetIsPickingMenuFinished(isPickingMenuFinished);
+                service.MenuItemsManager.SetMenu(menu);
+                service.MenuItemsManager.PromotedProductID = promotedProductID;
+            }
         }
     }
 }

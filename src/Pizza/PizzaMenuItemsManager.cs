@@ -18,7 +18,7 @@ namespace Pizza
         /// </summary>
         public List<int> Menu { get; private set; } = new List<int>();
 
-        public int PromotedProductID { get; private set; } = -1;
+        public int PromotedProductID { get; set; } = -1;
 
         public void SetIsPickingMenuFinished(bool finished)
         {

@@ -1,14 +1,18 @@
 /*
  * The player's pizza stats: the orders collected today, counted from the orders summary and
  * started again each day, and the prestige earned by the rewards of completed quests, which sets
- * the player's tier.
+ * the player's tier. Both are saved.
  */
 using System;
 
 namespace Pizza
 {
-    public class PizzaPlayerStats
+    public class PizzaPlayerStats : ISaveable
     {
+        public bool SaveInDefaultSave => false;
+
+        public int SavePriority => 0;
+
         public int DailyCollectedOrders { get; private set; }
 
         public int Prestige { get; private set; }
@@ -33,6 +37,25 @@ namespace Pizza
         {
             int prestigePerTier = Game.Configurations.Pizza.Constants.PizzaOrdersConstants.PrestigePerTier;
             return prestigePerTier > 0 ? Prestige / prestigePerTier : 0;
+        }
+
+        public ISavePack SaveYourself()
+        {
+            return new PizzaPlayerStatsSave { dailyCollectedOrders = DailyCollectedOrders, prestige = Prestige };
+        }
+
+        public class PizzaPlayerStatsSave : ISavePack
+        {
+            public int dailyCollectedOrders;
+            public int prestige;
+
+            public void AfterLoad()
+            {
+                PizzaPlayerStats stats = Game.CurrentPizzaGameService.PlayerStats;
+                stats.DailyCollectedOrders = dailyCollectedOrders;
+                stats.Prestige = prestige;
+                stats.PrestigeChanged?.Invoke(prestige);
+            }
         }
 
         public void ResetDaily()

@@ -1,8 +1,8 @@
 /*
  * The service of the pizza kitchen modes. When a pizza kitchen starts it creates its day flow,
  * time, orders, quests, orders summary, player stats, custom menu and achievements, registers what
- * is saved and joins the achievements, daily stats and quest rewards to the events they follow; leaving the
- * kitchen undoes that.
+ * is saved (the time, quests, player stats and custom menu here) and joins the achievements,
+ * daily stats and quest rewards to the events they follow; leaving the kitchen undoes that.
  */
 namespace Pizza
 {
@@ -42,6 +42,9 @@ namespace Pizza
             Achievements = new PizzaAchievementsManager();
 
             Game.SaveLoadManager.RegisterToSave(PizzaTime);
+            Game.SaveLoadManager.RegisterToSave(QuestsManager);
+            Game.SaveLoadManager.RegisterToSave(PlayerStats);
+            Game.SaveLoadManager.RegisterToSave(CustomMenuService);
             OrdersSummaryManager.Initialize();
             OrdersSummaryManager.OnCollectOrder += PlayerStats.CountCollectedOrder;
             QuestsManager.QuestCompleted += PlayerStats.CollectQuestReward;
@@ -55,6 +58,9 @@ namespace Pizza
             OrdersSummaryManager.OnCollectOrder -= PlayerStats.CountCollectedOrder;
             OrdersSummaryManager.Deinitialize();
             Game.SaveLoadManager.UnregisterFromSave(PizzaTime);
+            Game.SaveLoadManager.UnregisterFromSave(QuestsManager);
+            Game.SaveLoadManager.UnregisterFromSave(PlayerStats);
+            Game.SaveLoadManager.UnregisterFromSave(CustomMenuService);
         }
     }
 }

@@ -4,7 +4,8 @@
  * remembers it as the last completed one, notifies the phone's quests view, tells the listeners
  * that it is completed and no longer active, and that the next quest of its category is active. Rerolling one tells them too. The
  * daily count starts again each day. A category's tier is the number of its completed quests
- * divided by the quests per tier, and the remainder its progress in that tier.
+ * divided by the quests per tier, and the remainder its progress in that tier. The completed
+ * quests and the day's count are saved.
  */
 using System;
 using System.Collections.Generic;
@@ -12,8 +13,12 @@ using System.Linq;
 
 namespace Pizza
 {
-    public class QuestsManager
+    public class QuestsManager : ISaveable
     {
+        public bool SaveInDefaultSave => false;
+
+        public int SavePriority => 0;
+
         private readonly List<PizzaQuest> completedQuests = new List<PizzaQuest>();
 
         public int CompletedToday { get; private set; }
@@ -82,6 +87,26 @@ namespace Pizza
         public int GetQuestCategoryProgressInTier(PizzaQuestCategory category)
         {
             return CompletedIn(category) % Game.Configurations.Pizza.Quests.Constants.GetCompletedQuestsPerTier(category);
+        }
+
+        public ISavePack SaveYourself()
+        {
+            return new QuestsManagerSave { completedQuestIds = completedQuests.Select(quest => quest.Id).ToList(), completedToday = CompletedToday };
+        }
+
+        public class QuestsManagerSave : ISavePack
+        {
+            public List<int> completedQuestIds = new List<int>();
+            public int completedToday;
+
+            public void AfterLoad()
+            {
+                QuestsManager manager = Game.CurrentPizzaGameService.QuestsManager;
+                manager.completedQuests.Clear();
+                manager.completedQuests.AddRange(completedQuestIds.Select(id => Game.Configurations.Pizza.Quests.AllQuests.First(quest => quest.Id == id)));
+                manager.LastCompletedQuest = manager.completedQuests.LastOrDefault();
+                manager.CompletedToday = completedToday;
+            }
         }
 
         private IEnumerable<PizzaQuest> QuestsOf(PizzaQuestCategory category)

@@ -1,0 +1,88 @@
+/*
+ * Saves made through the game's own save calls, continued after a restart as the main menu's
+ * continue does: the game started again in the same persistent folder and the save loaded.
+ */
+using System;
+using CS.GUI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SaveContinueTests
+{
+	internal static void Continue(Action<Scene> sceneObjects = null)
+	{
+		TestGame.Boot();
+		UnityEngine.Events.UnityAction<Scene, LoadSceneMode> placed = (scene, mode) => { if (scene.name != "SceneLoadingHelper") sceneObjects?.Invoke(scene); };
+		SceneManager.sceneLoaded += placed;
+		GameManager.Me.LoadGame(Game.SaveLoadManager.SavePath, false);
+		TestGame.RunUntil(() => GameManager.DuringGame);
+		SceneManager.sceneLoaded -= placed;
+	}
+
+	internal static void QuickSaveKey()
+	{
+		InputState.SetKey(KeyCode.F5, true);
+		EngineLoop.Step(0.02f);
+		InputState.SetKey(KeyCode.F5, false);
+		EngineLoop.Step(0.02f);
+	}
+
+	private static Stack PlateStack()
+	{
+		Stack stack = TestGame.Place<Stack>("PlateStack", new Vector3(0f, 0f, 1.5f));
+		JsonUtility.FromJsonOverwrite("{\"type\": \"Container\", \"idToCreate\": 1}", stack);
+		return stack;
+	}
+
+	[Fact]
+	public void CareerKeepsCashFameStacksAndTheDeclinedTimeLimit()
+	{
+		TestGame.Start();
+		GameManager.Me.StartBaseCareer("classic", levelStart: 2);
+		TestGame.RunUntil(() => GameManager.DuringGame);
+		EngineLoop.Step(0.02f);
+		Stack stack = PlateStack();
+		KitchenObjectsTests.Click(stack.transform.position);
+		KitchenObjectsTests.Click(stack.transform.position);
+		int fame = PlayerStats.Me.fame;
+		Assert.Equal(1, stack.countOfPutoff);
+		Assert.NotEqual(0, fame);
+		QuickSaveKey();
+
+		Continue(_ => stack = PlateStack());
+		Assert.Equal((fame, 2), (PlayerStats.Me.fame, PlayerStats.Me.fameLevel));
+		Assert.Equal(1, stack.countOfPutoff);
+		Assert.False(Game.CurrentClassicGameService.StandardTime.IsRecipeTimeConstrained);
+		Assert.Null(Game.UIFacade.GetComponentInChildren<GUITimeConstraintSelection>(true));
+		Assert.False(Game.UIFacade.PauseMenuBlocked);
+		Assert.True(SkillSystem.TryGetSkillStatic(out LongerRecipeTime skill) && skill.IsDisabled);
+		SkillSystem.TryGetPerkStatic(out TimeEnhancerPerk perk);
+		perk.Unlock();
+		Assert.False(perk.IsUnlock);
+	}
+
+	[Fact]
+	public void CookingSchoolKeepsItsCash()
+	{
+		TestGame.Start();
+		GameManager.Me.StartCookSchool("classic");
+		TestGame.RunUntil(() => GameManager.DuringGame);
+		QuickSaveKey();
+
+		Continue();
+		Assert.Equal((GameState.CookingSchool, 750f), (GameManager.Me.GameState, PlayerStats.Me.Cash));
+	}
+
+	[Fact]
+	public void ACareerStartedAfterAnotherHasNotStartedItsDayYet()
+	{
+		TestGame.Career();
+		EngineLoop.Step(0.02f);
+		Assert.True(Game.CurrentGameService.DayFlow.IsDayStarted);
+		GameManager.Me.StartBaseCareer("classic", tutorial: true);
+		TestGame.RunUntil(() => GameManager.DuringGame);
+		EngineLoop.Step(0.02f);
+		Assert.False(Game.CurrentGameService.DayFlow.IsDayStarted);
+	}
+}
