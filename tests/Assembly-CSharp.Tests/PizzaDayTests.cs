@@ -105,13 +105,15 @@ public class PizzaDayTests
 		KitchenObjectsTests.Click(clock);
 		Assert.False(window.activeSelf);
 
-		int phaseEvents = 0;
-		pizza.PizzaDayFlow.OnPhaseChanged += _ => phaseEvents++;
-		Game.SaveLoadManager.Load(Game.SaveLoadManager.SavePath, false).ApplyLoad();
+		SaveContinueTests.Continue();
+		pizza = Game.CurrentPizzaGameService;
+		time = pizza.PizzaTime;
 		Assert.Equal(PizzaDayPhase.PizzaTime, pizza.PizzaDayFlow.Phase);
 		Assert.Equal(1, time.CurrentDay);
 		Assert.Equal(270f, time.SecondsTillEndOfPizzaPhase, 1);
-		Assert.Equal(0, phaseEvents);
+		Assert.Equal(DateTime.Today.AddHours(12).AddMinutes(10), time.CurrentDateTime, TimeSpan.FromSeconds(20));
+		EngineLoop.RunFrames(270, 1f);
+		Assert.Equal(PizzaDayPhase.FreeTime, pizza.PizzaDayFlow.Phase);
 	}
 
 	[Fact]
@@ -120,6 +122,7 @@ public class PizzaDayTests
 		StartPizza();
 		PizzaProductsManager products = PizzaProductsManager.Me;
 		Assert.False(Kitchen("Products/Product7002").activeSelf);
+		Assert.True(products.IsProductUnlockedAndUsable(7000) && products.IsProductUnlockedAndUsable(7100));
 
 		products.UnlockProduct(7001);
 		Assert.True(products.IsProductUnlocked(7003) && products.IsProductUnlocked(7002));
@@ -134,8 +137,12 @@ public class PizzaDayTests
 		Press("DaySummary/Window/Continue");
 		TestGame.RunUntil(() => !Game.CurrentPizzaGameService.PizzaDayFlow.DuringNextDayCoroutine);
 		Assert.True(products.IsProductUnlockedAndUsable(7001));
-		Game.SaveLoadManager.Load(saved, false).ApplyLoad();
+		System.IO.File.Copy(saved, Game.SaveLoadManager.SavePath, true);
+		SaveContinueTests.Continue();
+		products = PizzaProductsManager.Me;
+		Assert.True(products.IsProductUnlocked(7001) && Kitchen("Products/Product7002").activeSelf);
 		Assert.False(products.IsProductUnlockedAndUsable(7001));
+		Assert.True(products.IsProductUnlockedAndUsable(7000) && products.IsProductUnlockedAndUsable(7100));
 	}
 
 	[Fact]

@@ -269,9 +269,9 @@ public class PizzaOrdersTests
 		TestGame.RunUntil(() => !pizza.PizzaDayFlow.DuringNextDayCoroutine);
 		summaries.CollectOrderSummary(Pizza(), Order(2));
 		Assert.Equal(2, summaries.GetHistory().Last().Day);
-		Game.SaveLoadManager.QuickSave();
-		summaries.OverrideHistory(new System.Collections.Generic.List<OrderSummaryData>());
-		Game.SaveLoadManager.Load(Game.SaveLoadManager.SavePath, false).ApplyLoad();
+		SaveContinueTests.QuickSaveKey();
+		SaveContinueTests.Continue();
+		summaries = Game.CurrentPizzaGameService.OrdersSummaryManager;
 		Assert.Equal(new[] { 1, 2 }, summaries.GetHistory().Select(summary => summary.Day).Distinct());
 		Assert.Equal(10, summaries.GetHistory().Count);
 		Assert.Equal(OrderSummaryData.ScoreType.Gold, summaries.GetHistory().Last().Score[1].Score);

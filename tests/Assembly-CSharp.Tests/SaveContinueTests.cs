@@ -3,6 +3,7 @@
  * continue does: the game started again in the same persistent folder and the save loaded.
  */
 using System;
+using System.Linq;
 using CS.GUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -72,6 +73,34 @@ public class SaveContinueTests
 
 		Continue();
 		Assert.Equal((GameState.CookingSchool, 750f), (GameManager.Me.GameState, PlayerStats.Me.Cash));
+	}
+
+	[Fact]
+	public void PizzaDayEndKeepsQuestsPrestigeAndTheCustomMenuChoice()
+	{
+		Pizza.PizzaService pizza = TestGame.Pizza();
+		var quests = Game.Configurations.Pizza.Quests.AllQuests;
+		pizza.QuestsManager.CompleteQuest(quests[0]);
+		pizza.QuestsManager.CompleteQuest(quests[4]);
+		int prestige = pizza.PlayerStats.Prestige;
+		Assert.NotEqual(0, prestige);
+		pizza.CustomMenuService.IsMenuEnabled = true;
+		pizza.CustomMenuService.MenuItemsManager.IsRecipeThresholdReached = true;
+		pizza.PizzaDayFlow.EndDay();
+		Transform kitchen = Pizza.PizzaSkillSystem.Me.transform;
+		TestGame.RunUntil(() => kitchen.Find("DaySummary/Window").gameObject.activeSelf);
+		kitchen.Find("DaySummary/Window/Continue").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		TestGame.RunUntil(() => kitchen.Find("PizzaUI/CustomMenu").gameObject.activeSelf);
+		kitchen.Find("PizzaUI/CustomMenu/Participation/Decline").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		TestGame.RunUntil(() => !pizza.PizzaDayFlow.DuringNextDayCoroutine);
+
+		Continue();
+		pizza = Game.CurrentPizzaGameService;
+		Assert.Equal(2, pizza.PizzaTime.CurrentDay);
+		Assert.Equal(new[] { quests[0].Id, quests[4].Id }, pizza.QuestsManager.CompletedQuests.Select(quest => quest.Id));
+		Assert.Equal(prestige, pizza.PlayerStats.Prestige);
+		Assert.True(pizza.CustomMenuService.WasAlreadyIntroduced && pizza.CustomMenuService.MenuItemsManager.IsPickingMenuFinished);
+		Assert.False(pizza.CustomMenuService.IsMenuEnabled);
 	}
 
 	[Fact]
