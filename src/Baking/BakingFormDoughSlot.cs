@@ -29,6 +29,8 @@ namespace Baking
 
         public Cake CurrentCake { get; private set; }
 
+        public Cake CakePrefab => cakePrefab;
+
         public float FormMaximumHeightCentimeters => maxHeightCentimeters;
 
         public float FormMaxVolume => widthCentimeters * depthCentimeters * maxHeightCentimeters;

@@ -6,7 +6,8 @@
  * ModifyBakePoints accumulates baking progress. The cost, score, hashtag and ingredient queries
  * either recurse into the stacked cake or iterate the whole stack. ApplySave restores state by
  * calling Initialize, then loading layers and component saves, while input and physics calls are
- * forwarded to the cake components.
+ * forwarded to the cake components. A cake registers with the save manager; its pack holds its
+ * save and the spawn point it lies on, and loading creates the cake anew there.
  */
 using System;
 using System.Collections;
@@ -24,7 +25,7 @@ namespace Baking
     /// Main file handling cake object with all necessary functions to handle it
     /// </summary>
     public class Cake : DummyMovable, IBakeable, IBoundable, IDecorable, IRangeMultiSelectable,
-        IPhysicsObject, IDecorationTool, IIgnoreRaycast
+        IPhysicsObject, IDecorationTool, IIgnoreRaycast, ISaveable
     {
         #region Events
 
@@ -917,6 +918,48 @@ namespace Baking
         {
             base.OnDestroy();
             this.Deinitialize();
+            Game.SaveLoadManager.UnregisterFromSave(this);
+        }
+
+        public bool SaveInDefaultSave => false;
+
+        public int SavePriority => 0;
+
+        public override void Awake()
+        {
+            base.Awake();
+            Game.SaveLoadManager.RegisterToSave(this);
+        }
+
+        public ISavePack SaveYourself()
+        {
+            string spawnPoint = null;
+            for (Transform point = OwnerSpawnPoint?.transform; point != null; point = point.parent)
+            {
+                spawnPoint = spawnPoint == null ? point.name : point.name + "/" + spawnPoint;
+            }
+            return new CakePack { cake = (CakeSave)SaveMovable(), spawnPoint = spawnPoint };
+        }
+
+        /// <summary>
+        /// A cake that lay on no spawn point, as in its form, is not created again. A loaded cake
+        /// comes from the cake prefab of the kitchen's forms.
+        /// </summary>
+        public class CakePack : ISavePack
+        {
+            public CakeSave cake;
+            public string spawnPoint;
+
+            public void AfterLoad()
+            {
+                if (spawnPoint == null)
+                {
+                    return;
+                }
+                Cake loaded = Instantiate(FindObjectOfType<BakingFormDoughSlot>().CakePrefab);
+                loaded.ApplySave(cake);
+                GameObject.Find(spawnPoint).GetComponent<SpawnPoint>().RegisterMovable(loaded, false, false, false, true);
+            }
         }
 
         protected override void TryDisplayHint()

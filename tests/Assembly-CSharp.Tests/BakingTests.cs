@@ -8,7 +8,7 @@ using Xunit;
 
 public class BakingTests
 {
-	private static void StartBaking()
+	internal static void StartBaking()
 	{
 		TestGame.Start();
 		GameManager.Me.StartBaking("bakery", false);
@@ -76,14 +76,14 @@ public class BakingTests
 		Assert.Equal(cake.GetAllHashtags()["#sweet"], restored.GetAllHashtags()["#sweet"]);
 	}
 
-	private static BakingCheckoutTray Tray => Object.FindObjectOfType<BakingCheckoutTray>();
+	internal static BakingCheckoutTray Tray => Object.FindObjectOfType<BakingCheckoutTray>();
 
-	private static Vector3 FreeTraySpot => Tray.transform.position + new Vector3(-0.4f, 0f, -0.25f);
+	internal static Vector3 FreeTraySpot => Tray.transform.position + new Vector3(-0.4f, 0f, -0.25f);
 
 	/// <summary>
 	/// Pours a cake into the tin and picks it up by clicking it with empty hands.
 	/// </summary>
-	private static Cake PickTinCake(float ml)
+	internal static Cake PickTinCake(float ml)
 	{
 		Cake cake = Pour("CakeTin/Slot", (906, ml));
 		KitchenObjectsTests.Click(cake.transform.position);

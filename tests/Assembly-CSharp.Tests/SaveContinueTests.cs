@@ -104,6 +104,20 @@ public class SaveContinueTests
 	}
 
 	[Fact]
+	public void BakeryKeepsTheCakeOnItsTray()
+	{
+		BakingTests.StartBaking();
+		BakingTests.PickTinCake(1200f);
+		KitchenObjectsTests.Click(BakingTests.FreeTraySpot);
+		QuickSaveKey();
+
+		Continue();
+		Baking.Cake cake = Assert.Single(UnityEngine.Object.FindObjectsOfType<Baking.Cake>());
+		Assert.Same(BakingTests.Tray, cake.OwnerSpawnPoint);
+		Assert.Equal((1200f, 4f), (cake.MillilitersVolume, cake.CurrentPortionCount));
+	}
+
+	[Fact]
 	public void ACareerStartedAfterAnotherHasNotStartedItsDayYet()
 	{
 		TestGame.Career();
