@@ -4,7 +4,8 @@
  * through its events. Start then places the tray into the drawer slot remembered from a save. The
  * tray state flags (in a stand, stand ready with a pizza) are cached, and CheckDecorationStand
  * refreshes them on hover, on placement and on reads of CanEnterDecoration. The Decorate*
- * properties turn the contents into the text and icon that the decoration window shows.
+ * properties turn the contents into the text and icon that the decoration window shows. The tray
+ * is saved by name with its components' saves, which a load hands back to its components.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -14,8 +15,12 @@ using UnityEngine;
 
 namespace Pizza
 {
-    public class BemarBase : DummyMovable, IPizzaDecorationInputProvider, IUIPizzaDecorateElement
+    public class BemarBase : DummyMovable, IPizzaDecorationInputProvider, IUIPizzaDecorateElement, ISaveable
     {
+        public bool SaveInDefaultSave => false;
+
+        public int SavePriority => 0;
+
         /// <summary>
         /// Largest tilt, in degrees, between the tray's up axis and world up that still counts as
         /// upright. For example, a tray tipped 45° is not upright, so it refuses held parts and
@@ -217,6 +222,33 @@ namespace Pizza
             BemarContains.OnContainsSet += BemarVisuals.Setup;
             BemarContains.OnQuantityChanged += BemarVisuals.UpdateVisualQuantity;
             BemarContains.OnCleared += BemarVisuals.ClearVisuals;
+            Game.SaveLoadManager.RegisterToSave(this);
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            Game.SaveLoadManager.UnregisterFromSave(this);
+        }
+
+        public ISavePack SaveYourself()
+        {
+            return new BemarPack { name = name, bemar = (BemarSave)SaveMovable() };
+        }
+
+        public class BemarPack : ISavePack
+        {
+            public string name;
+            public BemarSave bemar;
+
+            public void AfterLoad()
+            {
+                BemarBase tray = GameObject.Find(name).GetComponent<BemarBase>();
+                foreach (IBemarComponent component in tray.Components)
+                {
+                    bemar.ComponentsSaves.ForEach(component.LoadData);
+                }
+            }
         }
 
         public override void Start()
@@ -279,12 +311,16 @@ namespace Pizza
                 return;
             
             // Registers the saved slot. If the drawer currently shows another preset, the tray is
-            // detached from its parent and deactivated.
+            // detached from its parent and deactivated; otherwise it goes into its slot.
             bemarsFrame.VirtualDrawer.RegisterToSpawnPoint(BemarDarwer.DrawerSpotID);
             if (bemarsFrame.VirtualDrawer.CurrentPresetID != BemarDarwer.DrawerPresetID)
             {
                 transform.SetParent(null);
                 gameObject.SetActive(false);
+            }
+            else
+            {
+                ActionsManager.Me.Move(this, bemarsFrame.GetComponentInChildren<BemarsDrawer>().GetComponentsInChildren<SpawnPoint>()[BemarDarwer.DrawerSpotID]);
             }
         }
         

@@ -1,7 +1,8 @@
 /*
  * The frame that holds the trays' drawer. It registers with the kitchen object container, gives
  * its drawer the virtual drawer, passes the drawer input on while it is hovered, and lets the
- * drawer's slots take trays only while the drawer is pulled out of the stand.
+ * drawer's slots take trays only while the drawer is pulled out of the stand. A tray put into a
+ * slot is attached to the drawer at that slot.
  */
 using UnityEngine;
 
@@ -22,6 +23,12 @@ namespace Pizza
             drawer = GetComponentInChildren<BemarsDrawer>();
             VirtualDrawer = new VirtualDrawer(drawer);
             drawer.Init(VirtualDrawer);
+            SpawnPoint[] slots = drawer.GetComponentsInChildren<SpawnPoint>();
+            for (int i = 0; i < slots.Length; i++)
+            {
+                int spot = i;
+                slots[i].MovableRegistered += movable => (movable as BemarBase)?.BemarDarwer.AttachToDrawer(VirtualDrawer.CurrentPresetID, spot, true);
+            }
             Game.KitchenServices?.ObjectContainer?.RegisterObject(this);
         }
 

@@ -1,6 +1,7 @@
 /*
  * The drawer of a tray frame as the player works it: the preset of trays it shows, the slots that
- * trays took, and the toggle input that moves the drawer to its next position.
+ * trays took, and the toggle input that moves the drawer to its next position, after which the
+ * frame's slots follow the drawer.
  */
 using System.Collections.Generic;
 
@@ -26,7 +27,10 @@ namespace Pizza
         public void ProcessInput()
         {
             if (Game.Input.Toggle.GetButtonDown())
+            {
                 drawer.MoveToNextPosition();
+                Game.KitchenServices.ObjectContainer?.GetObject<BemarsFrame>()?.UpdateDrawerSpawnPoints();
+            }
         }
     }
 }

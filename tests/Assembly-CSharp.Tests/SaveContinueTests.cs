@@ -118,6 +118,44 @@ public class SaveContinueTests
 	}
 
 	[Fact]
+	public void PizzaTrayKeepsItsGramsAndItsDrawerSlotWhichFollowsTheDrawer()
+	{
+		TestGame.Pizza();
+		Transform kitchen = Pizza.PizzaSkillSystem.Me.transform;
+		Pizza.BemarBase tray = kitchen.Find("Bemar").GetComponent<Pizza.BemarBase>();
+		ProductPart part = TestGame.Place<ProductPart>("Part", Vector3.zero);
+		part.gameObject.AddComponent<Rigidbody>();
+		part.stats = new ProductPartStats { productID = 7000, quantity = 30 };
+		Player.Me.MainSpawnPoint.RegisterMovable(part, false, false);
+		KitchenObjectsTests.Click(tray.transform.position);
+		EngineLoop.RunFrames(2, 0.02f);
+		ToggleDrawer();
+		Assert.True(Slot().GetComponent<BoxCollider>().enabled);
+		ActionsManager.Me.Move(tray, Slot());
+		ToggleDrawer();
+		Assert.False(Slot().GetComponent<BoxCollider>().enabled);
+		QuickSaveKey();
+
+		Continue();
+		EngineLoop.Step(0.02f);
+		tray = Assert.IsType<Pizza.BemarBase>(Slot().spawn);
+		Assert.Equal((7000, 30f), (tray.BemarContains.CurrentContainsID, tray.BemarContains.CurrentGramsWeight));
+		Assert.False(Slot().GetComponent<BoxCollider>().enabled);
+	}
+
+	private static SpawnPoint Slot() => Pizza.PizzaSkillSystem.Me.transform.Find("BemarsFrame/Drawer/Slot0").GetComponent<SpawnPoint>();
+
+	private static void ToggleDrawer()
+	{
+		FpsCamera.Me.transform.position = Pizza.PizzaSkillSystem.Me.transform.Find("BemarsFrame").position + Vector3.up;
+		FpsCamera.Me.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+		EngineLoop.Step(0.02f);
+		InputState.SetKey(KeyCode.V, true);
+		EngineLoop.RunFrames(30, 0.02f);
+		InputState.SetKey(KeyCode.V, false);
+	}
+
+	[Fact]
 	public void ACareerStartedAfterAnotherHasNotStartedItsDayYet()
 	{
 		TestGame.Career();
