@@ -97,6 +97,7 @@ public class SpawnPoint : Tool
         what.OwnerSpawnPoint = null;
         what.gameObject.transform.SetParent(null);
         what.PhysicsController?.OnUnregisterFromSpawnPoint();
+        InvokeOnMovableUnregistered(what);
         return what;
     }
 

@@ -2,7 +2,7 @@
  * The frame that holds the trays' drawer. It registers with the kitchen object container, gives
  * its drawer the virtual drawer, passes the drawer input on while it is hovered, and lets the
  * drawer's slots take trays only while the drawer is pulled out of the stand. A tray put into a
- * slot is attached to the drawer at that slot.
+ * slot is attached to the drawer at that slot, and taken out, detached from it.
  */
 using UnityEngine;
 
@@ -28,6 +28,7 @@ namespace Pizza
             {
                 int spot = i;
                 slots[i].MovableRegistered += movable => (movable as BemarBase)?.BemarDarwer.AttachToDrawer(VirtualDrawer.CurrentPresetID, spot, true);
+                slots[i].MovableUnregistered += movable => (movable as BemarBase)?.BemarDarwer.DetachFromDrawer();
             }
             Game.KitchenServices?.ObjectContainer?.RegisterObject(this);
         }
