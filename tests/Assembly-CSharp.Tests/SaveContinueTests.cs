@@ -11,10 +11,10 @@ using Xunit;
 
 public class SaveContinueTests
 {
-	internal static void Continue(Action<Scene> sceneObjects = null)
+	internal static void Continue(Action sceneObjects = null)
 	{
 		TestGame.Boot();
-		UnityEngine.Events.UnityAction<Scene, LoadSceneMode> placed = (scene, mode) => { if (scene.name != "SceneLoadingHelper") sceneObjects?.Invoke(scene); };
+		UnityEngine.Events.UnityAction<Scene, LoadSceneMode> placed = (scene, mode) => { if (scene.name != "SceneLoadingHelper") sceneObjects?.Invoke(); };
 		SceneManager.sceneLoaded += placed;
 		GameManager.Me.LoadGame(Game.SaveLoadManager.SavePath, false);
 		TestGame.RunUntil(() => GameManager.DuringGame);
@@ -37,7 +37,7 @@ public class SaveContinueTests
 	}
 
 	[Fact]
-	public void CareerKeepsCashFameStacksAndTheDeclinedTimeLimit()
+	public void CareerKeepsFameStacksAndTheDeclinedTimeLimit()
 	{
 		TestGame.Start();
 		GameManager.Me.StartBaseCareer("classic", levelStart: 2);
@@ -51,7 +51,7 @@ public class SaveContinueTests
 		Assert.NotEqual(0, fame);
 		QuickSaveKey();
 
-		Continue(_ => stack = PlateStack());
+		Continue(() => stack = PlateStack());
 		Assert.Equal((fame, 2), (PlayerStats.Me.fame, PlayerStats.Me.fameLevel));
 		Assert.Equal(1, stack.countOfPutoff);
 		Assert.False(Game.CurrentClassicGameService.StandardTime.IsRecipeTimeConstrained);
