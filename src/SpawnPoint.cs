@@ -109,6 +109,7 @@ public class SpawnPoint : Tool
         what.OwnerSpawnPoint = null;
         what.gameObject.transform.SetParent(null);
         what.PhysicsController?.OnUnregisterFromSpawnPoint();
+        InvokeOnMovableUnregistered(what);
         return what;
     }
 

@@ -1,8 +1,9 @@
 /*
  * The service of the pizza kitchen modes. When a pizza kitchen starts it creates its day flow,
  * time, orders, quests, orders summary, player stats, custom menu and achievements, registers what
- * is saved and joins the achievements, daily stats, quest progress and quest rewards to the events
- * they follow; leaving the kitchen undoes that.
+ * is saved (the time, known recipes, quests, player stats and custom menu here) and joins the
+ * achievements, daily stats, quest progress and quest rewards to the events they follow; leaving
+ * the kitchen undoes that.
  */
 namespace Pizza
 {
@@ -44,6 +45,9 @@ namespace Pizza
             Game.SaveLoadManager.RegisterToSave(PizzaTime);
             RecipesManager.UnlockedRecipes.Clear();
             Game.SaveLoadManager.RegisterToSave(RecipesManager);
+            Game.SaveLoadManager.RegisterToSave(QuestsManager);
+            Game.SaveLoadManager.RegisterToSave(PlayerStats);
+            Game.SaveLoadManager.RegisterToSave(CustomMenuService);
             OrdersSummaryManager.Initialize();
             OrdersSummaryManager.OnCollectOrder += PlayerStats.CountCollectedOrder;
             OrdersSummaryManager.OnCollectOrder += QuestsManager.CountCollectedOrder;
@@ -60,6 +64,9 @@ namespace Pizza
             OrdersSummaryManager.Deinitialize();
             Game.SaveLoadManager.UnregisterFromSave(PizzaTime);
             Game.SaveLoadManager.UnregisterFromSave(RecipesManager);
+            Game.SaveLoadManager.UnregisterFromSave(QuestsManager);
+            Game.SaveLoadManager.UnregisterFromSave(PlayerStats);
+            Game.SaveLoadManager.UnregisterFromSave(CustomMenuService);
         }
     }
 }

@@ -7,7 +7,8 @@
  * completes the quests whose goal it meets. Rerolling an active quest sets it behind the other quests
  * of its category, with its count started again, and tells the listeners as completing does. The
  * daily count starts again each day. A category's tier is the number of its completed quests
- * divided by the quests per tier, and the remainder its progress in that tier.
+ * divided by the quests per tier, and the remainder its progress in that tier. The completed
+ * quests and the day's count are saved.
  */
 using System;
 using System.Collections.Generic;
@@ -15,8 +16,12 @@ using System.Linq;
 
 namespace Pizza
 {
-    public class QuestsManager
+    public class QuestsManager : ISaveable
     {
+        public bool SaveInDefaultSave => false;
+
+        public int SavePriority => 0;
+
         private readonly List<PizzaQuest> completedQuests = new List<PizzaQuest>();
 
         private readonly List<PizzaQuest> rerolledQuests = new List<PizzaQuest>();
@@ -123,6 +128,26 @@ namespace Pizza
         public int GetQuestCategoryProgressInTier(PizzaQuestCategory category)
         {
             return CompletedIn(category) % Game.Configurations.Pizza.Quests.Constants.GetCompletedQuestsPerTier(category);
+        }
+
+        public ISavePack SaveYourself()
+        {
+            return new QuestsManagerSave { completedQuestIds = completedQuests.Select(quest => quest.Id).ToList(), completedToday = CompletedToday };
+        }
+
+        public class QuestsManagerSave : ISavePack
+        {
+            public List<int> completedQuestIds = new List<int>();
+            public int completedToday;
+
+            public void AfterLoad()
+            {
+                QuestsManager manager = Game.CurrentPizzaGameService.QuestsManager;
+                manager.completedQuests.Clear();
+                manager.completedQuests.AddRange(completedQuestIds.Select(id => Game.Configurations.Pizza.Quests.AllQuests.First(quest => quest.Id == id)));
+                manager.LastCompletedQuest = manager.completedQuests.LastOrDefault();
+                manager.CompletedToday = completedToday;
+            }
         }
 
         private IEnumerable<PizzaQuest> QuestsOf(PizzaQuestCategory category)
