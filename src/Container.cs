@@ -1,7 +1,8 @@
 /*
  * A container that holds movables, such as a plate or a pot: the movables in it are its children
  * in the hierarchy, usually held by its own spawn points. It is known by its ID, worth its cost,
- * makes its sound when put down, and may be left out of the game's save.
+ * makes its sound when put down, and may be left out of the game's save. Clicked with a product
+ * part in hand, it takes the part, as the AddParts cursor shows.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -94,6 +95,20 @@ public class Container : Movable, IMovableSpawnPointRegisterHandler, ICost
     /// The stats of the products held without a part of their own, such as a poured fluid.
     /// </summary>
     public List<ProductPartStats> virtualProductPartStats = new List<ProductPartStats>();
+
+    /// <summary>
+    /// Clicked with a product part in hand, it takes the part on its main spawn point, unless it
+    /// is turned down; otherwise it is clicked as a movable.
+    /// </summary>
+    public override void OnLeftClick()
+    {
+        if (Player.Me.ActivePart != null && !IsTurnedDown() && MainSpawnPoint != null)
+        {
+            MainSpawnPoint.OnLeftClick();
+            return;
+        }
+        base.OnLeftClick();
+    }
 
     public List<ProductPart> GetPartsRecursive()
     {

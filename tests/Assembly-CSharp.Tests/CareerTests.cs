@@ -18,19 +18,19 @@ public class CareerTests
 	}
 
 	/// <summary>
-	/// Puts the parts, each taken into the hand in turn, on a plate on a shelf at the position, then
-	/// takes the plate to a checkout stand beside it.
+	/// Takes the parts into the hand in turn, clicking a plate on a low shelf at the position with
+	/// each, then takes the plate to a checkout stand beside it.
 	/// </summary>
 	internal static RecipeScoreData GiveOut(Vector3 at, params System.Func<ProductPart>[] parts)
 	{
 		SpawnPoint shelf = TestGame.Place<SpawnPoint>("Shelf", at);
+		shelf.GetComponent<BoxCollider>().size = new Vector3(1f, 0.01f, 1f);
 		CheckoutStand stand = TestGame.Place<CheckoutStand>("Checkout", at + new Vector3(2f, 0f, 0f));
 		Container plate = Game.KitchenServices.ObjectsFactory.CreateContainer(1, shelf, false, true, false);
-		foreach (ProductPart part in parts.Select(take => take()))
+		foreach (System.Func<ProductPart> take in parts)
 		{
-			ActionsManager.Me.Throw(part, Vector3.zero, true, 0f, false);
-			part.transform.position = plate.transform.position + new Vector3(0f, 0.05f, 0f);
-			EngineLoop.Step(0.02f);
+			take();
+			KitchenObjectsTests.Click(plate.transform.position);
 		}
 		KitchenObjectsTests.Click(shelf.transform.position);
 		KitchenObjectsTests.Click(stand.transform.position);

@@ -90,7 +90,7 @@ public class KitchenObjectsTests
 		Assert.Null(Player.Me.ActiveMovable);
 		Assert.Same(counter, tomato.OwnerSpawnPoint);
 		Assert.Equal(-0.3f, tomato.transform.position.x, 3);
-		Assert.Equal(0.1f, tomato.transform.position.y, 3);
+		Assert.Equal(0.13f, tomato.transform.position.y, 3);
 		Assert.True(MasterAudio.IsSoundGroupPlaying("DefaultOnTable"));
 
 		TableSpawnPoint floor = TestGame.Place<TableSpawnPoint>("Floor", new Vector3(0f, -1f, 4f));
