@@ -10,7 +10,7 @@ using Xunit;
 
 public class CareerTests
 {
-	private static Stack Crate(int productId, Vector3 position)
+	internal static Stack Crate(int productId, Vector3 position)
 	{
 		Stack crate = TestGame.Place<Stack>("Crate " + productId, position);
 		JsonUtility.FromJsonOverwrite("{\"type\": \"Product\", \"idToCreate\": " + productId + "}", crate);
@@ -79,7 +79,7 @@ public class CareerTests
 		return steak;
 	}
 
-	private static ProductPart Take(Stack crate)
+	internal static ProductPart Take(Stack crate)
 	{
 		KitchenObjectsTests.Click(crate.transform.position);
 		return Player.Me.ActivePart;

@@ -1,7 +1,6 @@
 using System.Linq;
 using CS.DailyQuests;
 using CS.GUI;
-using LanleTix;
 using Recipes;
 using UnityEngine;
 using UnityEngine.UI;
@@ -101,9 +100,9 @@ public class DailyQuestsTests
 		Assert.True(Quest<DontLooseFameQuest>(quests).UIRepresentation.Finished);
 		Assert.Contains(stand, Game.KitchenServices.Stands.WorkingStands);
 		EngineLoop.RunFrames(70, 1f);
-		ProductPart steak = TemporalSingleton<ProductsManager>.Me.CreateProduct(908, Player.Me.MainSpawnPoint, false).GetComponent<ProductPart>();
+		CareerTests.Take(CareerTests.Crate(908, new Vector3(0f, 0f, 1.5f)));
 		float cash = PlayerStats.Me.Cash;
-		Assert.True(CareerTests.GiveOut(new Vector3(-3f, 0f, 3f), () => steak).refundNeeded);
+		Assert.True(CareerTests.GiveOut(new Vector3(-3f, 0f, 3f), () => Player.Me.ActivePart).refundNeeded);
 		GUIKitchen.Me.finalWindow.transform.Find("Refund").GetComponent<Button>().onClick.Invoke();
 		Assert.Equal(cash, PlayerStats.Me.Cash);
 		Assert.False(GUIKitchen.Me.finalWindow.FullyVisible);
