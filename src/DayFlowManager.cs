@@ -31,6 +31,15 @@ public class DayFlowManager
         Game.CurrentGameService.Time.StartDay();
     }
 
+    /// <summary>
+    /// A day continued from a save is a started day: it starts as a new one does, from the state
+    /// the save applied.
+    /// </summary>
+    public virtual void StartLoadedDay()
+    {
+        StartDay();
+    }
+
     public virtual void EndDay()
     {
         OnDayEnded();

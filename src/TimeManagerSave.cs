@@ -1,6 +1,7 @@
 /*
  * The saved state of a date-and-time clock; each clock saves its own kind. Applying a loaded save
- * hands it to the current service's clock, which then runs on from the saved time.
+ * hands it to the current service's clock, and the service's day flow starts the loaded day, so the
+ * clock runs on from the saved time.
  */
 using System;
 
@@ -10,7 +11,10 @@ public class TimeManagerSave : ISavePack
     public void AfterLoad()
     {
         DateTimeTimeManager time = Game.CurrentGameService?.Time as DateTimeTimeManager;
-        time?.ApplySaveData(this);
-        time?.StartDay();
+        if (time != null)
+        {
+            time.ApplySaveData(this);
+            Game.CurrentGameService.DayFlow.StartLoadedDay();
+        }
     }
 }

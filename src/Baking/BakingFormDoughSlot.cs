@@ -2,6 +2,7 @@
  * One cake-shaped hollow of a baking form. Clicked with a container of dough in hand, the dough
  * is poured in: the first pour creates the slot's cake from the cake prefab, initialized from the
  * slot's dimensions, and every part poured adds its product's milliliters to the cake's dough.
+ * A saved cake of the slot is created again in it on load.
  */
 using UnityEngine;
 
@@ -54,6 +55,17 @@ namespace Baking
                 ((CakeDoughLayer)CurrentCake.Layers.BottomLayer).AddIngredient(part.ID, part.Quantity);
                 DestroyImmediate(part.gameObject);
             }
+        }
+
+        /// <summary>
+        /// Creates the slot's cake again from its save.
+        /// </summary>
+        public void LoadCake(CakeSave cakeSave)
+        {
+            CurrentCake = Instantiate(cakePrefab, transform);
+            CurrentCake.transform.localPosition = Vector3.zero;
+            CurrentCake.ApplySave(cakeSave);
+            CurrentCake.SetIsInForm(this);
         }
 
         /// <summary>

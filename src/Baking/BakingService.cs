@@ -1,12 +1,12 @@
 /*
- * The service of the baking kitchen modes.
+ * The service of the baking kitchen modes. Its clock is saved, so a continued bakery day starts.
  */
 namespace Baking
 {
     public class BakingService : GameService
     {
         private readonly DayFlowManager dayFlow = new DayFlowManager();
-        private readonly TimeManager time = new TimeManager();
+        private readonly DateTimeTimeManager time = new DateTimeTimeManager();
 
         public BakingData Data { get; } = new BakingData();
 
@@ -23,5 +23,15 @@ namespace Baking
         public override DayFlowManager DayFlow => dayFlow;
 
         public override TimeManager Time => time;
+
+        protected override void OnInitialize()
+        {
+            Game.SaveLoadManager.RegisterToSave(time);
+        }
+
+        protected override void OnDeinitialize()
+        {
+            Game.SaveLoadManager.UnregisterFromSave(time);
+        }
     }
 }

@@ -7,7 +7,7 @@
  * either recurse into the stacked cake or iterate the whole stack. ApplySave restores state by
  * calling Initialize, then loading layers and component saves, while input and physics calls are
  * forwarded to the cake components. A cake registers with the save manager; its pack holds its
- * save and the spawn point it lies on, and loading creates the cake anew there.
+ * save and the spawn point or form it lies in, and loading creates the cake anew there.
  */
 using System;
 using System.Collections;
@@ -923,7 +923,11 @@ namespace Baking
 
         public bool SaveInDefaultSave => false;
 
-        public int SavePriority => 0;
+        /// <summary>
+        /// A stack is saved bottom first, so a stacked cake loads onto the cake already created
+        /// below it.
+        /// </summary>
+        public int SavePriority => -StackingComponent.GetWholeStackCakes().IndexOf(this);
 
         public override void Awake()
         {
@@ -938,20 +942,28 @@ namespace Baking
             {
                 spawnPoint = spawnPoint == null ? point.name : point.name + "/" + spawnPoint;
             }
-            return new CakePack { cake = (CakeSave)SaveMovable(), spawnPoint = spawnPoint };
+            string formSlot = IsInForm ? Slot.transform.parent.name + "/" + Slot.name : null;
+            return new CakePack { cake = (CakeSave)SaveMovable(), spawnPoint = spawnPoint, formSlot = formSlot };
         }
 
         /// <summary>
-        /// A cake that lay on no spawn point, as in its form, is not created again. A loaded cake
-        /// comes from the cake prefab of the kitchen's forms.
+        /// A cake in a form is created again in the slot of that form's name (forms are not
+        /// saved, so they are back in their places). Any other loaded cake comes from the cake
+        /// prefab of the kitchen's forms.
         /// </summary>
         public class CakePack : ISavePack
         {
             public CakeSave cake;
             public string spawnPoint;
+            public string formSlot;
 
             public void AfterLoad()
             {
+                if (formSlot != null)
+                {
+                    FindObjectsOfType<BakingFormDoughSlot>().First(slot => slot.transform.parent.name + "/" + slot.name == formSlot).LoadCake(cake);
+                    return;
+                }
                 if (spawnPoint == null)
                 {
                     return;

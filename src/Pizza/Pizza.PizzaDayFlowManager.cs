@@ -214,6 +214,14 @@ namespace Pizza {
 		}
 
 		/// <summary>
+		/// A loaded day goes on in the phase applied from its save, without a phase event.
+		/// </summary>
+		public override void StartLoadedDay() {
+			OnDayStarted();
+			Game.CurrentGameService.Time.StartDay();
+		}
+
+		/// <summary>
 		/// The return value is true only when this call ended the day. For example, PizzaTime with
 		/// 0 open orders goes straight to FreeTime and returns false; with 2 open orders it goes to
 		/// PizzaOverTime.

@@ -18,7 +18,7 @@ public class BakingTests
 	/// <summary>
 	/// Clicks the form's slot with a bowl of the dough products in hand; the bowl is left in hand.
 	/// </summary>
-	private static Cake Pour(string slot, params (int id, float ml)[] dough)
+	internal static Cake Pour(string slot, params (int id, float ml)[] dough)
 	{
 		Container bowl = new GameObject("Bowl").AddComponent<Container>();
 		foreach ((int id, float ml) in dough)

@@ -52,6 +52,7 @@ public class SaveContinueTests
 		QuickSaveKey();
 
 		Continue(() => stack = PlateStack());
+		Assert.True(Game.CurrentGameService.DayFlow.IsDayStarted);
 		Assert.Equal((fame, 2), (PlayerStats.Me.fame, PlayerStats.Me.fameLevel));
 		Assert.Equal(1, stack.countOfPutoff);
 		Assert.False(Game.CurrentClassicGameService.StandardTime.IsRecipeTimeConstrained);
@@ -94,7 +95,7 @@ public class SaveContinueTests
 
 		Continue();
 		pizza = Game.CurrentPizzaGameService;
-		Assert.Equal(2, pizza.PizzaTime.CurrentDay);
+		Assert.Equal((2, true), (pizza.PizzaTime.CurrentDay, pizza.PizzaDayFlow.IsDayStarted));
 		Assert.Equal(new[] { quests[0].Id, quests[4].Id }, pizza.QuestsManager.CompletedQuests.Select(quest => quest.Id));
 		Assert.Equal(prestige, pizza.PlayerStats.Prestige);
 		Assert.True(pizza.CustomMenuService.WasAlreadyIntroduced && pizza.CustomMenuService.MenuItemsManager.IsPickingMenuFinished);
@@ -102,17 +103,27 @@ public class SaveContinueTests
 	}
 
 	[Fact]
-	public void BakeryKeepsTheCakeOnItsTray()
+	public void BakeryKeepsItsStartedDayTheCakesOnItsTrayAndTheCakeInItsForm()
 	{
 		BakingTests.StartBaking();
-		BakingTests.PickTinCake(1200f);
+		Baking.Cake top = BakingTests.Pour("CookieSheet/Slot1", (906, 36f));
+		Baking.Cake cake = BakingTests.PickTinCake(1200f);
 		KitchenObjectsTests.Click(BakingTests.FreeTraySpot);
+		BakingTests.Pour("CookieSheet/Slot2", (907, 20f));
+		KitchenObjectsTests.Click(top.transform.position);
+		ActionsManager.Me.Drop(cake.transform.Find("Stack").GetComponent<SpawnPoint>());
+		Assert.Same(top, cake.StackingComponent.StackedCake);
 		QuickSaveKey();
 
 		Continue();
-		Baking.Cake cake = Assert.Single(UnityEngine.Object.FindObjectsOfType<Baking.Cake>());
-		Assert.Same(BakingTests.Tray, cake.OwnerSpawnPoint);
+		Assert.True(Game.CurrentGameService.DayFlow.IsDayStarted);
+		Baking.Cake[] cakes = UnityEngine.Object.FindObjectsOfType<Baking.Cake>();
+		cake = Assert.Single(cakes, found => found.OwnerSpawnPoint == BakingTests.Tray);
 		Assert.Equal((1200f, 4f), (cake.MillilitersVolume, cake.CurrentPortionCount));
+		Assert.Equal(36f, cake.StackingComponent.StackedCake.MillilitersVolume);
+		Baking.Cake inForm = Assert.Single(cakes, found => found.IsInForm);
+		Assert.Equal(("CookieSheet/Slot2", 20f), (inForm.Slot.transform.parent.name + "/" + inForm.Slot.name, inForm.MillilitersVolume));
+		Assert.Same(inForm, inForm.Slot.CurrentCake);
 	}
 
 	[Fact]
