@@ -1,13 +1,13 @@
 /*
  * A piece of a product in the kitchen, known by its product ID, with its state: its mass and its
  * heat, the sum of its thermal processing averaged over its areas on a scale where 100 is done.
- * Hovering it shows it in the hover window.
+ * Hovering it shows it in the hover window. Put on a pizza, it is one of its decoration products.
  */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class ProductPart : Movable
+public class ProductPart : Movable, Pizza.IPizzaDecorationProduct
 {
     /// <summary>
     /// The container the part lies in, or null.
@@ -28,6 +28,10 @@ public class ProductPart : Movable
     public int ID => stats.productID;
 
     public float Quantity => stats.quantity;
+
+    public int ProductID => ID;
+
+    public float GramsQuantity => Quantity;
 
     /// <summary>
     /// The skewer the piece is on, or null.

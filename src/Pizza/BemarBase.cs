@@ -367,10 +367,10 @@ namespace Pizza
         public override void Update()
         {
             // While hovered in a stand, this branch replaces base.Update entirely, including when
-            // the stand is locked by someone other than the player.
+            // the player is not locked into the stand.
             if (IsHovered && IsInDecorationStand)
             {
-                if (Stand.LockedStand != Player.Me)
+                if (!(Stand.LockedStand is PizzaDecorationStand))
                     return;
 
                 // Drawer input is handled only while the player is working at the stand and

@@ -1,7 +1,7 @@
 /*
  * The pizza orders open in the kitchen. Rerolling an order puts another order in its place and
  * tells the listeners which order was replaced by which. Starting an order from a template adds it,
- * notifies the phone's orders view and tells the listeners.
+ * notifies the phone's orders view and tells the listeners. A given-out order is closed.
  */
 using System;
 using System.Collections.Generic;
@@ -52,6 +52,11 @@ namespace Pizza
         {
             List<int> usable = acceptable.FindAll(known.Contains);
             return usable.Count > 0 ? usable[UnityEngine.Random.Range(0, usable.Count)] : -1;
+        }
+
+        public void CloseOrder(PizzaOrder order)
+        {
+            CurrentOrders.Remove(order);
         }
 
         public void RerollOrder(PizzaOrder order, PizzaOrder newOrder)

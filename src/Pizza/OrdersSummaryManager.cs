@@ -1,6 +1,6 @@
 /*
  * Keeps the list of scored orders. CollectOrderSummary scores a finished pizza through its
- * scorable components, stamps the current day, appends the result to the in-memory history and
+ * scorable components, closes its order, stamps the current day, appends the result to the in-memory history and
  * raises OnCollectOrder, which PizzaAchievementsManager listens to. The nested save pack stores
  * either today's orders or the most recent configured number of orders, and after loading it hands
  * its list back through OverrideHistory. Initialize registers the manager for saving. Deinitialize
@@ -90,6 +90,7 @@ namespace Pizza
                 Score = scores,
                 PizzaOrder = pizzaOrder
             };
+            Game.CurrentPizzaGameService.OrdersManager.CloseOrder(pizzaOrder);
             // The order is added before the phone is notified and the event is raised so that
             // handlers reading GetHistory, such as the phone and the streak checks, already see it.
             history.Add(temp);

@@ -10,20 +10,6 @@ using Xunit;
 
 public class PizzaDayTests
 {
-	private class Scored : MonoBehaviour, IScorablePizzaComponent
-	{
-		public OrderSummaryData.ScoreType score;
-		public OrderSummaryData.ScoreSourceType source;
-
-		public OrderSummaryDataScoreCell GetScore(PizzaOrder pizzaOrder) => new OrderSummaryDataScoreCell { Score = score, SourceType = source };
-	}
-
-	private class Topping : MonoBehaviour, IPizzaDecorationProduct
-	{
-		public int ProductID { get; set; }
-		public float GramsQuantity { get; set; }
-	}
-
 	private static PizzaService StartPizza() => TestGame.Pizza();
 
 	private static GameObject Kitchen(string path) => PizzaSkillSystem.Me.transform.Find(path).gameObject;
@@ -158,6 +144,7 @@ public class PizzaDayTests
 
 		Transform oven = Kitchen("Oven").transform;
 		oven.Find("Emission").GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.white);
+		TestGame.Set(oven.GetComponent<PizzaOven>(), "fuelBurntPerSecond", 0f);
 		oven.GetComponent<PizzaOven>().CurrentFuel = 50f;
 		EngineLoop.RunFrames(3, 1f);
 		Assert.True(oven.Find("SmallFire").gameObject.activeSelf);
@@ -175,25 +162,18 @@ public class PizzaDayTests
 	public void OrdersRerollsQuestsAndDayEndsAdvanceAchievementsUpToThePlatinumOne()
 	{
 		PizzaService pizza = StartPizza();
-		PizzaGenerator generator = new PizzaGenerator(Game.Configurations.Pizza.PizzaGenerator);
 		int served = Stat("PIZZA_SERVED_PIZZAS_COUNTER");
-		PizzaOrder order = new PizzaOrder { OrderId = 1, Ingredients = { 7000 } };
+		PizzaOrder order = new PizzaOrder { OrderId = 1, Ingredients = { 7000, 7000, 7002 }, SauceRecipe = 4 };
 		for (int i = 0; i < 10; i++)
 		{
-			PizzaBase pizzaBase = generator.GenerateRawPizza(generator.GenerateDough(3, 1));
-			foreach (OrderSummaryData.ScoreSourceType source in Enum.GetValues<OrderSummaryData.ScoreSourceType>())
-			{
-				Scored scored = pizzaBase.gameObject.AddComponent<Scored>();
-				(scored.score, scored.source) = (i == 0 ? OrderSummaryData.ScoreType.None : OrderSummaryData.ScoreType.Gold, source);
-			}
-			Topping topping = pizzaBase.gameObject.AddComponent<Topping>();
-			topping.ProductID = 7000;
-			pizzaBase.PizzaIngredientsComponent.AttachedProducts.Add(topping);
+			PizzaBase pizzaBase = PizzaOrdersTests.Pizza(7002);
+			pizzaBase.BakeLevel = i == 0 ? 0f : 1f;
 			pizza.OrdersSummaryManager.CollectOrderSummary(pizzaBase, order);
 			if (i == 0)
 				Assert.False(Unlocked("PIZZA_ORDER_CLASSIC") || Unlocked("PIZZA_VEGETABLES"));
 			Assert.Equal(i >= 4, Unlocked("PIZZA_PERFECT_ORDER_STREAK"));
-			Assert.Equal(i == 9, Unlocked("PIZZA_TEN_IN_A_DAY"));
+			Assert.Equal(i >= 5, Unlocked("PIZZA_PERFECT_ORDERS"));
+			Assert.Equal(i == 9, Unlocked("PIZZA_TEN_IN_A_DAY") && Unlocked("PIZZA_SERVED_PIZZAS"));
 		}
 		Assert.Equal(served + 10, Stat("PIZZA_SERVED_PIZZAS_COUNTER"));
 		Assert.True(Unlocked("PIZZA_FAILED_ORDER") && Unlocked("PIZZA_ORDER_CLASSIC") && Unlocked("PIZZA_VEGETABLES"));

@@ -10,12 +10,6 @@ using Xunit;
 
 public class PizzaOrdersTests
 {
-	private class Topping : MonoBehaviour, IPizzaDecorationProduct
-	{
-		public int ProductID { get; set; }
-		public float GramsQuantity { get; set; }
-	}
-
 	private static PhoneController phone;
 
 	/// <summary>
@@ -63,7 +57,7 @@ public class PizzaOrdersTests
 	/// A baked small pizza with the order's sauce over 95 % of it, the toppings given and ham spread
 	/// over its four quarters.
 	/// </summary>
-	private static PizzaBase Pizza(params int[] toppings)
+	internal static PizzaBase Pizza(params int[] toppings)
 	{
 		PizzaGenerator generator = new PizzaGenerator(Game.Configurations.Pizza.PizzaGenerator);
 		PizzaBase pizza = generator.GenerateRawPizza(generator.GenerateDough(3, 1));
@@ -72,8 +66,8 @@ public class PizzaOrdersTests
 		pizza.PizzaIngredientsComponent.IngredientsCoveringController.SauceRatio = 0.95f;
 		foreach (int id in toppings.Concat(new[] { 7000, 7000, 7000, 7000 }))
 		{
-			Topping topping = new GameObject("Topping").AddComponent<Topping>();
-			(topping.ProductID, topping.GramsQuantity) = (id, 20f);
+			ProductPart topping = new GameObject("Topping").AddComponent<ProductPart>();
+			topping.stats = new ProductPartStats { productID = id, quantity = 20f };
 			int quarter = pizza.PizzaIngredientsComponent.AttachedProducts.Count;
 			topping.transform.position = new Vector3(quarter % 2 == 0 ? 0.1f : -0.1f, quarter / 2 % 2 == 0 ? 0.1f : -0.1f, 0f);
 			pizza.PizzaIngredientsComponent.AttachedProducts.Add(topping);

@@ -2,7 +2,9 @@
  * Stand-in for the gaming-platform layer (BC.GamingPlatforms): stats and unlocked achievements are
  * kept in memory, every DLC is answered as not owned, requested leaderboards are kept in memory with
  * no scores (nothing posts any), and there is no native platform UI. The platform settings list the
- * game's achievements, one key a line of the text asset GamingPlatformAchievements in Resources.
+ * game's achievements, one key a line of the text asset GamingPlatformAchievements in Resources,
+ * followed on the line by the stat and the goal of a counter achievement: a stat reaching its goal
+ * unlocks the achievement, as the platform does.
  */
 using System;
 using System.Collections.Generic;
@@ -60,6 +62,13 @@ namespace BC.GamingPlatforms
 		public void IncrementStatForAchievements(string statName, int value)
 		{
 			SetStat(statName, GetStat(statName) + value);
+			foreach (GPSettingsEntry entry in GamingPlatformManager.Settings.GetEntries(GPSettingsType.Achievements))
+			{
+				if (entry.stat == statName && GetStat(statName) >= entry.goal)
+				{
+					UnlockAchievement(entry.gameKey);
+				}
+			}
 		}
 
 		public bool IsAchievementUnlocked(string achievementId, ref bool isUnlocked)
@@ -151,9 +160,10 @@ namespace BC.GamingPlatforms
 		public IEnumerable<GPSettingsEntry> GetEntries(GPSettingsType type)
 		{
 			string keys = UnityEngine.Resources.Load<UnityEngine.TextAsset>("GamingPlatformAchievements")?.text ?? string.Empty;
-			foreach (string key in keys.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+			foreach (string line in keys.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
 			{
-				yield return new GPSettingsEntry { gameKey = key };
+				string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				yield return new GPSettingsEntry { gameKey = parts[0], stat = parts.Length > 2 ? parts[1] : null, goal = parts.Length > 2 ? int.Parse(parts[2]) : 0 };
 			}
 		}
 	}
@@ -161,6 +171,8 @@ namespace BC.GamingPlatforms
 	public class GPSettingsEntry
 	{
 		public string gameKey;
+		internal string stat;
+		internal int goal;
 	}
 
 	public enum GPSettingsType

@@ -1,9 +1,12 @@
 /*
  * The orders list's tab of the orders delivered today: one element per order of today's history,
- * made from the element template each time it is shown.
+ * made from the element template each time it is shown; an element's button opens the order's
+ * summary.
  */
 using System.Collections.Generic;
+using Baking.GUI.PhoneUI;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Pizza.GUI.PhoneUI
 {
@@ -26,8 +29,17 @@ namespace Pizza.GUI.PhoneUI
                 ArchivedOrderElement element = Instantiate(elementTemplate, elementTemplate.transform.parent);
                 element.gameObject.SetActive(true);
                 element.SetData(summary.PizzaOrder);
+                element.GetComponent<Button>().onClick.AddListener(() => OpenSummary(summary));
                 elements.Add(element);
             }
+        }
+
+        private void OpenSummary(OrderSummaryData summary)
+        {
+            MobileApp app = GetComponentInParent<MobileApp>();
+            ArchivedOrderSummaryView view = app.GetView<ArchivedOrderSummaryView>();
+            view.SetData(summary);
+            app.ForceOpenView(view);
         }
     }
 }
