@@ -30,7 +30,7 @@ namespace Pizza.GUI
             {
                 Button row = Instantiate(rowTemplate, rowTemplate.transform.parent);
                 row.gameObject.SetActive(true);
-                row.GetComponentInChildren<AutoLocalizedTextMeshProUGUI>().text = Game.Configurations.Pizza.Orders.GetTemplate(order.OrderId)?.LocalizationId;
+                row.GetComponentInChildren<AutoLocalizedTextMeshProUGUI>(true).text = Game.Configurations.Pizza.Orders.GetTemplate(order.OrderId)?.LocalizationId;
                 row.onClick.AddListener(() => GiveOut(order));
                 rows.Add(row);
             }

@@ -1,0 +1,128 @@
+using System.Linq;
+using Baking.GUI.PhoneUI;
+using Pizza;
+using Pizza.GUI;
+using Pizza.GUI.PhoneUI;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class PizzaMakingTests
+{
+	private static GameObject Kitchen(string path) => PizzaSkillSystem.Me.transform.Find(path).gameObject;
+
+	private static void Click(string path, float dx = 0f, float dz = 0f) => KitchenObjectsTests.Click(Kitchen(path).transform.position + new Vector3(dx, 0f, dz));
+
+	private static void Key(KeyCode key)
+	{
+		InputState.SetKey(key, true);
+		EngineLoop.RunFrames(3, 1f / 60f);
+		InputState.SetKey(key, false);
+		EngineLoop.RunFrames(24, 1f / 60f);
+	}
+
+	/// <summary>
+	/// A product part of the kitchen in the player's hand.
+	/// </summary>
+	private static void Hold(int id, float grams)
+	{
+		ProductPart part = TestGame.Place<ProductPart>("Product" + id, Vector3.down * 5f);
+		part.gameObject.AddComponent<Rigidbody>();
+		part.stats = new ProductPartStats { productID = id, quantity = grams };
+		Player.Me.MainSpawnPoint.RegisterMovable(part, false, false);
+	}
+
+	/// <summary>
+	/// Mixes flour and water into a dough, rolls it out, sauces it, puts a topping from the tray in
+	/// the decoration stand on each quarter, bakes it in the fired oven and gives it out at the
+	/// checkout for the first open order.
+	/// </summary>
+	private static OrderSummaryData MakeAndGiveOutPizza()
+	{
+		Hold(7100, 300f);
+		Click("DoughMixer");
+		Hold(7101, 200f);
+		Click("DoughMixer");
+		Click("DoughMixer");
+		Click("DoughMixer/DoughSpot");
+		Assert.Equal("Classic", ((PizzaDough)Player.Me.ActiveMovable).PizzaDoughStats.DoughType);
+		Click("DecorationStand/PizzaSpot");
+		Click("DecorationStand/RollingPin");
+		Click("DecorationStand/PizzaSpot");
+		Click("SauceMachine");
+		Click("DecorationStand/PizzaSpot");
+
+		Click("DecorationStand");
+		Assert.IsType<Pizza.Decoration.PizzaDecorationStand>(Stand.LockedStand);
+		Click("DecorationStand/BemarSpot");
+		foreach ((float dx, float dz) in new[] { (0.2f, 0.2f), (-0.2f, 0.2f), (0.2f, -0.2f), (-0.2f, -0.2f) })
+			Click("DecorationStand/PizzaSpot", dx, dz);
+		Click("DecorationStand");
+		Click("DecorationStand/PizzaSpot");
+		PizzaBase pizza = (PizzaBase)Player.Me.ActiveMovable;
+		Assert.Equal(4, pizza.PizzaIngredientsComponent.AttachedProducts.Count(product => product.ProductID == 7000));
+
+		Click("Oven/Combustor");
+		Click("Oven/Combustor");
+		Click("Oven/Stand");
+		EngineLoop.RunFrames(15, 1f);
+		Click("Oven/Stand");
+		Assert.InRange(pizza.BakeLevel, 0.7f, 0.8f);
+		Click("Checkout");
+		Kitchen("PizzaUI/Checkout").GetComponent<PizzaCheckoutWindow>().Rows[0].onClick.Invoke();
+		EngineLoop.Step(0.02f);
+		Assert.True(pizza == null && !Kitchen("PizzaUI/Checkout").activeSelf);
+		return Game.CurrentPizzaGameService.OrdersSummaryManager.GetHistory().Last();
+	}
+
+	[Fact]
+	public void PizzasMadeFromDoughToCheckoutCloseTheirOrdersAndTheDayLeavesOvertime()
+	{
+		PizzaService service = PizzaOrdersTests.StartPizza();
+		PhoneController phone = PhoneController.Me;
+		PizzaProductsManager.Me.UnlockAllProducts();
+		Key(KeyCode.V);
+		phone.Apps.OfType<PizzaRecipesApp>().Single().AppButton.button.onClick.Invoke();
+		EngineLoop.RunFrames(3, 1f / 60f);
+		phone.GetComponentInChildren<PizzaRecipesView>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
+		phone.transform.Find("Apps/Recipes/Recipe/Order/Place").GetComponent<Button>().onClick.Invoke();
+		phone.transform.Find("Apps/Recipes/Recipe/Order/Place").GetComponent<Button>().onClick.Invoke();
+		for (int i = 0; i < 3; i++)
+		{
+			InputState.SetMouseButton(1, true);
+			EngineLoop.RunFrames(3, 1f / 60f);
+			InputState.SetMouseButton(1, false);
+			EngineLoop.RunFrames(24, 1f / 60f);
+		}
+		Assert.Equal(PhoneController.PhoneState.OnlyTopBar, phone.State);
+		Assert.Equal(2, service.OrdersManager.CurrentOrders.Count);
+
+		BemarBase tray = Kitchen("Bemar").GetComponent<BemarBase>();
+		Hold(7000, 240f);
+		Click("Bemar");
+		EngineLoop.RunFrames(2, 0.02f);
+		ActionsManager.Me.Pick(tray);
+		ActionsManager.Me.Drop(Kitchen("DecorationStand/BemarSpot").GetComponent<SpawnPoint>());
+
+		OrderSummaryData first = MakeAndGiveOutPizza();
+		Assert.Single(service.OrdersManager.CurrentOrders);
+		for (int second = 0; second < 400 && service.PizzaDayFlow.Phase == PizzaDayPhase.PizzaTime; second++)
+			EngineLoop.Step(1f);
+		EngineLoop.Step(1f);
+		Assert.Equal(PizzaDayPhase.PizzaOverTime, service.PizzaDayFlow.Phase);
+
+		OrderSummaryData last = MakeAndGiveOutPizza();
+		EngineLoop.Step(1f);
+		Assert.Equal(PizzaDayPhase.FreeTime, service.PizzaDayFlow.Phase);
+		Assert.Empty(service.OrdersManager.CurrentOrders);
+		Assert.All(new[] { first, last }, summary => Assert.Equal(OrderSummaryData.ScoreType.Gold, summary.Score.Single(cell => cell.SourceType == OrderSummaryData.ScoreSourceType.Sauce).Score));
+		Assert.Equal(2, service.OrdersSummaryManager.GetHistory().Count);
+
+		Key(KeyCode.V);
+		phone.Apps.OfType<OrdersApp>().Single().AppButton.button.onClick.Invoke();
+		phone.transform.Find("Apps/Orders/List/Tabs/Archived").GetComponent<Button>().onClick.Invoke();
+		phone.GetComponentInChildren<ArchivedOrdersPanel>().Elements[1].GetComponent<Button>().onClick.Invoke();
+		Assert.IsType<ArchivedOrderSummaryView>(phone.CurrentApp.CurrentView);
+		Assert.Equal(3, phone.transform.Find("Apps/Orders/Summary/Results/Stars").GetComponent<PizzaScoreUI>().Stars);
+	}
+}
