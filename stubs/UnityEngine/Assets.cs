@@ -90,7 +90,7 @@ namespace UnityEngine
 				? Directory.GetFiles(directory).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name)
 				: null;
 			Object asset;
-			if (!IsData(type))
+			if (!IsData(type) && !(type == typeof(Material) && file != null))
 			{
 				asset = (Object)Activator.CreateInstance(type, true);
 				asset.name = name;

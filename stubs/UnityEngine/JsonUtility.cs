@@ -104,7 +104,7 @@ namespace UnityEngine
 					return requested == typeof(GameObject) || requested == typeof(Object) ? prefab : prefab.GetComponent(requested);
 				}
 				Type type = FindType(root.GetProperty("$type").GetString());
-				ScriptableObject asset = ScriptableObject.CreateInstance(type);
+				Object asset = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (Object)Activator.CreateInstance(type, true);
 				asset.name = name;
 				new Reader(null).Populate(asset, root);
 				return requested.IsInstanceOfType(asset) ? asset : null;

@@ -1,6 +1,7 @@
 /*
  * Stand-in for the engine's rendering components: a renderer keeps its material (its own copy of the
- * shared one once asked for it), a material its colours and floats, and a renderer reports its
+ * shared one once asked for it), a material its colours and floats (a material asset with a data file
+ * starts with the colours saved in it), and a renderer reports its
  * bounds from the object's box collider, or a unit box at its position; a camera keeps its settings
  * and gives the ray through a screen point along its forward axis. Nothing is drawn.
  */
@@ -15,6 +16,7 @@ namespace UnityEngine
 			if (source != null)
 			{
 				colors = new System.Collections.Generic.Dictionary<string, Color>(source.colors);
+				m_Colors = source.m_Colors;
 				floats = new System.Collections.Generic.Dictionary<string, float>(source.floats);
 			}
 		}
@@ -22,7 +24,16 @@ namespace UnityEngine
 		private System.Collections.Generic.Dictionary<string, Color> colors = new System.Collections.Generic.Dictionary<string, Color>();
 
 		public void SetColor(string name, Color value) => colors[name] = value;
-		public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : Color.black;
+		public Color GetColor(string name) => colors.TryGetValue(name, out Color value) ? value : m_Colors.Find(saved => saved.name == name)?.value ?? Color.black;
+
+		[System.Serializable]
+		public class SavedColor
+		{
+			public string name;
+			public Color value;
+		}
+
+		[SerializeField] private System.Collections.Generic.List<SavedColor> m_Colors = new System.Collections.Generic.List<SavedColor>();
 
 		private System.Collections.Generic.Dictionary<string, float> floats = new System.Collections.Generic.Dictionary<string, float>();
 

@@ -143,14 +143,13 @@ public class PizzaDayTests
 		Assert.Equal(volume, MasterAudio.GetGroupVolume("PizzaStreetAmbient"), 3);
 
 		Transform oven = Kitchen("Oven").transform;
-		oven.Find("Emission").GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.white);
 		TestGame.Set(oven.GetComponent<PizzaOven>(), "fuelBurntPerSecond", 0f);
 		oven.GetComponent<PizzaOven>().CurrentFuel = 50f;
 		EngineLoop.RunFrames(3, 1f);
 		Assert.True(oven.Find("SmallFire").gameObject.activeSelf);
 		Assert.False(oven.Find("BigFire").gameObject.activeSelf);
 		Assert.Equal(1f, oven.Find("Light").GetComponent<Light>().intensity, 3);
-		Assert.Equal(0.25f, oven.GetComponent<Renderer>().material.GetColor("_EmissionColor").r, 3);
+		Assert.Equal(0.125f, oven.GetComponent<Renderer>().material.GetColor("_EmissionColor").g, 3);
 		Assert.True(MasterAudio.IsSoundGroupPlaying("PizzaOvenFire"));
 		Assert.Equal(0.25f, MasterAudio.GetGroupVolume("PizzaOvenFire"), 3);
 		oven.GetComponent<PizzaOven>().CurrentFuel = 0f;
