@@ -1,20 +1,21 @@
 /*
- * The rolling pin: clicked while a dough lies on the decoration stand's pizza spot, it rolls the
- * dough out into a raw pizza there.
+ * The rolling pin: it can roll while a dough lies on the decoration stand's pizza spot, and clicked
+ * then it rolls the dough out into a raw pizza there.
  */
-using UnityEngine;
 
 namespace Pizza
 {
     public class RollingPinClickableComponent : Clickable
     {
-        public bool CanEnterDecoration { get; set; }
+        private static SpawnPoint Spot => Decoration.PizzaDecorationStand.GetFlowManager()?.PizzaSpot;
+
+        public bool CanEnterDecoration => Spot?.spawn is PizzaDough;
 
         public override void OnLeftClick()
         {
-            SpawnPoint spot = Decoration.PizzaDecorationStand.GetFlowManager()?.PizzaSpot;
+            SpawnPoint spot = Spot;
 
-            if (spot != null && spot.spawn is PizzaDough dough)
+            if (spot?.spawn is PizzaDough dough)
             {
                 PizzaBase pizza = new PizzaGenerator(Game.Configurations.Pizza.PizzaGenerator).GenerateRawPizza(dough);
                 spot.UnregisterMovable(dough);
