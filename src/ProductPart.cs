@@ -3,12 +3,13 @@
  * heat, the sum of its thermal processing averaged over its areas on a scale where 100 is done.
  * Hovering it shows it in the hover window; clicked with a spice in hand, it takes the spice's
  * flavour, a hundred for each gram.
+ * Put on a pizza, it is one of its decoration products.
  */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class ProductPart : Movable
+public class ProductPart : Movable, Pizza.IPizzaDecorationProduct
 {
     /// <summary>
     /// The container the part lies in, or null.
@@ -29,6 +30,10 @@ public class ProductPart : Movable
     public int ID => stats.productID;
 
     public float Quantity => stats.quantity;
+
+    public int ProductID => ID;
+
+    public float GramsQuantity => Quantity;
 
     /// <summary>
     /// The skewer the piece is on, or null.
