@@ -80,21 +80,9 @@ public class PizzaMakingTests
 	{
 		PizzaService service = PizzaOrdersTests.StartPizza();
 		PhoneController phone = PhoneController.Me;
-		PizzaProductsManager.Me.UnlockAllProducts();
-		Key(KeyCode.V);
-		phone.Apps.OfType<PizzaRecipesApp>().Single().AppButton.button.onClick.Invoke();
-		EngineLoop.RunFrames(3, 1f / 60f);
-		phone.GetComponentInChildren<PizzaRecipesView>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
-		phone.transform.Find("Apps/Recipes/Recipe/Order/Place").GetComponent<Button>().onClick.Invoke();
-		phone.transform.Find("Apps/Recipes/Recipe/Order/Place").GetComponent<Button>().onClick.Invoke();
-		for (int i = 0; i < 3; i++)
-		{
-			InputState.SetMouseButton(1, true);
-			EngineLoop.RunFrames(3, 1f / 60f);
-			InputState.SetMouseButton(1, false);
-			EngineLoop.RunFrames(24, 1f / 60f);
-		}
-		Assert.Equal(PhoneController.PhoneState.OnlyTopBar, phone.State);
+		EngineLoop.Step(0.02f);
+		Click("Bell");
+		Click("Bell");
 		Assert.Equal(2, service.OrdersManager.CurrentOrders.Count);
 
 		BemarBase tray = Kitchen("Bemar").GetComponent<BemarBase>();
@@ -110,6 +98,7 @@ public class PizzaMakingTests
 			EngineLoop.Step(1f);
 		EngineLoop.Step(1f);
 		Assert.Equal(PizzaDayPhase.PizzaOverTime, service.PizzaDayFlow.Phase);
+		Click("Bell");
 
 		OrderSummaryData last = MakeAndGiveOutPizza();
 		EngineLoop.Step(1f);
@@ -117,6 +106,7 @@ public class PizzaMakingTests
 		Assert.Empty(service.OrdersManager.CurrentOrders);
 		Assert.All(new[] { first, last }, summary => Assert.Equal(OrderSummaryData.ScoreType.Gold, summary.Score.Single(cell => cell.SourceType == OrderSummaryData.ScoreSourceType.Sauce).Score));
 		Assert.Equal(2, service.OrdersSummaryManager.GetHistory().Count);
+		Assert.Equal(2, service.QuestsManager.GetProgress(service.QuestsManager.GetActiveQuest(PizzaQuestCategory.Base)));
 
 		Key(KeyCode.V);
 		phone.Apps.OfType<OrdersApp>().Single().AppButton.button.onClick.Invoke();
