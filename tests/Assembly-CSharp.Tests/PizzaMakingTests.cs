@@ -22,26 +22,15 @@ public class PizzaMakingTests
 	}
 
 	/// <summary>
-	/// A product part of the kitchen in the player's hand.
-	/// </summary>
-	private static void Hold(int id, float grams)
-	{
-		ProductPart part = TestGame.Place<ProductPart>("Product" + id, Vector3.down * 5f);
-		part.gameObject.AddComponent<Rigidbody>();
-		part.stats = new ProductPartStats { productID = id, quantity = grams };
-		Player.Me.MainSpawnPoint.RegisterMovable(part, false, false);
-	}
-
-	/// <summary>
 	/// Mixes flour and water into a dough, rolls it out, sauces it, puts a topping from the tray in
 	/// the decoration stand on each quarter, bakes it in the fired oven and gives it out at the
 	/// checkout for the first open order.
 	/// </summary>
-	private static OrderSummaryData MakeAndGiveOutPizza()
+	private static OrderSummaryData MakeAndGiveOutPizza(Stack flour, Stack water)
 	{
-		Hold(7100, 300f);
+		CareerTests.Take(flour);
 		Click("DoughMixer");
-		Hold(7101, 200f);
+		CareerTests.Take(water);
 		Click("DoughMixer");
 		Click("DoughMixer");
 		Click("DoughMixer/DoughSpot");
@@ -86,13 +75,17 @@ public class PizzaMakingTests
 		Assert.Equal(2, service.OrdersManager.CurrentOrders.Count);
 
 		BemarBase tray = Kitchen("Bemar").GetComponent<BemarBase>();
-		Hold(7000, 240f);
-		Click("Bemar");
-		EngineLoop.RunFrames(2, 0.02f);
+		Stack flour = CareerTests.Crate(7100, new Vector3(-6f, 0f, 6f)), water = CareerTests.Crate(7101, new Vector3(-3f, 0f, 6f)), tomatoes = CareerTests.Crate(7000, new Vector3(0f, 0f, 6f));
+		for (int part = 0; part < 3; part++)
+		{
+			CareerTests.Take(tomatoes);
+			Click("Bemar");
+			EngineLoop.RunFrames(2, 0.02f);
+		}
 		ActionsManager.Me.Pick(tray);
 		ActionsManager.Me.Drop(Kitchen("DecorationStand/BemarSpot").GetComponent<SpawnPoint>());
 
-		OrderSummaryData first = MakeAndGiveOutPizza();
+		OrderSummaryData first = MakeAndGiveOutPizza(flour, water);
 		Assert.Single(service.OrdersManager.CurrentOrders);
 		for (int second = 0; second < 400 && service.PizzaDayFlow.Phase == PizzaDayPhase.PizzaTime; second++)
 			EngineLoop.Step(1f);
@@ -100,7 +93,7 @@ public class PizzaMakingTests
 		Assert.Equal(PizzaDayPhase.PizzaOverTime, service.PizzaDayFlow.Phase);
 		Click("Bell");
 
-		OrderSummaryData last = MakeAndGiveOutPizza();
+		OrderSummaryData last = MakeAndGiveOutPizza(flour, water);
 		EngineLoop.Step(1f);
 		Assert.Equal(PizzaDayPhase.FreeTime, service.PizzaDayFlow.Phase);
 		Assert.Empty(service.OrdersManager.CurrentOrders);
