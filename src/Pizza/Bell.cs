@@ -9,12 +9,7 @@ namespace Pizza
 {
     public class Bell : Clickable
     {
-        public bool OrderingEnabled { get; set; }
-
-        public override void Update()
-        {
-            OrderingEnabled = Game.CurrentPizzaGameService?.PizzaDayFlow.CanTakeOrders == true;
-        }
+        public bool OrderingEnabled => Game.CurrentPizzaGameService?.PizzaDayFlow.CanTakeOrders == true;
 
         public override void OnLeftClick()
         {

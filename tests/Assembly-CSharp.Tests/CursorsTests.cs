@@ -75,7 +75,7 @@ public class CursorsTests
 	public void PizzaKitchenCursors()
 	{
 		TestGame.Pizza();
-		Assert.Equal(CustomCursor.PizzaBellOrderingEnabled, Over<Bell>(new Vector3(100f, 0f, 100f), b => b.OrderingEnabled = true));
+		Assert.Equal(CustomCursor.PizzaBellOrderingEnabled, Over<Bell>(new Vector3(100f, 0f, 100f)));
 		Assert.Equal(CustomCursor.PizzaOvenCombustorAddFuelDisabled, Over<PizzaOvenCombustor>(new Vector3(102f, 0f, 100f)));
 		Assert.Equal(CustomCursor.PizzaCantRollDough, Over<RollingPinClickableComponent>(new Vector3(104f, 0f, 100f)));
 	}
