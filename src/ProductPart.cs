@@ -18,7 +18,7 @@ public class ProductPart : Movable, Pizza.IPizzaDecorationProduct
 
     public float hotHeat = 60f;
 
-    public TemperatureRange TemperatureRange => GetSummarizedHeat() >= hotHeat ? TemperatureRange.Hot : GetSummarizedHeat() > 0f ? TemperatureRange.Warm : TemperatureRange.Cold;
+    public TemperatureRange TemperatureRange => TemperatureRangeOf(stats);
 
     public ProductPartStats stats = new ProductPartStats();
 
@@ -49,7 +49,21 @@ public class ProductPart : Movable, Pizza.IPizzaDecorationProduct
 
     public float GetSummarizedHeat()
     {
-        return stats.thermalGoodness.Areas.Select(area => area.Points.Values.Sum()).DefaultIfEmpty().Average() * 100f;
+        return SummarizedHeat(stats);
+    }
+
+    /// <summary>
+    /// How hot this piece would be in the given state, such as the state a recipe's steps leave it in.
+    /// </summary>
+    public TemperatureRange TemperatureRangeOf(ProductPartStats partStats)
+    {
+        float heat = SummarizedHeat(partStats);
+        return heat >= hotHeat ? TemperatureRange.Hot : heat > 0f ? TemperatureRange.Warm : TemperatureRange.Cold;
+    }
+
+    private static float SummarizedHeat(ProductPartStats partStats)
+    {
+        return partStats.thermalGoodness.Areas.Select(area => area.Points.Values.Sum()).DefaultIfEmpty().Average() * 100f;
     }
 
     public override void OnHover(bool over, bool beforeClick, bool lookForRange = true)

@@ -27,7 +27,7 @@ namespace CS.InteractableDoor
                     }
                     else if (item.PriceData.AssetBundleType == AssetBundleType.CONTAINERS)
                     {
-                        new ObjectsFactory().CreateContainer(item.PriceData.id, deliveryTable, false, true, false).transform.position = position;
+                        Game.KitchenServices.ObjectsFactory.CreateContainer(item.PriceData.id, deliveryTable, false, true, false).transform.position = position;
                     }
                 }
             }

@@ -43,7 +43,7 @@ namespace Recipes.Scoring
                 float quantityScore = requirement.targetQuantity > 0 ? Mathf.Clamp01(1f - Mathf.Abs(quantity - requirement.targetQuantity) / requirement.targetQuantity) : present;
                 float thermalScore = matching.Count > 0 ? matching.Average(part => expected.TryGetValue(part.ID, out ProductPartStats result) ? ThermalScore(part.stats, result) : part.stats.thermalGoodness.AverageThermalGoodness) : 0f;
                 float tasteScore = matching.Count > 0 ? matching.Average(part => expected.TryGetValue(part.ID, out ProductPartStats result) ? TasteScore(part.stats, result) : 1f) : 0f;
-                float temperatureScore = matching.Count > 0 ? matching.Average(part => !expected.TryGetValue(part.ID, out ProductPartStats result) || part.TemperatureRange == ExpectedTemperature(part, result) ? 1f : 0f) : 0f;
+                float temperatureScore = matching.Count > 0 ? matching.Average(part => !expected.TryGetValue(part.ID, out ProductPartStats result) || part.TemperatureRange == part.TemperatureRangeOf(result) ? 1f : 0f) : 0f;
 
                 taste += tasteScore * requirement.tasteWeight;
                 technical += quantityScore * requirement.technicalWeight;
@@ -102,12 +102,6 @@ namespace Recipes.Scoring
         {
             Dictionary<GoodnesType, float> cooked = part.thermalGoodness.Areas[0].Points, wanted = result.thermalGoodness.Areas[0].Points;
             return cooked.Keys.Union(wanted.Keys).Select(type => Mathf.Clamp01(1f - Mathf.Abs((cooked.TryGetValue(type, out float done) ? done : 0f) - (wanted.TryGetValue(type, out float want) ? want : 0f)))).DefaultIfEmpty(1f).Average();
-        }
-
-        private static TemperatureRange ExpectedTemperature(ProductPart part, ProductPartStats result)
-        {
-            float heat = result.thermalGoodness.Areas.Select(area => area.Points.Values.Sum()).DefaultIfEmpty().Average() * 100f;
-            return heat >= part.hotHeat ? TemperatureRange.Hot : heat > 0f ? TemperatureRange.Warm : TemperatureRange.Cold;
         }
     }
 }
