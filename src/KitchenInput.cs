@@ -3,9 +3,12 @@
  * through the clickable layer, within the hover range: the clickable hit is hovered, and a left
  * click calls its click handler, unless the input is locked or clicks are disabled; while the hover is locked, the
  * hovered clickable stays as it is. A hint clickable hit by the ray raises its hint on a left or a
- * right click. Mouse axes are scaled by the mouse sensitivity from the
+ * right click. While Throw is held with something in hand, the throw force builds from its minimum
+ * up to its maximum, shown in the throw progress bar, and on release the held object is thrown
+ * along the view. Mouse axes are scaled by the mouse sensitivity from the
  * settings; the player's movement can be switched off, and the cursor locked or shown.
  */
+using CS.GUI;
 using CS.Settings;
 using UnityEngine;
 
@@ -22,6 +25,7 @@ public class KitchenInput
     public bool ClickDisabled { get; private set; }
     public bool TimeSkipping { get; set; }
     public Vector3 hoveredHitPoint;
+    private float throwForce;
 
     public KitchenInput()
     {
@@ -86,5 +90,23 @@ public class KitchenInput
                 hint.OnRightClick();
             }
         }
+
+        var settings = Game.Configurations.Common.KitchenInput;
+        IMovable held = Player.Me.ActiveMovable;
+        if (held != null && Game.Input.Throw.GetButton())
+        {
+            throwForce = Mathf.Min(throwForce == 0f ? settings.ThrowForceMin : throwForce + settings.ThrowForceAddSpeed * Time.deltaTime, settings.ThrowForceMax);
+        }
+        else if (throwForce > 0f)
+        {
+            if (held != null)
+            {
+                ActionsManager.Me.Throw(held, camera.transform.forward, true, throwForce, true);
+            }
+
+            throwForce = 0f;
+        }
+
+        GUIKitchen.Me.throwProgressBar.Progress = Mathf.InverseLerp(settings.ThrowForceMin, settings.ThrowForceMax, throwForce);
     }
 }

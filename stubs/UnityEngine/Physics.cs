@@ -3,7 +3,8 @@
  * ray casts are computed against them, and each frame the loop sends trigger enter, stay and exit
  * messages for triggers whose bounds start, keep or stop overlapping another collider, with a
  * Rigidbody on one side, and collision enter messages when two solid colliders, with a Rigidbody on
- * one side, start to overlap. A Rigidbody keeps its fields; pairs can be told to ignore each other; there is no gravity or collision response.
+ * one side, start to overlap. A Rigidbody keeps its fields and, unless kinematic, moves by its velocity each frame before
+ * the overlaps are found; pairs can be told to ignore each other; there is no gravity or collision response.
  */
 using System;
 using System.Collections.Generic;
@@ -197,6 +198,8 @@ namespace UnityEngine
 
 		internal static void Simulate()
 		{
+			foreach (Rigidbody body in EngineLoop.SceneObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Rigidbody>()).Where(body => !body.isKinematic).ToList())
+				body.transform.position += body.velocity * Time.deltaTime;
 			List<Collider> colliders = ActiveColliders(~0).ToList();
 			HashSet<(Collider, Collider)> current = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Count; i++)

@@ -1,4 +1,5 @@
 using System.Linq;
+using CS.GUI;
 using CS.Gallarix;
 using LanleTix;
 using Recipes;
@@ -27,13 +28,12 @@ public class CardboardsTests
 		Assert.Contains(part.GetComponent<ProductPart>().ID, new[] { 901, 902, 905, 906, 907, 908 });
 		Vector3 toHand = Player.Me.HandSpawnPoint.transform.position - part.transform.position;
 		Assert.Equal(0f, Vector3.Distance(toHand.normalized * 0.3f, part.GetComponent<Rigidbody>().velocity), 3);
-		float time = LeaderboardsManager.GameTime;
-		part.transform.position = Player.Me.HandSpawnPoint.transform.position;
-		EngineLoop.Step(0.5f);
-		EngineLoop.Step(0.5f);
-		Assert.Equal(time + 11f, LeaderboardsManager.GameTime, 3);
+		float ahead = LeaderboardsManager.GameTime - Time.time;
 		TestGame.RunUntil(() => Thrown() == 2, 500);
 		Assert.Equal(12f, Time.time - spawned, 1);
+		TestGame.RunUntil(() => LeaderboardsManager.GameTime - Time.time > ahead + 1f, 600);
+		Assert.Equal(ahead + 10f, LeaderboardsManager.GameTime - Time.time, 2);
+		Assert.True(Vector3.Distance(part.transform.position, Player.Me.HandSpawnPoint.transform.position) < 0.2f);
 
 		CheckoutStand stand = TestGame.Place<CheckoutStand>("Checkout", new Vector3(5f, 0f, 0f));
 		Game.KitchenServices.ObjectsFactory.CreateContainer(1, Player.Me.MainSpawnPoint, false, true, true);
@@ -43,12 +43,16 @@ public class CardboardsTests
 		Assert.Equal(2, Thrown());
 
 		CardboardBehaviour newest = Object.FindObjectsOfType<CardboardBehaviour>().Single(standing => standing != cardboard);
-		Product bump = TemporalSingleton<ProductsManager>.Me.CreateProduct(906, Player.Me.MainSpawnPoint, false);
-		ActionsManager.Me.Throw(bump.GetComponent<ProductPart>(), Vector3.forward, true, 1f, false);
-		ProductPartCrackController crack = bump.gameObject.AddComponent<ProductPartCrackController>();
-		bump.transform.position = newest.transform.position + Vector3.up;
-		EngineLoop.Step(1f / 60f);
-		Assert.True(crack.IsCracked);
+		KitchenObjectsTests.Click(CareerTests.Crate(906, Player.Me.transform.position - new Vector3(2f, 0f, 2f)).transform.position);
+		ProductPartCrackController crack = Player.Me.ActivePart.gameObject.AddComponent<ProductPartCrackController>();
+		Vector3 toCardboard = newest.transform.position - Player.Me.transform.position;
+		FpsCamera.Me.transform.rotation = Quaternion.Euler(-10f, Mathf.Atan2(toCardboard.x, toCardboard.z) * Mathf.Rad2Deg, 0f);
+		InputState.SetKey(KeyCode.G, true);
+		EngineLoop.RunFrames(30);
+		Assert.Equal(29f / 6f / 14f, GUIKitchen.Me.throwProgressBar.Progress, 3);
+		InputState.SetKey(KeyCode.G, false);
+		TestGame.RunUntil(() => crack.IsCracked, 120);
+		Assert.Equal(0f, GUIKitchen.Me.throwProgressBar.Progress);
 		EngineLoop.RunFrames(60);
 		Assert.Equal(0f, material.GetFloat("_Disolve"));
 		Assert.True(newest == null && cardboard != null);
