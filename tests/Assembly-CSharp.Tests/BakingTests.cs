@@ -76,14 +76,27 @@ public class BakingTests
 		Assert.Equal(cake.GetAllHashtags()["#sweet"], restored.GetAllHashtags()["#sweet"]);
 	}
 
+	/// <summary>
+	/// Picks the cookie sheet up by clicking its rim with empty hands.
+	/// </summary>
+	internal static DummyBakingForm PickSheet()
+	{
+		DummyBakingForm sheet = GameObject.Find("CookieSheet").GetComponent<DummyBakingForm>();
+		KitchenObjectsTests.Click(sheet.transform.position + new Vector3(0.13f, 0f, 0f));
+		Assert.Same(sheet, Player.Me.ActiveMovable);
+		return sheet;
+	}
+
 	[Fact]
 	public void FormOnTheOvenShelfBakesItsCakesWhileTheOvenIsOn()
 	{
 		StartBaking();
 		Cake cookie = Pour("CookieSheet/Slot1", (906, 36f));
 		Transform oven = GameObject.Find("Oven").transform;
-		ActionsManager.Me.Pick(GameObject.Find("CookieSheet").GetComponent<DummyBakingForm>());
+		DummyBakingForm sheet = PickSheet();
 		KitchenObjectsTests.Click(oven.Find("Shelf").position);
+		Assert.Same(oven.Find("Shelf").GetComponent<SpawnPoint>(), sheet.OwnerSpawnPoint);
+		Assert.Null(Player.Me.ActiveMovable);
 		EngineLoop.RunFrames(100, 1f);
 		Assert.Equal(0f, cookie.BakePoints);
 		KitchenObjectsTests.Click(oven.Find("Knob").position);
@@ -135,9 +148,7 @@ public class BakingTests
 		Assert.Equal(3, reported);
 		Assert.Equal(new[] { cake }, Object.FindObjectOfType<BakingCheckoutStand>().Cakes);
 
-		DummyBakingForm sheet = GameObject.Find("CookieSheet").GetComponent<DummyBakingForm>();
-		ActionsManager.Me.Pick(sheet);
-		Assert.False(Tray.CanTake(sheet));
+		Assert.False(Tray.CanTake(PickSheet()));
 	}
 
 	private static (double, double) OnTray(Component item) => (System.Math.Round(item.transform.position.x - Tray.transform.position.x, 3), System.Math.Round(item.transform.position.z - Tray.transform.position.z, 3));
@@ -147,7 +158,7 @@ public class BakingTests
 	{
 		StartBaking();
 		Cake first = Pour("CookieSheet/Slot1", (906, 36f)), second = Pour("CookieSheet/Slot2", (906, 36f));
-		ActionsManager.Me.Pick(GameObject.Find("CookieSheet").GetComponent<DummyBakingForm>());
+		PickSheet();
 		KitchenObjectsTests.Click(FreeTraySpot);
 		Assert.Equal((0.4, 0.2), OnTray(first));
 		Assert.Equal((0.4, -0.01), OnTray(second));
@@ -187,7 +198,7 @@ public class BakingTests
 		cake.ModifyBakePoints(180f, 900f);
 		KitchenObjectsTests.Click(FreeTraySpot);
 		Cake cookie = Pour("CookieSheet/Slot1", (906, 36f));
-		ActionsManager.Me.Pick(GameObject.Find("CookieSheet").GetComponent<DummyBakingForm>());
+		PickSheet();
 		KitchenObjectsTests.Click(FreeTraySpot);
 		ActionsManager.Me.Remove(Player.Me.ActiveMovable);
 		BakingService service = Game.Services.GetService<BakingService>();

@@ -117,6 +117,22 @@ public class CareerTests
 	}
 
 	[Fact]
+	public void TheSecondOrderIsScoredByItsRecipesData()
+	{
+		TestGame.Career();
+		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
+		GiveOut(new Vector3(-3f, 0f, 3f), () => Take(Crate(906, new Vector3(0f, 0f, -3f))));
+		Assert.Equal(2, RecipesManager.Me.currentRecipes.Single().ID);
+
+		RecipeScoreData served = GiveOut(new Vector3(-3f, 0f, 6f), () => Take(Crate(908, new Vector3(0f, 0f, 1.5f))));
+		Assert.Equal((2, 3), (served.ID, served.stars));
+		Assert.Equal(60f * 1.06f, served.profit, 3);
+		Assert.Equal(-12, served.fameDelta);
+		ComponentBasicData steak = served.dishComponentsScores[0].ComponentBasicData;
+		Assert.Equal((1f, 0f, 0f, 0f), (steak.finalTechnicalScore, steak.finalTasteScore, steak.finalTemperatureScore, steak.finalThermalScore));
+	}
+
+	[Fact]
 	public void TheDayEndsWhenItsTimeIsUpPayingItsCompletedQuestsAndTheNextStartsAfterTheSkillWindow()
 	{
 		TestGame.Career();
@@ -144,7 +160,7 @@ public class CareerTests
 	{
 		TestGame.Career();
 		TestGame.RunUntil(() => RecipesManager.Me.currentRecipes.Count == 1);
-		Queue<ProductPart> steaks = new Queue<ProductPart>(CookedSteaks(6));
+		Queue<ProductPart> steaks = new Queue<ProductPart>(CookedSteaks(8));
 		Stack tomatoes = Crate(906, new Vector3(0f, 0f, -3f));
 		List<int> levels = new List<int>();
 		PlayerStats.Me.FameLevelChanged += levels.Add;
@@ -159,7 +175,7 @@ public class CareerTests
 			Assert.Equal(20, serveSteak().fameDelta);
 		PlayerStats.Me.FameLevelChanged -= levels.Add;
 		Assert.Equal(new[] { 1 }, levels);
-		Assert.Equal(0, PlayerStats.Me.fame);
+		Assert.Equal(PlayerStats.Me.recipesHistory.Sum(dish => dish.fameDelta) - 100, PlayerStats.Me.fame);
 		Assert.Equal(points + 3, TemporalSingleton<SkillSystem>.Me.SkillPoints);
 
 		KitchenObjectsTests.Click(TestGame.Place<Clock>("Clock", new Vector3(0f, 0f, 6f)).transform.position);
