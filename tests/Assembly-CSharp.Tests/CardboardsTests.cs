@@ -44,16 +44,14 @@ public class CardboardsTests
 
 		CardboardBehaviour newest = Object.FindObjectsOfType<CardboardBehaviour>().Single(standing => standing != cardboard);
 		KitchenObjectsTests.Click(CareerTests.Crate(906, Player.Me.transform.position - new Vector3(2f, 0f, 2f)).transform.position);
-		ProductPartCrackController crack = Player.Me.ActivePart.gameObject.AddComponent<ProductPartCrackController>();
 		Vector3 toCardboard = newest.transform.position - Player.Me.transform.position;
 		FpsCamera.Me.transform.rotation = Quaternion.Euler(-10f, Mathf.Atan2(toCardboard.x, toCardboard.z) * Mathf.Rad2Deg, 0f);
 		InputState.SetKey(KeyCode.G, true);
 		EngineLoop.RunFrames(30);
 		Assert.Equal(29f / 6f / 14f, GUIKitchen.Me.throwProgressBar.Progress, 3);
 		InputState.SetKey(KeyCode.G, false);
-		TestGame.RunUntil(() => crack.IsCracked, 120);
+		TestGame.RunUntil(() => newest == null, 180);
 		Assert.Equal(0f, GUIKitchen.Me.throwProgressBar.Progress);
-		EngineLoop.RunFrames(60);
 		Assert.Equal(0f, material.GetFloat("_Disolve"));
 		Assert.True(newest == null && cardboard != null);
 
