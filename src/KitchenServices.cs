@@ -1,7 +1,8 @@
 /*
  * The kitchen's services. The stands, the kitchen input, the objects factory, the registered
  * kitchen objects, the fractured objects and the phone's notifications are created when the
- * kitchen scene has loaded, with the cursors view and, when the game service has one (a view in
+ * kitchen scene has loaded, with the cursors view, the hover window's product panel (shown so that
+ * it sets itself up and hides before the first hover) and, when the game service has one (a view in
  * Resources/UI/Phones named after the service), the phone. Leaving the kitchen drops them, but for
  * the input, which stops reading the pointer and stays until the next kitchen, as the kitchen's
  * objects still run until its scene is unloaded. The tools service lasts and forgets its tools when
@@ -39,6 +40,7 @@ public class KitchenServices
         Tools.HandleKitchenSceneLoaded();
 
         Object.Instantiate(Resources.Load<GameObject>("UI/Cursors"));
+        CS.GUI.GUIKitchen.Me.hoverWindow.ShowProductHover();
 
         GameObject phone = Resources.Load<GameObject>("UI/Phones/" + Game.CurrentGameService?.GetType().Name);
         if (phone != null)

@@ -74,14 +74,14 @@ public class ShelterTests
 	public void FastDeliveryBuildsTabsSellsWithinFreeFundsAndLocksBuyingWhileAParcelIsOnItsWay()
 	{
 		StartShelter();
-		PlayerStats.Me.ForceSetCash(100f);
+		PlayerStats.Me.ForceSetCash(23.2f);
 		GUIFastDelivery shop = OpenShop();
 		GUICaravanTradeWindowList inventory = List(shop, "Inventory"), cart = List(shop, "Cart");
 		Assert.Equal(new[] { "products_906", "products_908" }, Names(inventory));
+		shop.transform.Find("Search").GetComponent<TMP_InputField>().text = "cont";
+		Assert.Empty(Names(inventory));
 		shop.transform.Find("Tabs/Misc").GetComponent<GUIFastDeliveryTab>().Select();
-		Assert.Equal(new[] { "tools_1", "containers_2" }, Names(inventory));
-		shop.transform.Find("Search").GetComponent<TMP_InputField>().text = "tool";
-		Assert.Equal(new[] { "tools_1" }, Names(inventory));
+		Assert.Equal(new[] { "containers_2" }, Names(inventory));
 
 		inventory.SpawnedElements[0].Button.onClick.Invoke();
 		GUICaravanTradeQuantityPopup popup = shop.GetComponentInChildren<GUICaravanTradeQuantityPopup>(true);
@@ -91,8 +91,8 @@ public class ShelterTests
 		Press(shop, "QuantityPopup/More");
 		Assert.Equal(2, popup.Quantity);
 		Press(shop, "QuantityPopup/Ok");
-		Assert.Equal(new[] { "tools_1" }, Names(cart));
-		Assert.Equal(96f, shop.Cart.TotalValue, 3);
+		Assert.Equal(new[] { "containers_2" }, Names(cart));
+		Assert.Equal(19.2f, shop.Cart.TotalValue, 3);
 		Assert.Equal("4", shop.transform.Find("PlayerMoney/Label").GetComponent<TMP_Text>().text);
 		inventory.SpawnedElements[0].Button.onClick.Invoke();
 		Assert.False(popup.IsActive);
@@ -107,7 +107,7 @@ public class ShelterTests
 		Press(shop, "Cancel");
 		Assert.False(shop.gameObject.activeSelf);
 		OpenShop();
-		Assert.Equal(new[] { "tools_1" }, Names(cart));
+		Assert.Equal(new[] { "containers_2" }, Names(cart));
 		Assert.True(shop.transform.Find("Lock").gameObject.activeSelf);
 		Assert.False(shop.transform.Find("Confirm").GetComponent<Button>().interactable);
 		Game.CurrentShelterGameService.DayFlow.StartDay();
@@ -130,11 +130,8 @@ public class ShelterTests
 		Assert.Equal((1, day + 1, true), (ended, PlayerStats.Me.DayNum, Game.CurrentShelterGameService.DayFlow.IsDayStarted));
 	}
 
-	[Fact]
-	public void FromTheDefaultSavesCashAParcelOrderedAtTheRadioIsReceivedAtTheDoorOnceDelivered()
+	private static void OrderTwoTomatoes()
 	{
-		StartShelter();
-		Assert.Equal((500f, 1), (PlayerStats.Me.Cash, PlayerStats.Me.DayNum));
 		GUIFastDelivery shop = OpenShop();
 		List(shop, "Inventory").SpawnedElements[0].Button.onClick.Invoke();
 		Press(shop, "QuantityPopup/More");
@@ -142,6 +139,36 @@ public class ShelterTests
 		Press(shop, "Confirm");
 		Press(shop, "ConfirmPopup/Yes");
 		Press(shop, "Cancel");
+	}
+
+	[Fact]
+	public void AContinuedShelterDayIsEndedByItsClockAndTheNextDayStarts()
+	{
+		StartShelter();
+		SaveContinueTests.QuickSaveKey();
+		SaveContinueTests.Continue();
+		Click<ShelterClock>();
+		Assert.Equal((GameState.Shelter, 2, true), (GameManager.Me.GameState, PlayerStats.Me.DayNum, Game.CurrentShelterGameService.DayFlow.IsDayStarted));
+	}
+
+	[Fact]
+	public void ANewShelterGameStartsWithItsOwnRoundsAndNoParcelOnItsWay()
+	{
+		StartShelter();
+		OrderTwoTomatoes();
+		GameManager.Me.StartShelter("shelter", false, true);
+		TestGame.RunUntil(() => GameManager.DuringGame);
+		EngineLoop.Step(0.02f);
+		Shelter.ShelterService shelter = Game.CurrentShelterGameService;
+		Assert.Equal((10, 0), (shelter.WeaponManager.CurrentAvailableAmmo(Shelter.WeaponManager.WeaponType.Rifle), shelter.Parcels.IncomingParcels.Count));
+	}
+
+	[Fact]
+	public void FromTheDefaultSavesCashAParcelOrderedAtTheRadioIsReceivedAtTheDoorOnceDelivered()
+	{
+		StartShelter();
+		Assert.Equal((500f, 1), (PlayerStats.Me.Cash, PlayerStats.Me.DayNum));
+		OrderTwoTomatoes();
 		InteractableDoorController door = Object.FindObjectOfType<InteractableDoorController>();
 		Click<ShelterClock>();
 		Assert.False(door.IsAnyInteraction);
@@ -180,7 +207,7 @@ public class ShelterTests
 		GameManager.Me.StartShelterSandbox("shelter");
 		TestGame.RunUntil(() => GameManager.DuringGame);
 		GUIFastDelivery shop = OpenShop();
-		Assert.Equal(new[] { "tools_1", "containers_2" }, Names(List(shop, "Inventory")));
+		Assert.Equal(new[] { "containers_2" }, Names(List(shop, "Inventory")));
 		Assert.False(shop.transform.Find("Tabs").gameObject.activeSelf);
 		Press(shop, "Cancel");
 	}
@@ -197,6 +224,12 @@ public class ShelterTests
 	public void ProductHoverDescribesTheHoveredPartRedrawsHeatAndHidesUnlessAPipetteContextKeepsIt()
 	{
 		StartShelter();
+		Product box = TestGame.Place<Product>("TomatoBox", new Vector3(3f, 0f, 1.5f));
+		box.id = 906;
+		LookAt(box.transform.position);
+		ProductHover hover = GUIKitchen.Me.hoverWindow.GetComponentInChildren<ProductHover>();
+		string Text(string path) => hover.transform.Find(path).GetComponent<TMP_Text>().text;
+		Assert.Equal(new[] { "product_906", "0g", "3" }, new[] { Text("Name"), Text("Weight"), Text("Radiation") });
 		SpawnPointThatSpawnsProductPart crate = new GameObject("Crate").AddComponent<SpawnPointThatSpawnsProductPart>();
 		crate.transform.position = new Vector3(0f, 0f, 1.5f);
 		crate.idToCreate = 906;
@@ -205,9 +238,6 @@ public class ShelterTests
 		tomato.stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalFrying] = 0.5f;
 		tomato.virtualProductPartStats.Add(new ProductPartStats { productID = 903, quantity = 20f });
 		LookAt(tomato.transform.position);
-
-		ProductHover hover = GUIKitchen.Me.hoverWindow.GetComponentInChildren<ProductHover>();
-		string Text(string path) => hover.transform.Find(path).GetComponent<TMP_Text>().text;
 		Assert.True(hover.IsShown);
 		Assert.Same(tomato, Game.KitchenServices.KitchenInput.CurrentHovered);
 		Assert.Equal(CustomCursor.PickUp, Object.FindObjectOfType<CustomCursorsController>().CurrentCursor);
@@ -219,10 +249,6 @@ public class ShelterTests
 		tomato.stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalFrying] = 1.5f;
 		EngineLoop.Step(0.02f);
 		Assert.Equal(new[] { 1f, 0.5f }, new[] { green.anchorMax.x, red.anchorMax.x });
-		Product box = TestGame.Place<Product>("TomatoBox", new Vector3(3f, 0f, 1.5f));
-		box.id = 907;
-		LookAt(box.transform.position);
-		Assert.Equal(new[] { "product_907", "0g" }, new[] { Text("Name"), Text("Weight") });
 
 		ContextRelation pipette = new ContextRelation();
 		pipette.UpdateStrategies.Add(new PipetteContextStrategy());

@@ -1,7 +1,7 @@
 /*
  * The window that tells about the hovered object. A hovered product part or whole product is
- * described by the product hover panel, made from its view in Resources/UI/Hovers the first time it is needed; an
- * additive object, such as a held pipette, is shown beside it.
+ * described by the product hover panel, made from its view in Resources/UI/Hovers as a kitchen
+ * loads; an additive object, such as a held pipette, is shown beside it.
  */
 using UnityEngine;
 
@@ -29,7 +29,7 @@ namespace CS.GUI
             }
         }
 
-        private Shelter.GUI.Hovers.ProductHover ShowProductHover()
+        public Shelter.GUI.Hovers.ProductHover ShowProductHover()
         {
             if (productHover == null)
             {
