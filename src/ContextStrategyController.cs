@@ -26,7 +26,7 @@ public class ContextStrategyController : Singleton<ContextStrategyController>
     /// </summary>
     public bool IsUseContextControll { get; set; }
 
-    private readonly List<ContextStrategy> strategies = new List<ContextStrategy> { new Pizza.BemarFillProductContextStrategy() };
+    private readonly List<ContextStrategy> strategies = new List<ContextStrategy> { new Pizza.BemarFillProductContextStrategy(), new PickUpContextStrategy() };
 
     /// <summary>
     /// Finds the strategy that applies to a source and a destination, by default the held and the

@@ -2,7 +2,8 @@
  * The frame that holds the trays' drawer. It registers with the kitchen object container, gives
  * its drawer the virtual drawer, passes the drawer input on while it is hovered, and lets the
  * drawer's slots take trays only while the drawer is pulled out of the stand. A tray put into a
- * slot is attached to the drawer at that slot, and taken out, detached from it.
+ * slot is attached to the drawer at that slot, and taken out, detached from it; a tray that lies in
+ * a slot in the kitchen starts in it.
  */
 using UnityEngine;
 
@@ -30,7 +31,18 @@ namespace Pizza
                 slots[i].MovableRegistered += movable => (movable as BemarBase)?.BemarDarwer.AttachToDrawer(VirtualDrawer.CurrentPresetID, spot, true);
                 slots[i].MovableUnregistered += movable => (movable as BemarBase)?.BemarDarwer.DetachFromDrawer();
             }
+            UpdateDrawerSpawnPoints();
             Game.KitchenServices?.ObjectContainer?.RegisterObject(this);
+        }
+
+        public override void Start()
+        {
+            foreach (SpawnPoint slot in drawer.GetComponentsInChildren<SpawnPoint>())
+            {
+                BemarBase tray = slot.GetComponentInChildren<BemarBase>();
+                if (tray != null)
+                    slot.RegisterMovable(tray, false, false);
+            }
         }
 
         public override void Update()

@@ -12,7 +12,8 @@ public class BemarTests
 	private static void StartPizza()
 	{
 		TestGame.Pizza();
-		bemar = Kitchen("Bemar").GetComponent<BemarBase>();
+		bemar = Kitchen("DecorationStand/BemarsFrame/Drawer/Slot0/Bemar").GetComponent<BemarBase>();
+		bemar.OwnerSpawnPoint.UnregisterMovable();
 	}
 
 	private static GameObject Kitchen(string path) => PizzaSkillSystem.Me.transform.Find(path).gameObject;
@@ -101,8 +102,7 @@ public class BemarTests
 	{
 		StartPizza();
 		var stand = Kitchen("DecorationStand").GetComponent<PizzaDecorationStand>();
-		ActionsManager.Me.Pick(bemar);
-		ActionsManager.Me.Drop(Kitchen("DecorationStand/BemarSpot").GetComponent<SpawnPoint>());
+		ActionsManager.Me.Move(bemar, Kitchen("DecorationStand/BemarsFrame/Drawer/Slot0").GetComponent<SpawnPoint>());
 		Assert.True(bemar.IsInDecorationStand && !bemar.IsInDecorationStandReadyToEnterDecoration);
 
 		ActionsManager.Me.Move(Solid<DummyMovable>(Vector3.zero).gameObject.AddComponent<PizzaBase>().GetComponent<DummyMovable>(), Kitchen("DecorationStand/PizzaSpot").GetComponent<SpawnPoint>());
@@ -135,9 +135,10 @@ public class BemarTests
 	public void DrawerMovesSavesItsPositionAndTraysGoToTheirRememberedSlot()
 	{
 		StartPizza();
-		var frame = Kitchen("BemarsFrame").GetComponent<BemarsFrame>();
-		var drawer = Kitchen("BemarsFrame/Drawer").GetComponent<BemarsDrawer>();
-		SpawnPoint slot = Kitchen("BemarsFrame/Drawer/Slot0").GetComponent<SpawnPoint>();
+		var frame = Kitchen("DecorationStand/BemarsFrame").GetComponent<BemarsFrame>();
+		var drawer = Kitchen("DecorationStand/BemarsFrame/Drawer").GetComponent<BemarsDrawer>();
+		SpawnPoint slot = Kitchen("DecorationStand/BemarsFrame/Drawer/Slot0").GetComponent<SpawnPoint>();
+		Assert.False(slot.GetComponent<BoxCollider>().enabled);
 		ActionsManager.Me.Move(bemar, slot);
 		frame.OnHover(true, false);
 		InputState.SetKey(KeyCode.V, true);

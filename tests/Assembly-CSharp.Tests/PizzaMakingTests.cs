@@ -21,6 +21,39 @@ public class PizzaMakingTests
 		EngineLoop.RunFrames(24, 1f / 60f);
 	}
 
+	private const string Tray = "DecorationStand/BemarsFrame/Drawer/Slot0/Bemar";
+
+	/// <summary>
+	/// At the stand takes the tray out of the drawer, puts it on a counter, fills it with parts from
+	/// the crate, and stands it back in the drawer, which it pulls out and pushes into the stand.
+	/// </summary>
+	internal static void StockTray(Stack crate, int parts)
+	{
+		BemarBase tray = Kitchen(Tray).GetComponent<BemarBase>();
+		SpawnPoint counter = TestGame.Place<SpawnPoint>("Counter", new Vector3(3f, 0f, 6f));
+		counter.GetComponent<BoxCollider>().size = new Vector3(1f, 0.01f, 1f);
+		Click("DecorationStand");
+		KitchenObjectsTests.Click(tray.transform.position);
+		Key(KeyCode.Space);
+		Assert.Same(tray, Player.Me.ActiveMovable);
+		Click("DecorationStand");
+		KitchenObjectsTests.Click(counter.transform.position);
+		for (int part = 0; part < parts; part++)
+		{
+			CareerTests.Take(crate);
+			KitchenObjectsTests.Click(tray.transform.position);
+			EngineLoop.RunFrames(2, 0.02f);
+		}
+		KitchenObjectsTests.Click(tray.transform.position);
+		Assert.Same(tray, Player.Me.ActiveMovable);
+		Click("DecorationStand/BemarsFrame");
+		Key(KeyCode.V);
+		Click("DecorationStand/BemarsFrame/Drawer/Slot0");
+		Click("DecorationStand/BemarsFrame");
+		Key(KeyCode.V);
+		Assert.True(tray.IsInDecorationStand && Kitchen("DecorationStand/BemarsFrame/Drawer").GetComponent<BemarsDrawer>().IsLockedInStand);
+	}
+
 	/// <summary>
 	/// Mixes flour and water into a dough, rolls it out, sauces it, puts a topping from the tray in
 	/// the decoration stand on each quarter, bakes it in the fired oven and gives it out at the
@@ -43,7 +76,7 @@ public class PizzaMakingTests
 
 		Click("DecorationStand");
 		Assert.IsType<Pizza.Decoration.PizzaDecorationStand>(Stand.LockedStand);
-		Click("DecorationStand/BemarSpot");
+		Click(Tray);
 		foreach ((float dx, float dz) in new[] { (0.2f, 0.2f), (-0.2f, 0.2f), (0.2f, -0.2f), (-0.2f, -0.2f) })
 			Click("DecorationStand/PizzaSpot", dx, dz);
 		Click("DecorationStand");
@@ -74,16 +107,8 @@ public class PizzaMakingTests
 		Click("Bell");
 		Assert.Equal(2, service.OrdersManager.CurrentOrders.Count);
 
-		BemarBase tray = Kitchen("Bemar").GetComponent<BemarBase>();
 		Stack flour = CareerTests.Crate(7100, new Vector3(-6f, 0f, 6f)), water = CareerTests.Crate(7101, new Vector3(-3f, 0f, 6f)), tomatoes = CareerTests.Crate(7000, new Vector3(0f, 0f, 6f));
-		for (int part = 0; part < 3; part++)
-		{
-			CareerTests.Take(tomatoes);
-			Click("Bemar");
-			EngineLoop.RunFrames(2, 0.02f);
-		}
-		ActionsManager.Me.Pick(tray);
-		ActionsManager.Me.Drop(Kitchen("DecorationStand/BemarSpot").GetComponent<SpawnPoint>());
+		StockTray(tomatoes, 3);
 
 		OrderSummaryData first = MakeAndGiveOutPizza(flour, water);
 		Assert.Single(service.OrdersManager.CurrentOrders);

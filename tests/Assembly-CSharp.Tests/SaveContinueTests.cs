@@ -130,33 +130,23 @@ public class SaveContinueTests
 	public void PizzaTrayKeepsItsGramsAndItsDrawerSlotWhichFollowsTheDrawer()
 	{
 		TestGame.Pizza();
-		Transform kitchen = Pizza.PizzaSkillSystem.Me.transform;
-		Pizza.BemarBase tray = kitchen.Find("Bemar").GetComponent<Pizza.BemarBase>();
-		ProductPart part = TestGame.Place<ProductPart>("Part", Vector3.zero);
-		part.gameObject.AddComponent<Rigidbody>();
-		part.stats = new ProductPartStats { productID = 7000, quantity = 30 };
-		Player.Me.MainSpawnPoint.RegisterMovable(part, false, false);
-		KitchenObjectsTests.Click(tray.transform.position);
-		EngineLoop.RunFrames(2, 0.02f);
+		System.Func<Stack> crate = () => CareerTests.Crate(7000, new Vector3(0f, 0f, 6f));
+		PizzaMakingTests.StockTray(crate(), 1);
 		ToggleDrawer();
-		Assert.True(Slot().GetComponent<BoxCollider>().enabled);
-		ActionsManager.Me.Move(tray, Slot());
-		ToggleDrawer();
-		Assert.False(Slot().GetComponent<BoxCollider>().enabled);
 		QuickSaveKey();
 
-		Continue();
+		Continue(() => crate());
 		EngineLoop.Step(0.02f);
-		tray = Assert.IsType<Pizza.BemarBase>(Slot().spawn);
-		Assert.Equal((7000, 30f), (tray.BemarContains.CurrentContainsID, tray.BemarContains.CurrentGramsWeight));
-		Assert.False(Slot().GetComponent<BoxCollider>().enabled);
+		Pizza.BemarBase tray = Assert.IsType<Pizza.BemarBase>(Slot().spawn);
+		Assert.Equal((7000, 100f), (tray.BemarContains.CurrentContainsID, tray.BemarContains.CurrentGramsWeight));
+		Assert.True(Slot().GetComponent<BoxCollider>().enabled);
 	}
 
-	private static SpawnPoint Slot() => Pizza.PizzaSkillSystem.Me.transform.Find("BemarsFrame/Drawer/Slot0").GetComponent<SpawnPoint>();
+	private static SpawnPoint Slot() => Pizza.PizzaSkillSystem.Me.transform.Find("DecorationStand/BemarsFrame/Drawer/Slot0").GetComponent<SpawnPoint>();
 
 	private static void ToggleDrawer()
 	{
-		FpsCamera.Me.transform.position = Pizza.PizzaSkillSystem.Me.transform.Find("BemarsFrame").position + Vector3.up;
+		FpsCamera.Me.transform.position = Pizza.PizzaSkillSystem.Me.transform.Find("DecorationStand/BemarsFrame").position + Vector3.up;
 		FpsCamera.Me.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		EngineLoop.Step(0.02f);
 		InputState.SetKey(KeyCode.V, true);
