@@ -119,5 +119,6 @@ public class ProductsManager : TemporalSingleton<ProductsManager>
     public virtual void UnlockAllProducts()
     {
         AllProductsUnlocked = true;
+        Game.Configurations.Common.Products.AllProducts.ForEach(product => UnlockProduct(product.id));
     }
 }

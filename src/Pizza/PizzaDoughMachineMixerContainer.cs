@@ -1,7 +1,7 @@
 /*
  * The mixer bowl of the pizza dough machine: the products put in (a held part, or a take of a held
  * stock) wait in it by weight; clicked with empty hands it mixes them into a dough of its volume
- * level, which it puts on its dough spot.
+ * level, which it puts on its dough spot; a mix of no dough type makes nothing.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,7 +30,7 @@ namespace Pizza
             }
             else if (held == null && Ingredients.Count > 0 && !doughSpawnPoint.IsBusy)
             {
-                PizzaDough dough = new PizzaGenerator(Game.Configurations.Pizza.PizzaGenerator).GenerateDough(new Dictionary<int, float>(Ingredients), volumeLevel);
+                PizzaDough dough = PizzaHelpers.TryCreatePizzaDoughStats(Ingredients, out _, out _, out _) ? new PizzaGenerator(Game.Configurations.Pizza.PizzaGenerator).GenerateDough(new Dictionary<int, float>(Ingredients), volumeLevel) : null;
                 Ingredients.Clear();
 
                 if (dough != null)

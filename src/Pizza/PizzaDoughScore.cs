@@ -24,7 +24,7 @@ namespace Pizza
             {
                 SourceType = sourceType,
                 Score = OrderSummaryData.ScoreType.None,
-                StagesResult = new List<OrderSummaryDataScoreCell.StringWithScore> { new OrderSummaryDataScoreCell.StringWithScore(extreme, false) }
+                StagesResult = new List<OrderSummaryDataScoreCell.StringWithScore> { new(extreme, false), new(extreme, false), new(extreme, false) }
             };
             return true;
         }

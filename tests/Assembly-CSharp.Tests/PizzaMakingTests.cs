@@ -108,4 +108,19 @@ public class PizzaMakingTests
 		Assert.IsType<ArchivedOrderSummaryView>(phone.CurrentApp.CurrentView);
 		Assert.Equal(3, phone.transform.Find("Apps/Orders/Summary/Results/Stars").GetComponent<PizzaScoreUI>().Stars);
 	}
+
+	[Fact]
+	public void ATomatoOnlyMixMakesNoDoughAndThrowsNothing()
+	{
+		PizzaOrdersTests.StartPizza();
+		System.IO.TextWriter stderr = System.Console.Error;
+		System.IO.StringWriter errors = new System.IO.StringWriter();
+		System.Console.SetError(errors);
+		CareerTests.Take(CareerTests.Crate(7000, new Vector3(0f, 0f, 6f)));
+		Click("DoughMixer");
+		Click("DoughMixer");
+		System.Console.SetError(stderr);
+		Assert.False(Kitchen("DoughMixer/DoughSpot").GetComponent<SpawnPoint>().IsBusy);
+		Assert.Equal("", errors.ToString());
+	}
 }

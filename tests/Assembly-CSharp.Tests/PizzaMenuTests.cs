@@ -99,7 +99,7 @@ public class PizzaMenuTests
 		Assert.Equal((2, 5, PizzaSize.Large), (order.OrderId, order.DoughRecipe, order.Size));
 		Assert.Equal(-1, Game.Configurations.Pizza.Orders.GetTemplate(2).OverriddenDoughRecipe);
 		Assert.Contains(order.SauceRecipe, new[] { 4, 6 });
-		Assert.Equal(new[] { 7000 }, order.Ingredients);
+		Assert.Equal((2, 7002), (order.Ingredients.Count, order.Ingredients[1]));
 		view.PrepareViewData(Game.Configurations.Pizza.Orders.GetTemplate(3));
 		Assert.Same(Find<Selectable>(view, "Other/Ingredient(Clone)"), Find<Selectable>(view, "Sauce").navigation.selectOnDown);
 		JoystickState.Disconnect(pad);

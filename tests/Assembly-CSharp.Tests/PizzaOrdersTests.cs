@@ -232,7 +232,7 @@ public class PizzaOrdersTests
 		raw.BakeLevel = 0f;
 		OrderSummaryData failed = Collect(raw, Order(1));
 		Assert.True(failed.AllComponentsFailed());
-		Assert.Equal("DLC_Pizza_ScoreCriterions_PizzaRaw", failed.Score[0].StagesResult.Single().Key);
+		Assert.Equal(Enumerable.Repeat(("DLC_Pizza_ScoreCriterions_PizzaRaw", false), 3), failed.Score[0].StagesResult.Select(stage => (stage.Key, stage.Value)));
 		Assert.All(((PizzaIngredientsScoring.OrderSummaryDataIngredientScoreCell)failed.Score[1]).ingredientScores[7000], stage => Assert.Equal("DLC_Pizza_ScoreCriterions_PizzaRaw", stage.Key));
 
 		PizzaOrderResultSet set = phone.GetComponentInChildren<PizzaOrderResultSet>(true);

@@ -50,24 +50,29 @@ public class PizzaPhoneTests
 	private static string[] Recipes() => phone.GetComponentInChildren<PizzaRecipesView>().Rows.Select(row => Text(row, "Name")).ToArray();
 
 	[Fact]
-	public void RecipesAppListsKnownRecipesOpensDetailsWhosePlaceStartsTheOrderPinsADoughAndFilters()
+	public void RecipesAppListsKnownRecipesOpensDetailsWhosePlaceStartsTheOrderWithTheChosenDoughAndSaucePinsADoughAndFilters()
 	{
 		PizzaService pizza = Start(sandbox: true);
 		MobileApp app = OpenApp<PizzaRecipesApp>();
 		Assert.IsType<PizzaRecipesView>(app.CurrentView);
-		Assert.Equal(new[] { "pizza_order_tomato" }, Recipes());
+		Assert.Equal(new[] { "pizza_order_chef", "pizza_order_tomato", "pizza_order_vegetable" }, Recipes());
 		phone.GetComponentInChildren<PizzaRecipesView>().Rows[0].transform.Find("Action").GetComponent<Button>().onClick.Invoke();
 		Assert.IsType<PizzaRecipeDetailsView>(app.CurrentView);
-		Press("Apps/Recipes/Recipe/Dough/Recipe");
-		Assert.Equal("pizza_dough_classic", Text(app.CurrentView, "Name"));
+		Press("Apps/Recipes/Recipe/DoughsShow");
+		phone.transform.Find("Apps/Recipes/Recipe/Doughs").GetComponent<TMPro.TMP_Dropdown>().value = 2;
+		Press("Apps/Recipes/Recipe/DoughsRecipe");
+		Assert.Equal("pizza_dough_wholegrain", Text(app.CurrentView, "Name"));
 		Key(KeyCode.Space);
-		Assert.Equal(3, (phone.PinnedElement as PizzaRecipeBase)?.ID);
+		Assert.Equal(5, (phone.PinnedElement as PizzaRecipeBase)?.ID);
 		Key(KeyCode.V);
 		Assert.True(phone.State == PhoneController.PhoneState.OnlyTopBar && app.GetComponent<Animator>().GetBool("Pinned"));
 		Assert.Same(phone.PinnedElement, (app.CurrentView as RecipeDetailsView)?.Recipe);
 		Press("Apps/Recipes/Details/Back");
+		Press("Apps/Recipes/Recipe/SaucesShow");
+		phone.transform.Find("Apps/Recipes/Recipe/Sauces").GetComponent<TMPro.TMP_Dropdown>().value = 2;
 		Press("Apps/Recipes/Recipe/Order/Place");
-		Assert.Equal(3, pizza.OrdersManager.CurrentOrders.Single().OrderId);
+		PizzaOrder order = pizza.OrdersManager.CurrentOrders.Single();
+		Assert.Equal((2, 5, 6), (order.OrderId, order.DoughRecipe, order.SauceRecipe));
 
 		Press("Apps/Recipes/Recipe/Exit");
 		Press("Apps/Recipes/List/Filter");
@@ -75,7 +80,7 @@ public class PizzaPhoneTests
 		phone.transform.Find("Apps/Recipes/Filters/Cheese").GetComponentsInChildren<Toggle>().ToList().ForEach(toggle => toggle.isOn = true);
 		Press("Apps/Recipes/Filters/Apply");
 		Assert.IsType<PizzaRecipesView>(app.CurrentView);
-		Assert.Empty(Recipes());
+		Assert.Equal(new[] { "pizza_order_vegetable" }, Recipes());
 	}
 
 	[Fact]
