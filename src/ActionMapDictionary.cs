@@ -29,5 +29,9 @@ public class ActionMapDictionary : Dictionary<string, string>, ISerializationCal
             if (!this.ContainsKey(list[i].ActionName))
                 this.Add(list[i].ActionName, list[i].CategoryName);
         }
+        // Then the list is written back from the dictionary, so entries added in code are saved.
+        list.Clear();
+        foreach (KeyValuePair<string, string> pair in this)
+            list.Add(new ActionMapCategory { ActionName = pair.Key, CategoryName = pair.Value });
     }
 }

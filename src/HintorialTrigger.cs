@@ -32,6 +32,11 @@ public class HintorialTrigger : MonoBehaviour
         Hintorial.Me.Register(this.type, this);
     }
 
+    private void OnDestroy()
+    {
+        Hintorial.Me.Deregister(this.type, this);
+    }
+
     private void OnTriggerEnter(Collider c)
     {
         if (c.gameObject.layer == LayerMask.NameToLayer("Player"))

@@ -102,14 +102,14 @@ namespace Configuration
 			{
 				Type instanceType = pair.Value.CustomInstanceType;
 
-				if (instanceType == null && pair.Key is PropertyInfo propertyInfo)
+				if (pair.Key is PropertyInfo propertyInfo)
 				{
-					instanceType = propertyInfo.PropertyType;
+					instanceType = instanceType ?? propertyInfo.PropertyType;
 					propertyInfo.SetValue(this, Activator.CreateInstance(instanceType));
 				}
-				else if (instanceType == null && pair.Key is FieldInfo fieldInfo)
+				else if (pair.Key is FieldInfo fieldInfo)
 				{
-					instanceType = fieldInfo.FieldType;
+					instanceType = instanceType ?? fieldInfo.FieldType;
 					fieldInfo.SetValue(this, Activator.CreateInstance(instanceType));
 				}
 			}

@@ -49,6 +49,9 @@ public class ConfigurationTests
 		[Configuration]
 		public ProbeConfiguration NotCreated { get; private set; }
 
+		[CreateInstance(CustomInstanceType = typeof(List<int>))]
+		public IList<int> CustomCreated { get; private set; }
+
 		public ProbeConfigurations(ConfigurationNodesCollection nodes) : base(nodes) { }
 	}
 
@@ -78,6 +81,7 @@ public class ConfigurationTests
 		ConfigurationNodesCollection nodes = Resources.Load<ConfigurationNodesCollection>("ConfigurationNodesCollection");
 		ProbeConfigurations subsystem = new ProbeConfigurations(nodes);
 		Assert.Null(subsystem.NotCreated);
+		Assert.IsType<List<int>>(subsystem.CustomCreated);
 		int callbacks = 0;
 		TextWriter originalError = Console.Error;
 		StringWriter errors = new StringWriter();

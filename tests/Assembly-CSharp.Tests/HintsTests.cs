@@ -88,6 +88,11 @@ public class HintsTests
 		Hintorial.Me.Reset(HintorialType.Start);
 		ClickWith(0);
 		Assert.True(HintPanel.gameObject.activeSelf);
+
+		Object.Destroy(triggerObject);
+		EngineLoop.Step(0.02f);
+		Hintorial.Me.SetTrigger(HintorialType.Start, false);
+		Assert.True(triggerCollider.enabled);
 	}
 
 	[Fact]
