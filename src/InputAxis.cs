@@ -26,16 +26,22 @@ public class InputAxis
     /// </summary>
     public const float ButtonDeadZone = 0.85f;
 
+    private readonly System.Action getInputHandler;
+
     public InputAxis(string inputAction, bool affectedByMouseSensivity = false)
     {
         InputActionName = inputAction;
         useMouseSensitivity = affectedByMouseSensivity;
-        InputManager.OnGetInput += GetInput;
+        // The static event holds the axis only weakly, so a dropped axis is collected and its
+        // finalizer unsubscribes.
+        System.WeakReference<InputAxis> axis = new System.WeakReference<InputAxis>(this);
+        getInputHandler = () => { if (axis.TryGetTarget(out InputAxis target)) target.GetInput(); };
+        InputManager.OnGetInput += getInputHandler;
     }
 
     ~InputAxis()
     {
-        InputManager.OnGetInput -= GetInput;
+        InputManager.OnGetInput -= getInputHandler;
     }
 
     protected virtual void GetInput()

@@ -15,16 +15,21 @@ public class InputButton
     protected bool getButtonDown { get; set; }
     protected bool getButtonUp { get; set; }
     protected bool getButtonHold { get; set; }
+    protected readonly System.Action getInputHandler;
 
     public InputButton(string actionName)
     {
         this.ActionName = actionName;
-        InputManager.OnGetInput += GetInput;
+        // The static event holds the button only weakly, so a dropped button is collected and its
+        // finalizer unsubscribes.
+        System.WeakReference<InputButton> button = new System.WeakReference<InputButton>(this);
+        getInputHandler = () => { if (button.TryGetTarget(out InputButton target)) target.GetInput(); };
+        InputManager.OnGetInput += getInputHandler;
     }
 
     ~InputButton()
     {
-        InputManager.OnGetInput -= GetInput;
+        InputManager.OnGetInput -= getInputHandler;
     }
 
     /// <summary>
