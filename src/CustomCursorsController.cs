@@ -980,16 +980,16 @@ public class CustomCursorsController : MonoBehaviour
                 var machineTool = heldAsDummy.GetComponent<KneadingMachineTool>();
                 if (machineTool is Whisk)
                     cursors.Add(hoveredAsSpawn.spawn != null
-                        ? CustomCursor.KneadingMachineHookCantSet
-                        : CustomCursor.KneadingMachineHookSet);
-                else if (machineTool is Beater)
-                    cursors.Add(hoveredAsSpawn.spawn != null
                         ? CustomCursor.KneadingMachineWhiskCantSet
                         : CustomCursor.KneadingMachineWhiskSet);
-                else if (machineTool is Hook)
+                else if (machineTool is Beater)
                     cursors.Add(hoveredAsSpawn.spawn != null
                         ? CustomCursor.KneadingMachinePaddleCantSet
                         : CustomCursor.KneadingMachinePaddleSet);
+                else if (machineTool is Hook)
+                    cursors.Add(hoveredAsSpawn.spawn != null
+                        ? CustomCursor.KneadingMachineHookCantSet
+                        : CustomCursor.KneadingMachineHookSet);
             }
         }
 

@@ -1009,6 +1009,7 @@ public class GameManager : Singleton<GameManager>, ISaveable
         // of loading.
         if (kitchenData == null)
         {
+            ClearUsedContentIDs();
             OpenMainMenu();
             Debug.LogErrorFormat("Trying to play kitchen which is not available! Kitchen id: [{0}]", text);
             return;
