@@ -97,9 +97,10 @@ public class ContainsTrigger : MonoBehaviour
 	{
 		foreach (IMovable movablesRecursive in Container.MovablesRecursive)
 		{
-			if (IsMovableOutOfRange(movablesRecursive))
+			MovablePhysics movablePhysics = movablesRecursive.PhysicsController;
+			if (movablePhysics != null && movablePhysics.containsTriggers.Contains(this) && IsMovableOutOfRange(movablesRecursive))
 			{
-				Container.MovableDetached(movablesRecursive);
+				Detach(movablePhysics, movablePhysics.MovableBackup);
 			}
 		}
 	}

@@ -61,7 +61,11 @@ public class TriggersTests
 
 		foreach (Collider collider in late.GetComponents<Collider>())
 			collider.enabled = false;
+		late.PhysicsController.ShouldBeTiedToSpawningContainer = true;
 		late.transform.position = new Vector3(-9f, 0f, 0f);
+		EngineLoop.RunFrames(60, 0.02f);
+		Assert.Same(bowl.transform, late.transform.parent);
+		late.PhysicsController.ShouldBeTiedToSpawningContainer = false;
 		EngineLoop.RunFrames(60, 0.02f);
 		Assert.Null(late.transform.parent);
 		Assert.Empty(late.PhysicsController.containsTriggers);
