@@ -42,7 +42,7 @@ namespace Recipes.Scoring
 
 			if (c != null)
 			{
-				atLeastOneIngredient = c.Parts.Count == 0;
+				atLeastOneIngredient = c.Parts.Count > 0;
 			}
 
 
