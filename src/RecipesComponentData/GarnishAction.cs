@@ -60,15 +60,22 @@ namespace RecipesComponentData
         protected override void OnProductAdded()
         {
             base.OnProductAdded();
-            ProductCount.Add(1);
+            // A repeat of a product already in the list keeps that product's count.
+            if (InputProducts.Count(d => d.HashedID == InputProducts.Last().HashedID) == 1)
+            {
+                ProductCount.Add(1);
+            }
         }
 
         protected override void OnProductRemoved(int index)
         {
             base.OnProductRemoved(index);
-            // The count at the removed product's index goes too, so later counts shift down with
-            // their products.
-            ProductCount.RemoveAt(index);
+            // The count goes only with the last copy of a product, from that product's place among
+            // the distinct ones, so later counts shift down with their products.
+            if (InputProducts.DistinctBy(d => d.HashedID).Count() < ProductCount.Count)
+            {
+                ProductCount.RemoveAt(InputProducts.Take(index).DistinctBy(d => d.HashedID).Count());
+            }
         }
 
 		public override List<InstructionPart> GetInstructions()

@@ -67,6 +67,12 @@ public class RecipesTests
 		Assert.Equal(new[] { 1 }, garnish.PrepWorkCount);
 		Assert.Equal(9.5f, garnish.GetWorkTime(out _));
 		Assert.Equal(" [15g]", garnish.GetInstructions()[0].Suffixes[0]);
+		garnish.AddProduct(new ProductPartStats { productID = 901, type = ProductType.Garnish, quantity = 10f });
+		garnish.AddProduct(garnish.InputProducts[0].Clone());
+		garnish.RemoveProduct(0);
+		garnish.CountResult();
+		Assert.Equal(new[] { 905, 905, 905, 901, 905 }, garnish.ResultProducts.Select(p => p.productID));
+		Assert.Equal(" [10g]", garnish.GetInstructions()[1].Suffixes[0]);
 
 		pour.InputContainer = new SerializableContainer(99);
 		pour.Prepare(more, 0);
