@@ -464,7 +464,7 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
 
       // Perks are unlocked from the save only in career mode. A perk needs both a saved cell and a
       // bought entry.
-      if (Singleton<GameManager>.Me.GameState.HasFlag(GameState.Career)) {
+      if (Singleton<GameManager>.Me.GameState.HasFlag(GameState.Career) && Perks != null && BoughtPerks != null) {
         foreach (var perk in Perks) {
           if (BoughtPerks.Contains(perk.ID) && TryGetPerkStatic<BasicPerk>(
             perk.ID,

@@ -51,6 +51,11 @@ public class SkillSystemTests
 		Assert.Equal(new[] { 2 }, skills.GetBoughtPerksIDs());
 		Assert.True(skills.IsAlreadyLoaded);
 		Assert.True(SkillSystem.TryGetPerkStatic(2, out ResetDishTimePerk perk) && perk.IsUnlock);
+
+		string save = Game.SaveLoadManager.SavePath;
+		System.IO.File.WriteAllText(save, System.IO.File.ReadAllText(save).Replace("\"BoughtPerks\":[2,2]", "\"BoughtPerks\":null"));
+		Game.SaveLoadManager.Load(save, false).ApplyLoad();
+		Assert.Equal(new[] { 2 }, skills.GetBoughtPerksIDs());
 	}
 
 	[Fact]
