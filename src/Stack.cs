@@ -97,7 +97,7 @@ public class Stack : SpawnPoint, ICost, ISaveable
             Container container = Game.KitchenServices.ObjectsFactory.CreateContainer(idToCreate, this, false, saveInGame, false);
 
             // Pick is called before the null check below. If creation failed, PickIsLocked is set
-            // back to false.
+            // back to false and a returned container taken for it is counted back.
             ActionsManager.Me.Pick(container);
             MasterAudio.PlaySound3DAtTransform(customPickSound, transform);
 
@@ -108,6 +108,10 @@ public class Stack : SpawnPoint, ICost, ISaveable
             else if (container == null)
             {
               ActionsManager.Me.PickIsLocked = false;
+              if (!saveInGame)
+              {
+                countOfPutoff++;
+              }
             }
             break;
           }
@@ -177,8 +181,12 @@ public class Stack : SpawnPoint, ICost, ISaveable
     public void AfterLoad()
     {
       // Restores onto the first stack found in the scene whose idToCreate matches, so among stacks
-      // sharing an ID only that one gets the value.
-      GameObject.FindObjectsOfType<Stack>().ToList().Find(st => st.idToCreate == id).countOfPutoff = countOfPutoff;
+      // sharing an ID only that one gets the value; with no such stack nothing is restored.
+      Stack stack = GameObject.FindObjectsOfType<Stack>().ToList().Find(st => st.idToCreate == id);
+      if (stack != null)
+      {
+        stack.countOfPutoff = countOfPutoff;
+      }
     }
 
     public void BeforeSave()

@@ -51,6 +51,8 @@ public class SaveContinueTests
 		Assert.NotEqual(0, fame);
 		QuickSaveKey();
 
+		Continue();
+		Assert.Equal(fame, PlayerStats.Me.fame);
 		Continue(() => stack = PlateStack());
 		Assert.True(Game.CurrentGameService.DayFlow.IsDayStarted);
 		Assert.Equal((fame, 2), (PlayerStats.Me.fame, PlayerStats.Me.fameLevel));
