@@ -375,12 +375,12 @@ namespace Spawnpoints
             // Return movable rotation
             movable.gameObject.transform.rotation = oldRotation;
 
-            // Occupied boxes come from each registered item's current renderer bounds plus any
-            // reservations passed in by the caller.
+            // Occupied boxes come from each registered item's bounds, read as GetMovableBounds reads
+            // them, plus any reservations passed in by the caller.
             var boundsList = Movables.Select(reg => new MovableBounds()
             {
                 movable = reg,
-                bounds = reg.PhysicsController.CurrentRenderer.bounds
+                bounds = GetMovableBounds(reg)
             }).ToList();
 
             if (customAdditional != null)
@@ -410,14 +410,13 @@ namespace Spawnpoints
                 // Tries behind, in front, left and right of each same-kind item. The step is the
                 // sum of both half-depths plus the gap, for example 0.1 + 0.1 + 0.01 = 0.21, and
                 // the left/right step uses it too. Only candidate centres are tested against the
-                // edges. The backward candidate is tested for every item even after a free spot
-                // was found, so it can replace that spot.
+                // edges. Once a free spot is found, the later items are not tried.
                 foreach (MovableBounds previous_bounds in boundsList.Where(regMovable => regMovable.movable.AssetId == movable.AssetId))
                 {
                     Bounds bounds = previous_bounds.bounds;
                     float dist = bounds.extents.z + temporary.extents.z + objectSeperation;
                     Vector3 bottomEdge = dist * transform.forward;
-                    if (IsInsideEdges(bounds.center - bottomEdge))
+                    if (intersection && IsInsideEdges(bounds.center - bottomEdge))
                     {
                         temporary.center = (bounds.center - bottomEdge);
                         intersection = CheckBoundsIntersection(temporary, boundsList);

@@ -201,6 +201,11 @@ public class KitchenObjectsTests
 		BoundsSpawnpoint area = shelf.AddComponent<BoundsSpawnpoint>();
 		TestGame.Set(area, "spawnpointEdges", corners);
 		shelf.SetActive(true);
+		Movable spoon = TestGame.Place<Movable>("Spoon", new Vector3(2f, 0f, 1.5f));
+		spoon.GetComponent<BoxCollider>().size = new Vector3(0.1f, 0.02f, 0.1f);
+		Click(spoon.transform.position);
+		Click(shelf.transform.position);
+		Assert.Same(area, spoon.OwnerSpawnPoint);
 		ProductPart tomato = TemporalSingleton<ProductsManager>.Me.CreateProduct(906, Player.Me.MainSpawnPoint, false).GetComponent<ProductPart>();
 
 		Click(shelf.transform.position);
