@@ -29,10 +29,20 @@ public class Lamp : MonoBehaviour {
 			controller.OnSwitchOff += OnSwitchOff;
 		}
 		if (rendererWithEmissive != null) {
-			// The material is copied per lamp so changing the emission does not affect other
-			// renderers that share the original material.
-			materialInstance = new Material(rendererWithEmissive.material);
+			// The renderer's own copy of its material is used, so changing the emission does not
+			// affect other renderers that share the original material.
+			materialInstance = rendererWithEmissive.material;
 			rendererWithEmissive.material = materialInstance;
+		}
+	}
+
+	void OnDestroy() {
+		if (controller != null) {
+			controller.OnSwitchOn -= OnSwitchOn;
+			controller.OnSwitchOff -= OnSwitchOff;
+		}
+		if (materialInstance != null) {
+			Destroy(materialInstance);
 		}
 	}
 

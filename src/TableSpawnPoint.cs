@@ -242,10 +242,10 @@ public class TableSpawnPoint : SpawnPoint
 				// These three ids share the PanOnTable group; the sixth argument names a specific
 				// variation within it, so each pan gets its own sound.
 				case 16:
-					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Pan_Put");
+					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Paella_Put");
 					break;
 				case 0:
-					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Paella_Put");
+					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Pan_Put");
 					break;
 				case 3:
 					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Grillpan_Put");
