@@ -409,7 +409,7 @@ namespace Baking
 
             if (includeStack && StackingComponent.StackedCake != null)
             {
-                allCakeLayerProductIDs.AddRange(StackingComponent.StackedCake.GetAllCakeIngredientsIDs());
+                allCakeLayerProductIDs.AddRange(StackingComponent.StackedCake.GetAllCakeIngredientsIDs(true, includeDecorations));
             }
 
             return allCakeLayerProductIDs;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Baking;
 using Baking.Checkout;
+using Baking.GUI.PhoneUI;
 using Spawnpoints.Baking;
 using UnityEngine;
 using Xunit;
@@ -253,5 +254,17 @@ public class BakingTests
 		Assert.Equal(BakingClient.IdentifyCakeTypesByClient.Cake, BakingCheckoutAnalyzer.GetDominant(all));
 		all.Add(Counter(600f));
 		Assert.Equal(BakingClient.IdentifyCakeTypesByClient.Cookies, BakingCheckoutAnalyzer.GetDominant(all));
+	}
+
+	[Fact]
+	public void PhoneArrowFillsInProportionToTheToggleKeyHoldTowardsHiding()
+	{
+		StartBaking();
+		PhoneController phone = PhoneController.Me;
+		TestGame.RunUntil(() => phone.State == PhoneController.PhoneState.OnlyTopBar && !phone.AnimationLocked);
+		InputState.SetKey(KeyCode.V, true);
+		EngineLoop.RunFrames(43, 1f / 60f);
+		InputState.SetKey(KeyCode.V, false);
+		Assert.Equal(0.5f, phone.transform.Find("Arrow").GetComponent<UnityEngine.UI.Image>().fillAmount, 1);
 	}
 }

@@ -312,4 +312,14 @@ public class PizzaOrdersTests
 		pizza.QuestsManager.CompleteQuest(quests[2]);
 		Assert.Equal("25", Text("Exp"));
 	}
+
+	[Fact]
+	public void APressOverANotificationHeldPastThePhonesLockLeavesItOpen()
+	{
+		PizzaService pizza = StartPizza();
+		pizza.OrdersSummaryManager.CollectOrderSummary(Pizza(), Order(1));
+		Frames(0.4f);
+		Key(KeyCode.V, 0.5f);
+		Assert.Equal(PhoneController.PhoneState.FullView, phone.State);
+	}
 }

@@ -57,8 +57,8 @@ namespace Baking.Checkout
 		private Canvas canvasObject;
 
         /// <summary>
-        /// Multicast callbacks collected from each BeginCheckoutProcess call and fired together by
-        /// OnExitProcess.
+        /// Multicast callbacks collected from each BeginCheckoutProcess call and fired together, once,
+        /// by OnExitProcess, which clears them first.
         /// </summary>
         Action InvokeOnEndCheckoutEnd;
 
@@ -211,7 +211,9 @@ namespace Baking.Checkout
         void OnExitProcess()
         {
             IsSelling = false;
-            InvokeOnEndCheckoutEnd?.Invoke();
+            Action onEnd = InvokeOnEndCheckoutEnd;
+            InvokeOnEndCheckoutEnd = null;
+            onEnd?.Invoke();
         }
 
         #endregion

@@ -661,7 +661,7 @@ namespace Baking.GUI.PhoneUI
 
         protected void Update()
         {
-            arrowFillMask.fillAmount = Mathf.Lerp(0f, toggleKeyHoldTimeToHideUI, holdKeyTime);
+            arrowFillMask.fillAmount = Mathf.InverseLerp(0f, toggleKeyHoldTimeToHideUI, holdKeyTime);
 
             // Registered before the lock and hidden checks, so a press made during a transition is
             // still marked and can be timed once the handlers run again.
@@ -1073,6 +1073,7 @@ namespace Baking.GUI.PhoneUI
                 notificationPanel.ForceHide();
                 OpenWindow();
                 AnimateNotificationViewToFullView();
+                checkHoldKey = false;
             }
         }
 
