@@ -58,6 +58,19 @@ public class ShelterTests
 		Assert.All(ragdoll, part => Assert.True(part.isKinematic && !part.useGravity));
 	}
 
+	[Fact]
+	public void AFlyingMutantLeftWithoutAStartSpawnPointFliesNoRouteAndThrowsNothing()
+	{
+		FlyingMutant stray = Object.Instantiate(StartShelter());
+		TestGame.Set(stray, "startSpawnPoint", null);
+		System.IO.TextWriter stderr = System.Console.Error;
+		System.IO.StringWriter errors = new System.IO.StringWriter();
+		System.Console.SetError(errors);
+		EngineLoop.RunFrames(3, 0.1f);
+		System.Console.SetError(stderr);
+		Assert.Equal("", errors.ToString());
+	}
+
 	private static GUIFastDelivery OpenShop()
 	{
 		KitchenObjectsTests.Click(Object.FindObjectOfType<FastDeliveryRadio>().transform.position);
@@ -249,6 +262,11 @@ public class ShelterTests
 		tomato.stats.thermalGoodness.Areas[0].Points[GoodnesType.ThermalFrying] = 1.5f;
 		EngineLoop.Step(0.02f);
 		Assert.Equal(new[] { 1f, 0.5f }, new[] { green.anchorMax.x, red.anchorMax.x });
+		Product peppers = TestGame.Place<Product>("PepperBox", new Vector3(3f, 0f, 3.5f));
+		peppers.id = 908;
+		LookAt(box.transform.position);
+		LookAt(peppers.transform.position);
+		Assert.Equal("product_908", Text("Name"));
 
 		ContextRelation pipette = new ContextRelation();
 		pipette.UpdateStrategies.Add(new PipetteContextStrategy());

@@ -938,10 +938,10 @@ namespace Shelter.GUI
         private void UpdateBuyButtonInteractability()
         {
             // Needs the normal cart state and a positive total; outside sandbox the total must
-            // also be strictly below cash, e.g. cash 50 with a total of 50 stays disabled.
+            // also be at most cash, e.g. cash 50 with a total of 50 is enabled.
             confirmButton.interactable = guiCart.CurrentState == GUIFastDeliveryCart.CartState.Normal && 
                                          cart.TotalValue > 0 && 
-                                         (isSandboxMode || cart.TotalValue < PlayerStats.Me.Cash);
+                                         (isSandboxMode || cart.TotalValue <= PlayerStats.Me.Cash);
         }
  
         /// <summary>

@@ -57,8 +57,8 @@ namespace Shelter.Mutants
         private void Update()
         {
             // The start spawn point is freed on the first frame the mutant is farther from it than
-            // the limit, and the flag stops repeat calls.
-            if (!releasedSpawnPoint && Vector3.Distance(transform.position, StartSpawnPoint.Position) > releaseSpawnPointDistanceLimit)
+            // the limit, and the flag stops repeat calls. A mutant without one has nothing to free.
+            if (!releasedSpawnPoint && !StartSpawnPoint.IsNull() && Vector3.Distance(transform.position, StartSpawnPoint.Position) > releaseSpawnPointDistanceLimit)
             {
                 releasedSpawnPoint = true;
                 StartSpawnPoint?.SetFree(this);

@@ -190,7 +190,9 @@ namespace Shelter.GUI.Hovers
 
             gameObject.SetActive(true);
 
-            // Fold true is the expanded state; Update labels it "show less".
+            // Fold true is the expanded state; Update labels it "show less". A whole product has
+            // no spices, so the fold handler a shown part attached is detached first.
+            fold.Refreshing -= Fold_Refreshing;
             fold.Fold = true;
             fold.Refresh();
 
@@ -377,15 +379,15 @@ namespace Shelter.GUI.Hovers
         }
 
         /// <summary>
-        /// Expanded re-shows spices for HoveredPart through the single-part overload, so any spices
-        /// merged from others are replaced by the part's own list. Folded hides all rows.
+        /// Expanded re-shows spices for HoveredPart merged with the tracked others (none for a single
+        /// part), so a merged list stays merged. Folded hides all rows.
         /// </summary>
         protected void RefreshShowIngredients(bool atShow)
         {
             if (fold.Fold)
             {
                 if (!atShow)
-                    ShowSpices(HoveredPart);
+                    ShowSpices(HoveredPart, otherTracked);
             }
             else
             {
@@ -480,9 +482,9 @@ namespace Shelter.GUI.Hovers
         }
 
         /// <summary>
-        /// Merges the part's spices with those of every entry in others, adding quantities for
-        /// matching ids. For a part with salt 2 and another with salt 3 and pepper 1, the list
-        /// becomes salt 5 and pepper 1.
+        /// Merges the part's spices with those of every non-null entry in others other than the part
+        /// itself, adding quantities for matching ids. For a part with salt 2 and another with salt 3
+        /// and pepper 1, the list becomes salt 5 and pepper 1.
         /// </summary>
         void ShowSpices(ProductPart pp, List<ProductPart> others)
         {
@@ -490,7 +492,7 @@ namespace Shelter.GUI.Hovers
 
             if (others != null)
             {
-                foreach (var other in others)
+                foreach (var other in others.Where(x => x != null && x != pp))
                 {
                     var otherSpices = other.virtualProductPartStats.Select(x => new SpicePart { spiceId = x.productID, quantity = x.quantity }).ToList();
 
