@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Baking.GUI.PhoneUI;
 using Pizza;
@@ -159,6 +160,37 @@ public class PizzaOrdersTests
 		Assert.True(phone.State == PhoneController.PhoneState.FullView && !panel.Visible && !delivered.activeSelf);
 		Frames(4f);
 		Assert.Equal(PhoneController.PhoneState.FullView, phone.State);
+	}
+
+	[Fact]
+	public void ACounterPopUpMergesIntoItsAppsCounterBehindADeliveredOneAndOpeningThePhoneMidSwapDropsTheSwap()
+	{
+		PizzaService pizza = StartPizza();
+		OrdersNotificationPanel panel = phone.GetComponentInChildren<OrdersNotificationPanel>(true);
+		MobileApp orders = phone.GetApp<OrdersApp>();
+		Text counter = Find<Text>("Notifications/Main/Counter");
+		pizza.OrdersSummaryManager.CollectOrderSummary(Pizza(), Order(1));
+		pizza.OrdersSummaryManager.CollectOrderSummary(Pizza(), Order(2));
+		panel.QueueNotification(new NotificationData { mobileApp = orders, count = 1 });
+		panel.QueueNotification(new NotificationData { mobileApp = orders, count = 5 });
+		TestGame.RunUntil(() => !string.IsNullOrEmpty(counter.text));
+		Assert.Equal("5", counter.text);
+
+		TextWriter stderr = Console.Error;
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		try
+		{
+			pizza.OrdersSummaryManager.CollectOrderSummary(Pizza(), Order(1));
+			Frames(3.05f);
+			Key(KeyCode.V);
+		}
+		finally
+		{
+			Console.SetError(stderr);
+		}
+		Assert.True(phone.State == PhoneController.PhoneState.FullView && !panel.Visible);
+		Assert.Equal("", errors.ToString());
 	}
 
 	[Fact]

@@ -78,13 +78,13 @@ namespace Pizza.GUI.PhoneUI
 
             // A counter-only pop-up for an app that already has one waiting is merged: the new
             // count replaces the stored one and no entry is added. The walk stops at the first
-            // queued node for that app. The value is copied, changed and written back because
-            // NotificationData is a value type held inside the node.
+            // queued counter node for that app. The value is copied, changed and written back
+            // because NotificationData is a value type held inside the node.
             if (queuedNotifications.Any(x => x.mobileApp == notification.mobileApp && x.data == null) &&
                 notification.data == null)
             {
                 LinkedListNode<NotificationData> addedNode = queuedNotifications.First;
-                while (addedNode.Value.mobileApp != notification.mobileApp)
+                while (addedNode.Value.mobileApp != notification.mobileApp || addedNode.Value.data != null)
                 {
                     addedNode = addedNode.Next;
                 }
@@ -135,7 +135,7 @@ namespace Pizza.GUI.PhoneUI
                     Game.Coroutines.StopCoroutine(renotificationRoutine);
                 }
 
-                Game.Coroutines.StartCoroutine(ReNotifyRoutine());
+                renotificationRoutine = Game.Coroutines.StartCoroutine(ReNotifyRoutine());
             }
         }
 
