@@ -51,17 +51,17 @@ namespace Pizza.GUI.PhoneUI
             Localization.OnLanguageChange += OnLanguageChange;
             Game.Input.OnControllerChanged += MeOnOnControllerChanged;
             // When no perk is unlocked, the current selection is left alone.
-            if (SpawnedPerkElements.Any(x => x.AssignedPerk.IsUnlock))
+            if (SpawnedPerkElements.Any(x => x.AssignedPerk?.IsUnlock == true))
             {
-                EventSystem.current.SetSelectedGameObject(SpawnedPerkElements.First(x => x.AssignedPerk.IsUnlock).gameObject);
+                EventSystem.current.SetSelectedGameObject(SpawnedPerkElements.First(x => x.AssignedPerk?.IsUnlock == true).gameObject);
             }
         }
 
         private void MeOnOnControllerChanged(ControllerType type)
         {
-            if (SpawnedPerkElements.Any(x => x.AssignedPerk.IsUnlock))
+            if (SpawnedPerkElements.Any(x => x.AssignedPerk?.IsUnlock == true))
             {
-                EventSystem.current.SetSelectedGameObject(SpawnedPerkElements.First(x => x.AssignedPerk.IsUnlock).gameObject);
+                EventSystem.current.SetSelectedGameObject(SpawnedPerkElements.First(x => x.AssignedPerk?.IsUnlock == true).gameObject);
             }
         }
 

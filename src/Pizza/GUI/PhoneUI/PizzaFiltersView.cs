@@ -56,15 +56,13 @@ namespace Pizza.GUI.PhoneUI
         public override void Show(bool fromRight)
         {
             base.Show(fromRight);
-            // Uses the field directly, so it relies on the Filters getter having filled it first,
-            // which Start does.
-            filters.Show();
+            Filters.Show();
         }
 
         public override void Hide(bool toRight)
         {
             base.Hide(toRight);
-            filters.Hide();
+            Filters.Hide();
         }
 
         private void ShowPreviousView()

@@ -601,26 +601,27 @@ namespace Pizza.GUI.PhoneUI
                 return;
             }
 
+            var sameRecipes = usableSauceRecipeIDs.SequenceEqual(currentTemplate.AcceptableSauceRecipes);
             usableSauceRecipeIDs = currentTemplate.AcceptableSauceRecipes.ToList();
             saucesDropdown.value = 0;
             sauceDropdownRecipeButton.gameObject.SetActive(false);
 
-            // Options are rebuilt only when ShouldUpdateDropdown reports a non-zero count
-            // difference. Otherwise the existing options, and their text, stay as they are.
-            if (!ShouldUpdateDropdown(saucesDropdown, usableSauceRecipeIDs, out var recipesCountDifference))
+            // Options are kept only when they were built for the same recipe IDs and
+            // ShouldUpdateDropdown reports no count difference. Then the existing options, and
+            // their text, stay as they are.
+            if (sameRecipes && !ShouldUpdateDropdown(saucesDropdown, usableSauceRecipeIDs, out _))
             {
                 return;
             }
 
             // After Clear the default option is always added, so recipe options start at index 1.
-            // For example, three acceptable sauces and an empty dropdown give a difference of 3,
-            // and the loop produces the options all, s0, s1 and s2.
+            // For example, three acceptable sauces give the options all, s0, s1 and s2.
             saucesDropdown.options.Clear();
             CreateDefaultDropdownOption(saucesDropdown, ALL_SAUCES_LOC_ID, ordersConfig.UniversalSauceSprite);
 
             var recipeOptionsOffsetIndex = saucesDropdown.options.Count;
 
-            for (var i = 0; i < recipesCountDifference; i++)
+            for (var i = 0; i < usableSauceRecipeIDs.Count; i++)
             {
                 // The offset is 1, so the index 1 + i - 1 reduces to i and the loop reads
                 // usableSauceRecipeIDs[0], [1] and so on, matching the value - 1 mapping in
@@ -643,11 +644,12 @@ namespace Pizza.GUI.PhoneUI
                 return;
             }
 
+            var sameRecipes = usableDoughRecipeIDs.SequenceEqual(currentTemplate.AcceptableDoughRecipes);
             usableDoughRecipeIDs = currentTemplate.AcceptableDoughRecipes.ToList();
             doughsDropdown.value = 0;
             doughDropdownRecipeButton.gameObject.SetActive(false);
 
-            if (!ShouldUpdateDropdown(doughsDropdown, usableDoughRecipeIDs, out var recipesCountDifference))
+            if (sameRecipes && !ShouldUpdateDropdown(doughsDropdown, usableDoughRecipeIDs, out _))
             {
                 return;
             }
@@ -657,7 +659,7 @@ namespace Pizza.GUI.PhoneUI
             
             var recipeOptionsOffsetIndex = doughsDropdown.options.Count;
 
-            for (var i = 0; i < recipesCountDifference; i++)
+            for (var i = 0; i < usableDoughRecipeIDs.Count; i++)
             {
                 var doughData = configurations.Pizza.Recipes.GetRecipe(usableDoughRecipeIDs[recipeOptionsOffsetIndex + i - 1], PizzaRecipeType.DoughRecipe);
 
@@ -1052,12 +1054,10 @@ namespace Pizza.GUI.PhoneUI
                         : otherRandomIngredients, orderTemplate.IngredientsCategoriesMasks[i]);
                 }
 
-                // A panel is updated only when it gets at least one placeholder; otherwise it
-                // keeps the data it already had.
-                if (cheeseRandomIngredients.Count > 0) 
-                    cheeseElement.SetData(cheeseRandomIngredients);
-                if (otherRandomIngredients.Count > 0) 
-                    otherIngredientsElement.SetData(otherRandomIngredients);
+                // A panel that gets no placeholder is emptied, so it shows nothing of the previous
+                // template.
+                cheeseElement.SetData(cheeseRandomIngredients);
+                otherIngredientsElement.SetData(otherRandomIngredients);
             }
         }
 
