@@ -65,9 +65,14 @@ namespace Pizza.GUI.PhoneUI
             }
 
             // Pruning removes only elements whose objects are inactive. Elements filled above have
-            // just been activated, so they are kept.
+            // just been activated, so they are kept; the ones left over are deactivated first.
             if (ingredientsData.Count < ingredientFilterElements.Count)
             {
+                for (int i = ingredientsData.Count; i < ingredientFilterElements.Count; i++)
+                {
+                    ingredientFilterElements[i].gameObject.SetActive(false);
+                }
+
                 DestroyUnnecessaryElements();
             }
 
@@ -103,7 +108,7 @@ namespace Pizza.GUI.PhoneUI
                 if (element.gameObject.activeSelf) continue;
 
                 ingredientFilterElements.Remove(element);
-                Destroy(element);
+                Destroy(element.gameObject);
             }
         }
 

@@ -65,7 +65,8 @@ namespace Pizza.GUI.PhoneUI
             actionButton.onClick.AddListener(onButtonClicked);
 
             // The template, name and listener are set before the icon checks. The icons below are
-            // updated only if CanAssignValues succeeds.
+            // updated only if CanAssignValues succeeds; otherwise the template is dropped again, so
+            // a later call for the same order retries them.
             currentRecipeTemplate = sourceOrderTemplate;
 
             recipeName.text = sourceOrderTemplate.LocalizationId;
@@ -74,7 +75,10 @@ namespace Pizza.GUI.PhoneUI
             var ingredientsCount = sourceOrderTemplate.IngredientsIDs.Count;
 
             if (!CanAssignValues(imagesCount, ingredientsCount, sourceOrderTemplate, out var dough, out var sauce))
+            {
+                currentRecipeTemplate = null;
                 return;
+            }
 
             if (ordersConfig == null)
                 ordersConfig = Game.Configurations.Pizza.Orders;

@@ -117,7 +117,7 @@ namespace Pizza.GUI.PhoneUI
                     barFill.sprite = categoryIcons.BarSpeed;
                     break;
                 default:
-                    categoryIcon.sprite = categoryIcons.Base;
+                    barFill.sprite = categoryIcons.BarBase;
                     break;
             }
 
