@@ -149,7 +149,8 @@ namespace Pizza
 
         public bool TryAddIngredient(int productID, PizzaSauceStats pizzaSauceStats, float gramsWeight, BemarInsidesType insidesType, AddType addType)
         {
-            PizzaSauceStats = pizzaSauceStats;
+            if (CanAddProduct(productID, gramsWeight, insidesType))
+                PizzaSauceStats = pizzaSauceStats;
             return TryAddIngredient(productID, gramsWeight, insidesType, out _, addType);
         }
         
@@ -216,11 +217,14 @@ namespace Pizza
                 return 0;
             takenProductID = CurrentContainsID;
             
-            // With the perk unlocked nothing is removed and 0 is reported as taken, while the
-            // weight is reset to the maximum.
+            // With the perk unlocked nothing is removed and the asked weight is reported as taken,
+            // while the weight is reset to the maximum.
             if (SkillSystem.TryGetPerkStatic<InfiniteBemarPizzaPerk>(out var perk))
                 if (perk.IsUnlock)
-                    return Mathf.Abs(ChangeGramsWeight(0));
+                {
+                    ChangeGramsWeight(0);
+                    return gramsWeight;
+                }
             
             // The delta is negated to remove, and the signed result is turned back into a positive
             // amount taken. For example, asking for 30 grams from a tray holding 20 returns 20 and

@@ -64,6 +64,7 @@ public class BemarTests
 		Assert.Equal("cleared", events[^1]);
 
 		bemar.DebugFillWithIngredient(4, BemarInsidesType.Sauce);
+		bemar.DebugFillWithIngredient(5, BemarInsidesType.Sauce);
 		MovableSave save = bemar.SaveMovable();
 		contains.TakeOutIngredient(5000f, out _);
 		var loaded = new List<BemarContainsComponent.AddType>();
@@ -93,7 +94,7 @@ public class BemarTests
 		SkillSystem.TryGetPerkStatic<InfiniteBemarPizzaPerk>(out var perk);
 		perk.ForceSetUnlock(true);
 		bemar.AfterOnPizzaPlace();
-		Assert.Equal(0f, contains.TakeOutIngredient(100f, out _));
+		Assert.Equal(100f, contains.TakeOutIngredient(100f, out _));
 		Assert.Equal(400f, contains.CurrentGramsWeight);
 	}
 
