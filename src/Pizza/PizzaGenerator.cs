@@ -86,7 +86,7 @@ namespace Pizza
             catch (System.Exception e)
             {
                 Debug.LogException(e);
-                Debug.LogError($"Missing pizza dough with ID: {doughAssetDataCell.ID}, from asset bundle: {doughAssetDataCell.AssetBundleType}");
+                Debug.LogError($"Missing pizza dough with ID: {doughAssetDataCell?.ID}, from asset bundle: {doughAssetDataCell?.AssetBundleType}");
             }
             
             

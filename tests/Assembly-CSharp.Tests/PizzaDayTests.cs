@@ -227,6 +227,7 @@ public class PizzaDayTests
 		Assert.Equal(200f, generator.GenerateDough(ingredients, 1).PizzaDoughStats.Weight);
 		Assert.Equal(250f, generator.GenerateDough(ingredients, 1, includeDangerousObject: true).PizzaDoughStats.Weight);
 		Assert.Null(generator.GenerateDough(3, 0));
+		Assert.Null(generator.GenerateDough(3, 4));
 		Assert.Null(generator.GenerateDough(99, 1));
 	}
 }
