@@ -190,7 +190,7 @@ namespace Pizza
 									scoreCell.StagesResult.First(x => x.Key.Equals(ingredientsProperComposition)).Value = false;
                                 }
 
-								if (passedResults == 0.0f)
+								if (passedResults == 1.0f)
 								{
 									totalPassedResults++;
 								}
@@ -199,10 +199,14 @@ namespace Pizza
 							}
 						}
 
+						if (orderIngredientsExcludingCheese.Except(ingredientGroups.Keys).Any())
+							scoreCell.StagesResult.First(x => x.Key.Equals(ingredientsPresent)).Value = false;
+
 						// Each matched ingredient adds 1 to 3, so this average lies between 0 and
 						// 3. For example, an order of tomato and ham where only tomato is present,
-						// with the right weight but a poor spread, gives (2 + 0) / 2 = 1.
-						score /= orderIngredientsExcludingCheese.Count; // To make ingredients scoring easier to proper modify we decide average scale to 1.0f again after adding more checks to previous version. 
+						// with the right weight but a poor spread, gives (2 + 0) / 2 = 1. An order
+						// of cheese alone has nothing here to miss and scores 3.
+						score = orderIngredientsExcludingCheese.Count > 0 ? score / orderIngredientsExcludingCheese.Count : 3.0f; // To make ingredients scoring easier to proper modify we decide average scale to 1.0f again after adding more checks to previous version. 
 
 						// Pizza ingredients score in numeric (0-1).
 						scoreCell.Score = PizzaIngredientsScoringConstants.GetCappedScore(score, totalPassedResults);

@@ -1,7 +1,7 @@
 /*
  * The constants of ingredient scoring: the angle of the slices the spread is checked on, and the
  * score for an average of passed checks per ordered ingredient (0 to 3), one level lower for each
- * ingredient that passed none.
+ * ingredient on the pizza that passed neither its weight nor its spread check.
  */
 using UnityEngine;
 

@@ -148,4 +148,16 @@ public class PizzaMakingTests
 		Assert.False(Kitchen("DoughMixer/DoughSpot").GetComponent<SpawnPoint>().IsBusy);
 		Assert.Equal("", errors.ToString());
 	}
+
+	[Fact]
+	public void AnIngredientPassingNoCheckCostsALevelAndAnOrderOfCheeseAloneScoresGold()
+	{
+		PizzaService service = PizzaOrdersTests.StartPizza();
+		PizzaBase lone = PizzaOrdersTests.Pizza(), cheese = PizzaOrdersTests.Pizza(7002);
+		lone.PizzaIngredientsComponent.AttachedProducts.RemoveRange(1, 3);
+		cheese.PizzaIngredientsComponent.AttachedProducts.RemoveAll(product => product.ProductID == 7000);
+		OrderSummaryData.ScoreType Score(PizzaBase pizza, int id) => service.OrdersSummaryManager.CollectOrderSummary(pizza, new PizzaOrder { Ingredients = { id, id }, SauceRecipe = 4 }).Score[1].Score;
+		Assert.Equal(OrderSummaryData.ScoreType.None, Score(lone, 7000));
+		Assert.Equal(OrderSummaryData.ScoreType.Gold, Score(cheese, 7002));
+	}
 }
