@@ -51,6 +51,10 @@ namespace Pizza
 
         private float currentFuelTmp;
 
+        private PizzaOvenFlowManager pizzaOvenFlowManager;
+
+        private Tween emissionTween;
+
         private void Start()
         {
             this.owner.FuelChanged += this.OnFuelChange;
@@ -62,7 +66,7 @@ namespace Pizza
 
             // Every link in this lookup tolerates null, so without a stand or flow manager the
             // incineration particle is never triggered.
-            PizzaOvenFlowManager pizzaOvenFlowManager = Game.KitchenServices?.ObjectContainer?.GetObject<PizzaOvenStand>()?.PizzaOvenFlowManager;
+            pizzaOvenFlowManager = Game.KitchenServices?.ObjectContainer?.GetObject<PizzaOvenStand>()?.PizzaOvenFlowManager;
             if (pizzaOvenFlowManager != null)
             {
                 pizzaOvenFlowManager.IncinerationComponent.Incinerated += IncinerationComponent_Incinerated;
@@ -74,6 +78,10 @@ namespace Pizza
             if (LanleTix.Extensions.IsNotNull(this.owner))
             {
                 this.owner.FuelChanged -= this.OnFuelChange;
+            }
+            if (pizzaOvenFlowManager != null)
+            {
+                pizzaOvenFlowManager.IncinerationComponent.Incinerated -= IncinerationComponent_Incinerated;
             }
         }
 
@@ -112,7 +120,8 @@ namespace Pizza
                 visuals.light.DOIntensity(visuals.GetIntensityForFuel(value), visuals.tweenSeconds);
             }
 
-            DOTween.To(() => currentFuelTmp, x => currentFuelTmp = x, value, ovenEmmisiveParams.tweenSeconds);
+            emissionTween?.Kill();
+            emissionTween = DOTween.To(() => currentFuelTmp, x => currentFuelTmp = x, value, ovenEmmisiveParams.tweenSeconds);
         }
 
         private void Update()
