@@ -1034,7 +1034,7 @@ namespace Pizza
                 EventSystem.current.SetSelectedGameObject(null); 
                 
                 EventSystem.current.SetSelectedGameObject(listCurrentlyContaining
-                    .First(x => x.gameObject.activeSelf).gameObject);
+                    .FirstOrDefault(x => x.gameObject.activeSelf)?.gameObject);
             }
         }
 

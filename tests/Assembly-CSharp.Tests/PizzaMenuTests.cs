@@ -206,9 +206,20 @@ public class PizzaMenuTests
 		Buttons("Available").First(b => b.OrderTemplate.OrderID == 1).onClick.Invoke();
 		Assert.Equal("2/2", Find<TextMeshProUGUI>(menu, "Menu/Count").text);
 		Assert.True(Find<Button>(menu, "Menu/Finalize").interactable);
+		Find<TMP_InputField>(menu, "Menu/Search").text = "zzz";
 		Press(menu, "Menu/Finalize");
 		Assert.Equal(new[] { 1, 3 }, pizza.CustomMenuService.MenuItemsManager.Menu.OrderBy(id => id));
 		Assert.True(pizza.CustomMenuService.MenuItemsManager.IsPickingMenuFinished);
+
+		Joystick pad = JoystickState.Connect("Sony DualShock 4", new Guid(Game.Configurations.Common.InputManager.DualShockJoystickGUID));
+		JoystickState.SetButton(pad, "Cross", true);
+		TestGame.RunUntil(() => !menu.gameObject.activeSelf);
+		JoystickState.SetButton(pad, "Cross", false);
+		pizza.PizzaDayFlow.EndDay();
+		TestGame.RunUntil(() => PizzaSkillSystem.Me.transform.Find("DaySummary/Window").gameObject.activeSelf);
+		PizzaSkillSystem.Me.transform.Find("DaySummary/Window/Continue").GetComponent<Button>().onClick.Invoke();
+		TestGame.RunUntil(() => menu.FullyVisible);
+		JoystickState.Disconnect(pad);
 	}
 
 	private static PizzaFilters Filters(GUIPizzaCustomMenu menu) => Find<PizzaFilters>(menu, "Filters");
