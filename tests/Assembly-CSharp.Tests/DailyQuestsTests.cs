@@ -62,6 +62,17 @@ public class DailyQuestsTests
 	}
 
 	[Fact]
+	public void NoOvertimeQuestOverlooksAnEarlierDaysOvertimeDish()
+	{
+		DailyQuestsManager quests = StartCareerDay(1);
+		Serve(1, 61f, 2);
+		Game.CurrentGameService.DayFlow.EndDay();
+		Game.CurrentGameService.DayFlow.PrepareDay();
+		Game.CurrentGameService.DayFlow.StartDay();
+		Assert.True(Quest<NoOvertimeDishesQuest>(quests).CheckIfCompleted());
+	}
+
+	[Fact]
 	public void OrderQuestsAreCheckedAsEachOrderFinishes()
 	{
 		DailyQuestsManager quests = StartCareerDay(3);

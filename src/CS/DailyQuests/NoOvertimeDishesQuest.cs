@@ -1,5 +1,5 @@
 /*
- * Searches the whole recipesHistory, not only today, for a dish that took longer than its recipe's
+ * Searches today's entries in recipesHistory for a dish that took longer than its recipe's
  * estimated time. While no such dish exists the quest completes. Because of the |=, a later
  * overtime dish does not undo that completion. Example: an estimate of 60 and a time of 61 count
  * as overtime.
@@ -21,7 +21,7 @@ namespace CS.DailyQuests
         /// </summary>
         public override bool CheckIfCompleted()
         {
-            bool val = PlayerStats.Me.recipesHistory.Any(d => d.time > RecipesManager.Me.GetRecipeEstimatedTime(d.ID));
+            bool val = PlayerStats.Me.recipesHistory.Any(d => d.dayNum == PlayerStats.Me.DayNum && d.time > RecipesManager.Me.GetRecipeEstimatedTime(d.ID));
             Completed |= !val;
             return base.CheckIfCompleted();
         }
