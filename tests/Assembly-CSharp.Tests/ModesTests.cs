@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CS.GUI;
 using DarkTonic.MasterAudio;
 using LanleTix;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -208,6 +210,26 @@ public class ModesTests
 		Assert.Equal(1000000f, PlayerStats.Me.Cash);
 		Assert.False(TemporalSingleton<ProductsManager>.Me.AllProductsUnlocked);
 		BackToMenu();
+	}
+
+	[Fact]
+	public void FailedLeaderboardsDishShowsResultsWithNoProductsAndTheTimeToTheHundredth()
+	{
+		TestGame.Start();
+		Recipe recipe = Game.Configurations.Common.Recipes.AllRecipes[0];
+		GameManager.Me.StartLeaderboards("classic", recipe);
+		TestGame.RunUntil(() => LeaderboardsUI.Me != null && LeaderboardsUI.Me.IsInitialized);
+		EngineLoop.RunFrames(12, 0.25f);
+		WithoutErrors(() =>
+		{
+			RecipesManager.Me.ServeRecipe(recipe, null, failed: true);
+			EngineLoop.RunFrames(2);
+		});
+
+		GUILeaderboardsSummary window = UnityEngine.Object.FindObjectOfType<GUILeaderboardsSummary>();
+		Assert.Equal("0:03<cspace=-0.04em>.<size=26>00", window.transform.Find("Time").GetComponent<TextMeshProUGUI>().text);
+		Assert.Equal("-", window.transform.Find("Tabs/Taste/Score").GetComponent<TextMeshProUGUI>().text);
+		Assert.Empty(window.GetComponentsInChildren<GUILeaderboardsSummaryProductButton>(true));
 	}
 
 	[Theory]

@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using BC.GamingPlatforms;
 using DG.Tweening;
@@ -102,8 +103,9 @@ namespace CS.GUI
         private float averageScoreThreshold = 0.5f;
 
         /// <summary>
-        /// Holds every button cloned by InstantiateProductsElements. Buttons are reused by position
-        /// for each tab, and the surplus is hidden rather than destroyed.
+        /// Holds every button cloned by InstantiateProductsElements, which replaces those of an
+        /// earlier opening. Buttons are reused by position for each tab, and the surplus is hidden
+        /// rather than destroyed.
         /// </summary>
         private List<GUILeaderboardsSummaryProductButton> spawnedElements =
             new List<GUILeaderboardsSummaryProductButton>();
@@ -169,10 +171,10 @@ namespace CS.GUI
             if (Game.Input.JoystickControl)
             {
                 // Waits a frame so the spawned buttons exist and are active before the EventSystem
-                // selects the first one.
+                // selects the first one, or the selected tab when there is none.
                 Game.Coroutines.StartWaitForNextFrame(() =>
                 {
-                    EventSystem.current.SetSelectedGameObject(spawnedElements.First().gameObject);
+                    EventSystem.current.SetSelectedGameObject(spawnedElements.FirstOrDefault()?.gameObject ?? tabs.SelectedItem);
                 });
             }
 
@@ -198,6 +200,7 @@ namespace CS.GUI
             SetDishOverallScore(recipeScoreData.finalScore);
             SetTime(LeaderboardsManager.GameTime);
             SetScore(points, personalBest);
+            allProductsScores.Clear();
             foreach (var component in recipeScoreData.dishComponentsScores)
             {
                 // Components with zero weight are skipped entirely, so their products appear in no
@@ -240,15 +243,17 @@ namespace CS.GUI
 
         private void InstantiateProductsElements()
         {
+            spawnedElements.ForEach(element => Destroy(element.gameObject));
+            spawnedElements.Clear();
             foreach (var productScore in allProductsScores)
             {
                 var newProduct = Instantiate(productPrefab, contentParent);
                 spawnedElements.Add(newProduct);
             }
 
-            // The first spawned button is passed as the group's default item.
+            // The first spawned button, if any, is passed as the group's default item.
             productsGroup.InitDynamically(spawnedElements.Select(x => x.gameObject).ToList(),
-                spawnedElements[0].gameObject);
+                spawnedElements.FirstOrDefault()?.gameObject);
         }
 
         private void UpdateProductsElements(int tabIndex)
@@ -276,7 +281,7 @@ namespace CS.GUI
                     // hidden instead of filled.
                     var productExists = productsToShow[productIndex].Any(detail => detail.ProductQuantity != 0);
 
-                    spawnedElements[i].OnSelect += () =>
+                    spawnedElements[i].OnSelect = () =>
                     {
                         productDetails.HandleVisibility(productExists);
                         if (productExists)
@@ -361,10 +366,13 @@ namespace CS.GUI
                 selectables.ToArray().SetAutoNavigation();
                 // Points "up" from the first product button to the selected tab, so leaving the
                 // list returns to the current category.
-                var prrrr = spawnedElements[0].GetComponent<Selectable>();
-                var nav = prrrr.navigation;
-                nav.selectOnUp = tabs.SelectedItem.GetComponent<Selectable>();
-                prrrr.navigation = nav;
+                if (spawnedElements.Count > 0)
+                {
+                    var prrrr = spawnedElements[0].GetComponent<Selectable>();
+                    var nav = prrrr.navigation;
+                    nav.selectOnUp = tabs.SelectedItem.GetComponent<Selectable>();
+                    prrrr.navigation = nav;
+                }
             });
         }
 
@@ -406,7 +414,7 @@ namespace CS.GUI
         {
             string minutes = Mathf.FloorToInt(timeInSeconds / 60F).ToString();
             string seconds = Mathf.FloorToInt(timeInSeconds % 60).ToString();
-            string milliseconds = Mathf.FloorToInt((timeInSeconds * 100) % 100).ToString();
+            string milliseconds = Mathf.FloorToInt((timeInSeconds * 100) % 100).ToString("00");
             if (seconds.Length == 1)
             {
                 seconds = "0" + seconds;
@@ -491,8 +499,8 @@ namespace CS.GUI
             float newSize = originalSize + 7f;
             float factor = 1f - (originalSize / newSize);
 
-            bestScoreValue.text = $"<voffset={factor.ToString()}em>{Localization.Get("lb_pbest")}: </voffset>" +
-                                  $"<size={newSize.ToString()}>{bestScore}";
+            bestScoreValue.text = $"<voffset={factor.ToString(CultureInfo.InvariantCulture)}em>{Localization.Get("lb_pbest")}: </voffset>" +
+                                  $"<size={newSize.ToString(CultureInfo.InvariantCulture)}>{bestScore}";
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace CS.GUI
         [SerializeField] private TextMeshProUGUI nameLabel;
         [SerializeField] private TextMeshProUGUI scoreLabel;
 
-        public event Action OnSelect;
+        public Action OnSelect;
 
         private void Awake()
         {
