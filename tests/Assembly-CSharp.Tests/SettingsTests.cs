@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using CS.Settings;
 using UnityEngine;
@@ -41,6 +42,28 @@ public class SettingsTests : IDisposable
 		Assert.Contains("[general]" + Environment.NewLine + "hintTutorial=true", saved);
 		Assert.Contains("#1 for default, volume values from 0-1" + Environment.NewLine + "[audio]" + Environment.NewLine + "music=0.25", saved);
 		Assert.Contains("#60 for default fov, available range: 50-90" + Environment.NewLine + "fov=72.5", saved);
+	}
+
+	[Fact]
+	public void DotDecimalsAndLettersBeyondAsciiSurviveLoadAndSaveUnderACommaLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			string path = Path.Combine(folder, "settings.ini");
+			File.WriteAllText(path, "[video]\nfov=72.5\n[other]\nownMusicPath=/home/zoë/Musik\n");
+			INI.InitGlobal(path);
+			Assert.Equal(72.5f, INI.GlobalConfig.GetFloat("video", "fov"));
+			INI.GlobalConfig.SetFloat("audio", "music", 0.25f);
+			INI.GlobalConfig.Save();
+			Assert.Contains("music=0.25", File.ReadAllText(path));
+			Assert.Contains("ownMusicPath=/home/zoë/Musik", File.ReadAllText(path));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]

@@ -9,6 +9,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using System.IO;
@@ -84,7 +85,7 @@ namespace CS.Settings
                     {"invertYAxis", new Tuple<string, string, object>("mouse", "invertYAxis", Convert.ToBoolean(PlayerPrefs.GetInt("invertYAxis")))},
                     {"contextOn", new Tuple<string, string, object>("general", "context", Convert.ToBoolean(PlayerPrefs.GetInt("contextOn", 1)))},
                     {"vibration", new Tuple<string, string, object>("pad", "vibration", Convert.ToBoolean(PlayerPrefs.GetInt("vibration", 1)))},
-                    {"hintorialOn", new Tuple<string, string, object>("general", "hintTutorial", Convert.ToBoolean(PlayerPrefs.GetInt("hintTutorial", 1)))},
+                    {"hintorialOn", new Tuple<string, string, object>("general", "hintTutorial", Convert.ToBoolean(PlayerPrefs.GetInt("hintorialOn", 1)))},
                 };
 
                 Dictionary<string, Tuple<string, string, object>> qualityFloatSettingMap = new Dictionary<string, Tuple<string, string, object>>()
@@ -279,12 +280,10 @@ namespace CS.Settings
             string sectionName = null;
             string[] keypair;
 
-            // ASCII encoding turns any character outside ASCII into '?', so such characters in
-            // paths or values do not survive a load.
-            byte[] byteArray = Encoding.ASCII.GetBytes(dataString);
+            byte[] byteArray = Encoding.UTF8.GetBytes(dataString);
             MemoryStream stream = new MemoryStream(byteArray);
             StreamReader read = new StreamReader(
-                new MemoryStream(Encoding.ASCII.GetBytes(dataString)));
+                new MemoryStream(Encoding.UTF8.GetBytes(dataString)));
             string readLine;
 
             while ((readLine = read.ReadLine()) != null)
@@ -302,9 +301,9 @@ namespace CS.Settings
                     }
                     else
                     {
-                        // Only the whole line is trimmed, so 'fov = 60' gives the key 'fov ' and
-                        // the value ' 60', which a lookup for 'fov' will not find. A line without
-                        // '=' gives a single element, and then keypair[1] throws.
+                        // Key and value are trimmed, so 'fov = 60' gives the key 'fov' and the
+                        // value '60'. A line without '=' gives a single element, and then
+                        // keypair[1] throws.
                         keypair = previous.Split(new[] { '=' }, 2);
                         if (sectionName == null)
                             sectionName = "ROOT";
@@ -314,7 +313,7 @@ namespace CS.Settings
                             data.Add(sectionName, new Dictionary<string, string>());
                         // Add throws on a key repeated within a section. Loading into an instance
                         // that already holds data merges into it under the same rule.
-                        data[sectionName].Add(keypair[0], keypair[1]);
+                        data[sectionName].Add(keypair[0].Trim(), keypair[1].Trim());
                     }
                 }
             }
@@ -441,10 +440,9 @@ namespace CS.Settings
             float value = defaultValue;
             try
             {
-                // float.Parse here and ToString in SetFloat both use the current culture. A file
-                // written with another culture's decimal separator may read back as a different
-                // number or fall back to defaultValue.
-                value = float.Parse(Get(sectionName, settingName, defaultValue.ToString()));
+                // float.Parse here and ToString in SetFloat both use the invariant culture, so the
+                // file holds dot decimals whatever the system's locale.
+                value = float.Parse(Get(sectionName, settingName, defaultValue.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
             }
             catch (Exception) { }
             return value;
@@ -471,9 +469,9 @@ namespace CS.Settings
         public void SetFloat(string section, string key, float value)
         {
             if (HasKey(section, key))
-                data[section][key] = value.ToString();
+                data[section][key] = value.ToString(CultureInfo.InvariantCulture);
             else
-                Add(section, key, value.ToString());
+                Add(section, key, value.ToString(CultureInfo.InvariantCulture));
         }
 
         public void Set(string section, string key, string value)
@@ -562,7 +560,7 @@ namespace CS.Settings
             try
             {
                 // Any write error, including a missing path, is logged and not rethrown.
-                StreamWriter saveStream = new StreamWriter(newFilePath);
+                using StreamWriter saveStream = new StreamWriter(newFilePath);
                 saveStream.Write(content);
                 saveStream.Close();
             }
