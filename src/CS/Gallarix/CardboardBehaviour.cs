@@ -59,7 +59,7 @@ namespace CS.Gallarix
         private void Awake()
         {
             // renderer.material gives this object its own material instance, so the value set here
-            // does not change other cardboards.
+            // does not change other cardboards; OnDestroy destroys that instance.
             renderer.material.SetFloat(DissolveKey, 1f);
             // These static events are unsubscribed in OnDestroy; without that, they would keep
             // calling into a destroyed object.
@@ -168,6 +168,7 @@ namespace CS.Gallarix
 
             CheckoutStand.OnBringOutOrder -= HandleOnBringOutOrder;
             CheckoutStand.OnEmptyPlate -= HandleOnEmptyPlate;
+            Destroy(renderer.material);
         }
 
         private IEnumerator DissolvingCoroutine(float delay, float endValue, float dissolveDuration, System.Action onComplete)
