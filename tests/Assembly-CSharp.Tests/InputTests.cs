@@ -125,10 +125,23 @@ public class InputTests
 		Assert.True(label.gameObject.activeSelf);
 		Assert.Equal("ui_pause", label.TextKey);
 		Assert.Equal("Escape", label.Icon.name);
+		Assert.InRange(panelTransform.anchoredPosition.x, -19f, 279f);
+		for (int i = 0; i < 24; i++)
+		{
+			Game.Input.Menu.GetButton(true, "ui_pause");
+			Frame();
+		}
 		Assert.Equal(-20f, panelTransform.anchoredPosition.x);
 
 		Frame();
 		Assert.False(label.gameObject.activeSelf);
+		for (int i = 0; i < 22; i++)
+		{
+			Frame();
+		}
+		Assert.InRange(panelTransform.anchoredPosition.x, -19f, 279f);
+		Frame();
+		Frame();
 		Assert.Equal(280f, panelTransform.anchoredPosition.x);
 	}
 }

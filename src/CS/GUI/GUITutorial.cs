@@ -64,18 +64,18 @@ namespace CS.GUI
 
         /// <summary>
         /// The target is fully shown (1) when side menus are not hidden and at least one hint is
-        /// marked, otherwise 0. The eased value dX picks an x between hiddenX (at 0) and startX (at
-        /// 1).
+        /// marked, otherwise 0; showPercent moves towards it by moveSpeed per second. The eased
+        /// value dX picks an x between hiddenX (at 0) and startX (at 1).
         /// </summary>
         public void UpdatePanelPosition()
         {
             if (!GUIKitchen.Me.SideMenusShouldBeHidden && allActionTutorials.Any(x => x.Value.visible))
             {
-                showPercent = 1;
+                showPercent = Mathf.MoveTowards(showPercent, 1, moveSpeed * Time.unscaledDeltaTime);
             }
             else
             {
-                showPercent = 0;
+                showPercent = Mathf.MoveTowards(showPercent, 0, moveSpeed * Time.unscaledDeltaTime);
             }
 
             float dX = PresentationUtils.SinPow01WithMargins(showPercent, 0.6f, 0, 0.2f);
