@@ -73,6 +73,10 @@ namespace Shelter.GUI
         private float displayedPlayerMoney;
         private float displayedCartMoney;
         /// <summary>
+        /// Whether the inventory list showed any element in the last frame's Update.
+        /// </summary>
+        private bool inventoryHadActiveElement;
+        /// <summary>
         /// Cash not yet committed to the cart, e.g. cash 100 with a cart worth 30 gives 70; used as
         /// the budget for new quantities and as the shown balance while the cart is in its normal
         /// state.
@@ -386,11 +390,13 @@ namespace Shelter.GUI
                     SwitchToPreviousTab();
                 }
                 
-                if (!shopInventoryList.AnyElementActive && shopInventoryList.AnyElementActive)
+                bool inventoryHasActiveElement = shopInventoryList.AnyElementActive;
+                if (!inventoryHadActiveElement && inventoryHasActiveElement)
                 {
                     GUISelectionUtils.TrySelectDefaultElementForJoystick(
                         shopInventoryList.FindFirstActiveElement().gameObject);
                 }
+                inventoryHadActiveElement = inventoryHasActiveElement;
             }
 
             // Acts on the selected element of both lists. List_SelectedElementChanged clears the
