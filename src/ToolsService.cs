@@ -14,13 +14,13 @@ public class ToolsService : IToolsService, IKitchenService, Initialization.IInit
 	/// Tools with id 0 are never stored. Duplicates are not checked, so registering the same tool
 	/// twice stores it twice.
 	/// </summary>
-	private List<Tool> nonZeroSpawnPoints { get; set; }
+	private List<Tool> nonZeroTools { get; set; }
 
 	public bool Initialized { get; private set; }
 
 	public ToolsService()
 	{
-		nonZeroSpawnPoints = new List<Tool>();
+		nonZeroTools = new List<Tool>();
 	}
 
 	public void Initialize(Action initialized)
@@ -36,7 +36,7 @@ public class ToolsService : IToolsService, IKitchenService, Initialization.IInit
 
 	public void HandleLeavingKitchenGame()
 	{
-		nonZeroSpawnPoints.Clear();
+		nonZeroTools.Clear();
 	}
 
 	public void HandleKitchenSceneLoaded()
@@ -51,15 +51,15 @@ public class ToolsService : IToolsService, IKitchenService, Initialization.IInit
 	{
 		if (t.id != 0)
 		{
-			nonZeroSpawnPoints.Add(t);
+			nonZeroTools.Add(t);
 		}
 	}
 
 	public void UnRegisterNonZeroTool(Tool t)
 	{
-		if (t.id != 0 && nonZeroSpawnPoints.Any((Tool data) => data.id == t.id))
+		if (t.id != 0 && nonZeroTools.Any((Tool data) => data.id == t.id))
 		{
-			nonZeroSpawnPoints.Remove(t);
+			nonZeroTools.Remove(t);
 		}
 	}
 
@@ -69,7 +69,7 @@ public class ToolsService : IToolsService, IKitchenService, Initialization.IInit
 	/// </summary>
 	public Tool GetNonZeroTool(int id, bool useFind = false)
 	{
-		return nonZeroSpawnPoints.FirstOrDefault((Tool f) => f.id == id && !f.IsBusy);
+		return nonZeroTools.FirstOrDefault((Tool f) => f.id == id && !f.IsBusy);
 	}
 
 	/// <summary>
@@ -78,9 +78,9 @@ public class ToolsService : IToolsService, IKitchenService, Initialization.IInit
 	/// </summary>
 	public T FindTool<T>(int id) where T : Tool
 	{
-		foreach (Tool nonZeroSpawnPoint in nonZeroSpawnPoints)
+		foreach (Tool nonZeroTool in nonZeroTools)
 		{
-			if (nonZeroSpawnPoint.id == id && nonZeroSpawnPoint is T result)
+			if (nonZeroTool.id == id && nonZeroTool is T result)
 			{
 				return result;
 			}
@@ -91,9 +91,9 @@ public class ToolsService : IToolsService, IKitchenService, Initialization.IInit
 	public List<T> FindTools<T>() where T : Tool
 	{
 		List<T> list = new List<T>();
-		foreach (Tool nonZeroSpawnPoint in nonZeroSpawnPoints)
+		foreach (Tool nonZeroTool in nonZeroTools)
 		{
-			if (nonZeroSpawnPoint is T item)
+			if (nonZeroTool is T item)
 			{
 				list.Add(item);
 			}
@@ -103,11 +103,11 @@ public class ToolsService : IToolsService, IKitchenService, Initialization.IInit
 
 	public MovableTool GetMovableTool(int globalID)
 	{
-		for (int i = 0; i < nonZeroSpawnPoints.Count; i++)
+		for (int i = 0; i < nonZeroTools.Count; i++)
 		{
-			if (nonZeroSpawnPoints[i] is MovableTool && (nonZeroSpawnPoints[i] as MovableTool).GlobalId == globalID)
+			if (nonZeroTools[i] is MovableTool && (nonZeroTools[i] as MovableTool).GlobalId == globalID)
 			{
-				return nonZeroSpawnPoints[i] as MovableTool;
+				return nonZeroTools[i] as MovableTool;
 			}
 		}
 		return null;
