@@ -151,7 +151,7 @@ public class TableSpawnPoint : SpawnPoint
 		},
 		{
 			typeof(CannedInfiniteSpawnProduct),
-			CannedInfiniteSpawnProduct
+			CannedInfiniteSpawnProductSound
 		},
 		{
 			typeof(InfiniteSpawnProduct),
@@ -284,7 +284,7 @@ public class TableSpawnPoint : SpawnPoint
 		MasterAudio.PlaySound3DAtTransform("Skewer_Put_Down", grillSkewer.transform, 1f, null, 0.1f);
 	};
 
-	private static Action<IMovable> CannedInfiniteSpawnProduct = delegate(IMovable im)
+	private static Action<IMovable> CannedInfiniteSpawnProductSound = delegate(IMovable im)
 	{
 		CannedInfiniteSpawnProduct cannedInfiniteSpawnProduct = im as CannedInfiniteSpawnProduct;
 		if (!(cannedInfiniteSpawnProduct == null))
