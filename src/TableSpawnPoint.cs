@@ -225,43 +225,43 @@ public class TableSpawnPoint : SpawnPoint
 						MasterAudio.PlaySound3DAtTransform("DefaultOnTable", container.transform, 1f, null, 0f);
 					}
 					break;
-				case 18:
-				case 1:
-				case 11:
+				case id_bigPot:
+				case id_smallPot:
+				case id_bakeTray:
 					MasterAudio.PlaySound3DAtTransform("PotOnTable", container.transform, 1f, null, 0.1f);
 					break;
-				case 21:
+				case id_cuttingBoard:
 					MasterAudio.PlaySound3DAtTransform("CuttingBoardPut", container.transform, 1f, null, 0.15f);
 					break;
-				case 14:
+				case id_basket:
 					MasterAudio.PlaySound3DAtTransform("FryerBasketPut", container.transform, 1f, null, 0.05f);
 					break;
-				case 40:
+				case id_kneadingContainer:
 					MasterAudio.PlaySound3DAtTransform("KneadingContainerPhysics", container.transform, 1f, null, 0.05f);
 					break;
 				// These three ids share the PanOnTable group; the sixth argument names a specific
 				// variation within it, so each pan gets its own sound.
-				case 16:
+				case id_paellaPan:
 					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Paella_Put");
 					break;
-				case 0:
+				case id_genericPan:
 					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Pan_Put");
 					break;
-				case 3:
+				case id_grillPan:
 					MasterAudio.PlaySound3DAtTransform("PanOnTable", container.transform, 1f, null, 0.1f, "SFX_Grillpan_Put");
 					break;
-				case 4001:
-				case 4002:
-				case 4003:
+				case id_pizzaPlateBig:
+				case id_pizzaPlateMedium:
+				case id_pizzaPlateSmall:
 					MasterAudio.PlaySound3DAtTransform("PlateOnTable", container.transform, 1f, null, 0.07f);
 					break;
-				case 4000:
+				case id_pizzaJug:
 					MasterAudio.PlaySound3DAtTransform("jug_putdown", container.transform, 1f, null, 0.12f);
 					break;
-				case 4004:
+				case id_pizzaBasket:
 					MasterAudio.PlaySound3DAtTransform("basket_putdown", container.transform, 1f, null, 0.1f);
 					break;
-				case 23:
+				case id_pipette:
 					MasterAudio.PlaySound3DAtTransform("Pipette_Put_Down", container.transform, 1f, null, 0.1f);
 					break;
 				}
@@ -318,46 +318,46 @@ public class TableSpawnPoint : SpawnPoint
 				default:
 					MasterAudio.PlaySound3DAtTransform("DefaultOnTable", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 9:
+				case id_extingusiher:
 					MasterAudio.PlaySound3DAtTransform("ExtinguisherPut", dummyMovable.transform, 1f, null, 0f);
 					break;
-				case 916:
+				case id_television:
 					MasterAudio.PlaySound3DAtTransform("TelevisionPut", dummyMovable.transform, 1f, null, 0f);
 					break;
-				case 2004:
+				case id_kneadingToolBeater:
 					MasterAudio.PlaySound3DAtTransform("RegisterKneadingTool", dummyMovable.transform, 1f, null, 0f);
 					break;
-				case 2005:
+				case id_kneadingToolHook:
 					MasterAudio.PlaySound3DAtTransform("RegisterKneadingTool", dummyMovable.transform, 1f, null, 0f);
 					break;
-				case 2006:
+				case id_kneadingToolWhisk:
 					MasterAudio.PlaySound3DAtTransform("RegisterKneadingTool", dummyMovable.transform, 1f, null, 0f);
 					break;
-				case 4160:
+				case id_pizzaTable:
 					MasterAudio.PlaySound3DAtTransform("woodentable_putdown", dummyMovable.transform, 1f, null, 0f);
 					break;
-				case 4010:
+				case id_pizzaGNContainer:
 					MasterAudio.PlaySound3DAtTransform("container_putdown", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 5506:
+				case id_basketball:
 					MasterAudio.PlaySound3DAtTransform("Basketball_Put_Down", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 5515:
+				case id_shoeL:
 					MasterAudio.PlaySound3DAtTransform("Shoes_Put_Down", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 5516:
+				case id_shoeR:
 					MasterAudio.PlaySound3DAtTransform("Shoe_Put_Down", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 5351:
+				case id_rat_lure:
 					MasterAudio.PlaySound3DAtTransform("Decoy_Put_Down", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 5352:
+				case id_armadillo_lure:
 					MasterAudio.PlaySound3DAtTransform("Decoy_Put_Down", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 5353:
+				case id_vulture_lure:
 					MasterAudio.PlaySound3DAtTransform("Decoy_Put_Down", dummyMovable.transform, 1f, null, 0.1f);
 					break;
-				case 5010:
+				case id_skewer:
 					MasterAudio.PlaySound3DAtTransform("Skewer_Put_Down", dummyMovable.transform, 1f, null, 0.1f);
 					break;
 				}
@@ -439,10 +439,10 @@ public class TableSpawnPoint : SpawnPoint
 				default:
 					MasterAudio.PlaySound3DAtTransform("DefaultOnTable", tool.transform, 1f, null, 0.1f);
 					break;
-				case 13:
+				case id_handBlender:
 					MasterAudio.PlaySound3DAtTransform("BlenderPut", tool.transform);
 					break;
-				case 4005:
+				case id_pizzaPeel:
 					MasterAudio.PlaySound3DAtTransform("pizzapeel_putdown_throw", tool.transform);
 					break;
 				}
