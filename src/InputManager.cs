@@ -883,7 +883,6 @@ public class InputManager : IInitializable
             List<ActionElementMap> maps = new List<ActionElementMap>();
             List<Sprite> tutorialSprites = null;
             string targetName;
-            var controllerType = Game.Input.PlayerInput.controllers.GetLastActiveController()?.type;
 
             if (!Game.Input.customIconActions.Any(i => i.Action == actionName))
             {

@@ -456,7 +456,6 @@ public class TableSpawnPoint : SpawnPoint
 	private static Action<IMovable> ProductPartSound = delegate(IMovable im)
 	{
 		ProductPart product = im as ProductPart;
-		int iD = product.ID;
 		MasterAudio.PlaySound3DAtTransform("DefaultOnTable", product.transform, 1f, null, 0.1f);
 	};
 
@@ -575,7 +574,6 @@ public class TableSpawnPoint : SpawnPoint
 		{
 			return;
 		}
-		TableType tableType = this.tableType;
 		if (tableType != TableType.Cupboard)
 		{
 			return;
