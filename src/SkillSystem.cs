@@ -193,7 +193,7 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
   public static bool TryGetPerkStatic<T>(out T perk) where T : BasicPerk {
     perk = default;
 
-    if (((object)TemporalSingleton<SkillSystem>.Me).IsNull()) {
+    if (TemporalSingleton<SkillSystem>.Me.IsNull()) {
       return false;
     }
 
@@ -209,7 +209,7 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
   public bool TryGetPerk<T>(out T perk) where T : BasicPerk {
     perk = default;
 
-    if (((object)TemporalSingleton<SkillSystem>.Me).IsNull()) {
+    if (TemporalSingleton<SkillSystem>.Me.IsNull()) {
       return false;
     }
 
@@ -225,7 +225,7 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
   public static bool TryGetPerkStatic<T>(int id, out T perk) where T : BasicPerk {
     perk = default;
 
-    if (((object)TemporalSingleton<SkillSystem>.Me).IsNull()) {
+    if (TemporalSingleton<SkillSystem>.Me.IsNull()) {
       return false;
     }
 
@@ -251,7 +251,7 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
   public static bool TryGetSkillStatic<T>(out T skill) where T : BasicSkill {
     skill = default;
 
-    if (((object)TemporalSingleton<SkillSystem>.Me).IsNull()) {
+    if (TemporalSingleton<SkillSystem>.Me.IsNull()) {
       return false;
     }
 
@@ -266,7 +266,7 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
   public bool TryGetSkill<T>(out T skill) where T : BasicSkill {
     skill = default;
 
-    if (((object)TemporalSingleton<SkillSystem>.Me).IsNull()) {
+    if (TemporalSingleton<SkillSystem>.Me.IsNull()) {
       return false;
     }
 
@@ -286,7 +286,7 @@ public abstract class SkillSystem : TemporalSingleton<SkillSystem>, ISaveable {
   public static bool TryGetSkillStatic<T>(int id, out T skill) where T : BasicSkill {
     skill = default;
 
-    if (((object)TemporalSingleton<SkillSystem>.Me).IsNull()) {
+    if (TemporalSingleton<SkillSystem>.Me.IsNull()) {
       return false;
     }
 
