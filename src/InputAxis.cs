@@ -100,25 +100,25 @@ public class InputAxis
 
     public bool GetButtonUp(AxisRange axisContribution, bool showLabel, string labelLocID = "")
     {
-        bool buttonDown = false;
+        bool buttonUp = false;
         switch (axisContribution)
         {
             case AxisRange.Positive:
                 // True only on the update where the value drops back inside the threshold after
                 // being past it.
-                buttonDown = currentRawValue <= ButtonDeadZone && lastRawValue > ButtonDeadZone;
+                buttonUp = currentRawValue <= ButtonDeadZone && lastRawValue > ButtonDeadZone;
                 break;
             case AxisRange.Negative:
-                buttonDown = currentRawValue >= -ButtonDeadZone && lastRawValue < -ButtonDeadZone;
+                buttonUp = currentRawValue >= -ButtonDeadZone && lastRawValue < -ButtonDeadZone;
                 break;
         }
 
         if (showLabel)
         {
-            Game.Input.Icons.ShowUIForAction(InputActionName, labelLocID, buttonDown, axisContribution);
+            Game.Input.Icons.ShowUIForAction(InputActionName, labelLocID, buttonUp, axisContribution);
         }
 
-        return buttonDown;
+        return buttonUp;
     }
 
     public float GetAxis(bool showLabel = false, string labelLocID = "")
