@@ -5,7 +5,6 @@
  * methods only read these cached values, and when asked they show the action's on-screen prompt.
  */
 using Rewired;
-using UnityEngine;
 
 public class InputAxis
 {

@@ -5,7 +5,6 @@
  * GetButtonUp. GetButtonTimedPressDown is the one query that asks the player object directly when
  * it is called.
  */
-using Rewired;
 using UnityEngine;
 
 public class InputButton

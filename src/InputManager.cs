@@ -11,12 +11,10 @@
 using Initialization;
 using System;
 using System.IO;
-using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using Rewired;
 using CS.GUI;
 using static Configuration.InputManagerConfigurationNode;

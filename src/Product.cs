@@ -4,7 +4,6 @@
  */
 using System;
 using UnityEngine;
-using WIUtils;
 
 public class Product : Clickable
 {

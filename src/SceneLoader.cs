@@ -2,7 +2,6 @@
  * Loads scenes asynchronously and keeps the handle of the latest load.
  */
 using System;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public class SceneLoader

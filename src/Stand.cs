@@ -1,7 +1,6 @@
 /*
  * A kitchen stand; LockedStand is the one the player is locked into, if any.
  */
-using UnityEngine;
 
 public class Stand : Clickable
 {

@@ -4,7 +4,6 @@
  * the main point.
  */
 using System.Collections.Generic;
-using Rewired;
 using UnityEngine;
 
 public class Tool : Clickable, IActivable, IInstantiable<Tool>, IOwnerable, IClickable, ICost
