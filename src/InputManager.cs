@@ -11,12 +11,10 @@
 using Initialization;
 using System;
 using System.IO;
-using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
 using Rewired;
 using CS.GUI;
 using static Configuration.InputManagerConfigurationNode;
@@ -883,7 +881,6 @@ public class InputManager : IInitializable
             List<ActionElementMap> maps = new List<ActionElementMap>();
             List<Sprite> tutorialSprites = null;
             string targetName;
-            var controllerType = Game.Input.PlayerInput.controllers.GetLastActiveController()?.type;
 
             if (!Game.Input.customIconActions.Any(i => i.Action == actionName))
             {
