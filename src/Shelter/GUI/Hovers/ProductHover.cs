@@ -418,7 +418,7 @@ namespace Shelter.GUI.Hovers
         /// </summary>
         void ShowSpices(ProductPart pp)
         {
-            var spices = pp.virtualProductPartStats.Select(x => new ab<ProductGroup, float>(WIUtils.TemporalSingleton<ProductsManager>.Me.GetProductGroup(x.productID), x.quantity)).ToList();
+            var spices = pp.virtualProductPartStats.Select(x => new GroupQuantityPair<ProductGroup, float>(WIUtils.TemporalSingleton<ProductsManager>.Me.GetProductGroup(x.productID), x.quantity)).ToList();
             bool hasIngredients = spices.Count > 0;
             // All rows are hidden first, so rows left from an earlier product stay hidden unless
             // this product has that spice.
