@@ -677,8 +677,7 @@ namespace Baking
         /// <returns>MovableSave</returns>
         public override MovableSave SaveMovable()
         {
-            var cakeSave = new CakeSave().Set(this);
-            return cakeSave;
+            return new CakeSave().Set(this);
         }
 
         /// <summary>
@@ -1160,8 +1159,7 @@ namespace Baking
         /// </summary>
         public bool CanMakeExceptionForIgnoreRaycast()
         {
-            bool result = this.AttachedMovable == null || !this.AttachedMovable.Equals(Player.Me.ActiveContainer);
-            return result;
+            return this.AttachedMovable == null || !this.AttachedMovable.Equals(Player.Me.ActiveContainer);
         }
 
         #endregion
