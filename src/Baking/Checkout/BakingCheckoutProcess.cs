@@ -502,13 +502,13 @@ namespace Baking.Checkout
                 Dictionary<SocialReactionType, int> DecorationReactionsOld = new Dictionary<SocialReactionType, int>();
                 foreach (KeyValuePair<SocialReactionType, Dictionary<SocialReactionSource, int>> keyValue in service.PlayerStats.GatheredSocialReactions)
                 {
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality , out int qu);
-                    QualityReactionsOld.Add(keyValue.Key,qu);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality , out int oldQuality);
+                    QualityReactionsOld.Add(keyValue.Key,oldQuality);
                 }
                 foreach (KeyValuePair<SocialReactionType, Dictionary<SocialReactionSource, int>> keyValue in service.PlayerStats.GatheredSocialReactions)
                 {
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration,out int qu);
-                    DecorationReactionsOld.Add(keyValue.Key, qu);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration,out int oldDecoration);
+                    DecorationReactionsOld.Add(keyValue.Key, oldDecoration);
                 }
 
                 // Gains quality and decoration reactions in PlayerStats for every portion of this
@@ -519,10 +519,10 @@ namespace Baking.Checkout
                 Dictionary<SocialReactionType, int> DecorationReactionsNew = new Dictionary<SocialReactionType, int>();
                 foreach (KeyValuePair<SocialReactionType, Dictionary<SocialReactionSource, int>> keyValue in service.PlayerStats.GatheredSocialReactions)
                 {
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality, out int newvalue);
-                    QualityReactionsNew.Add(keyValue.Key, newvalue);
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration, out int newValue2);
-                    DecorationReactionsNew.Add(keyValue.Key, newValue2);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality, out int newQuality);
+                    QualityReactionsNew.Add(keyValue.Key, newQuality);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration, out int newDecoration);
+                    DecorationReactionsNew.Add(keyValue.Key, newDecoration);
                 }
 
                 Dictionary<SocialReactionType, int> FinalQUalityDictionary = new Dictionary<SocialReactionType, int>();
