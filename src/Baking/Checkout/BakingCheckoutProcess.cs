@@ -638,7 +638,7 @@ namespace Baking.Checkout
 
         Dictionary<string, float> RandomizeHashtagsValues(IReadOnlyList<string> hashtags, IReadOnlyList<string> dailyHashtags)
         {
-            Dictionary<string, float> algo = new Dictionary<string, float>();
+            Dictionary<string, float> valuedHashtags = new Dictionary<string, float>();
             // Bonus for daily hashtags: base value B divided by hashtag count N times priority
             // rate R, while each hashtag also gets a random share in [0, B] / N. Example: B = 10,
             // N = 5, R = 0.5 gives a bonus of 4 and a random share of 0 to 2, so every daily
@@ -655,13 +655,13 @@ namespace Baking.Checkout
                 }
 
                 // A hashtag listed twice gets both of its values summed.
-                if (!algo.ContainsKey(hashtags[i]))
+                if (!valuedHashtags.ContainsKey(hashtags[i]))
                 {
-                    algo.Add(hashtags[i], 0);
+                    valuedHashtags.Add(hashtags[i], 0);
                 }
-                algo[hashtags[i]] += randomValue;
+                valuedHashtags[hashtags[i]] += randomValue;
             }
-            return algo;
+            return valuedHashtags;
         }
 
         #endregion
