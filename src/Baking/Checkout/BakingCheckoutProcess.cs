@@ -308,7 +308,7 @@ namespace Baking.Checkout
                     // The client comes from the cake's first portion; if there is no owner, ID -1
                     // is looked up, and no record is updated unless one carries that ID.
                     GuestPortion startPortion = pair.Value.FirstOrDefault();
-                    BakingClient client = startPortion?.Owner ?? null;
+                    BakingClient client = startPortion?.Owner;
                     BakingCheckoutSoldPastriesData bakingCheckoutSoldPastriesData = GetSoldPastryDataByClientId(client?.ID ?? -1);
 
                     if (bakingCheckoutSoldPastriesData != null)
