@@ -500,9 +500,9 @@ namespace Baking.GUI.PhoneUI
         {
             foreach (MobileApp a in apps)
             {
-                if (a is T a2)
+                if (a is T app)
                 {
-                    return a2;
+                    return app;
                 }
             }
 
@@ -522,9 +522,9 @@ namespace Baking.GUI.PhoneUI
         {
             foreach (MobileAppView v in apps.SelectMany(x => x.AllViews))
             {
-                if (v is T v2)
+                if (v is T view)
                 {
-                    return v2;
+                    return view;
                 }
             }
 
