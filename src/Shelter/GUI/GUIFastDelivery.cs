@@ -610,19 +610,19 @@ namespace Shelter.GUI
         }
  
         /// <summary>
-        /// arg1 is the tab, arg2 its new selected state. Tabs without content are ignored. A
-        /// deselection still refreshes navigation, but only a selection changes the shown list.
+        /// Tabs without content are ignored. A deselection still refreshes navigation, but only a
+        /// selection changes the shown list.
         /// </summary>
-        private void Tab_SelectionChanged(GUIFastDeliveryTab arg1, bool arg2)
+        private void Tab_SelectionChanged(GUIFastDeliveryTab tab, bool isSelected)
         {
-            if (!tabContents.ContainsKey(arg1.TabType))
+            if (!tabContents.ContainsKey(tab.TabType))
             {
                 return;
             }
  
-            if (arg2)
+            if (isSelected)
             {
-                DisplayShopTab(arg1.TabType);
+                DisplayShopTab(tab.TabType);
             }
 
             DelayNavigationUpdate();
@@ -821,11 +821,11 @@ namespace Shelter.GUI
             displayedPlayerMoney = targetMoney;
         }
  
-        private void Cart_ItemAdded(GUICaravanTradeListElementData obj)
+        private void Cart_ItemAdded(GUICaravanTradeListElementData elementData)
         {
             // The current search text is applied so the new entry obeys the active filter, then
             // the cart list is re-sorted and navigation rebuilt.
-            shoppingCartList.AddElement(obj, searchField.text);
+            shoppingCartList.AddElement(elementData, searchField.text);
             shoppingCartList.SortItems();
             UpdateShopElementsNavigation();
         }
@@ -835,13 +835,13 @@ namespace Shelter.GUI
             shoppingCartList.RemoveElement(elementData);
         }
         
-        private void List_SelectedElementChanged(GUICaravanTradeWindowList arg1, GUICaravanTradeListElement arg2)
+        private void List_SelectedElementChanged(GUICaravanTradeWindowList list, GUICaravanTradeListElement selectedElement)
         {
             // Selecting in one list clears the other list's selection; a null selection changes
             // nothing.
-            if (arg2 != null)
+            if (selectedElement != null)
             {
-                if (shoppingCartList == arg1)
+                if (shoppingCartList == list)
                 {
                     shopInventoryList.SelectedElement = null;
                 }
