@@ -308,7 +308,7 @@ namespace Baking.Checkout
                     // The client comes from the cake's first portion; if there is no owner, ID -1
                     // is looked up, and no record is updated unless one carries that ID.
                     GuestPortion startPortion = pair.Value.FirstOrDefault();
-                    BakingClient client = startPortion?.Owner ?? null;
+                    BakingClient client = startPortion?.Owner;
                     BakingCheckoutSoldPastriesData bakingCheckoutSoldPastriesData = GetSoldPastryDataByClientId(client?.ID ?? -1);
 
                     if (bakingCheckoutSoldPastriesData != null)
@@ -502,13 +502,13 @@ namespace Baking.Checkout
                 Dictionary<SocialReactionType, int> DecorationReactionsOld = new Dictionary<SocialReactionType, int>();
                 foreach (KeyValuePair<SocialReactionType, Dictionary<SocialReactionSource, int>> keyValue in service.PlayerStats.GatheredSocialReactions)
                 {
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality , out int qu);
-                    QualityReactionsOld.Add(keyValue.Key,qu);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality , out int oldQuality);
+                    QualityReactionsOld.Add(keyValue.Key,oldQuality);
                 }
                 foreach (KeyValuePair<SocialReactionType, Dictionary<SocialReactionSource, int>> keyValue in service.PlayerStats.GatheredSocialReactions)
                 {
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration,out int qu);
-                    DecorationReactionsOld.Add(keyValue.Key, qu);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration,out int oldDecoration);
+                    DecorationReactionsOld.Add(keyValue.Key, oldDecoration);
                 }
 
                 // Gains quality and decoration reactions in PlayerStats for every portion of this
@@ -519,10 +519,10 @@ namespace Baking.Checkout
                 Dictionary<SocialReactionType, int> DecorationReactionsNew = new Dictionary<SocialReactionType, int>();
                 foreach (KeyValuePair<SocialReactionType, Dictionary<SocialReactionSource, int>> keyValue in service.PlayerStats.GatheredSocialReactions)
                 {
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality, out int newvalue);
-                    QualityReactionsNew.Add(keyValue.Key, newvalue);
-                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration, out int newValue2);
-                    DecorationReactionsNew.Add(keyValue.Key, newValue2);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesQuality, out int newQuality);
+                    QualityReactionsNew.Add(keyValue.Key, newQuality);
+                    keyValue.Value.TryGetValue(SocialReactionSource.SalesDecoration, out int newDecoration);
+                    DecorationReactionsNew.Add(keyValue.Key, newDecoration);
                 }
 
                 Dictionary<SocialReactionType, int> FinalQUalityDictionary = new Dictionary<SocialReactionType, int>();
@@ -638,7 +638,7 @@ namespace Baking.Checkout
 
         Dictionary<string, float> RandomizeHashtagsValues(IReadOnlyList<string> hashtags, IReadOnlyList<string> dailyHashtags)
         {
-            Dictionary<string, float> algo = new Dictionary<string, float>();
+            Dictionary<string, float> valuedHashtags = new Dictionary<string, float>();
             // Bonus for daily hashtags: base value B divided by hashtag count N times priority
             // rate R, while each hashtag also gets a random share in [0, B] / N. Example: B = 10,
             // N = 5, R = 0.5 gives a bonus of 4 and a random share of 0 to 2, so every daily
@@ -655,13 +655,13 @@ namespace Baking.Checkout
                 }
 
                 // A hashtag listed twice gets both of its values summed.
-                if (!algo.ContainsKey(hashtags[i]))
+                if (!valuedHashtags.ContainsKey(hashtags[i]))
                 {
-                    algo.Add(hashtags[i], 0);
+                    valuedHashtags.Add(hashtags[i], 0);
                 }
-                algo[hashtags[i]] += randomValue;
+                valuedHashtags[hashtags[i]] += randomValue;
             }
-            return algo;
+            return valuedHashtags;
         }
 
         #endregion
