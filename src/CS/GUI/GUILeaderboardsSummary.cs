@@ -368,10 +368,10 @@ namespace CS.GUI
                 // list returns to the current category.
                 if (spawnedElements.Count > 0)
                 {
-                    var prrrr = spawnedElements[0].GetComponent<Selectable>();
-                    var nav = prrrr.navigation;
+                    var firstProductSelectable = spawnedElements[0].GetComponent<Selectable>();
+                    var nav = firstProductSelectable.navigation;
                     nav.selectOnUp = tabs.SelectedItem.GetComponent<Selectable>();
-                    prrrr.navigation = nav;
+                    firstProductSelectable.navigation = nav;
                 }
             });
         }
