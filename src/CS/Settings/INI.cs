@@ -280,8 +280,6 @@ namespace CS.Settings
             string sectionName = null;
             string[] keypair;
 
-            byte[] byteArray = Encoding.UTF8.GetBytes(dataString);
-            MemoryStream stream = new MemoryStream(byteArray);
             StreamReader read = new StreamReader(
                 new MemoryStream(Encoding.UTF8.GetBytes(dataString)));
             string readLine;
