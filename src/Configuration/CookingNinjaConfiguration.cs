@@ -2,7 +2,6 @@
  * Holds the fruit-slicing minigame settings, copied by name from the MinigameSettings member of
  * CookingNinjaConfigurationNode.
  */
-using UnityEngine;
 
 namespace Configuration
 {

@@ -5,7 +5,6 @@
  * scene's mip-map controller and toggles force-loading of all textures. Its right column reads
  * Unity's quality and texture streaming figures.
  */
-using Shelter.EnvironmentScene;
 using System;
 using UnityEngine;
 

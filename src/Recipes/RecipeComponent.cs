@@ -3,7 +3,6 @@
  */
 using System;
 using System.Collections.Generic;
-using RecipesComponentData;
 
 [Serializable]
 public class RecipeComponent

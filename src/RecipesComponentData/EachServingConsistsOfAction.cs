@@ -7,7 +7,6 @@
  */
 using System.Collections.Generic;
 using System.Linq;
-using LanleTix;
 
 namespace RecipesComponentData
 {

@@ -3,7 +3,6 @@
  * results are its products processed in the step's thermal way.
  */
 using System;
-using System.Linq;
 
 namespace RecipesComponentData
 {

@@ -9,7 +9,6 @@
  * that batch avoid them.
  */
 using Baking;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -4,10 +4,8 @@
  * itself. Once InitLifetime has started the timer, it also destroys itself after Lifetime seconds
  * if nothing arrives.
  */
-using System;
 using System.Collections;
 using UnityEngine;
-using LanleTix;
 
 namespace Spawnpoints
 {

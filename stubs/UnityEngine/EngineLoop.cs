@@ -3,7 +3,6 @@
  * Step or RunFrames. A frame advances Time, calls Start, FixedUpdate, Update, resumes coroutines,
  * calls LateUpdate and OnGUI, resumes end-of-frame coroutines and carries out the pending Destroy calls.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

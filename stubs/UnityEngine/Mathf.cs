@@ -3,7 +3,6 @@
  * from their documented meaning.
  */
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine

@@ -2,7 +2,6 @@
  * Stand-in for the engine's base object: name, instance ID, destruction (deferred to the end of the
  * frame, or at once), the null comparison of destroyed objects, and lookups over the live scene.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -4,7 +4,6 @@
  * them. An asynchronous load takes effect at the start of the next frame. sceneLoaded is raised
  * after each load.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;

@@ -4,7 +4,6 @@
  * EventSystem.current is the live event system, created when there is none; it keeps the selected
  * object and submits it when the Return key goes down, as the engine's input module does.
  */
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 

@@ -6,7 +6,6 @@
  * shift thresholds and multipliers, so the same dish can score differently as the player
  * progresses.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
