@@ -19,7 +19,7 @@ namespace DebugOptions
     /// The rect is computed from the screen size once, when the panel is constructed. The Width and
     /// Height options passed with the window are recomputed every frame.
     /// </summary>
-    private Rect streamingMipMasDebugWindow = new Rect(15f, 15f, (float)(Screen.width - 15), (float)(Screen.height - 15));
+    private Rect streamingMipMasDebugWindow = new Rect(15f, 15f, Screen.width - 15, Screen.height - 15);
     private bool showStreamingMipMapsDebugWindow = false;
 
     public override void DrawContent()
@@ -37,8 +37,8 @@ namespace DebugOptions
                 }
             }, new GUILayoutOption[]
             {
-                GUILayout.Width((float)(Screen.width - 30)),
-                GUILayout.Height((float)(Screen.height - 30))
+                GUILayout.Width(Screen.width - 30),
+                GUILayout.Height(Screen.height - 30)
             });
         }
         
@@ -59,7 +59,7 @@ namespace DebugOptions
         // The left column of controls takes half of the window's width.
         GUILayout.BeginVertical("box", new GUILayoutOption[]
         {
-                GUILayout.Width((float)(Screen.width - 30) / 2f)
+                GUILayout.Width((Screen.width - 30) / 2f)
         });
         if (GUILayout.Button("Close", Array.Empty<GUILayoutOption>()))
         {
@@ -118,7 +118,7 @@ namespace DebugOptions
         // "3.0M" and 1,572,864 becomes "1.5M".
         string HumanReadableSize(ulong size)
         {
-            return string.Format("{0:0.0}M", (float)size / 1024f / 1024f);
+            return string.Format("{0:0.0}M", size / 1024f / 1024f);
         }
     }
 }
