@@ -444,27 +444,23 @@ namespace Recipes.Scoring
 				return 1f;
 			}
 
-			float num;
-
 			var info = Constants.Me.GetFameLevelInfo(PlayerStats.Me.fameLevel);
 			if (info.recipeBackupTime > 0f)
 			{
-				float num2 = r.currentTime - r.EstimatedTime;
-				if (num2 > info.recipeBackupTime)
+				float overrun = r.currentTime - r.EstimatedTime;
+				if (overrun > info.recipeBackupTime)
 				{
 					return 0f;
 				}
 
 				// Estimate 60, time 70 and multiplier 0.02 give 1 − 10 × 0.02 = 0.8; with backup
 				// time 20, time 85 returns 0.
-				num = Mathf.Clamp01(1f - num2 * info.realizationOverMultiplier);
+				return Mathf.Clamp01(1f - overrun * info.realizationOverMultiplier);
 			}
 			else
 			{
 				return 0f;
 			}
-
-			return num;
 		}
 	}
 }
