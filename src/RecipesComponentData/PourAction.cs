@@ -149,7 +149,6 @@ namespace RecipesComponentData
         protected override void CheckForInconsistencies()
         {
             base.CheckForInconsistencies();
-            var container = InputContainer;
             // If the container ID is not among the asset's action targets, the first target
             // replaces it; First() throws when that list is empty.
             if (!AdditionalEditorData.Asset.ActionTargets.Any(x => x.id == InputContainer.ID  ))
