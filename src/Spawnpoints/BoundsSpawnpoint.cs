@@ -314,10 +314,10 @@ namespace Spawnpoints
             {
                 return false;
             }
-            var edgeEndPos = spawnpointEdges[1].position;
-            var edgeStartPos = spawnpointEdges[2].position;
+            var edgeStartPos = spawnpointEdges[1].position;
+            var edgeEndPos = spawnpointEdges[2].position;
 
-            return Extensions.IsOnTheRightSideOfEdge(edgeEndPos, edgeStartPos, position, false);
+            return Extensions.IsOnTheRightSideOfEdge(edgeStartPos, edgeEndPos, position, false);
         }
         /// <summary>
         /// Uses the edge from corner 2 to corner 3. Returns false when there are fewer than four
@@ -329,10 +329,10 @@ namespace Spawnpoints
             {
                 return false;
             }
-            var edgeEndPos = spawnpointEdges[2].position;
-            var edgeStartPos = spawnpointEdges[3].position;
+            var edgeStartPos = spawnpointEdges[2].position;
+            var edgeEndPos = spawnpointEdges[3].position;
 
-            return Extensions.IsOnTheRightSideOfEdge(edgeEndPos, edgeStartPos, position, false);
+            return Extensions.IsOnTheRightSideOfEdge(edgeStartPos, edgeEndPos, position, false);
         }
         private Vector3 GetStartingEdge()
         {
