@@ -53,8 +53,8 @@ namespace Spawnpoints.Baking
             {
                 return false;
             }
-            if (movable is DummyBakingForm dummyBakingSlot
-                && dummyBakingSlot.DoughSlots.All(x => x.CurrentCake.IsNull()))
+            if (movable is DummyBakingForm dummyForm
+                && dummyForm.DoughSlots.All(x => x.CurrentCake.IsNull()))
             {
                 return false;
             }
