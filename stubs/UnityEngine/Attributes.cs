@@ -47,30 +47,21 @@ namespace UnityEngine
 		public string fileName { get; set; }
 		public int order { get; set; }
 	}
-}
 
-namespace UnityEngine
-{
 	[System.AttributeUsage(System.AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenuAttribute : System.Attribute
 	{
 		public readonly string menuItem;
 		public ContextMenuAttribute(string itemName) { menuItem = itemName; }
 	}
-}
 
-namespace UnityEngine
-{
 	[System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : System.Attribute
 	{
 		public readonly System.Type m_Type0;
 		public RequireComponent(System.Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
-}
 
-namespace UnityEngine
-{
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
 
