@@ -84,7 +84,7 @@ namespace Pizza
         public OrderSummaryData CollectOrderSummary(PizzaBase pizzaBase, PizzaOrder pizzaOrder)
         {
             var scores = CollectScore(pizzaBase, pizzaOrder);
-            var temp = new OrderSummaryData
+            var summary = new OrderSummaryData
             {
                 Day = Game.CurrentPizzaGameService.PizzaTime.CurrentDay,
                 Score = scores,
@@ -93,10 +93,10 @@ namespace Pizza
             Game.CurrentPizzaGameService.OrdersManager.CloseOrder(pizzaOrder);
             // The order is added before the phone is notified and the event is raised so that
             // handlers reading GetHistory, such as the phone and the streak checks, already see it.
-            history.Add(temp);
+            history.Add(summary);
             Game.KitchenServices.MobileNotifications?.Notify<GUI.PhoneUI.ArchivedOrderSummaryView>();
-            OnCollectOrder?.Invoke(pizzaOrder, temp, pizzaBase);
-            return temp;
+            OnCollectOrder?.Invoke(pizzaOrder, summary, pizzaBase);
+            return summary;
         }
         
         private List<OrderSummaryDataScoreCell> CollectScore(PizzaBase pizzaBase, PizzaOrder pizzaOrder)
@@ -105,15 +105,15 @@ namespace Pizza
 
             foreach (var component in pizzaBase.ScorableComponents)
             {
-                var t = component.GetScore(pizzaOrder);
+                var cell = component.GetScore(pizzaOrder);
                 // Keeps one cell per source type. A later component with a type already scored is
                 // logged and dropped, so the first one wins.
-                if (scores.Any(x => x.SourceType == t.SourceType))
+                if (scores.Any(x => x.SourceType == cell.SourceType))
                 {
                     UnityEngine.Debug.LogError("Multiply IScorablePizzaComponent source type component");
                     continue;
                 }
-                scores.Add(t);
+                scores.Add(cell);
             }
             
             return scores;
