@@ -668,10 +668,8 @@ namespace Pizza
             {
                 // FirstOrDefault returns a null reference when nothing matches, so the ?? chain
                 // moves on to the next candidate.
-                var firstActiveButton = availableRecipeButtons.FirstOrDefault(x => x.gameObject.activeSelf) ??
-                                        selectedRecipeButtons.FirstOrDefault(x => x.gameObject.activeSelf) ?? uiElements.Up;
-                
-                desiredSelectable = firstActiveButton;
+                desiredSelectable = availableRecipeButtons.FirstOrDefault(x => x.gameObject.activeSelf) ??
+                                    selectedRecipeButtons.FirstOrDefault(x => x.gameObject.activeSelf) ?? uiElements.Up;
             }
             
             EventSystem.current.SetSelectedGameObject(desiredSelectable.gameObject);
@@ -1168,10 +1166,10 @@ namespace Pizza
                 return;
             }
 
-            bool searchMatch = !additionalTextFilter.Equals(String.Empty);
-            bool doughMatch = currentFilters.DoughRecipe != null;
-            bool sauceMatch = currentFilters.SauceRecipe != null;
-            bool ingredientsMatch = currentFilters.IngredientIDs != null && currentFilters.IngredientIDs.Count > 0;
+            bool hasSearchText = !additionalTextFilter.Equals(String.Empty);
+            bool hasDoughFilter = currentFilters.DoughRecipe != null;
+            bool hasSauceFilter = currentFilters.SauceRecipe != null;
+            bool hasIngredientsFilter = currentFilters.IngredientIDs != null && currentFilters.IngredientIDs.Count > 0;
             
             bool toBeActive = true;
             bool doughCondition = true; 
@@ -1179,22 +1177,22 @@ namespace Pizza
             bool ingredientsCondition = true;
             bool searchCondition = true;
    
-            if (doughMatch && menuRecipeButton.OrderTemplate.AcceptableDoughRecipes.None(x => x == currentFilters.DoughRecipe.ID))
+            if (hasDoughFilter && menuRecipeButton.OrderTemplate.AcceptableDoughRecipes.None(x => x == currentFilters.DoughRecipe.ID))
             {
                 doughCondition = false;
             }
 
-            if (sauceMatch && menuRecipeButton.OrderTemplate.AcceptableSauceRecipes.None(x => x == currentFilters.SauceRecipe.ID))
+            if (hasSauceFilter && menuRecipeButton.OrderTemplate.AcceptableSauceRecipes.None(x => x == currentFilters.SauceRecipe.ID))
             {
                 sauceCondition = false;
             }
 
-            if (ingredientsMatch && menuRecipeButton.OrderTemplate.IngredientsIDs.None(x => currentFilters.IngredientIDs.Contains(x)))
+            if (hasIngredientsFilter && menuRecipeButton.OrderTemplate.IngredientsIDs.None(x => currentFilters.IngredientIDs.Contains(x)))
             {
                 ingredientsCondition = false;
             }
 
-            if (searchMatch)
+            if (hasSearchText)
             {
                 searchCondition = DoesElementMatchSearch(menuRecipeButton.OrderTemplate, GetSearchKeys());
             }
@@ -1317,14 +1315,13 @@ namespace Pizza
             }
             else
             {
-                int available = availableRecipeButtons.Where(x => x.gameObject.activeSelf).ToList().IndexOf(matchingButton);
+                int availableIndex = availableRecipeButtons.Where(x => x.gameObject.activeSelf).ToList().IndexOf(matchingButton);
                 
-                up = PickAppropriateSelectable(uiElements.AvailableRecipesHolder, available, true);
-                down = PickAppropriateSelectable(uiElements.AvailableRecipesHolder, available, false);
+                up = PickAppropriateSelectable(uiElements.AvailableRecipesHolder, availableIndex, true);
+                down = PickAppropriateSelectable(uiElements.AvailableRecipesHolder, availableIndex, false);
             }
 
-            var button = matchingButton;
-            button.navigation = new Navigation
+            matchingButton.navigation = new Navigation
             {
                 mode = Navigation.Mode.Explicit,
                 selectOnUp = up,
@@ -1504,8 +1501,7 @@ namespace Pizza
             var orderButtons = availableRecipeButtons.Union(selectedRecipeButtons);
             matchingButton = orderButtons.FirstOrDefault(x => x.OrderTemplate.OrderID == orderTemplate.OrderID);
             
-            var returnValue = matchingButton != null;
-            return returnValue;
+            return matchingButton != null;
         }
         
         /// <summary>
