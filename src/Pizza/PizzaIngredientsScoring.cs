@@ -148,7 +148,7 @@ namespace Pizza
 					// to score.
 					scoreCell.ingredientScores = GetIngredientScoreSetup(orderIngredientsExcludingCheese, false, new string[] { ingredientsPresent, ingredientsProperWeight, ingredientsProperComposition });
 
-					var totalPassedResults = 0;
+					var ingredientsWithoutPassedChecks = 0;
 					if (ingredientGroups.Count > 0)
 					{
 						// Final score base (score depend on how many good elements).
@@ -192,7 +192,7 @@ namespace Pizza
 
 								if (passedResults == 1.0f)
 								{
-									totalPassedResults++;
+									ingredientsWithoutPassedChecks++;
 								}
 
 								score += passedResults;
@@ -209,7 +209,7 @@ namespace Pizza
 						score = orderIngredientsExcludingCheese.Count > 0 ? score / orderIngredientsExcludingCheese.Count : 3.0f; // To make ingredients scoring easier to proper modify we decide average scale to 1.0f again after adding more checks to previous version. 
 
 						// Pizza ingredients score in numeric (0-1).
-						scoreCell.Score = PizzaIngredientsScoringConstants.GetCappedScore(score, totalPassedResults);
+						scoreCell.Score = PizzaIngredientsScoringConstants.GetCappedScore(score, ingredientsWithoutPassedChecks);
 					}
 					else if (ingredientGroups.Count == 0)
 					{
@@ -245,21 +245,21 @@ namespace Pizza
 					ingredientsArray = new PizzaOrderResultElement.ResultUIData[data.Count];
 					for (int i = 0; i < data.Count; i++)
 					{
-						var sortingOrder = 0;
+						var hoverValue = 0;
 
-						// Unwanted markers get int.MinValue as the sorting value, passed entries
+						// Unwanted markers get int.MinValue as the hover value, passed entries
 						// get 1 and failed entries get 0.
 						if (string.Equals(data[i].Key, ingredientsUnwanted))
 						{
-							sortingOrder = int.MinValue;
+							hoverValue = int.MinValue;
 						}
 						else
 						{
-							sortingOrder = data[i].Value? 1 : 0;
+							hoverValue = data[i].Value? 1 : 0;
 						}
 
 						ingredientsArray[i] = new PizzaOrderResultElement.ResultUIData(GUI.PhoneUI.PizzaOrderResultSet.ResultSetUIData.CreateResult(data[i].Value),
-																						   GUI.PhoneUI.PizzaOrderResultSet.ResultSetUIData.CreateOnHover(data[i].Key, sortingOrder),
+																						   GUI.PhoneUI.PizzaOrderResultSet.ResultSetUIData.CreateOnHover(data[i].Key, hoverValue),
 																						   GUI.PhoneUI.PizzaOrderResultSet.ResultSetUIData.CreateOnHoverExit());
 					}
 				}
