@@ -134,16 +134,16 @@ namespace Pizza.GUI.PhoneUI
         {
             // True only when the manager exists and the Base category is not yet completed; a null
             // manager gives false.
-            bool isBaseCategoryCompleted = questsManager?.IsCategoryCompleted(PizzaQuestCategory.Base) == false;
+            bool isBaseCategoryIncomplete = questsManager?.IsCategoryCompleted(PizzaQuestCategory.Base) == false;
 
             if (mainHintGameObject != null)
             {
-                mainHintGameObject.SetActive(isBaseCategoryCompleted);
+                mainHintGameObject.SetActive(isBaseCategoryIncomplete);
             }
 
             if (hintsGameObjects != null)
             {
-                hintsGameObjects.SetActive(isBaseCategoryCompleted);
+                hintsGameObjects.SetActive(isBaseCategoryIncomplete);
             }
 
             // The reroll hint appears only once the perk is unlocked, after Base is done, and
@@ -152,7 +152,7 @@ namespace Pizza.GUI.PhoneUI
             {
                 if (rerollHintGameObject != null)
                 {
-                    this.rerollHintGameObject.SetActive(!isBaseCategoryCompleted && !questsManager.IsAllCategoriesCompleted());
+                    this.rerollHintGameObject.SetActive(!isBaseCategoryIncomplete && !questsManager.IsAllCategoriesCompleted());
                 }
 
                 if (rerollRemainingValue != null)
