@@ -196,9 +196,9 @@ namespace Pizza {
 			public void DeserializeBinary(Dictionary<int, byte[]> data) {
 			}
 
-			public ISavePack Set(PizzaProductsManager questManager) {
-				unlockedProducts = questManager.unlockedProducts;
-				unlockedButNotUsableProducts = questManager.unlockedButNotUsableProducts;
+			public ISavePack Set(PizzaProductsManager productsManager) {
+				unlockedProducts = productsManager.unlockedProducts;
+				unlockedButNotUsableProducts = productsManager.unlockedButNotUsableProducts;
 				return this;
 			}
 		}

@@ -1010,9 +1010,9 @@ namespace Pizza.GUI.PhoneUI
         /// Called for dough recipes as well as sauce recipes. The icon and name key are taken from
         /// the recipe itself.
         /// </summary>
-        private IngredientPanelSimple.IngredientUIData SetIngredientUIData(PizzaRecipeBase sauce)
+        private IngredientPanelSimple.IngredientUIData SetIngredientUIData(PizzaRecipeBase recipe)
         {
-            return new IngredientPanelSimple.IngredientUIData(sauce) {Icon = sauce.RecipeIcon, LocID = sauce.RecipeNameLocID};
+            return new IngredientPanelSimple.IngredientUIData(recipe) {Icon = recipe.RecipeIcon, LocID = recipe.RecipeNameLocID};
         }
 
         /// <summary>
