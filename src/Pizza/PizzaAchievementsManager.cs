@@ -190,8 +190,8 @@ namespace Pizza
             if (platinumUnlockConditionTypes.Count > 0 && unlockedAchievementsCount == platinumUnlockConditionTypes.Count - 1)
             {
                 //platinum count for all achievements + platinum achivment, but platinium achiv it selv is not yet unlocked, we can unlock
-                var isPlatinumAchievement = false;
-                if (platinumUnlockConditionTypes.Any(a => a.gameKey == platinumAchievementID) && GamingPlatformManager.StatsAchievements.IsAchievementUnlocked(platinumAchievementID, ref isPlatinumAchievement) && !isPlatinumAchievement)
+                var isPlatinumUnlocked = false;
+                if (platinumUnlockConditionTypes.Any(a => a.gameKey == platinumAchievementID) && GamingPlatformManager.StatsAchievements.IsAchievementUnlocked(platinumAchievementID, ref isPlatinumUnlocked) && !isPlatinumUnlocked)
                 {
                     GamingPlatformManager.StatsAchievements.UnlockAchievement(platinumAchievementID); 
                 }

@@ -56,18 +56,18 @@ namespace Pizza {
 
 		bool IsAnySauceOnPizza(PizzaOrder pizzaOrder) {
 			// int.MinValue stands for "no sauce on the pizza", as opposed to the order's -1.
-			int pizzaOrderRecipeID = pizzaBase.PizzaIngredientsComponent.PizzaSauceStats?.RecipeID ?? int.MinValue;
+			int pizzaSauceRecipeID = pizzaBase.PizzaIngredientsComponent.PizzaSauceStats?.RecipeID ?? int.MinValue;
 			// This passes when the order and the pizza agree on whether sauce is present at all;
 			// the recipe is ignored here.
-			if (pizzaOrder.SauceRecipe == -1 && pizzaOrderRecipeID == int.MinValue) { return true; }
-			if (pizzaOrder.SauceRecipe != -1 && pizzaOrderRecipeID != int.MinValue) { return true; }
+			if (pizzaOrder.SauceRecipe == -1 && pizzaSauceRecipeID == int.MinValue) { return true; }
+			if (pizzaOrder.SauceRecipe != -1 && pizzaSauceRecipeID != int.MinValue) { return true; }
 			return false;
 		}
 
 		bool HasCorrectSauceOnPizza(PizzaOrder pizzaOrder) {
-			int pizzaOrderRecipeID = pizzaBase.PizzaIngredientsComponent.PizzaSauceStats?.RecipeID ?? int.MinValue;
-			if (pizzaOrder.SauceRecipe == pizzaOrderRecipeID) { return true; }
-			if (pizzaOrder.SauceRecipe == -1 && pizzaOrderRecipeID == int.MinValue) { return true; }
+			int pizzaSauceRecipeID = pizzaBase.PizzaIngredientsComponent.PizzaSauceStats?.RecipeID ?? int.MinValue;
+			if (pizzaOrder.SauceRecipe == pizzaSauceRecipeID) { return true; }
+			if (pizzaOrder.SauceRecipe == -1 && pizzaSauceRecipeID == int.MinValue) { return true; }
 			return false;
 		}
 
