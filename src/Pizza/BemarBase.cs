@@ -297,8 +297,8 @@ namespace Pizza
                 }
                 else
                 {
-                    var data2 = Player.Me.ActiveMovable.gameObject.GetComponent<ContextObjectData>();
-                    ContextStrategyController.Me.Execute(data2, data);
+                    var heldData = Player.Me.ActiveMovable.gameObject.GetComponent<ContextObjectData>();
+                    ContextStrategyController.Me.Execute(heldData, data);
                 }
             }
         }
@@ -512,10 +512,10 @@ namespace Pizza
 
         public PizzaDecorationInputSystemType GetInputType()
         {
-            var product = Game.Configurations.Pizza.SlicedProducts;
+            var slicedProducts = Game.Configurations.Pizza.SlicedProducts;
             var id = BemarContains.CurrentContainsID;
             var type = BemarContains.CurrentInsidesType;
-            product.TryFindSlicedProductData(id, type, out var slicedProductData);
+            slicedProducts.TryFindSlicedProductData(id, type, out var slicedProductData);
 
             // Sauce maps to sauce input and grated to topping. Whole and sliced pick the small or
             // normal variant from the configured product size, and any other type falls back to

@@ -40,11 +40,11 @@ namespace Pizza
         {
             get
             {
-                var data = Game.Configurations.Pizza.SlicedProducts;
+                var slicedProducts = Game.Configurations.Pizza.SlicedProducts;
                 // Maps the stored ID through the cut-product config to the product that a portion
                 // creates. Empty trays and contents without a config, such as sauce, return the
                 // stored ID.
-                if (CurrentContainsID != Int32.MinValue && data.TryFindSlicedProductData(CurrentContainsID, CurrentInsidesType, out var slicedProperty))
+                if (CurrentContainsID != Int32.MinValue && slicedProducts.TryFindSlicedProductData(CurrentContainsID, CurrentInsidesType, out var slicedProperty))
                 {
                     return slicedProperty.ProductID;
                 }
@@ -89,8 +89,8 @@ namespace Pizza
             
             if (insidesType == BemarInsidesType.Sliced || insidesType == BemarInsidesType.Grated || insidesType == BemarInsidesType.Whole)
             {
-                var data = Game.Configurations.Pizza.SlicedProducts;
-                if (data.TryFindSlicedProductData(CurrentContainsID, insidesType, out var slicedProductData))
+                var slicedProducts = Game.Configurations.Pizza.SlicedProducts;
+                if (slicedProducts.TryFindSlicedProductData(CurrentContainsID, insidesType, out var slicedProductData))
                 {
                     CurrentContainsMaximumGramsWeight = slicedProductData.BemarMaximumGramsWeight;
                 }
