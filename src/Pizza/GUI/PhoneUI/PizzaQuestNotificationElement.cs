@@ -96,11 +96,11 @@ namespace Pizza.GUI.PhoneUI
         /// </summary>
         private void RefreshBar(PizzaQuest quest)
         {
-            int types = Game.Configurations.Pizza.Quests.Constants.GetCompletedQuestsPerTier(quest.Category);
+            int questsPerTier = Game.Configurations.Pizza.Quests.Constants.GetCompletedQuestsPerTier(quest.Category);
 
             // The quests-per-tier count must be positive; zero would throw DivideByZeroException
             // here.
-            int barTypeSize = barPixels / types;
+            int segmentSize = barPixels / questsPerTier;
 
             switch (quest.Category)
             {
@@ -130,11 +130,11 @@ namespace Pizza.GUI.PhoneUI
 
             int j = 0;
 
-            for (j = 0; j < types; j++)
+            for (j = 0; j < questsPerTier; j++)
             {
-                // Only types − 1 dividers are made, one between each pair of segments and none
-                // after the last.
-                if (j < types - 1)
+                // Only questsPerTier − 1 dividers are made, one between each pair of segments and
+                // none after the last.
+                if (j < questsPerTier - 1)
                 {
                     GameObject mark = Instantiate(barMarkTemplate);
                     marks.Add(mark);
@@ -147,17 +147,17 @@ namespace Pizza.GUI.PhoneUI
                     // SetParent keeps the world transform and can change local scale, so the scale
                     // is reset afterwards.
                     mark.transform.localScale = Vector3.one;
-                    markRect.anchoredPosition = new Vector2(barMarkXOffset + (j + 1) * barTypeSize, 0f);
+                    markRect.anchoredPosition = new Vector2(barMarkXOffset + (j + 1) * segmentSize, 0f);
                 }
 
                 var bar = new BarFillSize();
                 bar.progress = j;
-                bar.size = j * barTypeSize;
+                bar.size = j * segmentSize;
                 newBarFillSizes.Add(bar);
             }
-            // After the loop j equals types, so this adds the full-bar entry that the reward state
-            // (progress = types) looks up.
-            newBarFillSizes.Add(new BarFillSize { progress = j, size = j * barTypeSize });
+            // After the loop j equals questsPerTier, so this adds the full-bar entry that the reward
+            // state (progress = questsPerTier) looks up.
+            newBarFillSizes.Add(new BarFillSize { progress = j, size = j * segmentSize });
         }
 
         /// <summary>
