@@ -49,7 +49,7 @@ namespace Pizza
         [SerializeField]
         private float fuelCountWhichMaxSoundVolume = 200f;
 
-        private float currentFuelTmp;
+        private float tweenedFuel;
 
         private PizzaOvenFlowManager pizzaOvenFlowManager;
 
@@ -62,7 +62,7 @@ namespace Pizza
             // change event arrives.
             OnFuelChange(this.owner.CurrentFuel);
 
-            currentFuelTmp = this.owner.CurrentFuel;
+            tweenedFuel = this.owner.CurrentFuel;
 
             // Every link in this lookup tolerates null, so without a stand or flow manager the
             // incineration particle is never triggered.
@@ -121,14 +121,14 @@ namespace Pizza
             }
 
             emissionTween?.Kill();
-            emissionTween = DOTween.To(() => currentFuelTmp, x => currentFuelTmp = x, value, ovenEmmisiveParams.tweenSeconds);
+            emissionTween = DOTween.To(() => tweenedFuel, x => tweenedFuel = x, value, ovenEmmisiveParams.tweenSeconds);
         }
 
         private void Update()
         {
              // The visible renderer's emission is the hidden renderer's emission colour scaled by
              // the intensity for the tweened fuel; for example, an intensity of 0.5 halves it.
-             ovenVisible.material.SetColor("_EmissionColor", ovenInvisible.material.GetColor("_EmissionColor")* ovenEmmisiveParams.GetIntensityForFuel(currentFuelTmp));
+             ovenVisible.material.SetColor("_EmissionColor", ovenInvisible.material.GetColor("_EmissionColor")* ovenEmmisiveParams.GetIntensityForFuel(tweenedFuel));
         }
 
         private void ProcessOvenSound(float value)

@@ -149,9 +149,9 @@ namespace Pizza.GUI.PhoneUI
 
                 // Matching is a case-insensitive substring test done through ToUpper. An empty
                 // search string matches every element and shows them all again.
-                var currVariableText = ingredientFilterElements[i].IngredientName.text.ToUpper();
+                var ingredientName = ingredientFilterElements[i].IngredientName.text.ToUpper();
 
-                if (!currVariableText.Contains(enteredText.ToUpper()))
+                if (!ingredientName.Contains(enteredText.ToUpper()))
                 {
                     ingredientFilterElements[i].gameObject.SetActive(false);
                 }
