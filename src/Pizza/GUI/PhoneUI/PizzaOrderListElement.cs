@@ -183,8 +183,7 @@ namespace Pizza.GUI.PhoneUI
 
             for (int i = 0; i < ingredientsCount; i++)
             {
-                var pieceProduct = Game.Configurations.Common.Products.GetProductByID(localTargetTemplate.IngredientsIDs[i]);
-                availableIngredientsData[i] = pieceProduct;
+                availableIngredientsData[i] = Game.Configurations.Common.Products.GetProductByID(localTargetTemplate.IngredientsIDs[i]);
             }
 
             return availableIngredientsData;
