@@ -2,7 +2,6 @@
  * Links a panel item to its daily quest and fills its text from the quest's formatted description.
  * The text is loaded at end of frame, once QuestData is set.
  */
-using UnityEngine;
 
 using CS.Quests;
 

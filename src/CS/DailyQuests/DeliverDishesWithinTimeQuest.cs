@@ -4,7 +4,6 @@
  * entry N places from the end of recipesHistory. Initialize must run first to set N and the
  * window.
  */
-using UnityEngine;
 using Recipes;
 
 namespace CS.DailyQuests

@@ -2,7 +2,6 @@
  * Fails on any loss of fame. Under inverse completion, Completed set to true means failure, and a
  * Completed value that stays false counts as success when the quest is checked.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

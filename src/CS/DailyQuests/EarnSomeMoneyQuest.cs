@@ -4,7 +4,6 @@
  */
 using System.Linq;
 
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

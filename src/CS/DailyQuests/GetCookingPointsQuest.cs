@@ -2,7 +2,6 @@
  * Completes once the day's cooking points reach a target read from the quest data, and puts that
  * target into the description text.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

@@ -2,7 +2,6 @@
  * Completes once DailyFame is above zero. The |= keeps it completed even if the day's fame later
  * falls to zero or below.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

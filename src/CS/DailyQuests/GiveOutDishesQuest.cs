@@ -3,7 +3,6 @@
  * scored more than zero stars. The quest completes once that count reaches the target from
  * IntParams[0], and the same target is placed into the description.
  */
-using UnityEngine;
 
 using Recipes;
 using System.Linq;

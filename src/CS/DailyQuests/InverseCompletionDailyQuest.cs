@@ -2,7 +2,6 @@
  * Reverses the meaning of Completed. Subclasses set it to true when the player does the forbidden
  * thing, and a check while it is still false finishes the quest item as a success.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

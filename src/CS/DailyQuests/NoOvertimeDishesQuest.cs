@@ -6,7 +6,6 @@
  */
 using System.Linq;
 
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

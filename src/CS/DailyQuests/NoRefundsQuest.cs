@@ -2,7 +2,6 @@
  * Fails on the first refund raised by the kitchen's final window. The handler sets the inverse
  * flag and unsubscribes, so later refunds change nothing.
  */
-using UnityEngine;
 
 using CS.GUI;
 

@@ -6,7 +6,6 @@
 using System.Linq;
 
 using Recipes;
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

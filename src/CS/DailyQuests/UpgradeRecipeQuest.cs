@@ -2,7 +2,6 @@
  * Completes on the first recipe upgrade. The handler unsubscribes before setting Completed, so
  * later upgrades do nothing.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

@@ -13,14 +13,12 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using BC.GamingPlatforms;
-using DG.Tweening;
 using Recipes.Scoring;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using WIUtils;
-using Object = UnityEngine.Object;
 
 namespace CS.GUI
 {

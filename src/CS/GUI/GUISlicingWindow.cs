@@ -5,13 +5,11 @@
  * ChooseButton keeps the three choice animators and the event-system selection pointing at a
  * single interactable button.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using LanleTix;
 
 using Object = UnityEngine.Object;
 using UnityEngine.EventSystems;

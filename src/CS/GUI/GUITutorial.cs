@@ -6,7 +6,6 @@
  * disappears on the next frame that does not request it. Labels are keyed by first action name,
  * axis range and parent instance ID.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -13,7 +13,6 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using LanleTix;
 
-using Extensions = LanleTix.Extensions;
 
 namespace CS.GUI
 {

@@ -8,7 +8,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BC.GamingPlatforms;
 using BCS.Analytics;
-using CS.Analytics.Events;
 using UnityEngine;
 
 namespace CS.Analytics.Events
