@@ -13,7 +13,6 @@ using System;
 using UnityEngine;
 using System.Linq;
 using System.Collections.Generic;
-using I2.Loc;
 using WIUtils;
 
 using Stats = BC.GamingPlatforms.GamingPlatformManager.StatsAchievements;

@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CS.GUI;
-using DarkTonic.MasterAudio;
 using Shelter.GUI.CaravanTrade;
 using Parcel;
 using Rewired;

@@ -7,11 +7,9 @@
  * isFalling and hitGround flags gate each step so it runs only once, and a delayed coroutine
  * finally freezes every body.
  */
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using DG.Tweening;
 using Dreamteck.Splines;
 using UnityEngine;
 using WIUtils;

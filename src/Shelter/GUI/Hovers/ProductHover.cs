@@ -7,11 +7,9 @@
  * was shown. trackedProductPart and otherTracked feed the heat and spice-panel toggles. The fold's
  * Refreshing event re-runs the spice list when the panel is folded open or shut.
  */
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using CS;
 using CS.GUI;
 using UnityEngine;
 using UnityEngine.UI;
