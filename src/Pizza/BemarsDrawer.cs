@@ -6,7 +6,6 @@
  * drawer's child spawn points.
  */
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace Pizza
 {

@@ -5,7 +5,6 @@
  * slot is attached to the drawer at that slot, and taken out, detached from it; a tray that lies in
  * a slot in the kitchen starts in it.
  */
-using UnityEngine;
 
 namespace Pizza
 {

@@ -13,7 +13,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CS;
 using CS.GUI;
 using Rewired;
 using TMPro;

@@ -13,7 +13,6 @@ using System.Linq;
 using BC.GamingPlatforms;
 using UnityEngine;
 using WIUtils;
-using static BC.GamingPlatforms.GamingPlatformUtils;
 using static WIUtils.Utils;
 using GamingPlatformManager = BC.GamingPlatforms.GamingPlatformManager;
 

@@ -4,7 +4,6 @@
  * perk's EnabledInSandbox flag replaces its purchase state and also filters the offered list.
  * Lookups scan the list in order and return the first match.
  */
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

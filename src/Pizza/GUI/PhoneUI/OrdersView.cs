@@ -9,7 +9,6 @@ using CS.GUI;
 using Rewired;
 using TMPro;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Pizza.GUI.PhoneUI
 {

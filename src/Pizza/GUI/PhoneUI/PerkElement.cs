@@ -4,7 +4,6 @@
  * and callback with SetData, then calls RefreshView; toggle changes go back through that callback.
  * Disabling the row drops its perk, so it must be assigned again when reused.
  */
-using Baking.GUI.PhoneUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

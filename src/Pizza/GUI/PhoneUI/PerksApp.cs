@@ -3,7 +3,6 @@
  * every frame with both flags off.
  */
 using Baking.GUI.PhoneUI;
-using Rewired;
 using UnityEngine;
 
 namespace Pizza.GUI.PhoneUI
