@@ -6,7 +6,6 @@
  * keyed by idToCreate, registered with the save manager while it exists.
  */
 using DarkTonic.MasterAudio;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -3,7 +3,6 @@
  * Container, it reports that container's recursive contents instead of its own list.
  */
 using System.Collections.Generic;
-using LanleTix;
 
 namespace Spawnpoints
 {
