@@ -71,7 +71,7 @@ public class ContainsTrigger : MonoBehaviour
 
 	private IEnumerator Start()
 	{
-		mask = LayerMask.GetMask("Ingredient");
+		mask = LayerMask.GetMask(INGREDIENT_MASK_NAME);
 		while (true)
 		{
 			// The scan is skipped while the container's rigidbody sleeps unless
@@ -81,9 +81,9 @@ public class ContainsTrigger : MonoBehaviour
 			{
 				AttachByOverlapBox();
 			}
-			yield return new WaitForSecondsRealtime(0.5f);
+			yield return new WaitForSecondsRealtime(TIME_BETWEEN_ADDITIONAL_CHECKING);
 			DetachByDistance();
-			yield return new WaitForSecondsRealtime(0.5f);
+			yield return new WaitForSecondsRealtime(TIME_BETWEEN_ADDITIONAL_CHECKING);
 		}
 	}
 
@@ -114,7 +114,7 @@ public class ContainsTrigger : MonoBehaviour
 	{
 		float num = Vector3.Distance(base.transform.position, movable.gameObject.transform.position);
 		float num2 = Mathf.Max(bounds.extents.x, bounds.extents.y, bounds.extents.z);
-		float num3 = Mathf.Max(movable.Bounds.extents.x, movable.Bounds.extents.y, movable.Bounds.extents.z) + num2 + 0.1f;
+		float num3 = Mathf.Max(movable.Bounds.extents.x, movable.Bounds.extents.y, movable.Bounds.extents.z) + num2 + ADDITIONAL_DISTANCE_TO_DETACH;
 		return num > num3;
 	}
 
@@ -207,8 +207,8 @@ public class ContainsTrigger : MonoBehaviour
 	{
 		ignoredLayers = new List<int>
 		{
-			LayerMask.NameToLayer("IngredientAreaTrigger"),
-			LayerMask.NameToLayer("PredictCollision")
+			LayerMask.NameToLayer(INGREDIENT_AREA_TRIGGER_LAYER_NAME),
+			LayerMask.NameToLayer(PREDICT_COLLISION_LAYER_NAME)
 		};
 	}
 
