@@ -95,10 +95,10 @@ public class ContainsTrigger : MonoBehaviour
 
 	private void DetachByDistance()
 	{
-		foreach (IMovable movablesRecursive in Container.MovablesRecursive)
+		foreach (IMovable movable in Container.MovablesRecursive)
 		{
-			MovablePhysics movablePhysics = movablesRecursive.PhysicsController;
-			if (movablePhysics != null && movablePhysics.containsTriggers.Contains(this) && IsMovableOutOfRange(movablesRecursive))
+			MovablePhysics movablePhysics = movable.PhysicsController;
+			if (movablePhysics != null && movablePhysics.containsTriggers.Contains(this) && IsMovableOutOfRange(movable))
 			{
 				Detach(movablePhysics, movablePhysics.MovableBackup);
 			}
@@ -112,10 +112,10 @@ public class ContainsTrigger : MonoBehaviour
 	/// </summary>
 	private bool IsMovableOutOfRange(IMovable movable)
 	{
-		float num = Vector3.Distance(base.transform.position, movable.gameObject.transform.position);
-		float num2 = Mathf.Max(bounds.extents.x, bounds.extents.y, bounds.extents.z);
-		float num3 = Mathf.Max(movable.Bounds.extents.x, movable.Bounds.extents.y, movable.Bounds.extents.z) + num2 + ADDITIONAL_DISTANCE_TO_DETACH;
-		return num > num3;
+		float distance = Vector3.Distance(base.transform.position, movable.gameObject.transform.position);
+		float triggerExtent = Mathf.Max(bounds.extents.x, bounds.extents.y, bounds.extents.z);
+		float maxDistance = Mathf.Max(movable.Bounds.extents.x, movable.Bounds.extents.y, movable.Bounds.extents.z) + triggerExtent + ADDITIONAL_DISTANCE_TO_DETACH;
+		return distance > maxDistance;
 	}
 
 	private void OnTriggerEnter(Collider other)
@@ -127,8 +127,8 @@ public class ContainsTrigger : MonoBehaviour
 	{
 		// The box is axis-aligned, centered at position plus bounds.center, so the object's
 		// rotation is ignored. Extents are half-sizes.
-		Collider[] array = Physics.OverlapBox(base.transform.position + bounds.center, bounds.extents, Quaternion.identity, mask);
-		foreach (Collider collider in array)
+		Collider[] colliders = Physics.OverlapBox(base.transform.position + bounds.center, bounds.extents, Quaternion.identity, mask);
+		foreach (Collider collider in colliders)
 		{
 			// Non-trigger colliders and mesh colliders are skipped.
 			if (collider.isTrigger && !(collider is MeshCollider))
@@ -219,19 +219,19 @@ public class ContainsTrigger : MonoBehaviour
 		{
 			return;
 		}
-		// num is true when the object lies below the container along its up axis. IgnoreIsBelow
-		// cancels that rejection.
-		bool num = movablePhysics.transform.IsBelow(Container.transform, Container.transform.up.Abs());
-		// flag means a fresh attach is allowed: the backup can attach to this trigger's parent,
-		// the object is not a container, and its backup has no parent. flag2 means the object
-		// already belongs to this trigger.
-		bool flag = movableBackup.CanBeAttached(base.transform.parent) && !(movablePhysics.Movable is Container) && movableBackup.parent == null;
-		bool flag2 = movablePhysics.ContainsTriggerContainer != null && movablePhysics.ContainsTriggerContainer.ContainsTrigger == this;
-		if ((!flag && !flag2) || (num && !IgnoreIsBelow))
+		// isBelow is true when the object lies below the container along its up axis.
+		// IgnoreIsBelow cancels that rejection.
+		bool isBelow = movablePhysics.transform.IsBelow(Container.transform, Container.transform.up.Abs());
+		// canAttach means a fresh attach is allowed: the backup can attach to this trigger's
+		// parent, the object is not a container, and its backup has no parent.
+		// belongsToThisTrigger means the object already belongs to this trigger.
+		bool canAttach = movableBackup.CanBeAttached(base.transform.parent) && !(movablePhysics.Movable is Container) && movableBackup.parent == null;
+		bool belongsToThisTrigger = movablePhysics.ContainsTriggerContainer != null && movablePhysics.ContainsTriggerContainer.ContainsTrigger == this;
+		if ((!canAttach && !belongsToThisTrigger) || (isBelow && !IgnoreIsBelow))
 		{
 			return;
 		}
-		if (flag && !flag2)
+		if (canAttach && !belongsToThisTrigger)
 		{
 			// The other triggers release the object first so it sits in one container at a time.
 			// ToList copies the list because Detach removes entries during the loop.
@@ -245,7 +245,7 @@ public class ContainsTrigger : MonoBehaviour
 			// Added before MovableAttached and removed again if the container refuses.
 			movablePhysics.containsTriggers.Add(this);
 		}
-		if (flag && !flag2)
+		if (canAttach && !belongsToThisTrigger)
 		{
 			if (Container.MovableAttached(movablePhysics.Movable))
 			{
@@ -253,9 +253,9 @@ public class ContainsTrigger : MonoBehaviour
 				// Parent as well.
 				movableBackup.transform.SetParent(Parent);
 				movableBackup.Attach(Parent);
-				if (movablePhysics.Movable is ProductPart value && !value.IsNull())
+				if (movablePhysics.Movable is ProductPart part && !part.IsNull())
 				{
-					SetParent(value, Parent);
+					SetParent(part, Parent);
 				}
 			}
 			else
@@ -284,9 +284,9 @@ public class ContainsTrigger : MonoBehaviour
 		{
 			movableBackup.Detach();
 			movablePhysics.transform.parent = null;
-			if (movablePhysics.Movable is ProductPart value && !value.IsNull())
+			if (movablePhysics.Movable is ProductPart part && !part.IsNull())
 			{
-				SetParent(value, null);
+				SetParent(part, null);
 			}
 			movablePhysics.ColliderContainsDetached(null, this);
 		}
@@ -301,8 +301,8 @@ public class ContainsTrigger : MonoBehaviour
 
 	private bool IsSkewerBlocking(MovablePhysics movablePhysics)
 	{
-		ProductPart component = movablePhysics.GetComponent<ProductPart>();
-		return component != null && component.OwnerSkewer != null;
+		ProductPart part = movablePhysics.GetComponent<ProductPart>();
+		return part != null && part.OwnerSkewer != null;
 	}
 
 	/// <summary>
