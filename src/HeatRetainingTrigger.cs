@@ -18,10 +18,10 @@ public class HeatRetainingTrigger : MonoBehaviour
 
 	private void SetTemperatureReduction(bool value, GameObject gameObject)
 	{
-		MovablePhysics component = gameObject.GetComponent<MovablePhysics>();
-		if (component != null)
+		MovablePhysics movablePhysics = gameObject.GetComponent<MovablePhysics>();
+		if (movablePhysics != null)
 		{
-			component.temperatureReduction = value;
+			movablePhysics.temperatureReduction = value;
 		}
 	}
 }

@@ -117,10 +117,10 @@ public class HeatTrigger : MonoBehaviour
 			}
 			// Runs before Attach's trigger and cool checks, so any entering collider can set the
 			// override. Parents are searched before children.
-			ContainerHeatTrigger componentInChildren = collider.GetComponentInParent<ContainerHeatTrigger>() ?? collider.GetComponentInChildren<ContainerHeatTrigger>();
-			if (componentInChildren.IsNotNull() && componentInChildren.thermalGoodnesType == GoodnesType.ThermalGrilled)
+			ContainerHeatTrigger containerHeatTrigger = collider.GetComponentInParent<ContainerHeatTrigger>() ?? collider.GetComponentInChildren<ContainerHeatTrigger>();
+			if (containerHeatTrigger.IsNotNull() && containerHeatTrigger.thermalGoodnesType == GoodnesType.ThermalGrilled)
 			{
-				customHeatTrigger = componentInChildren;
+				customHeatTrigger = containerHeatTrigger;
 			}
 		}
 		TryGetCustomHeatTrigger();
@@ -131,8 +131,8 @@ public class HeatTrigger : MonoBehaviour
 	{
 		void TryRemoveCustomHeatTrigger()
 		{
-			ContainerHeatTrigger componentInChildren = collider.GetComponentInParent<ContainerHeatTrigger>() ?? collider.GetComponentInChildren<ContainerHeatTrigger>();
-			if (componentInChildren.IsNotNull() && componentInChildren == customHeatTrigger)
+			ContainerHeatTrigger containerHeatTrigger = collider.GetComponentInParent<ContainerHeatTrigger>() ?? collider.GetComponentInChildren<ContainerHeatTrigger>();
+			if (containerHeatTrigger.IsNotNull() && containerHeatTrigger == customHeatTrigger)
 			{
 				customHeatTrigger = null;
 			}
@@ -191,22 +191,22 @@ public class HeatTrigger : MonoBehaviour
 			// when this zone is a microwave.
 			if (!(collider.gameObject.GetComponent<HeatTrigger>() == null) || thermalGoodnesType == GoodnesType.ThermalMicrowave)
 			{
-				Container container2 = MovableBackup.TryGetComponent<Container>(base.gameObject);
-				Transform transform = null;
+				Container ownerContainer = MovableBackup.TryGetComponent<Container>(base.gameObject);
+				Transform referenceTransform = null;
 				// For a container's own zone, the reference height is the owning container's move
 				// rigidbody, or this transform when that is missing, and the entering container
 				// must be higher. Example: a reference at y 1.2 rejects a pan at y 1.0 and accepts
-				// one at y 1.3. For other zones the transform stays null and any container with a
+				// one at y 1.3. For other zones referenceTransform stays null and any container with a
 				// move rigidbody qualifies.
 				if (isContainerTrigger)
 				{
-					transform = base.transform;
-					if (container2 != null && container2.PhysicsController != null && container2.PhysicsController.MoveRigidbody != null)
+					referenceTransform = base.transform;
+					if (ownerContainer != null && ownerContainer.PhysicsController != null && ownerContainer.PhysicsController.MoveRigidbody != null)
 					{
-						transform = container2.PhysicsController.MoveRigidbody.transform;
+						referenceTransform = ownerContainer.PhysicsController.MoveRigidbody.transform;
 					}
 				}
-				if (container.PhysicsController != null && container.PhysicsController.MoveRigidbody != null && (transform == null || (transform != null && container.PhysicsController.MoveRigidbody.transform.position.y > transform.position.y)) && movablePhysics.AddHeatTrigger(this))
+				if (container.PhysicsController != null && container.PhysicsController.MoveRigidbody != null && (referenceTransform == null || (referenceTransform != null && container.PhysicsController.MoveRigidbody.transform.position.y > referenceTransform.position.y)) && movablePhysics.AddHeatTrigger(this))
 				{
 					movablePhysics.ColliderHeatAttached(collider, this);
 				}
