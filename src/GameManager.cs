@@ -1419,7 +1419,7 @@ public class GameManager : Singleton<GameManager>, ISaveable
         }
         // CurrentSceneName names the helper scene while it is loaded and the target scene from the
         // moment its load starts, so the next LoadScene call releases the target's bundles.
-        CurrentSceneName = "SceneLoadingHelper";
+        CurrentSceneName = INTERMEDIATE_SCENE_NAME;
         Game.SceneLoader.LoadScene(CurrentSceneName);
         while (!Game.SceneLoader.CurrentSceneLoadHandle.Completed)
         {
