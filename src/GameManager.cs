@@ -335,7 +335,7 @@ public class GameManager : Singleton<GameManager>, ISaveable
         TemporalSingleton<RecipesManager>.Me.OnNewGameStart();
         // Deferred by one frame so that the day preparation, tutorial reset and recipe setup above
         // have taken effect before the tutorial starts or the day begins.
-        Game.Coroutines.StartWaitForNextFrame((Action)delegate
+        Game.Coroutines.StartWaitForNextFrame(delegate
         {
             if (startOrSkipTutorial)
             {
