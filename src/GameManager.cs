@@ -367,13 +367,13 @@ public class GameManager : Singleton<GameManager>, ISaveable
     /// </summary>
     private void DisableRecipeTimeRelatedPerks()
     {
-        if (SkillSystem.TryGetPerkStatic<TimeEnhancerPerk>(out var perk))
+        if (SkillSystem.TryGetPerkStatic<TimeEnhancerPerk>(out var timeEnhancerPerk))
         {
-            perk.ChangeUnlockability(unlockable: false);
+            timeEnhancerPerk.ChangeUnlockability(unlockable: false);
         }
-        if (SkillSystem.TryGetPerkStatic<ResetDishTimePerk>(out var perk2))
+        if (SkillSystem.TryGetPerkStatic<ResetDishTimePerk>(out var resetDishTimePerk))
         {
-            perk2.ChangeUnlockability(unlockable: false);
+            resetDishTimePerk.ChangeUnlockability(unlockable: false);
         }
     }
 
@@ -753,9 +753,9 @@ public class GameManager : Singleton<GameManager>, ISaveable
                     // cannot be found, no recipes are unlocked and the rest still runs.
                     if (Game.Services.TryGetService<Pizza.PizzaService>(out var service))
                     {
-                        foreach (Pizza.PizzaRecipeBase current in Game.Configurations.Pizza.Recipes.AllRecipes)
+                        foreach (Pizza.PizzaRecipeBase recipe in Game.Configurations.Pizza.Recipes.AllRecipes)
                         {
-                            service.RecipesManager.UnlockRecipe(current, notifyPlayer: false);
+                            service.RecipesManager.UnlockRecipe(recipe, notifyPlayer: false);
                         }
                     }
                     Game.CurrentGameService.DayFlow.PrepareDay();
@@ -871,9 +871,9 @@ public class GameManager : Singleton<GameManager>, ISaveable
                     TemporalSingleton<ProductsManager>.Me.UnlockAllProducts();
                     // Unlocks every recipe belonging to the current content IDs, which at this
                     // point is only the shelter content.
-                    foreach (Recipe recipesByContentID in Game.Configurations.Common.Recipes.GetRecipesByContentID(CurrentContentIDs))
+                    foreach (Recipe recipe in Game.Configurations.Common.Recipes.GetRecipesByContentID(CurrentContentIDs))
                     {
-                        TemporalSingleton<RecipesManager>.Me.UnlockRecipe(recipesByContentID);
+                        TemporalSingleton<RecipesManager>.Me.UnlockRecipe(recipe);
                     }
                     Game.CurrentShelterGameService.DayFlow.PrepareDay();
                     Game.CurrentShelterGameService.DayFlow.StartDay();
@@ -1003,20 +1003,20 @@ public class GameManager : Singleton<GameManager>, ISaveable
         GameGeneralSaveData gameGeneralSaveData = saveInstance.FindSaveData<GameGeneralSaveData>();
         StarsController.StarsControllerSave starsControllerSave = saveInstance.FindSaveData<StarsController.StarsControllerSave>();
         // Falls back to the configured default kitchen when the save has no general data.
-        string text = ((gameGeneralSaveData != null) ? gameGeneralSaveData.kitchenId : Game.Configurations.Common.Kitchens.DefaultKitchenId);
-        KitchenData kitchenData = Game.Configurations.Common.Kitchens.GetKitchenData(text);
+        string kitchenId = ((gameGeneralSaveData != null) ? gameGeneralSaveData.kitchenId : Game.Configurations.Common.Kitchens.DefaultKitchenId);
+        KitchenData kitchenData = Game.Configurations.Common.Kitchens.GetKitchenData(kitchenId);
         // An unknown kitchen ID sends the player back to the main menu and logs an error instead
         // of loading.
         if (kitchenData == null)
         {
             ClearUsedContentIDs();
             OpenMainMenu();
-            Debug.LogErrorFormat("Trying to play kitchen which is not available! Kitchen id: [{0}]", text);
+            Debug.LogErrorFormat("Trying to play kitchen which is not available! Kitchen id: [{0}]", kitchenId);
             return;
         }
         string kitchenSceneName = ((kitchenData != null) ? kitchenData.KitchenSceneName : string.Empty);
         string[] additionalScenesToLoad = kitchenData.AdditionalScenesToLoad;
-        KitchenID = text;
+        KitchenID = kitchenId;
         ClearUsedContentIDs();
         SandboxManager.SandboxManagerSave sandboxManagerSave = saveInstance.FindSaveData<SandboxManager.SandboxManagerSave>();
         // Content IDs from the save are used when the array is present and not empty; otherwise
@@ -1284,10 +1284,10 @@ public class GameManager : Singleton<GameManager>, ISaveable
         {
             // GameObject.Find matches by name and returns only active objects; DestroyImmediate
             // removes it during this call rather than at the end of the frame.
-            GameObject gameObject = GameObject.Find("EventSystem");
-            if (gameObject != null)
+            GameObject eventSystem = GameObject.Find("EventSystem");
+            if (eventSystem != null)
             {
-                UnityEngine.Object.DestroyImmediate(gameObject);
+                UnityEngine.Object.DestroyImmediate(eventSystem);
             }
         }
     }
@@ -1461,14 +1461,14 @@ public class GameManager : Singleton<GameManager>, ISaveable
     private void LoadTimeSettings(string sceneName)
     {
         bool useUnscaledDeltaTime = false;
-        bool useUnscaledDeltaTime2 = false;
+        bool useUnscaledTime = false;
         float defaultTimeScale = 1f;
         float defaultFixedDeltaTime = 0.01f;
         KitchenData kitchenDataByKitchenName = Game.Configurations.Common.Kitchens.GetKitchenDataByKitchenName(sceneName);
         if (kitchenDataByKitchenName != null)
         {
             useUnscaledDeltaTime = kitchenDataByKitchenName.UseUnscaledDeltaTime;
-            useUnscaledDeltaTime2 = kitchenDataByKitchenName.UseUnscaledDeltaTime;
+            useUnscaledTime = kitchenDataByKitchenName.UseUnscaledDeltaTime;
             defaultTimeScale = kitchenDataByKitchenName.DefaultTimeScale;
             defaultFixedDeltaTime = kitchenDataByKitchenName.DefaultFixedDeltaTime;
         }
@@ -1480,7 +1480,7 @@ public class GameManager : Singleton<GameManager>, ISaveable
         }
         if (Singleton<ContextStrategyController>.Me != null)
         {
-            Singleton<ContextStrategyController>.Me.UseUnscaledTime = useUnscaledDeltaTime2;
+            Singleton<ContextStrategyController>.Me.UseUnscaledTime = useUnscaledTime;
         }
         Time.timeScale = defaultTimeScale;
         Time.fixedDeltaTime = defaultFixedDeltaTime;
