@@ -20,7 +20,7 @@ public class ActionsManager : Singleton<ActionsManager>
     /// Lays the prediction path from the movable to where the spawn point would put it: its start,
     /// middle and end points.
     /// </summary>
-    public void GetPredictionPath(IMovable movable, SpawnPoint target)
+    public void UpdatePredictionPath(IMovable movable, SpawnPoint target)
     {
         if (PredictionPath == null)
         {

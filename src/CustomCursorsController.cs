@@ -1902,7 +1902,7 @@ public class CustomCursorsController : MonoBehaviour
                     // Places the prediction path at the rack cart and tests the tray against child
                     // 2 of that path. This call must come before CheckCollision reads
                     // PredictionPath.
-                    ActionsManager.Me.GetPredictionPath(held, Hovered as RackCartSpawnPoint);
+                    ActionsManager.Me.UpdatePredictionPath(held, Hovered as RackCartSpawnPoint);
                     var Result =
                             (held as Baking.BakingCakeTray).CheckCollision(held,
                             ActionsManager.Me.PredictionPath.transform.GetChild(2));
@@ -2017,7 +2017,7 @@ public class CustomCursorsController : MonoBehaviour
             {
                 // Aims the prediction path at the tray's main spawn point before the cake's
                 // CPController checks collisions against child 2 of that path.
-                ActionsManager.Me.GetPredictionPath(held, hovered.MainSpawnPoint);
+                ActionsManager.Me.UpdatePredictionPath(held, hovered.MainSpawnPoint);
                 (held as Baking.Cake).PhysicsController.CPController.CheckCollisions(held as Baking.Cake,
                     ActionsManager.Me.PredictionPath.transform.GetChild(2));
                 cursors.Add((held as Baking.Cake).PhysicsController.CPController.IsCollision
