@@ -477,21 +477,20 @@ public class CustomCursorsController : MonoBehaviour
                                 break;
 
                             case ContextObjectsTypes.DoughDispenserTool:
-                                // doughDispener is the held dispenser and doughDispenser is the
-                                // hovered fryer basket, so the two similar names refer to
-                                // different objects.
+                                // doughDispener is the held dispenser and fryerBasket the
+                                // hovered fryer basket.
                                 var doughDispener = held as Baking.BakingDoughDispenser;
-                                var doughDispenser = hovered as Baking.BakingDeepFryerBasket;
+                                var fryerBasket = hovered as Baking.BakingDeepFryerBasket;
                                 var doughDispenserAttachment = hovered as Baking.BakingDoughDispenserAttachment;
-                                if (doughDispener != null && doughDispenser != null)
+                                if (doughDispener != null && fryerBasket != null)
                                 {
                                     // Production needs all three: a dispenser able to produce a
                                     // cake, an empty fillable slot in the basket, and an open
                                     // cover. When any is missing, nothing is added here, and the
                                     // cant-produce check later in Update may add its cursor.
                                     if (doughDispener.CanProduceCake() &&
-                                        doughDispenser.GetEmptyFillAvailableDoughSlot() != null &&
-                                        doughDispenser.IsCoverOpened)
+                                        fryerBasket.GetEmptyFillAvailableDoughSlot() != null &&
+                                        fryerBasket.IsCoverOpened)
                                         cursors.Add(CustomCursor.BakingDoughDispenser_ProduceDough_CanProduce);
                                 }
                                 else if (doughDispener != null && doughDispenserAttachment != null)
@@ -806,11 +805,11 @@ public class CustomCursorsController : MonoBehaviour
                         // cursor.
                         if (held is ISyringeTool && hovered is Cake syringeCake)
                         {
-                            var checkout = ContextStrategyController.Me.CanExecuteAvailableContext() &&
+                            var cursor = ContextStrategyController.Me.CanExecuteAvailableContext() &&
                                            !(syringeCake.DecorationPhase.GetMaxFlag() > DecorationPhase.OneLayer)
                                 ? CustomCursor.PastrySyringeApply
                                 : CustomCursor.CantPastrySyringeApply;
-                            cursors.Add(checkout);
+                            cursors.Add(cursor);
                         }
 
                         break;
@@ -1043,13 +1042,13 @@ public class CustomCursorsController : MonoBehaviour
         // Handle pickup.
         else if (hovered)
         {
-            var isAvailableStack = hovered as Stack;
+            var hoveredStack = hovered as Stack;
 
             // Buying from a stack needs the BuyContainers ability and empty hands. Cash equal to
             // the cost is enough, for example 10 cash against a cost of 10 shows Buy.
-            if (isAvailableStack != null && Player.Me.HasAbilityForSchool(PlayerActionAbility.BuyContainers) && held == null)
+            if (hoveredStack != null && Player.Me.HasAbilityForSchool(PlayerActionAbility.BuyContainers) && held == null)
             {
-                cursors.Add(PlayerStats.Me.Cash >= isAvailableStack.Cost ? CustomCursor.Buy : CustomCursor.CantAfford);
+                cursors.Add(PlayerStats.Me.Cash >= hoveredStack.Cost ? CustomCursor.Buy : CustomCursor.CantAfford);
             }
 
             var customSpawner = hovered as CustomSpawner;
@@ -1514,9 +1513,9 @@ public class CustomCursorsController : MonoBehaviour
             }
             else
             {
-                var heldProduct = hovered as Product;
-                if (heldProduct != null)
-                    cursors.Add(heldProduct.CanBeSpearOnSkewer(skewer) ? CustomCursor.Skewer : CustomCursor.SkewerCant);
+                var hoveredProduct = hovered as Product;
+                if (hoveredProduct != null)
+                    cursors.Add(hoveredProduct.CanBeSpearOnSkewer(skewer) ? CustomCursor.Skewer : CustomCursor.SkewerCant);
                 else if (hovered is TrashSpawnPoint)
                     cursors.Add(CustomCursor.Dumping);
             }
@@ -2167,21 +2166,21 @@ public class CustomCursorsController : MonoBehaviour
         var isHeldToolEmpty = heldTool.IsEmpty;
         var isHeldToolFull = heldTool.IsFull;
         var isHoveredCakeCoveringLocked = hoveredCakeCovering.CoveringApplied;
-        var isHoveredCakeCoveringForbidden = hoveredCakeCovering.CanModifyCovering;
+        var isHoveredCakeCoveringModifiable = hoveredCakeCovering.CanModifyCovering;
         var heldToolContentsDefinition = heldTool.CurrentCoveringDefinitionInstance;
         var hoveredContentsDefinition = hoveredCakeCovering.CakeCoveringDefinitionInstance;
         // The first matching branch of this chain decides. When the covering is applied, cannot be
         // modified and the tool is full, the chain adds nothing.
-        if (!isHoveredCakeCoveringLocked && !isHoveredCakeCoveringForbidden && !isHeldToolEmpty)
+        if (!isHoveredCakeCoveringLocked && !isHoveredCakeCoveringModifiable && !isHeldToolEmpty)
         {
             cursors.Add(CustomCursor.CakeCoveringCoverWipeOff);
         }
-        else if (isHoveredCakeCoveringLocked && !isHoveredCakeCoveringForbidden && !isHeldToolFull)
+        else if (isHoveredCakeCoveringLocked && !isHoveredCakeCoveringModifiable && !isHeldToolFull)
         {
             cursors.Add(CustomCursor.CakeCoveringCoverFill);
         }
         else if (isHoveredCakeCoveringLocked)
-            if (isHoveredCakeCoveringForbidden)
+            if (isHoveredCakeCoveringModifiable)
                 if (!isHeldToolFull)
                 {
                     // A covering that is applied and can be modified accepts a tool that is not
@@ -2198,7 +2197,7 @@ public class CustomCursorsController : MonoBehaviour
         // covering not applied, modifiable, tool not full with 2 portions against a portion size
         // of 3, so the wipe-off cursor is added.
         if (!isHoveredCakeCoveringLocked)
-            if (isHoveredCakeCoveringForbidden)
+            if (isHoveredCakeCoveringModifiable)
                 if (!isHeldToolFull && heldTool.CurrentPortionCount < hoveredCakeCovering.CoveringPortionSize)
                     cursors.Add(CustomCursor.CakeCoveringCoverWipeOff);
                 else
