@@ -2,7 +2,6 @@
  * A door of the kitchen's furniture: a click opens or closes it, and listeners hear it.
  */
 using System;
-using UnityEngine;
 
 public class Door : Clickable
 {

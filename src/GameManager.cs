@@ -14,7 +14,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BC.GamingPlatforms;
 using CS.ChaosTool;
-using CS.GUI;
 using CS.Settings;
 using Configuration;
 using DarkTonic.MasterAudio;

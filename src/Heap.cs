@@ -4,7 +4,6 @@
  * than zero means higher priority, so with Node's negated comparison the node with the lowest F
  * cost sits at the root.
  */
-using UnityEngine;
 
 public partial class Heap<T> where T : IHeapItem<T>
 {

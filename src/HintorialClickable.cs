@@ -3,7 +3,6 @@
  * it.
  */
 using UnityEngine;
-using LanleTix;
 
 public class HintorialClickable : MonoBehaviour
 {

@@ -4,7 +4,6 @@
  * sets its collider's enabled state.
  */
 using UnityEngine;
-using LanleTix;
 
 [RequireComponent(typeof(Collider))]
 public class HintorialTrigger : MonoBehaviour
