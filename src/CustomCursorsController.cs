@@ -1467,7 +1467,7 @@ public class CustomCursorsController : MonoBehaviour
         else if (hovered is ProductPart)
         {
             var part = hovered as ProductPart;
-            var owner = part.Owner as Container;
+            var owner = part.Owner;
             // A part inside a container is blocked when a non-container is held and the container
             // refuses context actions.
             if (owner != null && held != null && !(held is Container) &&
