@@ -3,7 +3,6 @@
  * number of dishes come from the quest data. The description shows the threshold at half its
  * stored value.
  */
-using Recipes;
 using System.Linq;
 
 namespace CS.DailyQuests

@@ -3,7 +3,6 @@
  * recipe's estimated time. The dish count and the seconds come from the quest data, and the
  * seconds are placed into the description.
  */
-using Recipes;
 using System.Linq;
 
 

@@ -4,7 +4,6 @@
  * IntParams[0], and the same target is placed into the description.
  */
 
-using Recipes;
 using System.Linq;
 
 namespace CS.DailyQuests

@@ -2,7 +2,6 @@
  * Fails on the first RepairMode.OnRepair event, whatever int it carries, then unsubscribes from
  * that static event.
  */
-using CS.GUI;
 
 namespace CS.DailyQuests
 {

@@ -3,7 +3,6 @@
  * subscribed, so the quest can't fail this way. The handler unsubscribes through a fresh lookup of
  * the same perk.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

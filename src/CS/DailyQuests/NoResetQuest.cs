@@ -3,7 +3,6 @@
  * nothing is subscribed and the quest can't fail this way. The handler unsubscribes through a
  * fresh lookup of the perk.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

@@ -3,7 +3,6 @@
  * no handler is attached, so the quest can't fail this way. After failing, the handler
  * unsubscribes through a fresh lookup of the perk.
  */
-using UnityEngine;
 
 namespace CS.DailyQuests
 {

@@ -11,7 +11,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using Object = UnityEngine.Object;
 using UnityEngine.EventSystems;
 
 namespace CS.GUI
