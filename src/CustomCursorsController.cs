@@ -508,9 +508,9 @@ public class CustomCursorsController : MonoBehaviour
                             case ContextObjectsTypes.Basket:
                                 PizzaSauceMachine sauceMachine;
                                 if ((sauceMachine = hovered as PizzaSauceMachine) != null &&
-                                    held is Container c2)
+                                    held is Container heldContainer)
                                 {
-                                    cursors.Add(c2.Parts.Any(p => sauceMachine.CanTransferProductPart(p))
+                                    cursors.Add(heldContainer.Parts.Any(p => sauceMachine.CanTransferProductPart(p))
                                         ? CustomCursor.PizzaAddProduct
                                         : CustomCursor.PizzaCantAddProduct);
                                 }
